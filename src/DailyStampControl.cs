@@ -1,0 +1,9 @@
+using UnityEngine;
+using KKSlot;
+
+/// <summary>
+/// Has no behaviour; it only serves as a component type.
+/// </summary>
+public class DailyStampControl : MonoBehaviour {
+
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class MCSUIUpdatable : MonoBehaviour {
+
+	public virtual void onNeedUpdate(){
+	}
+}

@@ -1,0 +1,228 @@
+using UnityEngine;
+using System;
+using System.Collections;
+
+/// <summary>
+/// Same paging scheme, filled from the mailbox entries in RemoteLevelLoadManager.
+/// </summary>
+public class UIMCSScrollPanelInbox : MonoBehaviour {
+    
+
+    public int CELL_MAX_NUM_IN_GRID;
+    public ArrayList grids;
+    public GameObject BRANELORReusableGridPrefab;
+    
+    public float zeroYOffset = 0f;
+    public float cellHeight = 0;
+    public float pageHeight = 0;
+    public int kNumRowInVisibleArea = 0;
+
+    private int totalCellCount;
+
+    public enum STATE
+    {
+        init,
+        settingup,
+        didSetup
+    }
+
+    public STATE state = STATE.init;
+
+    public UIPanel loadingPanel;
+    public UIPanel scrollPanel;
+
+    private int lastVisibePage = -1;
+    private float lastScrollY = -1f;
+
+    private float stoppedScrollElasped = 0f;
+
+    private bool needFireOnEndScroll = true;
+
+
+    void Awake()
+    {
+        grids = new ArrayList();
+    }
+
+    // Use this for initialization
+    void Start () {
+        scrollPanel = GetComponent<UIPanel>() as UIPanel;
+        state = STATE.init;
+	}
+    public void cancel() {
+        if(state == STATE.init || state == STATE.settingup) {
+            // StopCoroutine with a string stops only a fill that was started by name.
+            StopCoroutine("coFillGrids");
+            foreach(Transform tm in this.transform) {
+                GameObject.Destroy(tm.gameObject);
+            }
+            state = STATE.init;
+        }
+    }
+
+    private void Update() {
+
+        if( state != STATE.didSetup ) return;
+
+        if(lastScrollY != scrollPanel.transform.localPosition.y) {
+            stoppedScrollElasped = 0f;
+            needFireOnEndScroll = true;
+            // Converts the scroll offset into a page index. E.g. (250 + 3*150)/600 = 1.
+            int curPage = (int)((scrollPanel.transform.localPosition.y - zeroYOffset + (float)((float)kNumRowInVisibleArea * cellHeight)) / pageHeight);
+            if( curPage >= 0 ) {
+                if(lastVisibePage != curPage) {
+                    // ACTIVE PREV PAGE IF ANY
+                    if( curPage-1 > -1 && (curPage-1) < grids.Count ) {
+                        print("currentPage:"+curPage+" grid count("+grids.Count+")");
+                        ((UIMCSGrid)grids[curPage-1]).gameObject.SetActive(true);
+                    }
+                    // ACTIVE NEXT PAGE
+                    if( curPage +1 < grids.Count && curPage +1 > 0 ) {
+                        ((UIMCSGrid)grids[curPage+1]).gameObject.SetActive(true);
+                    }
+
+                    for(int p = curPage-2; p>-1;p--) {
+                        ((UIMCSGrid)grids[p]).gameObject.SetActive(false);
+                    }
+                    for(int p = curPage+2; p<grids.Count;p++) {
+                        ((UIMCSGrid)grids[p]).gameObject.SetActive(false);
+                    }
+                }
+            }
+            lastVisibePage = curPage;
+            lastScrollY = scrollPanel.transform.localPosition.y;
+
+        } else {
+            stoppedScrollElasped += Time.deltaTime;
+            if (needFireOnEndScroll && stoppedScrollElasped > 0.5f)
+            {
+                needFireOnEndScroll = false;
+                OnEndScroll();
+            }
+        }
+    }
+
+    private bool isValidPage(int page)
+    {
+        return (page > 0 && page < grids.Count);
+    }
+
+    int lastPhotoLoadedPage = -1;
+    private void OnEndScroll()
+    {
+        // Page 0 is left out here because it gets its photos when the fill finishes.
+        if (isValidPage(lastVisibePage) && lastVisibePage>0 && lastPhotoLoadedPage != lastVisibePage)
+        {
+            //load images of current
+            ((UIMCSGrid)grids[lastVisibePage]).loadPhoto();
+            //load images of prev
+            if (lastVisibePage - 1 > -1 && isValidPage(lastVisibePage - 1))
+            {
+                ((UIMCSGrid)grids[lastVisibePage - 1]).loadPhoto();
+            }
+
+            //load images of next
+            if (lastVisibePage + 1 < grids.Count && isValidPage(lastVisibePage + 1))
+            {
+                ((UIMCSGrid)grids[lastVisibePage + 1]).loadPhoto();
+            }
+        }
+
+        lastPhotoLoadedPage = lastVisibePage;
+    }
+
+
+    public IEnumerator coFillGrids( )
+    {
+        // Read once per fill and passed to every cell.
+        bool refreshCache = BRANELORCacheUtil.needRefreshCache("cache_profile");
+
+        // Only children carrying UIMCSGridInbox are removed before the rebuild.
+        BRANELORSysUtil.deleteChildren<UIMCSGridInbox>(transform);
+
+        grids.Clear();
+        GetComponent<UIScrollView>().ResetPosition();
+
+        totalCellCount = RemoteLevelLoadManager.instance.Mailbox.Count;
+        state = STATE.settingup;
+        GetComponent<UIPanel>().alpha = 0f;
+
+        pageHeight = CELL_MAX_NUM_IN_GRID * cellHeight;
+
+        UIMCSGridInbox lastGrid = null;
+
+        loadingPanel.gameObject.SetActive(true);
+
+        yield return null;
+
+
+        bool isInviteAdded = false;
+        bool isSqureAdded = false;
+
+        
+
+        for(int i = totalCellCount; i > 0;)
+        {
+            GameObject grid = (GameObject)NGUITools.AddChild(gameObject, BRANELORReusableGridPrefab);
+            UIMCSGridInbox gridObj = (UIMCSGridInbox)grid.GetComponent<UIMCSGridInbox>();
+            lastGrid = gridObj;
+            grids.Add(gridObj);
+
+            //grid page anchoring
+            if(grids.Count > 1) {
+                gridObj.setAnchor((UIMCSGridInbox)(grids[grids.Count - 2]), -0.5f);
+            }
+
+            for(int j = 0; j < CELL_MAX_NUM_IN_GRID; j++)
+            {
+                //cell addition
+                if (i <= 0)
+                {
+                    break;
+                }
+
+                // Each mailbox entry is read as a Hashtable. A non-Hashtable entry reaches addCell
+                // as null.
+                gridObj.addCell(totalCellCount - i, RemoteLevelLoadManager.instance.Mailbox[totalCellCount - i] as Hashtable, refreshCache);
+                        
+                i--;
+
+               yield return null;
+            }
+
+            yield return null;
+            grid.GetComponent<UIGrid>().Reposition();
+        }
+
+        loadingPanel.gameObject.SetActive(false);
+
+        //add rest
+        if (lastGrid != null)
+        {
+            int offset = 0;
+            if (isSqureAdded) offset++;
+            if (isInviteAdded) offset++;
+                        
+            // Pads with empty cells so a short inbox still fills kNumRowInVisibleArea rows.
+            if (lastGrid && (RemoteLevelLoadManager.instance.Mailbox.Count + offset) < kNumRowInVisibleArea)
+            {
+                for (int i = 0; i < kNumRowInVisibleArea - (RemoteLevelLoadManager.instance.Mailbox.Count + offset); i++)
+                {
+                    lastGrid.addNullCell();
+                }
+            }
+           
+            yield return null;
+            lastGrid.gameObject.GetComponent<UIGrid>().Reposition();
+        }
+
+        GetComponent<UIPanel>().alpha = 1f;
+
+        // Loads the first page's photos directly, because end-of-scroll loading skips page 0.
+        if (grids.Count > 0) ((UIMCSGrid)grids[0]).loadPhoto();
+
+        state = STATE.didSetup;
+
+
+    }
+}
