@@ -18,7 +18,7 @@ public class BDBaseWin : UIMCSBaseWin {
     /// Opens the daily quests list and closes it once the player dismisses it.
     /// </summary>
     public IEnumerator coDailyQuests() {
-        UIMCSMessageBox p = DorroRix.BRANELORSysUtil.createUI<UIMCSMessageBox>("panel daily quests list box");
+        UIMCSMessageBox p = BRANELORSysUtil.createUI<UIMCSMessageBox>("panel daily quests list box");
         yield return StartCoroutine(p.show());
         p.close();
     }
@@ -138,21 +138,21 @@ public class BDBaseWin : UIMCSBaseWin {
 
     public IEnumerator coOpenAchievement()
     {
-        UIMCSMessageBox p = DorroRix.BRANELORSysUtil.createUI<UIMCSMessageBox>("panel achievement list box");
+        UIMCSMessageBox p = BRANELORSysUtil.createUI<UIMCSMessageBox>("panel achievement list box");
         yield return StartCoroutine(p.show());
         p.close();
     }
 
     public IEnumerator coOpenTrophyList()
     {
-        UIMCSMessageBox p = DorroRix.BRANELORSysUtil.createUI<UIMCSMessageBox>("panel trophy list box");
+        UIMCSMessageBox p = BRANELORSysUtil.createUI<UIMCSMessageBox>("panel trophy list box");
         yield return StartCoroutine(p.show());
         p.close();
     }
 
     public IEnumerator coOpenStarShop()
     {
-        UIMCSMessageBox p = DorroRix.BRANELORSysUtil.createUI<UIMCSMessageBox>("panel star shop");
+        UIMCSMessageBox p = BRANELORSysUtil.createUI<UIMCSMessageBox>("panel star shop");
         yield return StartCoroutine(p.show());
         p.close();
     }

@@ -24,7 +24,7 @@ public class BDCoachMarkAllabexProps : MonoBehaviour {
     }
 
     public void hide() {
-        DorroRix.BRANELORSysUtil.deleteChildren<Transform>(transform);
+        BRANELORSysUtil.deleteChildren<Transform>(transform);
     }
 
 }

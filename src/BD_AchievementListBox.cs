@@ -7,10 +7,10 @@ public class BD_AchievementListBox : MonoBehaviour {
 	// Use this for initialization
 	IEnumerator Start () {
         UIGrid grid = GetComponentInChildren<UIGrid>();
-        DorroRix.BRANELORSysUtil.deleteChildren<BD_AchievementCell>(grid.transform);
+        BRANELORSysUtil.deleteChildren<BD_AchievementCell>(grid.transform);
         foreach (BD_AchievementInfo quest in BD_AchievementManager.instance.quests)
         {
-            var cell = DorroRix.BRANELORSysUtil.createCenteredChild<BD_AchievementCell>(grid.transform, cellPrefab.gameObject);
+            var cell = BRANELORSysUtil.createCenteredChild<BD_AchievementCell>(grid.transform, cellPrefab.gameObject);
             cell.achievementInfo = quest;
             grid.Reposition();
             yield return null;

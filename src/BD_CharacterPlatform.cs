@@ -1,5 +1,4 @@
 using UnityEngine;
-using BRANELORHelper;
 
 /// <summary>
 /// One slot in the character carousel; it reacts to selection changes by playing select or

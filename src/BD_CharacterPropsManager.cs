@@ -99,7 +99,7 @@ public class BD_CharacterPropsManager : MonoBehaviour {
         OUTFIT = 0,
         HAT,
         HAND,
-        PROP
+        PROP, CLOTHES = OUTFIT
     }
 
     public List<BD_InventoryInfo> inventoryInfo;

@@ -59,7 +59,7 @@ public class BD_DailyQuestManager : MonoBehaviour {
 			}
 		}
 	}
-	public void commitQuestAction(QUEST_TYPE quest_type, System.Object quest_info_val)
+	public void commitQuestAction(QUEST_TYPE quest_type, System.Object quest_info_val = null)
 	{
 
 		commitQuestAction(quest_type,quest_info_val, 1);

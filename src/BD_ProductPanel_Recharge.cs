@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Collections;
-using DF;
 
 public class BD_ProductPanel_Recharge : BD_ProductPanel {
 	static Dictionary<string,int> ait = null;

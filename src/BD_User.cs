@@ -1,5 +1,4 @@
 using UnityEngine;
-using DorroRix.Scripting;
 using KGFUtils;
 
 public class BD_User : MonoBehaviour {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DorroRix.MediaPlugin;
 using KGFUtils;
 
 public class BD_VIdeoManagerBehavior : MonoBehaviour {

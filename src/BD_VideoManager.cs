@@ -4,7 +4,7 @@ using System.Collections;
 public class BD_VideoManager : MonoBehaviour {
 	
 	public enum PLAY_MODE{
-		play, sing_along
+		play, sing_along, story = play
 	}
 	public int currentSongIndex;
 

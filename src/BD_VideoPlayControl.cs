@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using DorroRix.MediaPlugin;
-using DorroRix.Scripting;
 using KGFUtils;
 
 [System.Serializable]

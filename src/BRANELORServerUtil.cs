@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using DorroRix;
-using BRANELORCrossplatformLib;
 
 using System.Runtime.InteropServices;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using GameData;
 
 /// <summary>
 /// Stage picker: lists the stages of one battle area in a grid and starts the chosen one as a

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using GameData;
 
 /// <summary>
 /// Survival ranking popup: loads rankings for the selected category and starts a survival run.

@@ -94,7 +94,7 @@ public class BRANELOR_ConfirmReviewManager : MonoBehaviour {
 			}
 			yield return StartCoroutine(confirmReview.show());
 			
-			if (confirmReview.dialogResult == UIMCSMessageBox.DIALOG_RESULT.yes) {
+			if (confirmReview.dialogResult == UIMCSMessageBox.UIMCS_MESSAGEBOX_RESULT.yes) {
 				// The reward can be claimed 60 seconds after the user agrees, and the timer is
 				// saved across restarts.
 				setRewardTimer(KDF_REVIEW_REWARD, 60);

@@ -1,5 +1,4 @@
 using UnityEngine;
-using KKSlot;
 
 /// <summary>
 /// Has no behaviour; it only serves as a component type.

@@ -747,7 +747,7 @@ public Hashtable KakaoMsgTemplates { get; set; }
     {
         not_defined,
         coins,
-        bills
+        bills, none = not_defined
     }
 
 

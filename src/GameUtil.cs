@@ -176,7 +176,7 @@ public class GameUtil : MonoBehaviour
         return Instantiate(Resources.Load("Pet/AuxPlane_" + (petIndex + 1).ToString("00"))) as GameObject;
     }
 
-    public static UIMCSMessageBox createMessageBox(string title, string body, string btnPositiveTitle, string btnNegativeTitle, float z)
+    public static UIMCSMessageBox createMessageBox(string title, string body, string btnPositiveTitle, string btnNegativeTitle, float z = 0)
     {
         GameObject prefabMessageBox = Resources.Load("UI/panel message box") as GameObject;
         UIMCSMessageBox messageBox = (Instantiate(prefabMessageBox) as GameObject).GetComponent<UIMCSMessageBox>();

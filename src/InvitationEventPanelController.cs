@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using KKUnityExtension;
 
 /// <summary>
 /// Event popup that shows web contents. setContent must be called before setText,

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using KKUnityExtension;
 
 /// <summary>
 /// Message box that shows one notice in a UniWebView under the title bar and waits for a button
@@ -110,7 +111,7 @@ public class NoticePanelController : UIMCSMessageBox {
 	/// Closes by itself once a loaded page's URL starts with resultPageUrl, after the given delay
 	/// in seconds.
 	/// </summary>
-	public IEnumerator showAndCloseAtUrl(string resultPageUrl, float delay){
+	public IEnumerator showAndCloseAtUrl(string resultPageUrl, float delay = 0){
 		closeDelayAtResultPage=delay;
 		this.resultPageUrl=resultPageUrl;
 		closeWindowAtResultPage=true;

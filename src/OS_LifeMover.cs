@@ -51,12 +51,6 @@ public class OS_LifeMover : OS_Mover, ILife
 		enemy_bruto
 	}
 
-	public enum FORCE_SIDE
-	{
-		alley,
-		enemy
-	}
-
 	public enum HEIGHT_LEVEL
 	{
 		ground,

@@ -25,6 +25,12 @@ public class SteeringInfo
 
 public class OS_Mover : MonoBehaviour
 {
+	public enum FORCE_SIDE
+	{
+		alley,
+		enemy, ally = alley
+	}
+
 	public Vector3 _targetPosition;
 
 	public SteeringInfo steeringInfo;

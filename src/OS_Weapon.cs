@@ -30,6 +30,7 @@ public class OS_Weapon : MonoBehaviour
 		to_commander,
 		missile,
 		grenade,
+		bullet = forward, directional = forward,
 	}
 	
 	public WEAPON_TYPE weaponType;

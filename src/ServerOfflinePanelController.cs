@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using KKUnityExtension;
 
 /// <summary>
 /// Server-offline message box showing a page in an inline web view with one OK button.

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using DorroRix;
-using MiniJSON;
 using P31RestKit;
 
 public class UIMCSGridAllabexCloudLeaderboard : UIMCSGrid {

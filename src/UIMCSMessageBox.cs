@@ -39,6 +39,7 @@ public class UIMCSMessageBox : MonoBehaviour {
 		negative,
 		link,
 		third,
+		yes = positive, YES = positive, Yes = positive, ok = positive, OK = positive, button_1 = positive, Button1 = positive, MB_BTN1 = positive, first = positive, SELECT1 = positive, UIMCSMSG_BTN_POSITIVE = positive, RESULT_YES = positive,
 	};
 	
 	public bool rootFixed = false;

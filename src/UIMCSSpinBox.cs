@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using KKUnityExtension;
 
 /// <summary>
 /// Paid and free prize wheel; the server picks the prize and the three wheels are set to show it.

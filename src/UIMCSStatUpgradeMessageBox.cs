@@ -13,7 +13,7 @@ public class UIMCSStatUpgradeMessageBox : UIMCSMessageBox {
 	/// The value of each key is also the index into fighter_upgrades and the sprite number minus
 	/// one.
 	/// </summary>
-	public enum STAT_UPGRADE_KEY { attack, sonicrush, final_score, item_duration };
+	public enum STAT_UPGRADE_KEY { attack, sonicrush, final_score, item_duration, hp, missle_defence, speed };
 	
 	void Awake(){
 		instance = this;

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using KKUnityExtension;
 
 /// <summary>
 /// Notice dialog; the positive button can carry a link for the caller to open.

@@ -2,7 +2,6 @@ using System.Collections;
 using UnityEngine;
 
 using Prime31;
-using LANBEREX;
 
 public class UIMCS_Panel_ModifyWechatLoginBtns : MonoBehaviour 
 {

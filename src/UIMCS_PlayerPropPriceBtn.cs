@@ -1,4 +1,5 @@
 using UnityEngine;
+using KKUnityExtension;
 
 public class UIMCS_PlayerPropPriceBtn : MonoBehaviour {
 	

@@ -1,5 +1,4 @@
 using UnityEngine;
-using LANBEREX;
 
 public class UIMCS_RewardCardPanel : MonoBehaviour 
 {

@@ -1,7 +1,6 @@
 using System.Collections;
 using DorroRix;
 using System.Collections.Generic;
-using BRANELORSamples;
 using UnityEngine;
 namespace DrariTix{
 public class BD_MembershipChecker : MonoSingletonBase<BD_MembershipChecker> {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using P31RestKit;
-using MiniJSON;
 using System.Collections.Generic;
 using DorroRix;
 using System.Reflection;

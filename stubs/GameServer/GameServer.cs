@@ -1,0 +1,102 @@
+// Stand-in for the game's servers: one HttpListener on 127.0.0.1 that answers each request with a file of www/
+// (the URL path, or the path plus .json for API calls; the query is ignored; GET and POST alike; 404 when no file).
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+
+namespace GameServer
+{
+	public sealed class Server : IDisposable
+	{
+		readonly HttpListener listener = new HttpListener();
+		readonly string root;
+		public readonly int Port;
+
+		public Server(string wwwFolder, int port)
+		{
+			root = Path.GetFullPath(wwwFolder);
+			Port = port > 0 ? port : FreePort();
+			listener.Prefixes.Add("http://127.0.0.1:" + Port + "/");
+			listener.Prefixes.Add("http://localhost:" + Port + "/");
+			listener.Start();
+			new Thread(Serve) { IsBackground = true, Name = "GameServer" }.Start();
+		}
+
+		public static string DefaultWww
+		{
+			get { return Path.Combine(AppContext.BaseDirectory, "www"); }
+		}
+
+		static int FreePort()
+		{
+			TcpListener l = new TcpListener(IPAddress.Loopback, 0);
+			l.Start();
+			int port = ((IPEndPoint)l.LocalEndpoint).Port;
+			l.Stop();
+			return port;
+		}
+
+		void Serve()
+		{
+			while (listener.IsListening)
+			{
+				HttpListenerContext ctx;
+				try
+				{
+					ctx = listener.GetContext();
+				}
+				catch (Exception)
+				{
+					return;
+				}
+				ThreadPool.QueueUserWorkItem(_ => Answer(ctx));
+			}
+		}
+
+		// The file for a request path: the path itself, else the path plus .json.
+		public string FileFor(string path)
+		{
+			string rel = Uri.UnescapeDataString(path).TrimStart('/');
+			string full = Path.GetFullPath(Path.Combine(root, rel));
+			if (!full.StartsWith(root))
+				return null;
+			if (File.Exists(full))
+				return full;
+			if (File.Exists(full + ".json"))
+				return full + ".json";
+			return null;
+		}
+
+		void Answer(HttpListenerContext ctx)
+		{
+			try
+			{
+				using (Stream body = ctx.Request.InputStream)
+					body.CopyTo(Stream.Null);
+				string file = FileFor(ctx.Request.Url.AbsolutePath);
+				if (file == null)
+				{
+					ctx.Response.StatusCode = 404;
+					ctx.Response.Close();
+					return;
+				}
+				byte[] data = File.ReadAllBytes(file);
+				ctx.Response.StatusCode = 200;
+				ctx.Response.ContentLength64 = data.Length;
+				ctx.Response.OutputStream.Write(data, 0, data.Length);
+				ctx.Response.Close();
+			}
+			catch (Exception)
+			{
+				ctx.Response.Abort();
+			}
+		}
+
+		public void Dispose()
+		{
+			listener.Close();
+		}
+	}
+}
