@@ -63,9 +63,12 @@ public static class Player
 	// scene's scripts that handle it, as a button wired to it would.
 	public static bool Tap(string name)
 	{
-		GameObject target = Engine_FindActive(name);
+		GameObject target = FindActive(name);
 		if (target != null)
 		{
+			Collider hit = target.GetComponent<Collider>();
+			if (hit != null && !hit.enabled)
+				return false;
 			UICamera.Notify(target, "OnPress", true);
 			UICamera.Notify(target, "OnPress", false);
 			UICamera.Notify(target, "OnClick", null);
@@ -91,7 +94,7 @@ public static class Player
 	}
 
 	// The active object of that name, preferring one that takes clicks.
-	static GameObject Engine_FindActive(string name)
+	static GameObject FindActive(string name)
 	{
 		List<GameObject> named = UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).Where(g => g.name == name).ToList();
 		return named.FirstOrDefault(g => g.GetComponent<Collider>() != null || g.GetComponent<UIButton>() != null || g.GetComponent<UIButtonMessage>() != null || g.GetComponent<UIToggle>() != null || g.GetComponent<UIEventListener>() != null)

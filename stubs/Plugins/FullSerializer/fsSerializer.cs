@@ -288,7 +288,7 @@ namespace FullSerializer
 					break;
 				foreach (FieldInfo field in t.GetFields(Declared))
 				{
-					if (field.IsNotSerialized || field.IsDefined(typeof(CompilerGeneratedAttribute), false))
+					if (field.IsDefined(typeof(NonSerializedAttribute), false) || field.IsDefined(typeof(CompilerGeneratedAttribute), false))
 						continue;
 					if ((field.IsPublic || field.IsDefined(typeof(SerializeField), true)) && names.Add(field.Name))
 						members.Add(field);

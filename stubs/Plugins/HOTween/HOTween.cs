@@ -9,7 +9,7 @@ namespace Holoville.HOTween
 	{
 		static readonly List<Tweener> running = new List<Tweener>();
 		static readonly List<Sequence> sequences = new List<Sequence>();
-		static HOTweenRunner runner;
+		static GameObject runner;
 
 		// Tweens the properties from their values now to the given ones.
 		public static Tweener To(object target, float duration, TweenParms parms)
@@ -64,9 +64,9 @@ namespace Holoville.HOTween
 				running.Clear();
 				sequences.Clear();
 			}
-			GameObject go = new GameObject("HOTween");
-			UnityEngine.Object.DontDestroyOnLoad(go);
-			runner = go.AddComponent<HOTweenRunner>();
+			runner = new GameObject("HOTween");
+			UnityEngine.Object.DontDestroyOnLoad(runner);
+			runner.AddComponent<HOTweenRunner>();
 		}
 
 		internal static void Step(float dt)

@@ -13,7 +13,7 @@ public class UICamera : MonoBehaviour
 		get
 		{
 			foreach (UICamera c in list)
-				if (c != null && c.enabled)
+				if (c != null && c.gameObject != null && c.enabled)
 					return c.GetComponent<Camera>();
 			return null;
 		}

@@ -19,6 +19,7 @@ public class UIRoot : MonoBehaviour
 	// Sends the message to every root and all of its children.
 	public static void Broadcast(string funcName)
 	{
+		list.RemoveAll(r => r == null || r.gameObject == null);
 		foreach (UIRoot root in list.ToArray())
 			if (root != null)
 				root.BroadcastMessage(funcName, SendMessageOptions.DontRequireReceiver);

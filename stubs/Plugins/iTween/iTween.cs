@@ -259,29 +259,40 @@ public class iTween : MonoBehaviour
 		target.SendMessage((string)args[nameKey], parameter, SendMessageOptions.DontRequireReceiver);
 	}
 
-	// Fades the sprites of the object, and of its children unless "includechildren" is false.
-	SpriteRenderer[] FadeTargets()
+	// Fades the renderers of the object, and of its children unless "includechildren" is false:
+	// a sprite's color, any other renderer's material color.
+	Renderer[] FadeTargets()
 	{
 		bool children = !args.Contains("includechildren") || (bool)args["includechildren"];
 		if (children)
-			return GetComponentsInChildren<SpriteRenderer>(true);
-		SpriteRenderer own = GetComponent<SpriteRenderer>();
-		return own == null ? new SpriteRenderer[0] : new SpriteRenderer[] { own };
+			return GetComponentsInChildren<Renderer>(true);
+		Renderer own = GetComponent<Renderer>();
+		return own == null ? new Renderer[0] : new Renderer[] { own };
+	}
+
+	static Color GetColor(Renderer renderer)
+	{
+		SpriteRenderer sprite = renderer as SpriteRenderer;
+		return sprite != null ? sprite.color : renderer.material.color;
 	}
 
 	float CurrentAlpha()
 	{
-		SpriteRenderer[] targets = FadeTargets();
-		return targets.Length > 0 ? targets[0].color.a : 1f;
+		Renderer[] targets = FadeTargets();
+		return targets.Length > 0 ? GetColor(targets[0]).a : 1f;
 	}
 
 	void SetAlpha(float alpha)
 	{
-		foreach (SpriteRenderer sprite in FadeTargets())
+		foreach (Renderer renderer in FadeTargets())
 		{
-			Color c = sprite.color;
+			Color c = GetColor(renderer);
 			c.a = alpha;
-			sprite.color = c;
+			SpriteRenderer sprite = renderer as SpriteRenderer;
+			if (sprite != null)
+				sprite.color = c;
+			else
+				renderer.material.color = c;
 		}
 	}
 

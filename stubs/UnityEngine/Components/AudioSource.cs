@@ -3,7 +3,13 @@ namespace UnityEngine
 {
 	public sealed class AudioSource : Behaviour
 	{
-		public AudioClip clip { get; set; }
+		[SerializeField] AudioClip m_audioClip;
+
+		public AudioClip clip
+		{
+			get { return m_audioClip; }
+			set { m_audioClip = value; }
+		}
 
 		public bool isPlaying { get; private set; }
 

@@ -5,7 +5,13 @@ namespace UnityEngine
 {
 	public sealed class BoxCollider2D : Collider2D
 	{
-		public Vector2 size { get; set; } = new Vector2(1f, 1f);
+		[SerializeField] Vector2 m_Size = new Vector2(1f, 1f);
+
+		public Vector2 size
+		{
+			get { return m_Size; }
+			set { m_Size = value; }
+		}
 
 		void Box(out float minX, out float minY, out float maxX, out float maxY)
 		{

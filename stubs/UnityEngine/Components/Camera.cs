@@ -3,9 +3,20 @@ namespace UnityEngine
 {
 	public class Camera : Behaviour
 	{
-		public float orthographicSize { get; set; } = 5f;
+		[SerializeField] float orthographic_size = 5f;
+		[SerializeField] float near_clip_plane = 0.3f;
 
-		public float nearClipPlane { get; set; } = 0.3f;
+		public float orthographicSize
+		{
+			get { return orthographic_size; }
+			set { orthographic_size = value; }
+		}
+
+		public float nearClipPlane
+		{
+			get { return near_clip_plane; }
+			set { near_clip_plane = value; }
+		}
 
 		// The first enabled camera tagged MainCamera, else the first enabled camera.
 		public static Camera main

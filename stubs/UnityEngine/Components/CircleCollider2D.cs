@@ -5,7 +5,13 @@ namespace UnityEngine
 {
 	public sealed class CircleCollider2D : Collider2D
 	{
-		public float radius { get; set; } = 0.5f;
+		[SerializeField] float m_Radius = 0.5f;
+
+		public float radius
+		{
+			get { return m_Radius; }
+			set { m_Radius = value; }
+		}
 
 		internal float WorldRadius
 		{

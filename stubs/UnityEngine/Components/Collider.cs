@@ -3,7 +3,13 @@ namespace UnityEngine
 {
 	public class Collider : Component
 	{
-		public bool enabled { get; set; } = true;
+		[SerializeField] bool m_Enabled = true;
+
+		public bool enabled
+		{
+			get { return m_Enabled; }
+			set { m_Enabled = value; }
+		}
 
 		// The collider's local box, before the transform.
 		internal virtual Vector3 LocalCenter

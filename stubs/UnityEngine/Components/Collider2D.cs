@@ -3,9 +3,20 @@ namespace UnityEngine
 {
 	public abstract class Collider2D : Behaviour
 	{
-		public bool isTrigger { get; set; }
+		[SerializeField] bool m_IsTrigger;
+		[SerializeField] Vector2 m_Offset;
 
-		public Vector2 offset { get; set; }
+		public bool isTrigger
+		{
+			get { return m_IsTrigger; }
+			set { m_IsTrigger = value; }
+		}
+
+		public Vector2 offset
+		{
+			get { return m_Offset; }
+			set { m_Offset = value; }
+		}
 
 		// The shape's centre in the world: the position plus the offset scaled by the lossy scale; rotation is not applied.
 		internal Vector2 WorldCenter

@@ -7,7 +7,7 @@ namespace UnityEngine
 		const float Lifetime = 5f;
 
 		bool playing = true;
-		bool emission = true;
+		[SerializeField] bool emission = true;
 		float live;
 		float countedAt = -1f;
 

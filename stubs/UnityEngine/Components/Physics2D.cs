@@ -1,5 +1,4 @@
-// Stand-in for Unity's Physics2D: rays and circles tested against the 2D colliders of active objects, and each frame's
-// overlap test that sends OnTriggerEnter2D / OnCollisionEnter2D when two colliders begin to touch. No dynamics.
+// Stand-in for Unity's Physics2D: rays and circles tested against the 2D colliders of active objects, and a per-frame overlap test sending OnTriggerEnter2D / OnCollisionEnter2D; no dynamics.
 using System.Collections.Generic;
 
 namespace UnityEngine

@@ -3,21 +3,23 @@ namespace UnityEngine
 {
 	public class Renderer : Component
 	{
-		Material[] shared = new Material[0];
+		[SerializeField] bool m_Enabled = true;
+		[SerializeField] Material[] m_Materials = new Material[0];
 		bool instanced;
 
-		public bool enabled { get; set; } = true;
+		public bool enabled
+		{
+			get { return m_Enabled; }
+			set { m_Enabled = value; }
+		}
 
 		public Material sharedMaterial
 		{
-			get { return shared.Length > 0 ? shared[0] : null; }
+			get { return m_Materials.Length > 0 ? m_Materials[0] : null; }
 			set
 			{
-				if (shared.Length == 0)
-					shared = new Material[1];
-				else
-					shared = (Material[])shared.Clone();
-				shared[0] = value;
+				m_Materials = m_Materials.Length == 0 ? new Material[1] : (Material[])m_Materials.Clone();
+				m_Materials[0] = value;
 				instanced = false;
 			}
 		}
@@ -29,7 +31,7 @@ namespace UnityEngine
 			get
 			{
 				MakeOwn();
-				return shared[0];
+				return m_Materials[0];
 			}
 			set
 			{
@@ -43,27 +45,27 @@ namespace UnityEngine
 			get
 			{
 				MakeOwn();
-				return (Material[])shared.Clone();
+				return (Material[])m_Materials.Clone();
 			}
 			set
 			{
-				shared = value == null ? new Material[0] : (Material[])value.Clone();
+				m_Materials = value == null ? new Material[0] : (Material[])value.Clone();
 				instanced = true;
 			}
 		}
 
 		void MakeOwn()
 		{
-			if (instanced && shared.Length > 0)
+			if (instanced && m_Materials.Length > 0)
 				return;
-			if (shared.Length == 0)
-				shared = new Material[] { new Material(Shader.Find("Diffuse")) };
+			if (m_Materials.Length == 0)
+				m_Materials = new Material[] { new Material(Shader.Find("Diffuse")) };
 			else
 			{
-				Material[] own = new Material[shared.Length];
-				for (int i = 0; i < shared.Length; i++)
-					own[i] = shared[i] == null ? null : shared[i].Copy();
-				shared = own;
+				Material[] own = new Material[m_Materials.Length];
+				for (int i = 0; i < own.Length; i++)
+					own[i] = m_Materials[i] == null ? null : m_Materials[i].Copy();
+				m_Materials = own;
 			}
 			instanced = true;
 		}

@@ -3,14 +3,19 @@ namespace UnityEngine
 {
 	public class SkinnedMeshRenderer : Renderer
 	{
-		Transform[] boneList = new Transform[0];
+		[SerializeField] Mesh m_Mesh;
+		[SerializeField] Transform[] m_Bones = new Transform[0];
 
-		public Mesh sharedMesh { get; set; }
+		public Mesh sharedMesh
+		{
+			get { return m_Mesh; }
+			set { m_Mesh = value; }
+		}
 
 		public Transform[] bones
 		{
-			get { return (Transform[])boneList.Clone(); }
-			set { boneList = value == null ? new Transform[0] : (Transform[])value.Clone(); }
+			get { return (Transform[])m_Bones.Clone(); }
+			set { m_Bones = value == null ? new Transform[0] : (Transform[])value.Clone(); }
 		}
 	}
 }

@@ -3,6 +3,12 @@ namespace UnityEngine
 {
 	public sealed class TrailRenderer : Renderer
 	{
-		public float time { get; set; } = 5f;
+		[SerializeField] float m_Time = 5f;
+
+		public float time
+		{
+			get { return m_Time; }
+			set { m_Time = value; }
+		}
 	}
 }

@@ -111,6 +111,9 @@ namespace UnityEngine
 		static object Wire(Component c, FieldInfo f, int depth, BuildContext ctx)
 		{
 			Type t = f.FieldType;
+			string owner = f.DeclaringType.Assembly.GetName().Name;
+			if (owner == "UnityEngine" || owner == "Plugins")
+				return null;
 			bool isComponent = typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && !t.ContainsGenericParameters;
 			if (!isComponent && t != typeof(GameObject))
 				return null;

@@ -1,0 +1,25 @@
+// Stand-in for the Android screen capture plugin's Capture component: records nothing; keeps whether capturing runs and the file a capture goes to.
+using System.IO;
+using UnityEngine;
+
+public class Capture : MonoBehaviour
+{
+	public bool isRunning { get; private set; }
+
+	public string filePullPath
+	{
+		get { return Path.Combine(Application.temporaryCachePath, "capture.mp4"); }
+	}
+
+	public void StartCapturing()
+	{
+		isRunning = true;
+		Debug.Log("Capture.StartCapturing: " + filePullPath);
+	}
+
+	public void StopCapturing()
+	{
+		isRunning = false;
+		Debug.Log("Capture.StopCapturing");
+	}
+}
