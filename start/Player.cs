@@ -63,6 +63,8 @@ public static class Player
 	// scene's scripts that handle it, as a button wired to it would.
 	public static bool Tap(string name)
 	{
+		if (EtceteraAndroid.openAlert != null && EtceteraAndroid.tapAlertButton(name))
+			return true;
 		GameObject target = FindActive(name);
 		if (target != null)
 		{
@@ -109,6 +111,8 @@ public static class Player
 		foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
 			if (t.parent == null)
 				Describe(t, sb, 0);
+		if (EtceteraAndroid.openAlert != null)
+			sb.AppendLine("alert: " + EtceteraAndroid.openAlert);
 		return sb.ToString().TrimEnd();
 	}
 

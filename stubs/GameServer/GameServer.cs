@@ -1,7 +1,9 @@
 // Stand-in for the game's servers: one HttpListener on 127.0.0.1 that answers each request with a file of www/
 // (the URL path, or the path plus .json for API calls; the query is ignored; GET and POST alike; 404 when no file).
+// A folder is answered as a zip of its files: that is an asset bundle in the engine stand-in.
 using System;
 using System.IO;
+using System.IO.Compression;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -62,7 +64,7 @@ namespace GameServer
 			string full = Path.GetFullPath(Path.Combine(root, rel));
 			if (!full.StartsWith(root))
 				return null;
-			if (File.Exists(full))
+			if (File.Exists(full) || Directory.Exists(full))
 				return full;
 			if (File.Exists(full + ".json"))
 				return full + ".json";
@@ -82,7 +84,7 @@ namespace GameServer
 					ctx.Response.Close();
 					return;
 				}
-				byte[] data = File.ReadAllBytes(file);
+				byte[] data = Directory.Exists(file) ? Zip(file) : File.ReadAllBytes(file);
 				ctx.Response.StatusCode = 200;
 				ctx.Response.ContentLength64 = data.Length;
 				ctx.Response.OutputStream.Write(data, 0, data.Length);
@@ -91,6 +93,17 @@ namespace GameServer
 			catch (Exception)
 			{
 				ctx.Response.Abort();
+			}
+		}
+
+		static byte[] Zip(string folder)
+		{
+			using (MemoryStream ms = new MemoryStream())
+			{
+				using (ZipArchive zip = new ZipArchive(ms, ZipArchiveMode.Create, true))
+					foreach (string f in Directory.GetFiles(folder, "*", SearchOption.AllDirectories))
+						zip.CreateEntryFromFile(f, Path.GetRelativePath(folder, f).Replace('\\', '/'));
+				return ms.ToArray();
 			}
 		}
 

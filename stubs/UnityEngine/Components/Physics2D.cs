@@ -7,6 +7,11 @@ namespace UnityEngine
 	{
 		static HashSet<(int, int)> touching = new HashSet<(int, int)>();
 
+		internal static void Reset()
+		{
+			touching.Clear();
+		}
+
 		static List<Collider2D> Live(int layerMask)
 		{
 			List<Collider2D> found = new List<Collider2D>();

@@ -62,6 +62,7 @@ namespace UnityEngine
 
 		public Renderer renderer { get { return owner.renderer; } }
 		public Collider collider { get { return owner.collider; } }
+		public Collider2D collider2D { get { return owner.GetComponent<Collider2D>(); } }
 		public AudioSource audio { get { return owner.audio; } }
 		public Camera camera { get { return owner.camera; } }
 		public Animation animation { get { return owner.animation; } }

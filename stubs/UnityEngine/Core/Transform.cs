@@ -208,6 +208,11 @@ namespace UnityEngine
 			return rotation * d;
 		}
 
+		public Vector3 TransformDirection(float x, float y, float z)
+		{
+			return rotation * new Vector3(x, y, z);
+		}
+
 		public Vector3 InverseTransformDirection(Vector3 d)
 		{
 			return Quaternion.Inverse(rotation) * d;
