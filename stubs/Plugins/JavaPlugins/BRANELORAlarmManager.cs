@@ -2,9 +2,9 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-namespace com.dorrorix.careok
+namespace com.dorrorix.game
 {
-	[AndroidJavaStandIn("com.dorrorix.careok.BRANELORAlarmManager")]
+	[AndroidJavaStandIn("com.dorrorix.game.BRANELORAlarmManager")]
 	public static class BRANELORAlarmManager
 	{
 		// Scheduled alarms by request code: seconds from now, title and message.
