@@ -135,6 +135,9 @@ public static class Player
 		UISprite sprite = t.GetComponent<UISprite>();
 		if (sprite != null && sprite.enabled && !string.IsNullOrEmpty(sprite.spriteName))
 			sb.AppendLine(pad + "<" + sprite.spriteName + ">");
+		UniWebView web = t.GetComponent<UniWebView>();
+		if (web != null && web.visible)
+			sb.AppendLine(pad + "web page: " + web.currentUrl);
 		if (t.GetComponent<UIButton>() != null || t.GetComponent<UIButtonMessage>() != null || t.GetComponent<UIToggle>() != null)
 			sb.AppendLine(pad + "(" + t.name + ")");
 		foreach (Transform child in t)

@@ -50,4 +50,12 @@ namespace UnityEngine
 		ChineseTraditional = 41,
 		Unknown = 42
 	}
+
+	public enum ThreadPriority
+	{
+		Low = 0,
+		BelowNormal = 1,
+		Normal = 2,
+		High = 4
+	}
 }

@@ -1,0 +1,7 @@
+/// <summary>
+/// A holder of server data that rebuilds its lookups after a sync.
+/// </summary>
+public interface IMCSServerData
+{
+	void buildData();
+}
