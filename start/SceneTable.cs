@@ -26,7 +26,15 @@ public static partial class SceneTable
 		RegisterSplash();
 		RegisterTitle();
 		RegisterHome();
+		RegisterSongGame();
+		RegisterLobby();
+		RegisterBattle();
 	}
+
+	// The other areas' scenes and prefabs, each in its own file.
+	static partial void RegisterSongGame();
+	static partial void RegisterLobby();
+	static partial void RegisterBattle();
 
 	// The NGUI root of a scene: UI Root, its camera, and the anchor that popups attach to.
 	static Transform UIRoot()
