@@ -15,7 +15,7 @@ static class Program
 
 		using (GameServer.Server server = new GameServer.Server(GameServer.Server.DefaultWww, Player.Port))
 		{
-			Player.Setup(Path.Combine(Path.GetTempPath(), "game-data"));
+			Player.Setup(Path.Combine(Path.GetTempPath(), "game-data-" + Guid.NewGuid().ToString("N")));
 			Player.Begin();
 			Console.WriteLine(Player.Screen());
 			if (script != null)

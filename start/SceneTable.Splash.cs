@@ -27,7 +27,7 @@ public static partial class SceneTable
 		Host.Prefabs["SceneLoadingEffector"] = () => SceneLoadingEffectorPrefab("SceneLoadingEffector");
 		Host.Prefabs["VSSceneLoadingEffector"] = VSSceneLoadingEffectorPrefab;
 		Host.Prefabs["BRANELORServerUtil"] = ServerUtilPrefab;
-		Host.Prefabs["KKHomeManager"] = () => Host.Make("KKHomeManager", typeof(KKHomeManager));
+		Host.Prefabs["KKHomeManager"] = KKHomeManagerPrefab;
 		Host.Prefabs["BRANELORAssetDownloader"] = AssetDownloaderPrefab;
 		Host.Prefabs["BD_VideoManager"] = () => Host.Make("BD_VideoManager", typeof(BD_VideoManager));
 		Host.Prefabs["WebviewManager"] = WebviewManagerPrefab;
@@ -102,11 +102,24 @@ public static partial class SceneTable
 	{
 		GameObject go = Host.Make("BRANELORServerUtil", typeof(BRANELORServerUtil));
 		// The quit prompt it carries, switched off until the back button asks for it.
-		GameObject exit = MessageBox("exitConfirmMessagebox", go.transform, "", "", "Quit", "Cancel");
-		exit.GetComponent<UIMCSMessageBox>().rootFixed = true;
-		Host.SetInactive(exit);
-		go.GetComponent<BRANELORServerUtil>().exitConfirmMessagebox = exit.GetComponent<UIMCSMessageBox>();
+		go.GetComponent<BRANELORServerUtil>().exitConfirmMessagebox = KeptBox("exitConfirmMessagebox", go.transform, "Quit", "Cancel");
 		return go;
+	}
+
+	static GameObject KKHomeManagerPrefab()
+	{
+		GameObject go = Host.Make("KKHomeManager", typeof(KKHomeManager));
+		go.GetComponent<KKHomeManager>().suggestOtherGame = KeptBox("suggestOtherGame", go.transform, "OK", "Close");
+		return go;
+	}
+
+	// A message box a manager carries in its own hierarchy, switched off until it is used.
+	static UIMCSMessageBox KeptBox(string name, Transform parent, string positive, string negative)
+	{
+		GameObject box = MessageBox(name, parent, "", "", positive, negative);
+		box.GetComponent<UIMCSMessageBox>().rootFixed = true;
+		Host.SetInactive(box);
+		return box.GetComponent<UIMCSMessageBox>();
 	}
 
 	static GameObject AssetDownloaderPrefab()

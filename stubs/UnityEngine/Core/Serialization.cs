@@ -37,10 +37,11 @@ namespace UnityEngine
 
 		static bool IsSerializableType(Type t)
 		{
+			// An element class needs no parameterless constructor: Unity makes list items without one.
 			if (t.IsArray)
-				return t.GetArrayRank() == 1 && IsSerializableType(t.GetElementType());
+				return t.GetArrayRank() == 1 && (IsSerializableType(t.GetElementType()) || t.GetElementType().IsSerializable);
 			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
-				return IsSerializableType(t.GetGenericArguments()[0]);
+				return IsSerializableType(t.GetGenericArguments()[0]) || t.GetGenericArguments()[0].IsSerializable;
 			if (t.IsPrimitive || t.IsEnum || t == typeof(string) || t.IsValueType)
 				return true;
 			if (typeof(Object).IsAssignableFrom(t))
@@ -133,7 +134,7 @@ namespace UnityEngine
 		internal static void CopyFields(Component source, Component target, Dictionary<Object, Object> map)
 		{
 			foreach (FieldInfo f in Fields(source.GetType()))
-				f.SetValue(target, CopyValue(f.GetValue(source), map, 0));
+				f.SetValue(target, CopyValue(f.GetValue(source), map, 0) ?? DefaultValue(f.FieldType, 0));
 		}
 
 		static object CopyValue(object value, Dictionary<Object, Object> map, int level)
@@ -168,7 +169,7 @@ namespace UnityEngine
 			{
 				object copy = Activator.CreateInstance(t);
 				foreach (FieldInfo f in Fields(t))
-					f.SetValue(copy, CopyValue(f.GetValue(value), map, level + 1));
+					f.SetValue(copy, CopyValue(f.GetValue(value), map, level + 1) ?? DefaultValue(f.FieldType, level + 1));
 				return copy;
 			}
 			return value;
