@@ -41,7 +41,14 @@ public static partial class SceneTable
 		eula.GetComponent<EULAPanelController>().chkAgreed = Host.Make("chkAgreed", eula.transform, typeof(BoxCollider), typeof(UICheckbox)).GetComponent<UICheckbox>();
 		Host.SetInactive(eula);
 		home.eulabox = eula.GetComponent<EULAPanelController>();
+
+		AddHomePanels(home, anchor);
+		AddLobby(home, anchor);
 	}
+
+	// The song game's home panels and the squad game's lobby, each in its own file.
+	static partial void AddHomePanels(BRANELORHomeController home, Transform anchor);
+	static partial void AddLobby(BRANELORHomeController home, Transform anchor);
 
 	// A song's cell: its thumbnail and name, and one panel per state (play, download, downloading, locked).
 	static GameObject SongThumbCell()
