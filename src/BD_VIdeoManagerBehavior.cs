@@ -15,6 +15,7 @@ public class BD_VIdeoManagerBehavior : MonoBehaviour {
 			mediaPlayer.transform.localPosition = Vector3.zero;
 			mediaPlayer.m_bFullScreen=true;
 			mediaPlayer.m_ScaleValue = MediaPlayerCtrl.MEDIA_SCALE.SCALE_X_TO_Y;
+			mediaPlayer.m_strFileName = BD_VideoManager.instance.getCache();
 		
 		if(BD_VideoManager.instance.playMode==BD_VideoManager.PLAY_MODE.sing_along){
 			targetCamera.enabled=false;

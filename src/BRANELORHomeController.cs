@@ -28,10 +28,37 @@ public class BRANELORHomeController : BDBaseWin {
 	}
 	void OnEnable(){
 		base.OnEnable();
+		KakaoManager.OnLogin += onLogin;
+		KakaoManager.OnLoginFailed += onLoginFailed;
+		KakaoManager.OnLoadLocalUser += loadRemoteLevel;
+		KakaoManager.OnLoadLocalUserFailed += onLoadLocalUserFailed;
+		RemoteLevelLoadManager.OnLoadRemoteLevel += onLoadLocalUser;
+		KakaoManager.OnLoadAppFrends += onLoadAppFriends;
+		KakaoManager.OnLoadFriends += onLoadFriends;
+		KakaoManager.OnLogout += onLogout;
+		KakaoManager.OnLogoutFailed += onLogoutFailed;
+		KakaoManager.OnUnregister += onUnregister;
+		KakaoManager.OnUnregisterFailed += onUnregisterFailed;
 	}
 	
 	void OnDisable(){
 		base.OnDisable();
+		KakaoManager.OnLogin -= onLogin;
+		KakaoManager.OnLoginFailed -= onLoginFailed;
+		KakaoManager.OnLoadLocalUser -= loadRemoteLevel;
+		KakaoManager.OnLoadLocalUserFailed -= onLoadLocalUserFailed;
+		RemoteLevelLoadManager.OnLoadRemoteLevel -= onLoadLocalUser;
+		KakaoManager.OnLoadAppFrends -= onLoadAppFriends;
+		KakaoManager.OnLoadFriends -= onLoadFriends;
+		KakaoManager.OnLogout -= onLogout;
+		KakaoManager.OnLogoutFailed -= onLogoutFailed;
+		KakaoManager.OnUnregister -= onUnregister;
+		KakaoManager.OnUnregisterFailed -= onUnregisterFailed;
+	}
+
+	// The game server's login and level come between the platform user and the friends.
+	void loadRemoteLevel(){
+		RemoteLevelLoadManager.instance.loadLevel();
 	}
 
 	protected override void HandleOnBackButtonPressed(){
@@ -39,7 +66,12 @@ public class BRANELORHomeController : BDBaseWin {
 	}
 	public override void Start () {
 		base.Start();
-		
+		kakaoMgr = KakaoManager.instance;
+		kakaoLBManager = KakaoLBManager.instance;
+		if(OS_GuestUserManager.instance.isGuestLogin || kakaoMgr.isAuthenticated())
+			StartCoroutine(checkInternetAndStart());
+		else
+			kakaoMgr.login();
 
 		
 	}

@@ -50,7 +50,10 @@ public class EventDelegate
 		}
 		try
 		{
-			method.Invoke(target, null);
+			// A method returning IEnumerator runs as the target's coroutine, as NGUI does.
+			System.Collections.IEnumerator routine = method.Invoke(target, null) as System.Collections.IEnumerator;
+			if (routine != null)
+				target.StartCoroutine(routine);
 		}
 		catch (TargetInvocationException e)
 		{

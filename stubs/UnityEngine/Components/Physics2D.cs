@@ -7,6 +7,24 @@ namespace UnityEngine
 	{
 		static HashSet<(int, int)> touching = new HashSet<(int, int)>();
 
+		// The project's layer collision matrix: the pairs of layers that never meet (a side's shots pass its own units
+		// and each other).
+		static readonly string[,] ignored = {
+			{ "ALLIED_BULLETS", "ALLIED_FORCES" }, { "ENEMY_BULLETS", "ENEMY_FORCES" },
+			{ "ALLIED_BULLETS", "ENEMY_BULLETS" }, { "ALLIED_BULLETS", "ALLIED_BULLETS" }, { "ENEMY_BULLETS", "ENEMY_BULLETS" },
+		};
+
+		static bool Ignored(int a, int b)
+		{
+			for (int i = 0; i < ignored.GetLength(0); i++)
+			{
+				int x = LayerMask.NameToLayer(ignored[i, 0]), y = LayerMask.NameToLayer(ignored[i, 1]);
+				if ((a == x && b == y) || (a == y && b == x))
+					return true;
+			}
+			return false;
+		}
+
 		internal static void Reset()
 		{
 			touching.Clear();
@@ -62,7 +80,7 @@ namespace UnityEngine
 				for (int j = i + 1; j < all.Count; j++)
 				{
 					Collider2D a = all[i], b = all[j];
-					if (a.gameObject == b.gameObject || !a.Overlaps(b))
+					if (a.gameObject == b.gameObject || Ignored(a.gameObject.layer, b.gameObject.layer) || !a.Overlaps(b))
 						continue;
 					var key = Key(a, b);
 					now.Add(key);

@@ -118,6 +118,9 @@ namespace UnityEngine
 			bool isComponent = typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && !t.ContainsGenericParameters;
 			if (!isComponent && t != typeof(GameObject))
 				return null;
+			// A field the inspector hides is set by code, never wired.
+			if (f.GetCustomAttribute<HideInInspector>() != null)
+				return null;
 			GameObject child = new GameObject(f.Name);
 			child.transform.parentTransform = c.transform;
 			c.transform.children.Add(child.transform);

@@ -18,6 +18,8 @@ namespace UnityEngine
 			{ "ENEMY_FORCES", 11 },
 			{ "PROP_BREAKABLE", 12 },
 			{ "ALLIED_FORCES", 13 },
+			{ "ALLIED_BULLETS", 14 },
+			{ "ENEMY_BULLETS", 15 },
 		};
 
 		public static int NameToLayer(string layerName)

@@ -1,0 +1,182 @@
+using System.Collections;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The song game's jobs, each reached from the start through the game's own calls.
+public class SongGameTests : GameTest
+{
+	// The start path up to the title, where the game's data and managers live.
+	static void ReachTitle()
+	{
+		Player.Begin();
+		Assert.True(RunUntil(() => Application.loadedLevelName == "title" && BD_PlayerData.instance != null, 30f));
+		Host.Run(1f);
+		while (Player.Tap("btnPositive") || Player.Tap("btnNegative"))
+			Host.Run(1f);
+	}
+
+	static GameObject Active(string name)
+	{
+		return Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).FirstOrDefault(g => g.name == name && g.activeInHierarchy);
+	}
+
+	static string Text(string name)
+	{
+		return Active(name).GetComponent<UILabel>().text;
+	}
+
+	static void Load(string scene)
+	{
+		LoadSceneManager.LoadLevel(scene);
+		Assert.True(RunUntil(() => Application.loadedLevelName == scene, 10f));
+		Host.Run(1f);
+	}
+
+	// What a tap on a downloaded song does (BD_SongThumPanel.onSongSelected): the inform box, the video
+	// written to the cache, then the video scene.
+	static void PlaySong(int index, string mode)
+	{
+		BD_VideoManager videos = BD_VideoManager.instance;
+		videos.StartCoroutine(videos.prepareSelectedSong(BD_LevelManager.instance.songs[index]));
+		Host.Run(1f);
+		Assert.True(Player.Tap(mode), Player.Screen());
+		Assert.True(RunUntil(() => System.IO.File.Exists(videos.getVideoCacheFullPath(videos.song)), 10f));
+		Load("level_video_player");
+	}
+
+	[Fact]
+	public void VideoPlaysToTheEndAndTheResultAddsStars()
+	{
+		ReachTitle();
+		MediaPlayerCtrl.movieDuration = 8000;
+		int stars = BD_PlayerData.instance.star;
+		PlaySong(0, "btnPlayNWatch");
+
+		Assert.Equal(MediaPlayerCtrl.MEDIAPLAYER_STATE.PLAYING, Object.FindObjectOfType<MediaPlayerCtrl>().Call_GetStatus());
+		Assert.True(RunUntil(() => Active("panel song music finished box(Clone)") != null, 15f));
+		Host.Run(2f);
+		Assert.Equal("+100", Text("lblStarDeltaCnt"));
+		// 100 for the song, counted up by the box, and 100 for the first song's achievement.
+		Assert.Equal(stars + 200, (int)BD_PlayerData.instance.star);
+		Assert.Equal(stars + 200, EPlayerPrefs.GetInt("DF_STAR", 0));
+
+		Assert.True(Player.Tap("btnReplay"));
+		Assert.True(RunUntil(() => Application.loadedLevelName == "level_video_player" && Active("panel song music finished box(Clone)") == null, 10f));
+	}
+
+	[Fact]
+	public void SingAlongShowsTheLyricsAndRecords()
+	{
+		ReachTitle();
+		MediaPlayerCtrl.movieDuration = 60000;
+		PlaySong(0, "btnSingAlong");
+
+		Assert.True(Object.FindObjectOfType<Capture>().isRunning);
+		Assert.True(RunUntil(() => Text("lblLyrics").Contains("[FFFF00]Good[-]"), 10f));
+		Assert.Equal("[FFFF00]Good morning sun[-]", (RunUntil(() => Text("lblLyrics").EndsWith("sun[-]"), 5f) ? Text("lblLyrics") : null));
+	}
+
+	[Fact]
+	public void StageCardOpensTheRoomWhereStarsFeedTheCharacter()
+	{
+		ReachTitle();
+		BD_PlayerData.instance.addStar(40 - BD_PlayerData.instance.star);
+		Assert.True(Player.Tap("openInventory"));
+		Assert.True(RunUntil(() => Application.loadedLevelName == "level_stage_progress", 10f));
+		Host.Run(2f);
+		Assert.Equal("music_img_allabex_s02_on", Active("level 1").GetComponent<UISprite>().spriteName);
+		Assert.True(Player.Tap("card 1"));
+		Assert.True(RunUntil(() => Application.loadedLevelName == "level_room", 10f));
+		Host.Run(1f);
+		Assert.Equal("40", Text("lblStar"));
+		Assert.Equal("0/30", Text("lblProgress"));
+
+		// Ten stars a tap; the thirtieth reaches level 2, the character mutates and the feeding stops.
+		Player.Tap("btnStarCoin");
+		Host.Run(3f);
+		Assert.Equal(30, (int)BD_PlayerData.instance.star);
+		Assert.Equal("10/30", Text("lblProgress"));
+		Player.Tap("btnStarCoin");
+		Host.Run(3f);
+		Player.Tap("btnStarCoin");
+		Host.Run(3f);
+		Assert.Equal(30, EPlayerPrefs.GetInt("DF_FEED_STARS", 0));
+		Assert.Equal("2", Text("lblLevel"));
+		Assert.Equal("10", Text("lblStar"));
+		Assert.NotNull(Active("character level 2"));
+
+		Player.Tap("btnBack");
+		Assert.True(RunUntil(() => Application.loadedLevelName == "level_stage_progress", 10f));
+	}
+
+	[Fact]
+	public void DressUpIsSavedAndPhotoTakesStickers()
+	{
+		ReachTitle();
+		BD_GameModeManager.instance.game_mode = BD_GameModeManager.GAME_MODE.room;
+		Load("level_room");
+		Host.Run(2f);
+		Player.Tap("btnInventory");
+		Player.Tap("tab hat");
+		UIToggle hat = Object.FindObjectsOfType<BD_InventoryDBThumb>().First(c => c.thumb.spriteName == "BD_PROP_01_HAT_RABBIT").toggle;
+		UICamera.Notify(hat.gameObject, "OnClick", null);
+		Assert.Contains("BD_PROP_01_HAT_RABBIT", PlayerPrefs.GetString("DF_CharacterPropManager"));
+		Load("level_room");
+		Host.Run(2f);
+		Assert.Equal(BD_CharacterPropsManager.PROPS.BD_PROP_01_HAT_RABBIT, BD_CharacterPropsManager.instance.inventoryInfo[0].hat);
+
+		Assert.True(Player.Tap("btnShutter"));
+		Assert.True(RunUntil(() => Active("panel edit picture(Clone)") != null, 5f));
+		Host.Run(1f);
+		Assert.True(System.IO.File.Exists(System.IO.Path.Combine(Application.persistentDataPath, "app_screenshot.png")));
+		Assert.True(Player.Tap("sticker cell(Clone)"));
+		Assert.Equal("sticker_heart_1", Active("sticker(Clone)").GetComponent<UISprite>().spriteName);
+		Player.Tap("btnPositive");
+		Assert.True(RunUntil(() => Active("panel edit picture(Clone)") == null, 5f));
+	}
+
+	// The gate answers only to a hold through its three bars; letting go early closes it.
+	[Fact]
+	public void ParentalGateOpensItsTargetOnlyAfterTheHold()
+	{
+		ReachTitle();
+		Load("level_room");
+		GameObject button = Active("btnContactCS");
+		UICamera.Notify(button, "OnPress", true);
+		Host.Run(1.5f);
+		UICamera.Notify(button, "OnPress", false);
+		Host.Run(1f);
+		Assert.Null(Active("panel parental gate(Clone)"));
+		Assert.DoesNotContain(TextManager.GetText("CONFIRM_CONTACT_CS_TITLE"), Player.Screen());
+
+		UICamera.Notify(button, "OnPress", true);
+		Host.Run(4f);
+		UICamera.Notify(button, "OnPress", false);
+		Assert.Contains(TextManager.GetText("CONFIRM_CONTACT_CS_TITLE"), Player.Screen());
+		Assert.Null(Active("panel parental gate(Clone)"));
+	}
+
+	// The room's mini-game button: pick a character and a level, play whack-a-mole to the time-up result.
+	[Fact]
+	public void MiniGameRunsFromCharacterSelectToTheResult()
+	{
+		ReachTitle();
+		Load("level_room");
+		Assert.True(Player.Tap("btnMiniGame"));
+		Assert.True(RunUntil(() => Application.loadedLevelName == "level_character_select", 10f));
+		Host.Run(1f);
+		Assert.Equal(2, Object.FindObjectsOfType<BD_CharacterPlatform>().Length);
+		Assert.True(Player.Tap("btnPlay"));
+		Host.Run(1f);
+		Assert.True(Player.Tap("btnhard"));
+		Assert.True(RunUntil(() => Application.loadedLevelName == "level_whack_a_mole", 10f));
+		Assert.Equal(BD_LevelManager.DIFFICULITY.hard, BD_LevelManager.instance.difficulty);
+
+		Assert.True(RunUntil(() => Active("panel game result(Clone)") != null, 40f));
+		Assert.True(BDGameController.instance.spawnedEnemiesCnt > 0);
+		Assert.Equal(BD_GameResultManager.GAME_RESULT.clear, BD_GameResultManager.instance.gameResult);
+		Assert.Equal(1, BD_GameResultManager.instance.clear_rank);
+		Assert.Equal("00:00.00", Text("lblTime"));
+	}
+}
