@@ -1231,6 +1231,7 @@ public class BRANELORServerUtil : MonoBehaviour {
 			{
 				www.err += "(" + www.www.error.ToString() + ")";
 				www.setRetryCntIncrease();
+				www.www = new WWW(www.www.url);
 				yield return StartCoroutine(coRequestWWW(www, 2));
 			}
 			else

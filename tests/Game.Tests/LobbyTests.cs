@@ -30,4 +30,61 @@ public class LobbyTests : GameTest
 		Host.Run(2f);
 		Assert.Contains("\"1,200\"", Player.Screen());
 	}
+
+	[Fact]
+	public void AGuestSkipsTheSignInAndStillGetsTheLobby()
+	{
+		PlayerPrefs.SetInt("DF_GUEST_LOGIN", 1);
+		EnterHome();
+		Assert.True(RunUntil(() => Shows("[panel text notice"), 20f), Player.Screen());
+		Assert.Null(KakaoManager.instance.localuser);
+		Assert.False(com.dorrorix.KakaoManager.signedIn);
+	}
+}
+
+// The server request layer's rules (BRANELORServerUtil.coRequestWWW): error codes, retries.
+public class LobbyServerErrorTests : GameTest
+{
+	// A request to a server of its own on the game's port, answering every path with this text
+	// (null: no server while the request starts; it comes up a second later).
+	MCSWWW Request(string answer)
+	{
+		Player.Begin();
+		Assert.True(RunUntil(() => Application.loadedLevelName == "title", 30f));
+		string www = System.IO.Path.Combine(dataFolder, "www");
+		System.IO.Directory.CreateDirectory(www);
+		System.IO.File.WriteAllText(System.IO.Path.Combine(www, "api.json"), answer ?? "{}");
+		StopServer();
+		MCSWWW r = new MCSWWW("http://localhost:" + Player.Port + "/api");
+		BRANELORServerUtil.instance.StartCoroutine(BRANELORServerUtil.instance.coRequestWWW(r));
+		if (answer == null)
+			Host.Run(1f);
+		using (new GameServer.Server(www, Player.Port))
+			RunUntil(() => r.wwwStatus != MCSWWW.WWW_STATUS.requesting || Player.Screen().Contains("[panel message box"), 20f);
+		StartServer();
+		return r;
+	}
+
+	[Theory]
+	[InlineData("402", "Your session has expired. The game will restart.", true)]
+	[InlineData("204", "The server is under maintenance. Please try again later.", true)]
+	[InlineData("311", "You cannot send more invitations now.", false)]
+	[InlineData("999", "A problem occurred while talking to the server. Please try again later.", false)]
+	public void ErrorCodesAlertAndFatalOnesRestartAtTheSplash(string code, string body, bool fatal)
+	{
+		MCSWWW r = Request("{\"err_code\":\"" + code + "\"}");
+		Assert.Contains(body, Player.Screen());
+		Player.Tap("btnPositive");
+		Host.Run(3f);
+		Assert.Equal(MCSWWW.WWW_STATUS.error, r.wwwStatus);
+		Assert.Equal(fatal ? "splash" : "title", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void ARetryAsksTheServerAgain()
+	{
+		MCSWWW r = Request(null);
+		Assert.Equal(MCSWWW.WWW_STATUS.ok, r.wwwStatus);
+		Assert.DoesNotContain("No connection", Player.Screen());
+	}
 }
