@@ -9,6 +9,30 @@ public static partial class SceneTable
 	{
 		Host.Prefabs["UI/panel daily stamp"] = () => MessageBox("panel daily stamp", null, "Daily stamp", "", "OK", null);
 		Host.Prefabs["UI/panel text notice"] = () => MessageBox("panel text notice", null, "", "", "", "Close", typeof(UIMCSTextNoticeMessageBox));
+		Host.Prefabs["UI/panel gacha commander"] = () => MessageBox("panel gacha commander", null, "New commander", "", "", "Close");
+		Host.Prefabs["UI/Panel z Comm Operator"] = OperatorDialog;
+	}
+
+	// The operator's coaching box: a face per expression and the dialogs, each with its next button.
+	static GameObject OperatorDialog()
+	{
+		GameObject go = MessageBox("Panel z Comm Operator", null, "", "", "", null, typeof(UIMCSMessageBox), typeof(UIMCS_OpertorDialog));
+		UIMCS_OpertorDialog d = go.GetComponent<UIMCS_OpertorDialog>();
+		d.faces = new GameObject[] { Sprite("face_bad", go.transform, "operator_bad").gameObject, Sprite("face_good", go.transform, "operator_good").gameObject,
+			Sprite("face_happy", go.transform, "operator_happy").gameObject, Sprite("face_info", go.transform, "operator_info").gameObject };
+		d.dialogs = new OS_OperatorUserInteractionDialog[2];
+		for (int i = 0; i < d.dialogs.Length; i++)
+		{
+			d.dialogs[i] = Host.Make("dialog" + i, go.transform, typeof(OS_OperatorUserInteractionDialog)).GetComponent<OS_OperatorUserInteractionDialog>();
+			Button("btnOperatorNext", d.dialogs[i].transform, d.dialogs[i].gameObject, "onClickBtn", "Next");
+		}
+		// In the lobby the arrow points at nothing (a battle's coach sets its target); a reference that
+		// is gone reads as none, as an empty inspector slot does.
+		Transform none = Host.Make("none").transform;
+		Object.DestroyImmediate(none.gameObject);
+		foreach (OS_OperatorUserInteractionDialog dialog in d.dialogs)
+			dialog.arrowTarget = none;
+		return go;
 	}
 
 	static partial void AddLobby(BRANELORHomeController home, Transform anchor)

@@ -1,5 +1,6 @@
 // Stand-in for the game's servers: one HttpListener on 127.0.0.1 that answers each request with a file of www/
-// (the URL path, or the path plus .json for API calls; the query is ignored; GET and POST alike; 404 when no file).
+// (the URL path, or the path plus .json for API calls; a call naming its action and sub_action in the query
+// answers from path/action/sub_action.json, else the query is ignored; GET and POST alike; 404 when no file).
 // A folder is answered as a zip of its files: that is an asset bundle in the engine stand-in.
 using System;
 using System.IO;
@@ -71,13 +72,23 @@ namespace GameServer
 			return null;
 		}
 
+		// A call that names its action (and sub_action) in the query answers with path/action/sub_action.json.
+		string FileForAction(HttpListenerRequest request)
+		{
+			string action = request.QueryString["action"];
+			if (action == null)
+				return null;
+			string sub = request.QueryString["sub_action"];
+			return FileFor(request.Url.AbsolutePath.TrimEnd('/') + "/" + action + (sub == null ? "" : "/" + sub) + ".json");
+		}
+
 		void Answer(HttpListenerContext ctx)
 		{
 			try
 			{
 				using (Stream body = ctx.Request.InputStream)
 					body.CopyTo(Stream.Null);
-				string file = FileFor(ctx.Request.Url.AbsolutePath);
+				string file = FileForAction(ctx.Request) ?? FileFor(ctx.Request.Url.AbsolutePath);
 				if (file == null)
 				{
 					ctx.Response.StatusCode = 404;

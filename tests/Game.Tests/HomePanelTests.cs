@@ -28,7 +28,7 @@ public class HomePanelTests : GameTest
 	// The box's own button (other popups of the home may be open beside it).
 	static Transform Box(string name)
 	{
-		return Object.FindObjectsOfType<Transform>().FirstOrDefault(t => t.parent == null && t.name.StartsWith(name) && t.gameObject.activeInHierarchy);
+		return Object.FindObjectsOfType<Transform>().FirstOrDefault(t => t.name.StartsWith(name) && t.GetComponent<UIMCSMessageBox>() != null && t.gameObject.activeInHierarchy);
 	}
 
 	static void TapIn(string box, string button)

@@ -36,7 +36,8 @@ public class LobbyTests : GameTest
 	{
 		PlayerPrefs.SetInt("DF_GUEST_LOGIN", 1);
 		EnterHome();
-		Assert.True(RunUntil(() => Shows("[panel text notice"), 20f), Player.Screen());
+		// The lobby is synced without the login, so there is no commander: the operator asks for the first one.
+		Assert.True(RunUntil(() => Shows("HOME_COACH_PICK_FIRST_COMMANDER"), 20f), Player.Screen());
 		Assert.Null(KakaoManager.instance.localuser);
 		Assert.False(com.dorrorix.KakaoManager.signedIn);
 	}

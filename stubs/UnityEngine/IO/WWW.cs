@@ -202,6 +202,9 @@ namespace UnityEngine
 				result = ReadLocal(address, path);
 				return;
 			}
+			// The server stand-in on this machine speaks plain HTTP: a secure request to it goes as http.
+			if (address.StartsWith("https://localhost:") || address.StartsWith("https://127.0.0.1:"))
+				address = "http" + address.Substring(5);
 			using (HttpResponseMessage response = form == null
 				? await client.GetAsync(address, token)
 				: await client.PostAsync(address, form.CreateContent(), token))
