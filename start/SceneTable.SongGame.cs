@@ -13,6 +13,7 @@ public static partial class SceneTable
 		Host.Scenes["level_room"] = Room;
 		Host.Scenes["level_character_select"] = CharacterSelect;
 		Host.Scenes["level_whack_a_mole"] = WhackAMole;
+		RegisterCloud();
 
 		Host.Prefabs["UI/panel inform virtue message box"] = InformVirtueBox;
 		Host.Prefabs["UI/panel inform music virtue message box"] = () => MessageBox("panel inform music virtue message box", null, "", "", "Play", "Cancel");

@@ -76,7 +76,7 @@ namespace PriveNia {
 							}
 						}
 
-						AllabexCloudUtil.alert("ALLABEX_CLOUD_SCORE_SUBMIT_SUCCEEDED"); //Score uploaded successfully.
+						AllabexCloudUtil.alert(TextManager.GetText("ALLABEX_CLOUD_SCORE_SUBMIT_SUCCEEDED")); //Score uploaded successfully.
 					},delegate(string err_id,string err_desc) {
 					},false);
 				}

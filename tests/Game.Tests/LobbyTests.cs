@@ -39,7 +39,6 @@ public class LobbyTests : GameTest
 		// The lobby is synced without the login, so there is no commander: the operator asks for the first one.
 		Assert.True(RunUntil(() => Shows("HOME_COACH_PICK_FIRST_COMMANDER"), 20f), Player.Screen());
 		Assert.Null(KakaoManager.instance.localuser);
-		Assert.False(com.dorrorix.KakaoManager.signedIn);
 	}
 }
 

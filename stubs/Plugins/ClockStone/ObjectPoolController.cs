@@ -1,4 +1,5 @@
 // Stand-in for ClockStone's ObjectPoolController: copies of prefabs carrying PoolableObject are deactivated on Destroy and reused by Instantiate.
+// A reused copy gets Awake and Start again, as if new; a pooled copy leaves its parent (the game counts a container's children as live units).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -35,6 +36,8 @@ public static class ObjectPoolController
 				go.transform.rotation = rotation;
 			}
 			go.SetActive(true);
+			go.BroadcastMessage("Awake", SendMessageOptions.DontRequireReceiver);
+			go.BroadcastMessage("Start", SendMessageOptions.DontRequireReceiver);
 		}
 		go.GetComponent<PoolableObject>().isPooled = false;
 		go.BroadcastMessage("OnPoolableObjectActivated", SendMessageOptions.DontRequireReceiver);
@@ -61,6 +64,7 @@ public static class ObjectPoolController
 			return;
 		go.BroadcastMessage("OnPoolableObjectDeactivated", SendMessageOptions.DontRequireReceiver);
 		go.SetActive(false);
+		go.transform.parent = null;
 		poolable.isPooled = true;
 		Pool(poolable.prefab).Add(go);
 	}

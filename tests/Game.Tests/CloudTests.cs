@@ -1,0 +1,106 @@
+using System.Linq;
+using PriveNia;
+using UnityEngine;
+using Xunit;
+
+// The AllabexCloud client on the home: sign in, leaderboard, score submit, auto-login, log out,
+// the email confirmation and the password reset, against the server stand-in's answers under www/cloud.
+public class CloudTests : GameTest
+{
+	static void ReachHome()
+	{
+		Player.Begin();
+		Assert.True(RunUntil(() => Application.loadedLevelName == "title" && BD_PlayerData.instance != null, 30f));
+		Host.Run(1f);
+		while (Player.Tap("btnPositive") || Player.Tap("btnNegative"))
+			Host.Run(1f);
+		Player.Tap("onClickStart");
+		Assert.True(RunUntil(() => Application.loadedLevelName == "home", 10f));
+		Host.Run(2f);
+	}
+
+	static GameObject Active(string name)
+	{
+		return Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).FirstOrDefault(g => g.name == name && g.activeInHierarchy);
+	}
+
+	static void SignIn(string name, bool auto)
+	{
+		Assert.True(Player.Tap("btnCloudLogin"));
+		Active("inputName").GetComponent<UIInput>().value = name;
+		Active("inputPassword").GetComponent<UIInput>().value = "secret";
+		Active("tglAutoLogin").GetComponent<UIToggle>().value = auto;
+		Host.Run(0.1f);
+		Assert.True(Player.Tap("btnLogin"));
+		Host.Run(2f);
+	}
+
+	[Fact]
+	public void SignInShowsTheLeaderboardSendsTheScoreAndSignsInAgainByItself()
+	{
+		ReachHome();
+		// A score made while signed out waits, with a prompt, until the sign-in.
+		AllabexCloudLeaderboardManager.instance.StartCoroutine(AllabexCloudLeaderboardManager.instance.sendScore(0, 1500));
+		Host.Run(1f);
+		Assert.NotNull(Active("Panel Allabex Cloud Signup Prompt(Clone)"));
+		Player.Tap("btnPositive");
+
+		SignIn("test_user", true);
+		Assert.True(Active("lblName") != null, Player.Screen());
+		Assert.Equal("test_user", Active("lblName").GetComponent<UILabel>().text);
+		Assert.Null(Active("pnlLogin"));
+		Assert.Null(Active("Panel Allabex Cloud SignIn(Clone)"));
+		Assert.Equal(1500, AllabexCloudUser.Me.game_high_score);
+		Assert.Contains("Your score is on the leaderboard.", Player.Screen());
+		Player.Tap("btnPositive");
+
+		Assert.True(Player.Tap("btnCloudLeaderboard"));
+		Host.Run(3f);
+		System.Console.WriteLine("SCREEN " + Player.Screen());
+		AllabexCloudLeaderboardCell[] cells = Object.FindObjectsOfType<AllabexCloudLeaderboardCell>().Where(c => c.name.StartsWith("cell_")).OrderBy(c => c.name).ToArray();
+		Assert.Equal(new[] { "top_singer|5,000", "test_user|1,200", "friend_one|800" }, cells.Select(c => c.lblName.text + "|" + c.lblScore.text));
+		Assert.Equal("medal_1", cells[0].rankingBadge.spriteName);
+		Assert.True(cells[1].bgMine.gameObject.activeSelf);
+		Assert.Contains("High scores", Player.Screen());
+
+		// The next start signs in with the saved login; log out forgets it.
+		Player.Setup(dataFolder);
+		ReachHome();
+		Assert.Equal("test_user", Active("lblName").GetComponent<UILabel>().text);
+		Assert.True(Player.Tap("btnCloudLogout"));
+		Player.Tap("btnPositive");
+		Assert.NotNull(Active("btnCloudLogin"));
+		Assert.False(AllabexCloudSavedLoginInfo.shouldAudoLogin());
+		Assert.Equal("", AllabexCloudSavedLoginInfo.instance.savedPasswd.val);
+	}
+
+	// A user whose email is not confirmed stays signed out and may ask for the email again.
+	[Fact]
+	public void UnconfirmedEmailOffersToResendTheConfirmation()
+	{
+		ReachHome();
+		AllabexCloud.instance.base_application = "localhost:18480/cloud-unverified";
+		SignIn("new_user", false);
+		Assert.NotNull(Active("Panel Allabex Cloud signup resend email(Clone)"));
+		Assert.False(AllabexCloudUser.instance.isAuthenticated());
+		Player.Tap("btnPositive");
+		Host.Run(2f);
+		Assert.NotNull(Active("Panel Allabex Cloud signup complete(Clone)"));
+		Assert.NotNull(Active("btnCloudLogin"));
+	}
+
+	[Fact]
+	public void ForgottenPasswordSendsTheResetEmail()
+	{
+		ReachHome();
+		Assert.True(Player.Tap("btnCloudLogin"));
+		Assert.True(Player.Tap("btnFindPassword"));
+		Active("inputFindName").GetComponent<UIInput>().value = "test_user";
+		Host.Run(0.1f);
+		Assert.True(Player.Tap("btnFind"));
+		Assert.Contains(TextManager.GetText("ALLABEX_CLOUD_CONFIRM_FIND_PASSWORD_EMAIL"), Player.Screen());
+		Player.Tap("btnPositive");
+		Host.Run(2f);
+		Assert.Contains(TextManager.GetText("ALLABEX_CLOUD_REGISTRATION_COMPLETE_CHECK_EMAIL_TO_FIND_PASSWORD"), Player.Screen());
+	}
+}
