@@ -26,12 +26,9 @@ public static partial class SceneTable
 			d.dialogs[i] = Host.Make("dialog" + i, go.transform, typeof(OS_OperatorUserInteractionDialog)).GetComponent<OS_OperatorUserInteractionDialog>();
 			Button("btnOperatorNext", d.dialogs[i].transform, d.dialogs[i].gameObject, "onClickBtn", "Next");
 		}
-		// In the lobby the arrow points at nothing (a battle's coach sets its target); a reference that
-		// is gone reads as none, as an empty inspector slot does.
-		Transform none = Host.Make("none").transform;
-		Object.DestroyImmediate(none.gameObject);
+		// In the lobby the arrow points at nothing (a battle's coach sets its target).
 		foreach (OS_OperatorUserInteractionDialog dialog in d.dialogs)
-			dialog.arrowTarget = none;
+			Host.LeaveUnset(dialog, "arrowTarget");
 		return go;
 	}
 
@@ -66,5 +63,15 @@ public static partial class SceneTable
 		HeartArrivedBoxControl heart = Host.Make("btnHeart", home.pnlContents.transform, typeof(HeartArrivedBoxControl)).GetComponent<HeartArrivedBoxControl>();
 		heart.badge = Sprite("badge", heart.transform, "badge_heart").gameObject;
 		heart.lblCount = Label("lblCount", heart.badge.transform, "");
+
+		AddLobbySocial(home, lb, anchor);
+		AddLobbyShops(home, lb, anchor);
+		AddLobbyAccount(home, lb, anchor);
 	}
+
+	// The lobby's panels by job, each in its own file: rankings, inbox, notices and friends; stages,
+	// upgrades and shops; school, promotion, settings and services.
+	static partial void AddLobbySocial(BRANELORHomeController home, KakaoLBManager lb, Transform anchor);
+	static partial void AddLobbyShops(BRANELORHomeController home, KakaoLBManager lb, Transform anchor);
+	static partial void AddLobbyAccount(BRANELORHomeController home, KakaoLBManager lb, Transform anchor);
 }

@@ -119,7 +119,7 @@ namespace UnityEngine
 			if (!isComponent && t != typeof(GameObject))
 				return null;
 			// A field the inspector hides is set by code, never wired.
-			if (f.GetCustomAttribute<HideInInspector>() != null)
+			if (f.GetCustomAttribute<HideInInspector>() != null || Host.leftUnset.Contains((c, f.Name)))
 				return null;
 			GameObject child = new GameObject(f.Name);
 			child.transform.parentTransform = c.transform;
