@@ -779,6 +779,7 @@ LoadSceneManager.LoadLevel ("level_game",OS_TeamManager.instance.shouldStartVsMo
 	
 
 public void onRequireStartNewGame(){
+	onNeedStartGame();
 }
 
 public void doTicketAnimation(){

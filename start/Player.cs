@@ -29,7 +29,7 @@ public static class Player
 		Host.Run(1f);
 	}
 
-	// Runs one command: show, tap NAME, wait SECONDS, quit. False when the player should stop.
+	// Runs one command: show, tap NAME, type NAME TEXT, wait SECONDS, quit. False when the player should stop.
 	public static bool Execute(string command)
 	{
 		if (command.Length == 0)
@@ -47,6 +47,12 @@ public static class Player
 			Host.Run(0.5f);
 			Console.WriteLine(Screen());
 			return true;
+		case "type":
+			string[] field = arg.Split(new char[] { ' ' }, 2);
+			if (!Type(field[0], field.Length > 1 ? field[1] : ""))
+				Console.WriteLine("no input field: " + field[0]);
+			Console.WriteLine(Screen());
+			return true;
 		case "wait":
 			Host.Run(float.Parse(arg, CultureInfo.InvariantCulture));
 			Console.WriteLine(Screen());
@@ -54,7 +60,7 @@ public static class Player
 		case "quit":
 			return false;
 		default:
-			Console.WriteLine("commands: show, tap NAME, wait SECONDS, quit");
+			Console.WriteLine("commands: show, tap NAME, type NAME TEXT, wait SECONDS, quit");
 			return true;
 		}
 	}
@@ -85,6 +91,16 @@ public static class Player
 				break;
 			}
 		return handled;
+	}
+
+	// Text typed into the active input field so named, as the device keyboard enters it.
+	public static bool Type(string name, string text)
+	{
+		UIInput input = UnityEngine.Object.FindObjectsOfType<UIInput>().FirstOrDefault(i => i.name == name);
+		if (input == null)
+			return false;
+		input.value = text;
+		return true;
 	}
 
 	static bool HasMethod(MonoBehaviour b, string name)

@@ -183,6 +183,8 @@ public static partial class SceneTable
 		f.forceSide = side;
 		f.unitType = type;
 		f.enemyUnitType = enemyType;
+		if (enemyType == OS_LifeMover.ENEMY_UNIT_TYPE.enemy_small_tank || type == OS_LifeMover.UNIT_TYPE.bulldog)
+			f.damagable_type = OS_LifeMover.DAMAGABLE_TYPE.ground_mechanic;
 		f.steeringInfo = new SteeringInfo { max_speed = 1.5f, mass = 1f, maxSteeringForce = 4f };
 		f.seekInfo = new SeekInfo { slowRadius = 1f };
 		f.sightDistance = 5f;

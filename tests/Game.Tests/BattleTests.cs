@@ -1,43 +1,91 @@
 using UnityEngine;
 using Xunit;
 
-// The OS battle game, entered as the lobby enters it: signed in, the built-in level applied, the
-// stage picked, then KKHomeManager starts the game through the server and loads the battle.
+// The OS battle game, entered as the lobby enters it: home signs in and applies the level, the
+// stage select picks a stage and starts the game through the server, and the battle loads.
 public class BattleTests : GameTest
 {
-	static void EnterLobby()
+	internal static void StartBattle(string levelId)
 	{
 		Player.Begin();
 		Assert.True(RunUntil(() => Application.loadedLevelName == "title", 30f));
-		Object.Instantiate(Resources.Load("OS managers"));
-		// A scene object in the game, so named as the plugin's answers address it.
-		Object.Instantiate(Resources.Load("KakaoManager")).name = "KakaoManager";
-		Host.Step();
-		KakaoManager.instance.login();
-		KakaoManager.instance.localUser();
-		Assert.True(RunUntil(() => KakaoManager.instance.localuser != null, 5f));
-		RemoteLevelLoadManager.instance.loadLevel();
-		Assert.True(RunUntil(() => RemoteLevelLoadManager.instance.isLevelSetup, 10f));
-	}
-
-	static void StartBattle(string levelId)
-	{
+		LoadSceneManager.LoadLevel("home");
+		Assert.True(RunUntil(() => RemoteLevelLoadManager.instance != null && RemoteLevelLoadManager.instance.isLevelSetup, 20f), Player.Screen());
 		OS_LevelResourceManager.instance.activeLevelInfo = OS_LevelResourceManager.instance.getLevelInfo(levelId);
-		KKHomeManager.instance.onNeedStartGame();
+		OS_TeamManager.instance.setStartModeStory();
+		KKHomeManager.instance.onGameStart();
 		Assert.True(RunUntil(() => Application.loadedLevelName == "level_game" && OS_ForcesController.instance != null && OS_ForcesController.instance.commander != null, 30f));
 	}
 
-	[Fact(Skip = "the battle runs but stalls: units keep hunting a killed, pooled enemy and the second group is never engaged")]
+	[Fact]
 	public void StageBattleLeftToAutoBattleIsClearedAndReported()
 	{
-		EnterLobby();
 		StartBattle("stage_1_1");
 		Assert.Equal("commander_01", OS_ForcesController.instance.commander.commander_id);
 		Assert.True(Player.Tap("btnAutoBattle"));
 
-		Assert.True(RunUntil(() => GameObject.Find("panel game result") != null, 120f), Player.Screen());
-		Assert.Contains("MISSION_RESULT_CLEARED", Player.Screen());
-		// end_game's answer is synced: the player's coins and exp.
+		Assert.True(RunUntil(() => Player.Screen().Contains("[panel game result"), 120f), Player.Screen());
+		Host.Run(3f);
+		Assert.Contains("\"Mission cleared\"", Player.Screen());
+		// end_game's answer is synced: the player's exp.
 		Assert.Equal(180f, OS_PlayerData.instance.playerLevel.exp);
+		// Score 40 (a marine and a tank) + 5% commander skill + 300 for a rank-3 clear.
+		Assert.Contains("\"342\"", Player.Screen());
+	}
+}
+
+// The rules a stage battle rests on: what a summon needs, and what a shot takes.
+public class BattleRulesTests : GameTest
+{
+	static string Marines()
+	{
+		return GameObject.Find("btnSpawn_marine").transform.Find("lblCnt").GetComponent<UILabel>().text;
+	}
+
+	[Fact]
+	public void ASummonNeedsCommandPointsAFreeSlotAndStock()
+	{
+		BattleTests.StartBattle("stage_1_1");
+		OS_Commander c = OS_ForcesController.instance.commander;
+		Player.Tap("btnSpawn_marine");
+		Host.Run(0.5f);
+		Assert.Equal("0[FFFF00]/10", Marines());
+
+		Host.Run(1f);
+		Player.Tap("btnSpawn_marine");
+		Host.Run(0.5f);
+		Assert.Equal("1[FFFF00]/10", Marines());
+		Assert.True(c.cp < 10f, "cp " + c.cp);
+
+		c.unitCountMax = 1;
+		Host.Run(2f);
+		Player.Tap("btnSpawn_marine");
+		Host.Run(0.5f);
+		Assert.Equal("1[FFFF00]/10", Marines());
+
+		c.unitCountMax = 8;
+		OS_PlayerData.instance.getUnit("marine").unit_count = 1;
+		Host.Run(2f);
+		Player.Tap("btnSpawn_marine");
+		Host.Run(0.5f);
+		Assert.Equal("1[FFFF00]/1", Marines());
+	}
+
+	// A rifle shot (4 at attack level 0) does half to a machine; one aimed at another height passes.
+	[Theory]
+	[InlineData("enemy_marine", OS_LifeMover.HEIGHT_LEVEL.ground, 4f)]
+	[InlineData("enemy_small_tank", OS_LifeMover.HEIGHT_LEVEL.ground, 2f)]
+	[InlineData("enemy_marine", OS_LifeMover.HEIGHT_LEVEL.air, 0f)]
+	public void AShotTakesItsDamageByTargetType(string enemy, OS_LifeMover.HEIGHT_LEVEL aimedAt, float damage)
+	{
+		BattleTests.StartBattle("stage_1_1");
+		Vector3 far = new Vector3(30f, 0f, 0f);
+		OS_LifeMover target = ObjectPoolController.Instantiate(Resources.Load("Units/" + enemy) as GameObject, far, Quaternion.identity).GetComponent<OS_LifeMover>();
+		Host.Step();
+		float life = target.life;
+		OS_Bullet shot = ObjectPoolController.Instantiate(Resources.Load("Bullets/ally_rifle") as GameObject, far, Quaternion.identity).GetComponent<OS_Bullet>();
+		shot.targetHeightLevel = aimedAt;
+		Host.Frames(3);
+		Assert.Equal(life - damage, target.life);
 	}
 }

@@ -9,6 +9,10 @@ public class CloudTests : GameTest
 {
 	static void ReachHome()
 	{
+		// A new run of the program: the engine reset leaves the cloud's static events holding the old
+		// objects' handlers, which a new process would not have.
+		foreach (string e in new[] { "OnLogin", "OnLoginFailed" })
+			typeof(AllabexCloudEvent).GetField(e, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
 		Player.Begin();
 		Assert.True(RunUntil(() => Application.loadedLevelName == "title" && BD_PlayerData.instance != null, 30f));
 		Host.Run(1f);
@@ -22,6 +26,14 @@ public class CloudTests : GameTest
 	static GameObject Active(string name)
 	{
 		return Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).FirstOrDefault(g => g.name == name && g.activeInHierarchy);
+	}
+
+	// The button of that box (the home's other popups have buttons so named too).
+	static void TapIn(string box, string button)
+	{
+		Transform b = Active(box + "(Clone)").GetComponentsInChildren<Transform>().First(t => t.name == button);
+		UICamera.Notify(b.gameObject, "OnClick", null);
+		Host.Run(2f);
 	}
 
 	static void SignIn(string name, bool auto)
@@ -42,21 +54,18 @@ public class CloudTests : GameTest
 		// A score made while signed out waits, with a prompt, until the sign-in.
 		AllabexCloudLeaderboardManager.instance.StartCoroutine(AllabexCloudLeaderboardManager.instance.sendScore(0, 1500));
 		Host.Run(1f);
-		Assert.NotNull(Active("Panel Allabex Cloud Signup Prompt(Clone)"));
-		Player.Tap("btnPositive");
+		TapIn("Panel Allabex Cloud Signup Prompt", "btnPositive");
 
 		SignIn("test_user", true);
-		Assert.True(Active("lblName") != null, Player.Screen());
 		Assert.Equal("test_user", Active("lblName").GetComponent<UILabel>().text);
 		Assert.Null(Active("pnlLogin"));
 		Assert.Null(Active("Panel Allabex Cloud SignIn(Clone)"));
 		Assert.Equal(1500, AllabexCloudUser.Me.game_high_score);
 		Assert.Contains("Your score is on the leaderboard.", Player.Screen());
-		Player.Tap("btnPositive");
+		TapIn("Panel Allabex Cloud Messagebox", "btnPositive");
 
 		Assert.True(Player.Tap("btnCloudLeaderboard"));
 		Host.Run(3f);
-		System.Console.WriteLine("SCREEN " + Player.Screen());
 		AllabexCloudLeaderboardCell[] cells = Object.FindObjectsOfType<AllabexCloudLeaderboardCell>().Where(c => c.name.StartsWith("cell_")).OrderBy(c => c.name).ToArray();
 		Assert.Equal(new[] { "top_singer|5,000", "test_user|1,200", "friend_one|800" }, cells.Select(c => c.lblName.text + "|" + c.lblScore.text));
 		Assert.Equal("medal_1", cells[0].rankingBadge.spriteName);
@@ -68,7 +77,8 @@ public class CloudTests : GameTest
 		ReachHome();
 		Assert.Equal("test_user", Active("lblName").GetComponent<UILabel>().text);
 		Assert.True(Player.Tap("btnCloudLogout"));
-		Player.Tap("btnPositive");
+		Host.Run(1f);
+		TapIn("Panel Allabex Cloud confirm logout", "btnPositive");
 		Assert.NotNull(Active("btnCloudLogin"));
 		Assert.False(AllabexCloudSavedLoginInfo.shouldAudoLogin());
 		Assert.Equal("", AllabexCloudSavedLoginInfo.instance.savedPasswd.val);
@@ -81,10 +91,8 @@ public class CloudTests : GameTest
 		ReachHome();
 		AllabexCloud.instance.base_application = "localhost:18480/cloud-unverified";
 		SignIn("new_user", false);
-		Assert.NotNull(Active("Panel Allabex Cloud signup resend email(Clone)"));
 		Assert.False(AllabexCloudUser.instance.isAuthenticated());
-		Player.Tap("btnPositive");
-		Host.Run(2f);
+		TapIn("Panel Allabex Cloud signup resend email", "btnPositive");
 		Assert.NotNull(Active("Panel Allabex Cloud signup complete(Clone)"));
 		Assert.NotNull(Active("btnCloudLogin"));
 	}
@@ -99,8 +107,7 @@ public class CloudTests : GameTest
 		Host.Run(0.1f);
 		Assert.True(Player.Tap("btnFind"));
 		Assert.Contains(TextManager.GetText("ALLABEX_CLOUD_CONFIRM_FIND_PASSWORD_EMAIL"), Player.Screen());
-		Player.Tap("btnPositive");
-		Host.Run(2f);
+		TapIn("Panel Allabex Cloud Messagebox", "btnPositive");
 		Assert.Contains(TextManager.GetText("ALLABEX_CLOUD_REGISTRATION_COMPLETE_CHECK_EMAIL_TO_FIND_PASSWORD"), Player.Screen());
 	}
 }

@@ -36,6 +36,19 @@ namespace UnityEngine
 
 		internal static void Reset()
 		{
+			// As Unity does on quit, the scene's scripts get OnDisable and OnDestroy (so static events
+			// let go of them) before the objects go.
+			foreach (GameObject go in objects.ToArray())
+				if (!go.destroyed && go.transform.parentTransform == null)
+				{
+					try
+					{
+						DestroyNow(go);
+					}
+					catch (Exception)
+					{
+					}
+				}
 			foreach (GameObject go in objects)
 			{
 				go.destroyed = true;

@@ -1,0 +1,123 @@
+// The host's table, the lobby's social panels: the home ranking board, the level, PvP, run and survival
+// ranking popups, the inbox and the VS battle log, each list a paged scroll panel of grids of cells.
+using System;
+using UnityEngine;
+
+public static partial class SceneTable
+{
+	static partial void AddLobbySocial(BRANELORHomeController home, KakaoLBManager lb, Transform anchor)
+	{
+		Host.Make("BRANELORLeaderboard", typeof(BRANELORLeaderboard));
+
+		// A list's page (grid) and row (cell) per kind of list.
+		RegisterList("ranking", typeof(UIMCSGridRanking), typeof(Cell_BattleRanking));
+		RegisterList("ranking pvp", typeof(UIMCSGridRankingPvp), typeof(Cell_BattleRankingPvp));
+		RegisterList("ranking run", typeof(UIMCSGridRankingRun), typeof(Cell_BattleRankingRun));
+		RegisterList("ranking survival", typeof(UIMCSGridRankingSurvival), typeof(Cell_BattleRankingSurvival));
+		RegisterList("inbox", typeof(UIMCSGridInbox), typeof(Cell_Inbox), cell =>
+		{
+			Cell_Inbox c = cell.GetComponent<Cell_Inbox>();
+			c.btnMsgOk = Button("btnMsgOk", cell.transform, cell, "onClickAcceptMail", "OK");
+			c.lblBtnMsgOk = c.btnMsgOk.GetComponentInChildren<UILabel>();
+			c.btnPrAccept = Button("btnPrAccept", cell.transform, cell, "onClickAcceptMail", "Accept");
+		});
+		RegisterList("vs battle log", typeof(UIMCSGridVSBattleLog), typeof(Cell_VSBattleLog), cell =>
+		{
+			Cell_VSBattleLog c = cell.GetComponent<Cell_VSBattleLog>();
+			GameObject reward = Button("btnReward", cell.transform, cell, "onClickReward", "").gameObject;
+			c.rewardBtn = reward.AddComponent<UIMCS_CompletePriceBtn>();
+			c.rewardBtn.lblTitle = reward.GetComponentInChildren<UILabel>();
+			Button("btnRevenge", cell.transform, cell, "onClickRevenge", "Revenge");
+		});
+
+		Host.Prefabs["UI/panel ranking popup"] = () => RankingBox("panel ranking popup", typeof(RankingPopupPanelController), typeof(UIMCSScrollPanelRanking), "ranking");
+		Host.Prefabs["UI/panel 1v1 ranking"] = () => RankingBox("panel 1v1 ranking", typeof(BRANELORPvpRankingBattlePanelController), typeof(UIMCSScrollPanelRankingPvp), "ranking pvp");
+		Host.Prefabs["UI/panel run start"] = () => RankingBox("panel run start", typeof(BRANELORRunBattlePanelController), typeof(UIMCSScrollPanelRankingRun), "ranking run");
+		Host.Prefabs["UI/panel survival start"] = () => RankingBox("panel survival start", typeof(BRANELORSurvivalBattlePanelController), typeof(UIMCSScrollPanelRankingSurvival), "ranking survival");
+		Host.Prefabs["UI/panel inbox"] = InboxBox;
+		Host.Prefabs["UI/panel vs battle log popup"] = () => BattleLogBox("panel vs battle log popup");
+		Host.Prefabs["UI/panel ally popup"] = () => BattleLogBox("panel ally popup");
+
+		// The home board: the ranking panel's list.
+		RankingPanelController rc = lb.uiPanelRanking.GetComponent<RankingPanelController>();
+		rc.scrollPanel = ScrollList(lb.uiPanelRanking.transform, typeof(UIMCSScrollPanelRanking), "ranking").GetComponent<UIMCSScrollPanelRanking>();
+
+		Transform menu = Panel("pnlSocialMenu", home.pnlContents.transform).transform;
+		GameObject go = lb.gameObject;
+		Button("btnInboxOpen", menu, go, "onMenuStripMessage", "Inbox");
+		Button("btnVSBattleLog", menu, go, "onMenuStripVSBattleLog", "Battle log");
+		Button("btnPvpRanking", menu, go, "onClickPvpRanking", "1 vs 1");
+		Button("btnSurvival", menu, go, "openSurvival", "Survival");
+		Button("btnRun", menu, go, "onClickRunPanelOpen", "Run");
+	}
+
+	static void RegisterList(string kind, Type grid, Type cell, Action<GameObject> parts = null)
+	{
+		Host.Prefabs["lobby cell " + kind] = () =>
+		{
+			GameObject go = Host.Make("cell " + kind, typeof(BoxCollider), typeof(UIButtonMessage), cell);
+			if (parts != null)
+				parts(go);
+			return go;
+		};
+		Host.Prefabs["lobby grid " + kind] = () =>
+		{
+			GameObject go = Host.Make("grid " + kind, typeof(UIGrid), grid);
+			go.GetComponent<UIMCSGrid>().cellPrefab = Host.LoadPrefab("lobby cell " + kind);
+			return go;
+		};
+	}
+
+	// A paged list: the scroll panel carrying the list script, ten rows a page.
+	static GameObject ScrollList(Transform parent, Type scroll, string kind)
+	{
+		GameObject go = Host.Make("scrollPanel", parent, typeof(UIPanel), typeof(UIScrollView), scroll);
+		Component list = go.GetComponent(scroll);
+		Host.Set(list, "CELL_MAX_NUM_IN_GRID", 10);
+		Host.Set(list, "BRANELORReusableGridPrefab", Host.LoadPrefab("lobby grid " + kind));
+		Host.Set(list, "loadingPanel", Panel("loadingPanel", go.transform));
+		return go;
+	}
+
+	// A ranking popup: its list and the category tabs (all, friends, world), the first one on.
+	static GameObject RankingBox(string name, Type box, Type scroll, string kind)
+	{
+		GameObject root = MessageBox(name, null, "", "", "Start", "Close", box);
+		Host.Set(root.GetComponent(box), "scrollPanel", ScrollList(root.transform, scroll, kind).GetComponent(scroll));
+		foreach (UI_RankingCategoryTab.RANKING_CATEGORY cat in Enum.GetValues(typeof(UI_RankingCategoryTab.RANKING_CATEGORY)))
+		{
+			GameObject tab = Host.Make("tab_" + cat, root.transform, typeof(BoxCollider), typeof(UIToggle), typeof(UI_RankingCategoryTab));
+			tab.GetComponent<UI_RankingCategoryTab>().category = cat;
+			UIToggle toggle = tab.GetComponent<UIToggle>();
+			toggle.group = 7;
+			toggle.value = cat == UI_RankingCategoryTab.RANKING_CATEGORY.all;
+			toggle.onChange.Add(new EventDelegate(root.GetComponent(box) as MonoBehaviour, "onRankingCategorySelected"));
+			Label("Label", tab.transform, cat.ToString());
+		}
+		return root;
+	}
+
+	// The inbox: its list; the positive button accepts all mail.
+	static GameObject InboxBox()
+	{
+		GameObject root = MessageBox("panel inbox", null, "Inbox", "", "Accept all", "Close", typeof(MessagePanelController));
+		MessagePanelController box = root.GetComponent<MessagePanelController>();
+		box.scrollPanel = ScrollList(root.transform, typeof(UIMCSScrollPanelInbox), "inbox").GetComponent<UIMCSScrollPanelInbox>();
+		box.btnAcceptAll = box.btnPositive;
+		box.pnlNoRecord = Panel("pnlNoRecord", root.transform);
+		Label("lblNoRecord", box.pnlNoRecord.transform, "No mail");
+		return root;
+	}
+
+	// The VS battle log (and the ally list, the same panel): its list; the positive button takes every reward.
+	static GameObject BattleLogBox(string name)
+	{
+		GameObject root = MessageBox(name, null, "Battle log", "", "Accept all", "Close", typeof(VSBattleLogPopupPanelController));
+		VSBattleLogPopupPanelController box = root.GetComponent<VSBattleLogPopupPanelController>();
+		box.scrollPanel = ScrollList(root.transform, typeof(UIMCSScrollPanelVSBattleLog), "vs battle log").GetComponent<UIMCSScrollPanelVSBattleLog>();
+		box.btnPositive.GetComponent<UIButtonMessage>().functionName = "onClickAcceptAll";
+		box.pnlNoRankingInfo = Panel("pnlNoRankingInfo", root.transform);
+		Label("lblNoRecord", box.pnlNoRankingInfo.transform, "No battles yet");
+		return root;
+	}
+}
