@@ -51,6 +51,7 @@ public static class Player
 			string[] field = arg.Split(new char[] { ' ' }, 2);
 			if (!Type(field[0], field.Length > 1 ? field[1] : ""))
 				Console.WriteLine("no input field: " + field[0]);
+			Host.Run(0.5f);
 			Console.WriteLine(Screen());
 			return true;
 		case "wait":
