@@ -175,7 +175,7 @@ public class BRANELORSysUtil : MonoBehaviour
 
     public static void scheduleLocalNotification(int reqCode, string body, System.DateTime when, string noti_type)
     {
-      
+        LocalNotiUtil.scheduleLocalNotification(reqCode, string.Empty, body, when);
     }
 
 

@@ -1,12 +1,12 @@
 using UnityEngine;
 
 /// <summary>
-/// Native alarm bridge. Plain here: a cancelled alarm is only logged.
+/// Native alarm bridge: cancels the local notification scheduled under this request code.
 /// </summary>
 public class GameGovernor
 {
 	public static void cancelAlarm(int reqCode)
 	{
-		Debug.Log("cancelAlarm: " + reqCode);
+		LocalNotiUtil.cancelLocalNotification(reqCode);
 	}
 }

@@ -469,6 +469,7 @@ public class RemoteLevelLoadManager : MonoBehaviour {
         BRANELOR_ConfirmReviewManager.instance.setReviewInfo((_level["kReviewInfo"] as Hashtable)[BRANELORSysUtil.getOS()] as Hashtable);
 
         GameProgressManager.GetInstance().CaulySquareInfo = _level["kCaulySquareInfo"] as Hashtable;
+        EULAstatManager.eula = _level["eula"] as Hashtable;
 
 
         CrossShockManager.instance.syncData(_level["cross_shock"] as Hashtable);

@@ -169,7 +169,7 @@ public static partial class SceneTable
 		c.canFireWhileMoving = true;
 		c.canTakePickups = true;
 		go.GetComponent<OS_FSM_Commander>().mover = c;
-		Unset(go.GetComponent<OS_FSM_Commander>(), "huntingTargetLifeMover", "collectingTarget", "opponentContainer");
+		Host.LeaveUnset(go.GetComponent<OS_FSM_Commander>(), "huntingTargetLifeMover", "collectingTarget", "opponentContainer");
 		return go;
 	}
 
@@ -191,23 +191,9 @@ public static partial class SceneTable
 		f.rankIcons = new string[] { "rank_0", "rank_1", "rank_2", "rank_3", "rank_4", "rank_5", "rank_6", "rank_7" };
 		f.weapons = new OS_Weapon[] { Weapon(go.transform, ally ? "ally" : "enemy", damage, ally ? 0.5f : 1f, 3f) };
 		go.GetComponent<OS_FSM_Marine>().follower = f;
-		Unset(go.GetComponent<OS_FSM_Marine>(), "huntingTargetLifeMover");
+		Host.LeaveUnset(go.GetComponent<OS_FSM_Marine>(), "huntingTargetLifeMover");
 		return go;
 	}
-
-	// Fields the code sets at run time: a reference that is gone, which reads as none as an empty
-	// inspector slot does (left null, the host would wire an object of its own there).
-	static void Unset(Component c, params string[] fields)
-	{
-		foreach (string field in fields)
-		{
-			Type type = c.GetType().GetField(field).FieldType;
-			GameObject none = Host.Make("none", type == typeof(Transform) ? new Type[0] : new Type[] { type });
-			Host.Set(c, field, type == typeof(Transform) ? (object)none.transform : none.GetComponent(type));
-			UnityEngine.Object.DestroyImmediate(none);
-		}
-	}
-
 
 	static OS_Weapon Weapon(Transform parent, string side, string damage, float interval, float range)
 	{

@@ -66,7 +66,6 @@ public static partial class SceneTable
 		foreach (string field in new string[] { "profile_1p", "profile_2p" })
 		{
 			OS_PlayerProfilePanel p = Host.Make(field, go.transform, typeof(OS_PlayerProfilePanel)).GetComponent<OS_PlayerProfilePanel>();
-			Host.LeaveUnset(p, "photoLoader");
 			Host.Set(c, field, p);
 		}
 		ResultButtons(go, c);

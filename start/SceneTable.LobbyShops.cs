@@ -9,6 +9,91 @@ public static partial class SceneTable
 	{
 		Host.Prefabs["UI/panel battle area select"] = BattleAreaSelect;
 		Host.Prefabs["stage cell"] = StageCell;
+		Host.Prefabs["UI/player_prop_window_units"] = UnitsWindow;
+		Host.Prefabs["UI/player_prop_window_cell_units"] = UnitCell;
+
+		Button("btnUnits", home.pnlContents.transform, lb.gameObject, "onPlayerPropWindow_units", "Units");
+	}
+
+	// The unit upgrade window: the ally units listed on the left, the picked unit's unlock, first unit
+	// or upgrade rows on the right.
+	static GameObject UnitsWindow()
+	{
+		GameObject root = MessageBox("player_prop_window_units", null, "Units", "", null, "Close", typeof(UIMCSMessageBox), typeof(BRANELORUnitPopupWindowController));
+		BRANELORUnitPopupWindowController w = root.GetComponent<BRANELORUnitPopupWindowController>();
+		w.propType = GameProgressManager.PLAYER_PROP.units;
+		GameObject scroll = Host.Make("scroll", root.transform, typeof(UIPanel), typeof(UIScrollView));
+		w.grid = Host.Make("grid", scroll.transform, typeof(UIGrid)).GetComponent<UIGrid>();
+
+		OS_UI_UnitSelectedInfoPanel detail = Host.Make("detail", root.transform, typeof(OS_UI_UnitSelectedInfoPanel)).GetComponent<OS_UI_UnitSelectedInfoPanel>();
+		detail.lblUnitName = Label("lblUnitName", detail.transform, "");
+		detail.imgUnitThumb = Sprite("imgUnitThumb", detail.transform, "");
+		detail.pnlLocked = Host.Make("pnlLocked", detail.transform, typeof(BRANELORUnitUpgradeCellUnlock));
+		BRANELORUnitUpgradeCellUnlock unlock = detail.pnlLocked.GetComponent<BRANELORUnitUpgradeCellUnlock>();
+		unlock.fmtUnlockCondition = "Unlocks at ##";
+		unlock.btnUnlock = PriceButton("btnUnlock", detail.pnlLocked.transform, detail.pnlLocked, "OnClickUnlock");
+		detail.pnlAddNew = Host.Make("pnlAddNew", detail.transform, typeof(BRANELORUnitUpgradeCellAddNew));
+		BRANELORUnitUpgradeCellAddNew add = detail.pnlAddNew.GetComponent<BRANELORUnitUpgradeCellAddNew>();
+		add.db_title = "##UNIT_NAME##";
+		add.db_description = "Hire the first ##UNIT_NAME##";
+		add.db_subtitle = "";
+		add.btnBuy = PriceButton("btnBuy", add.transform, add.gameObject, "OnClickBuyUpgrade");
+		add.btnComplete = CompleteButton("btnComplete", add.transform, add.gameObject, "OnClickBuyComplete");
+		detail.pnlUpgrade = Host.Make("pnlUpgrade", detail.transform);
+		UpgradeRow("row_add_stock", detail.pnlUpgrade.transform, OS_PR_Unit.OS_PR_UNIT_CATEGORY.add_stock);
+		UpgradeRow("row_attack_power", detail.pnlUpgrade.transform, OS_PR_Unit.OS_PR_UNIT_CATEGORY.upgrade_attack_power);
+		return root;
+	}
+
+	static void UpgradeRow(string name, Transform parent, OS_PR_Unit.OS_PR_UNIT_CATEGORY category)
+	{
+		GameObject go = Host.Make(name, parent, typeof(BoxCollider), typeof(BRANELORUnitUpgradeCell));
+		BRANELORUnitUpgradeCell row = go.GetComponent<BRANELORUnitUpgradeCell>();
+		row.category = category;
+		Label("lblCategory", go.transform, category.ToString());
+		row.lblTargetLevel = Label("lblTargetLevel", go.transform, "");
+		row.pnlNonMaxOnly = Host.Make("pnlNonMaxOnly", go.transform);
+		row.pnlMaxOnly = Label("pnlMaxOnly", go.transform, "MAX").gameObject;
+		row.btnBuy = PriceButton("btnBuy_" + category, row.pnlNonMaxOnly.transform, go, "OnClickBuyUpgrade");
+		row.btnComplete = CompleteButton("btnComplete_" + category, row.pnlNonMaxOnly.transform, go, "OnClickBuyComplete");
+		Host.LeaveUnset(row, "detail");
+	}
+
+	// A buy button with its price, currency icons (coins, bills) and the time the upgrade takes.
+	static UIMCS_TimedUpgradePriceBtn PriceButton(string name, Transform parent, GameObject target, string function)
+	{
+		UIButton b = Button(name, parent, target, function, "");
+		UIMCS_TimedUpgradePriceBtn p = b.gameObject.AddComponent<UIMCS_TimedUpgradePriceBtn>();
+		p.lblTitle = b.transform.Find("Label").GetComponent<UILabel>();
+		p.lblPrice = Label("lblPrice", b.transform, "");
+		p.lblTime = Label("lblTime", b.transform, "");
+		p.priceTypeIcons = new UISprite[] { Sprite("coins", b.transform, "icon_coin"), Sprite("bills", b.transform, "icon_bill") };
+		return p;
+	}
+
+	static UIMCS_CompletePriceBtn CompleteButton(string name, Transform parent, GameObject target, string function)
+	{
+		UIButton b = Button(name, parent, target, function, "");
+		UIMCS_CompletePriceBtn p = b.gameObject.AddComponent<UIMCS_CompletePriceBtn>();
+		p.lblTitle = b.transform.Find("Label").GetComponent<UILabel>();
+		p.lblPrice = Label("lblPrice", b.transform, "");
+		p.priceTypeIcons = new UISprite[] { Sprite("coins", b.transform, "icon_coin"), Sprite("bills", b.transform, "icon_bill") };
+		return p;
+	}
+
+	// A unit of the list: a tap selects it.
+	static GameObject UnitCell()
+	{
+		GameObject go = Host.Make("unit cell", typeof(BoxCollider), typeof(UIButtonMessage), typeof(BRANELORUnitPropWindowCell));
+		go.GetComponent<UIButtonMessage>().functionName = "OnCellSelected";
+		Host.LeaveUnset(go.GetComponent<UIButtonMessage>(), "target");
+		BRANELORUnitPropWindowCell c = go.GetComponent<BRANELORUnitPropWindowCell>();
+		c.uiSelected = Sprite("uiSelected", go.transform, "cell_selected").gameObject.AddComponent<UIMCS_TogglablePanel>();
+		c.propName = Label("propName", go.transform, "");
+		c.lblunitCnt = Label("lblunitCnt", go.transform, "");
+		c.lblAttackPower = Label("lblAttackPower", go.transform, "");
+		c.uiLocked = Sprite("uiLocked", go.transform, "unit_locked").gameObject;
+		return go;
 	}
 
 	// The stage select (area tabs, stage grid, the picked stage's detail, start) beside the item shop

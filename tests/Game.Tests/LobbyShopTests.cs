@@ -43,7 +43,7 @@ public class LobbyShopTests : GameTest
 		Player.Tap("equip_strong_body");
 		Assert.True(RunUntil(() => Equipped(EquipTag.ITEM_TAG.strong_body), 5f));
 		// The first equip tells how boosts work, once.
-		Assert.True(RunUntil(() => Shows("EQUIP_INFO_NOTICE_BODY"), 5f), Player.Screen());
+		Assert.True(RunUntil(() => Shows("Equipped items are used up"), 5f), Player.Screen());
 		Player.Tap("btnPositive");
 		Player.Tap("btnStart");
 		Assert.True(RunUntil(() => Application.loadedLevelName == "level_game", 20f), Player.Screen());
@@ -67,7 +67,7 @@ public class LobbyShopTests : GameTest
 			Host.Run(1f);
 		}
 		Player.Tap("equip_lucky_godness");
-		Assert.True(RunUntil(() => Shows("CANT_EQUIP_ITEM_LUCKY_GODNESS"), 5f), Player.Screen());
+		Assert.True(RunUntil(() => Shows("Lucky Goddess cannot be equipped"), 5f), Player.Screen());
 		Assert.False(Equipped(EquipTag.ITEM_TAG.lucky_godness));
 	}
 }

@@ -1,0 +1,105 @@
+using UnityEngine;
+using Xunit;
+
+// The OS lobby's account and service jobs: settings, account, back button, version check, result screens.
+public class LobbyAccountTests : GameTest
+{
+	static bool Shows(string text)
+	{
+		return Player.Screen().Contains(text);
+	}
+
+	// Signed in, the welcome notice and the daily stamp closed: the lobby as a player finds it.
+	static void ReachLobby()
+	{
+		Player.Begin();
+		Assert.True(RunUntil(() => Application.loadedLevelName == "title", 30f));
+		LoadSceneManager.LoadLevel("home");
+		Assert.True(RunUntil(() => Shows("[panel text notice"), 30f), Player.Screen());
+		Player.Tap("btnNegative");
+		Assert.True(RunUntil(() => Shows("[panel daily stamp"), 5f), Player.Screen());
+		Player.Tap("btnPositive");
+		Host.Run(2f);
+	}
+
+	[Fact]
+	public void ARunResultCountsUpTheBattlesNumbersAndGoesHome()
+	{
+		ReachLobby();
+		GameResultInfoRun info = new GameResultInfoRun("g1", 900, 40, 25, 60, 0f, 0f, 0f, 150, 320f);
+		KKHomeManager.instance.StartCoroutine(KKHomeManager.instance.showGameResult(info));
+		Host.Run(8f);
+		string screen = Player.Screen();
+		Assert.Contains("[panel game run result", screen);
+		Assert.Contains("\"320m\"", screen);
+		Assert.Contains("\"150kills\"", screen);
+		Assert.Contains("\"" + info.TotalScore.ToString(AppConfig.kScoreFormat) + "\"", screen);
+		Player.Tap("btnHome");
+		Assert.True(RunUntil(() => !Shows("[panel game run result") && Shows("[panel ranking"), 10f), Player.Screen());
+	}
+
+	[Fact]
+	public void TheBackButtonAsksBeforeQuitting()
+	{
+		ReachLobby();
+		Input.SetKeyDownForOneFrame(KeyCode.Escape);
+		Host.Run(1f);
+		Assert.Contains("Quit the game?", Player.Screen());
+		Player.Tap("btnNegative");
+		Host.Run(1f);
+		Assert.False(Host.QuitRequested);
+		Input.SetKeyDownForOneFrame(KeyCode.Escape);
+		Host.Run(1f);
+		Player.Tap("btnPositive");
+		Host.Run(1f);
+		Assert.True(Host.QuitRequested);
+	}
+	[Fact]
+	public void SettingsKeepTheSoundOptionAndLogOutToTheSplash()
+	{
+		ReachLobby();
+		Player.Tap("btnSettings");
+		Host.Run(1f);
+		Assert.Contains("[panel settings", Player.Screen());
+		Player.Tap("chkSFX");
+		Host.Run(0.5f);
+		Assert.Equal(0, PlayerPrefs.GetInt("DF_OPTION_SFX", 1));
+		Assert.Equal(0f, AudioController.GetCategoryVolume("SFX"));
+		Player.Tap("btnLogout");
+		Assert.True(RunUntil(() => Application.loadedLevelName == "splash", 10f), Player.Screen());
+		Assert.Equal(0, PlayerPrefs.GetInt("DF_EULA_AGREED_1", -1));
+	}
+
+	[Fact]
+	public void UnregisterDeletesTheAccountAndWipesThePreferences()
+	{
+		ReachLobby();
+		PlayerPrefs.SetInt("DF_OPTION_SFX", 0);
+		Player.Tap("btnSettings");
+		Host.Run(1f);
+		Player.Tap("btnUnregister");
+		Host.Run(1f);
+		Assert.Contains("Delete your account", Player.Screen());
+		Player.Tap("btnPositive");
+		Assert.True(RunUntil(() => Application.loadedLevelName == "splash", 10f), Player.Screen());
+		Assert.False(PlayerPrefs.HasKey("DF_OPTION_SFX"));
+	}
+
+	[Fact]
+	public void TutorialResetAsksFirstAndRestartsIntoTheTutorial()
+	{
+		ReachLobby();
+		Player.Tap("btnSettings");
+		Host.Run(1f);
+		Player.Tap("btnTutorialReset");
+		Host.Run(1f);
+		Player.Tap("btnNegative");
+		Host.Run(1f);
+		Assert.False(OS_GameUtil.shouldStartTutorial());
+		Player.Tap("btnTutorialReset");
+		Host.Run(1f);
+		Player.Tap("btnPositive");
+		Assert.True(RunUntil(() => Application.loadedLevelName == "splash", 10f), Player.Screen());
+		Assert.True(OS_GameUtil.shouldStartTutorial());
+	}
+}
