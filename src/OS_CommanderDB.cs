@@ -50,18 +50,18 @@ public class OS_CommanderDB : MonoBehaviour
 			Hashtable row = raw[i] as Hashtable;
 			OS_DB_Commander c = new OS_DB_Commander();
 			c.commander_id = row["commander_id"].ToString();
-			c.commander_name = text(row, "commander_name", c.commander_id);
-			c.faceSprite = text(row, "face_sprite", string.Empty);
-			c.prefab_path = text(row, "prefab_path", string.Empty);
-			c.prefab_path_vs2p = text(row, "prefab_path_vs2p", string.Empty);
-			c.special_skill = (SPECIAL_SKILL)Enum.Parse(typeof(SPECIAL_SKILL), text(row, "special_skill", "extra_score"));
-			c.special_skill_vals = toFloats(row["special_skill_val"]);
-			c.exps = toFloats(row["exp"]);
+			c.commander_name = OS_GameUtil.text(row, "commander_name", c.commander_id);
+			c.faceSprite = OS_GameUtil.text(row, "face_sprite", string.Empty);
+			c.prefab_path = OS_GameUtil.text(row, "prefab_path", string.Empty);
+			c.prefab_path_vs2p = OS_GameUtil.text(row, "prefab_path_vs2p", string.Empty);
+			c.special_skill = (SPECIAL_SKILL)Enum.Parse(typeof(SPECIAL_SKILL), OS_GameUtil.text(row, "special_skill", "extra_score"));
+			c.special_skill_vals = OS_GameUtil.toFloats(row["special_skill_val"]);
+			c.exps = OS_GameUtil.toFloats(row["exp"]);
 			c.exp_final = c.exps.Length > 0 ? c.exps[c.exps.Length - 1] : 0f;
-			c.life = toFloats(row["life"]);
-			c.cp_max = toFloats(row["cp_max"]);
-			c.cp_charge = toFloats(row["cp_charge"]);
-			c.unit_count_max = toFloats(row["unit_count_max"]);
+			c.life = OS_GameUtil.toFloats(row["life"]);
+			c.cp_max = OS_GameUtil.toFloats(row["cp_max"]);
+			c.cp_charge = OS_GameUtil.toFloats(row["cp_charge"]);
+			c.unit_count_max = OS_GameUtil.toFloats(row["unit_count_max"]);
 			this.commander_db[i] = c;
 		}
 		this.buildIndex();
@@ -111,25 +111,5 @@ public class OS_CommanderDB : MonoBehaviour
 	public float getCommanderSpecialSkillVal(OS_PD_CommanderInfo info)
 	{
 		return this.getCommanderSpecialSkillVal(info.commander_id, (int)info.SpecialLevelEffective);
-	}
-
-	private static string text(Hashtable row, string key, string fallback)
-	{
-		return row[key] != null ? row[key].ToString() : fallback;
-	}
-
-	private static float[] toFloats(object raw)
-	{
-		ArrayList list = raw as ArrayList;
-		if (list == null)
-		{
-			return new float[0];
-		}
-		float[] values = new float[list.Count];
-		for (int i = 0; i < list.Count; i++)
-		{
-			values[i] = float.Parse(list[i].ToString());
-		}
-		return values;
 	}
 }

@@ -42,9 +42,9 @@ public class OS_DamageManager : MonoBehaviour
 		foreach (Hashtable row in raw)
 		{
 			DamageInfo info = new DamageInfo();
-			info.damage = toFloats(row["damage"]);
-			info.splash_damage = toFloats(row["splash_damage"]);
-			info.splash_radius = toFloats(row["splash_radius"]);
+			info.damage = OS_GameUtil.toFloats(row["damage"]);
+			info.splash_damage = OS_GameUtil.toFloats(row["splash_damage"]);
+			info.splash_radius = OS_GameUtil.toFloats(row["splash_radius"]);
 			string[] kinds = System.Enum.GetNames(typeof(OS_LifeMover.DAMAGABLE_TYPE));
 			info.factors = new float[kinds.Length];
 			for (int i = 0; i < kinds.Length; i++)
@@ -117,20 +117,5 @@ public class OS_DamageManager : MonoBehaviour
 			return 0f;
 		}
 		return values[Mathf.Clamp(level, 0, values.Length - 1)];
-	}
-
-	private static float[] toFloats(object raw)
-	{
-		ArrayList list = raw as ArrayList;
-		if (list == null)
-		{
-			return new float[0];
-		}
-		float[] values = new float[list.Count];
-		for (int i = 0; i < list.Count; i++)
-		{
-			values[i] = float.Parse(list[i].ToString());
-		}
-		return values;
 	}
 }

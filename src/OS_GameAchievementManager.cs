@@ -64,9 +64,9 @@ public class OS_GameAchievementManager : MonoBehaviour
 		{
 			OS_SE_UNIT u = new OS_SE_UNIT();
 			u.unit_id = row["unit_id"].ToString();
-			u.scores = toFloats(row["score"]);
-			u.exps = toFloats(row["exp"]);
-			u.coins = toFloats(row["coin"]);
+			u.scores = OS_GameUtil.toFloats(row["score"]);
+			u.exps = OS_GameUtil.toFloats(row["exp"]);
+			u.coins = OS_GameUtil.toFloats(row["coin"]);
 			this.units[u.unit_id] = u;
 		}
 	}
@@ -140,20 +140,5 @@ public class OS_GameAchievementManager : MonoBehaviour
 			return 0f;
 		}
 		return values[Mathf.Clamp(level, 0, values.Length - 1)];
-	}
-
-	private static float[] toFloats(object raw)
-	{
-		ArrayList list = raw as ArrayList;
-		if (list == null)
-		{
-			return new float[0];
-		}
-		float[] values = new float[list.Count];
-		for (int i = 0; i < list.Count; i++)
-		{
-			values[i] = float.Parse(list[i].ToString());
-		}
-		return values;
 	}
 }

@@ -1,3 +1,4 @@
+using System.Collections;
 /// <summary>
 /// Game-wide questions: which mode is playing, whether the tutorial should run, unit levels.
 /// </summary>
@@ -58,5 +59,27 @@ public static class OS_GameUtil
 			name = TextManager.GetText("UPGRADE_CATEGORY_" + category);
 		}
 		return name;
+	}
+
+	// A field of a level-data row as text, or the fallback when the row lacks it.
+	public static string text(Hashtable row, string key, string fallback)
+	{
+		return row[key] != null ? row[key].ToString() : fallback;
+	}
+
+	// A level-data list of numbers (strings or numbers) as floats; none when the row lacks it.
+	public static float[] toFloats(object raw)
+	{
+		ArrayList list = raw as ArrayList;
+		if (list == null)
+		{
+			return new float[0];
+		}
+		float[] values = new float[list.Count];
+		for (int i = 0; i < list.Count; i++)
+		{
+			values[i] = float.Parse(list[i].ToString());
+		}
+		return values;
 	}
 }

@@ -44,7 +44,7 @@ public class OS_LevelConfigManager : MonoBehaviour
 			{
 				OS_LevelAreaInfo area = new OS_LevelAreaInfo();
 				area.Area_id = a["area_id"].ToString();
-				area.unlock_level = int.Parse(text(a, "unlock_level", "0"));
+				area.unlock_level = int.Parse(OS_GameUtil.text(a, "unlock_level", "0"));
 				area.levelInfos = readLevels(a["levels"] as ArrayList, area.Area_id);
 				this.areaInfos.Add(area);
 			}
@@ -57,8 +57,8 @@ public class OS_LevelConfigManager : MonoBehaviour
 		{
 			this.clearBonusScore[i] = float.Parse(bonus[i].ToString());
 		}
-		this.survivalKillBonusScore = float.Parse(text(raw, "survival_kill_bonus_score", "0"));
-		this.runDistanceBonusScore = float.Parse(text(raw, "run_distance_bonus_score", "0"));
+		this.survivalKillBonusScore = float.Parse(OS_GameUtil.text(raw, "survival_kill_bonus_score", "0"));
+		this.runDistanceBonusScore = float.Parse(OS_GameUtil.text(raw, "run_distance_bonus_score", "0"));
 	}
 
 	public int getClearBonusScore(int clear_rank)
@@ -82,15 +82,10 @@ public class OS_LevelConfigManager : MonoBehaviour
 			OS_LevelInfo info = new OS_LevelInfo();
 			info.Area_id = area_id;
 			info.Level_id = l["level_id"].ToString();
-			info.Level_path = text(l, "level_path", string.Empty);
-			info.unlock_level = int.Parse(text(l, "unlock_level", "0"));
+			info.Level_path = OS_GameUtil.text(l, "level_path", string.Empty);
+			info.unlock_level = int.Parse(OS_GameUtil.text(l, "unlock_level", "0"));
 			levels.Add(info);
 		}
 		return levels;
-	}
-
-	private static string text(Hashtable row, string key, string fallback)
-	{
-		return row[key] != null ? row[key].ToString() : fallback;
 	}
 }

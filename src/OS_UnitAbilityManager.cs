@@ -54,20 +54,20 @@ public class OS_UnitAbilityManager : MonoBehaviour
 		{
 			OS_UA_Unit u = new OS_UA_Unit();
 			u.unit_id = row["unit_id"].ToString();
-			u.unit_name = text(row, "unit_name", u.unit_id);
-			u.sfx_spawn = text(row, "sfx_spawn", string.Empty);
-			u.cpPrice = float.Parse(text(row, "cp_price", "0"));
-			u.levelMax = int.Parse(text(row, "level_max", "0"));
-			u.unitCountMax = int.Parse(text(row, "unit_count_max", "0"));
-			u.unlock_condition = (GameProgressManager.UNLOCK_CONDITION)Enum.Parse(typeof(GameProgressManager.UNLOCK_CONDITION), text(row, "unlock_condition", "none"));
-			u.unlock_coindition_val = int.Parse(text(row, "unlock_condition_val", "0"));
-			u.damage_id = text(row, "damage_id", string.Empty);
-			u.life = toFloats(row["life"]);
-			u.moving_speed = toFloats(row["moving_speed"]);
-			u.attack_range = toFloats(row["attack_range"]);
-			u.fire_speed = toFloats(row["fire_speed"]);
+			u.unit_name = OS_GameUtil.text(row, "unit_name", u.unit_id);
+			u.sfx_spawn = OS_GameUtil.text(row, "sfx_spawn", string.Empty);
+			u.cpPrice = float.Parse(OS_GameUtil.text(row, "cp_price", "0"));
+			u.levelMax = int.Parse(OS_GameUtil.text(row, "level_max", "0"));
+			u.unitCountMax = int.Parse(OS_GameUtil.text(row, "unit_count_max", "0"));
+			u.unlock_condition = (GameProgressManager.UNLOCK_CONDITION)Enum.Parse(typeof(GameProgressManager.UNLOCK_CONDITION), OS_GameUtil.text(row, "unlock_condition", "none"));
+			u.unlock_coindition_val = int.Parse(OS_GameUtil.text(row, "unlock_condition_val", "0"));
+			u.damage_id = OS_GameUtil.text(row, "damage_id", string.Empty);
+			u.life = OS_GameUtil.toFloats(row["life"]);
+			u.moving_speed = OS_GameUtil.toFloats(row["moving_speed"]);
+			u.attack_range = OS_GameUtil.toFloats(row["attack_range"]);
+			u.fire_speed = OS_GameUtil.toFloats(row["fire_speed"]);
 			this.units[u.unit_id] = u;
-			if (text(row, "side", "ally").Equals("ally"))
+			if (OS_GameUtil.text(row, "side", "ally").Equals("ally"))
 			{
 				this.ally_units.Add(u.unit_id);
 			}
@@ -149,25 +149,5 @@ public class OS_UnitAbilityManager : MonoBehaviour
 	{
 		OS_UA_Unit u = this.getUnit(unit_id);
 		return u != null ? u.getFireSpeed(level) : 0f;
-	}
-
-	private static string text(Hashtable row, string key, string fallback)
-	{
-		return row[key] != null ? row[key].ToString() : fallback;
-	}
-
-	private static float[] toFloats(object raw)
-	{
-		ArrayList list = raw as ArrayList;
-		if (list == null)
-		{
-			return new float[0];
-		}
-		float[] values = new float[list.Count];
-		for (int i = 0; i < list.Count; i++)
-		{
-			values[i] = float.Parse(list[i].ToString());
-		}
-		return values;
 	}
 }
