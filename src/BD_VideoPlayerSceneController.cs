@@ -70,6 +70,7 @@ public class BD_VideoPlayerSceneController : UIMCSBaseWin
                 Debug.Log("Microphone.IsRecording: ->force end");
                 Microphone.End(Microphone.devices[0]);
 			}		
+			BD_Recorder.instance.stop();
 			isRecording  = false;
 		}
 	}

@@ -880,7 +880,6 @@ public class KakaoLBManager : MonoBehaviour
 			Hashtable result 							= (Hashtable)DorroRix.MiniJSON.jsonDecode ( www.www.text );
 			GameProgressManager.GetInstance().syncResult(result);
 		}
-		yield return StartCoroutine(panelCon.showRanking());
 
 		yield return null;
 		KKHomeTools.setLoading(false);

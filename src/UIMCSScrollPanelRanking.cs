@@ -162,8 +162,7 @@ public class UIMCSScrollPanelRanking : MonoBehaviour
 		BRANELORSysUtil.deleteChildren<UIMCSGridRanking>(transform);
 		grids.Clear();
 		transform.GetComponent<UIScrollView>().ResetPosition();
-		// The home board has no popup of its own: no extra row of the player's.
-		ArrayList my_extra =  RankingPopupPanelController.instance != null ? RankingPopupPanelController.instance.My_Extra : new ArrayList();
+		ArrayList my_extra =  RankingPopupPanelController.instance.My_Extra;
 		
 		totalCellCount = BRANELORLeaderboard.instance.rankings.Count;
 		// Two extra cells hold the separator line and the player's own rank, always placed last.

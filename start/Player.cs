@@ -29,7 +29,7 @@ public static class Player
 		Host.Run(1f);
 	}
 
-	// Runs one command: show, tap NAME, type NAME TEXT, wait SECONDS, quit. False when the player should stop.
+	// Runs one command: show, tap NAME, type NAME TEXT, back, wait SECONDS, quit. False when the player should stop.
 	public static bool Execute(string command)
 	{
 		if (command.Length == 0)
@@ -54,6 +54,11 @@ public static class Player
 			Host.Run(0.5f);
 			Console.WriteLine(Screen());
 			return true;
+		case "back":
+			Input.SetKeyDownForOneFrame(KeyCode.Escape);
+			Host.Run(0.5f);
+			Console.WriteLine(Screen());
+			return true;
 		case "wait":
 			Host.Run(float.Parse(arg, CultureInfo.InvariantCulture));
 			Console.WriteLine(Screen());
@@ -61,7 +66,7 @@ public static class Player
 		case "quit":
 			return false;
 		default:
-			Console.WriteLine("commands: show, tap NAME, type NAME TEXT, wait SECONDS, quit");
+			Console.WriteLine("commands: show, tap NAME, type NAME TEXT, back, wait SECONDS, quit");
 			return true;
 		}
 	}

@@ -11,7 +11,7 @@ public static partial class SceneTable
 		Host.Prefabs["OS managers"] = OSManagersPrefab;
 		Host.Prefabs["KakaoManager"] = () => Host.Make("KakaoManager", typeof(KakaoManager));
 
-		Host.Scenes["level_game"] = LevelGame;
+		Host.Scenes["level_game"] = () => LevelGame();
 		Host.Scenes["stage_1_1"] = () => Stage(new float[] { 6f, 12f }, OS_LifeMover.ENEMY_UNIT_TYPE.enemy_marine, OS_LifeMover.ENEMY_UNIT_TYPE.enemy_small_tank);
 
 		Host.Prefabs["Commanders/commander_01"] = () => CommanderPrefab("commander_01");
@@ -33,6 +33,7 @@ public static partial class SceneTable
 		Host.Prefabs["UI/Panel mission complete"] = () => ResultCard("Panel mission complete", "Mission complete");
 		Host.Prefabs["UI/Panel mission failed"] = () => ResultCard("Panel mission failed", "Mission failed");
 		Host.Prefabs["UI/panel game result"] = GameResultPanel;
+		RegisterBattleModes();
 		Host.Prefabs["UI/panel game pause"] = () => MessageBox("panel game pause", null, "Pause", "", "Resume", "Quit",
 			typeof(UIMCSMessageBox), typeof(GamePausePanelController));
 	}
@@ -61,7 +62,7 @@ public static partial class SceneTable
 		return go;
 	}
 
-	static void LevelGame()
+	static OS_GameController LevelGame()
 	{
 		Transform anchor = UIRoot();
 		GameObject go = Host.Make("GameController", typeof(OS_GameController), typeof(OS_ControlInput), typeof(OS_SkillEffectiveManager),
@@ -112,6 +113,7 @@ public static partial class SceneTable
 		Label("Label", auto.transform, "Auto");
 		Button("btnSpeed", hud.transform, go, "OnClickTimeMod", "Speed");
 		Button("btnPause", hud.transform, go, "onClickGamePauseMenu", "Pause");
+		return gc;
 	}
 
 	static SpawnInfo[] Spawns(params string[] keys)
@@ -153,10 +155,11 @@ public static partial class SceneTable
 		}
 	}
 
-	// A commander as its prefab_path names it: the mover, its state machine, a body and a gun.
+	// A commander as its prefab_path names it: the mover, its state machine, its map agent, a body and a gun.
 	static GameObject CommanderPrefab(string id)
 	{
-		GameObject go = Host.Make(id, typeof(CircleCollider2D), typeof(OS_Commander), typeof(OS_FSM_Commander));
+		GameObject go = Host.Make(id, typeof(CircleCollider2D), typeof(OS_Commander), typeof(OS_FSM_Commander), typeof(PolyNavAgent));
+		go.GetComponent<PolyNavAgent>().maxSpeed = 2f;
 		go.layer = LayerMask.NameToLayer("ALLIED_FORCES");
 		OS_Commander c = go.GetComponent<OS_Commander>();
 		c.commander_id = id;

@@ -17,7 +17,7 @@ public static partial class SceneTable
 		// The back button reaches Unity as Escape; the native side calls JNIManagerControl by name.
 		Host.Make("UIMCSBackButtonHandler", typeof(UIMCSBackButtonHandler));
 		Host.Make("JNIManagerControl", typeof(JNIManagerControl));
-		Host.Make("DorroRixObserver", typeof(DorroRixObserver));
+		Host.Make("Observer", typeof(DorroRixObserver));
 		Host.Make("BRANELOR_AudioConfig", typeof(BRANELOR_AudioConfig));
 
 		Button("btnSettings", home.pnlContents.transform, lb.gameObject, "onMenuStripSettings", "Settings");
@@ -25,7 +25,9 @@ public static partial class SceneTable
 
 	static GameObject SettingsPanel(BRANELORHomeController home, KakaoLBManager lb)
 	{
-		GameObject go = MessageBox("panel settings", null, "Settings", "", "Close", null);
+		GameObject go = MessageBox("panel settings", null, "Settings", "", null, null);
+		// Its own name, apart from the Yes of the boxes it opens.
+		Button("btnClose", go.transform, go, "onClickBtnPositive", "Close");
 		Toggle("chkBGM", go.transform, "Music", typeof(UIMCS_BGMToggle));
 		Toggle("chkSFX", go.transform, "Sound effects", typeof(UIMCS_SFXToggle));
 		Button("btnLogout", go.transform, home.gameObject, "kakaoLogout", "Log out");

@@ -1,5 +1,6 @@
 // The host's table, the lobby's social panels: the home ranking board, the level, PvP, run and survival
-// ranking popups, the inbox and the VS battle log, each list a paged scroll panel of grids of cells.
+// ranking popups, the inbox and the VS battle log, the notices (list, web view, invitation event), the
+// friend invitations and the ticket gifts, each list a paged scroll panel of grids of cells.
 using System;
 using UnityEngine;
 
@@ -34,7 +35,49 @@ public static partial class SceneTable
 		Host.Prefabs["UI/panel 1v1 ranking"] = () => RankingBox("panel 1v1 ranking", typeof(BRANELORPvpRankingBattlePanelController), typeof(UIMCSScrollPanelRankingPvp), "ranking pvp");
 		Host.Prefabs["UI/panel run start"] = () => RankingBox("panel run start", typeof(BRANELORRunBattlePanelController), typeof(UIMCSScrollPanelRankingRun), "ranking run");
 		Host.Prefabs["UI/panel survival start"] = () => RankingBox("panel survival start", typeof(BRANELORSurvivalBattlePanelController), typeof(UIMCSScrollPanelRankingSurvival), "ranking survival");
+		RegisterList("notice", typeof(UIMCSGridNoticeList), typeof(Cell_Notice), cell =>
+		{
+			cell.GetComponent<UIButtonMessage>().functionName = "onCellSelect";
+			cell.GetComponent<Cell_Notice>().lblText = Label("lblText", cell.transform, "");
+		});
+		RegisterList("ticket send", typeof(UIMCSGridTicketSend), typeof(Cell_TicketSend), cell =>
+		{
+			Cell_TicketSend c = cell.GetComponent<Cell_TicketSend>();
+			c.lblName = Label("lblName", cell.transform, "");
+			c.lbl_level = Label("lbl_level", cell.transform, "");
+			c.lblNextTime = Label("lblNextTime", cell.transform, "");
+			c.cbSend = Host.Make("cbSend", cell.transform, typeof(BoxCollider), typeof(UIToggle)).GetComponent<UIToggle>();
+			c.cbSend.onChange.Add(new EventDelegate(c, "onClickSendTicket"));
+			Host.LeaveUnset(c, "specialCell");
+		});
+		Host.Prefabs["lobby cell invite"] = () =>
+		{
+			GameObject cell = Host.Make("cell invite", typeof(Cell_Invite));
+			Cell_Invite c = cell.GetComponent<Cell_Invite>();
+			c.lblName = Label("lblName", cell.transform, "");
+			// With the invitation reward on, the button that shows the reward; else the plain one.
+			c.pnlReward = Panel("pnlReward", cell.transform).gameObject;
+			c.btnInvite = Button("btnInvite", c.pnlReward.transform, cell, "onClickInvite", "Invite");
+			c.lblRewardCoinVal = Label("lblRewardCoinVal", c.pnlReward.transform, "");
+			c.pnlNoReward = Panel("pnlNoReward", cell.transform).gameObject;
+			c.btnInviteNoReward = Button("btnInviteNoReward", c.pnlNoReward.transform, cell, "onClickInvite", "Invite");
+			return cell;
+		};
+		Host.Prefabs["lobby grid invite"] = () =>
+		{
+			GameObject go = Host.Make("grid invite", typeof(UIGrid), typeof(UIMCSGrid));
+			go.GetComponent<UIMCSGrid>().cellPrefab = Host.LoadPrefab("lobby cell invite");
+			go.GetComponent<UIMCSGrid>().headCellPrefab = Host.Make("cell head");
+			return go;
+		};
+
 		Host.Prefabs["UI/panel inbox"] = InboxBox;
+		Host.Prefabs["UI/panel notice list popup"] = NoticeListBox;
+		Host.Prefabs["UI/panel webview notice"] = () => MessageBox("panel webview notice", null, "", "", "", "Close", typeof(NoticePanelController), typeof(BRANELORWebViewBounds));
+		Host.Prefabs["UI/panel invitation event"] = () => MessageBox("panel invitation event", null, "", "", "", "Close", typeof(InvitationEventPanelController), typeof(BRANELORWebViewBounds));
+		Host.Prefabs["UI/Invite info banner"] = () => Label("Invite info banner", null, "Invite friends and get coins").gameObject;
+		Host.Prefabs["UI/panel invite friends"] = InviteBox;
+		Host.Prefabs["UI/panel ticket send popup"] = TicketSendBox;
 		Host.Prefabs["UI/panel vs battle log popup"] = () => BattleLogBox("panel vs battle log popup");
 		Host.Prefabs["UI/panel ally popup"] = () => BattleLogBox("panel ally popup");
 
@@ -49,6 +92,10 @@ public static partial class SceneTable
 		Button("btnPvpRanking", menu, go, "onClickPvpRanking", "1 vs 1");
 		Button("btnSurvival", menu, go, "openSurvival", "Survival");
 		Button("btnRun", menu, go, "onClickRunPanelOpen", "Run");
+		Button("btnInviteOpen", menu, go, "onMenuStripInvite", "Invite");
+		Button("btnInvitationEvent", menu, go, "openInvitationEvent", "Event");
+		GameObject notices = Button("btnNotice", menu, null, "openNoticeListPopup", "Notices").gameObject;
+		notices.AddComponent<BRANELOR_UI_NoticeBtn>();
 	}
 
 	static void RegisterList(string kind, Type grid, Type cell, Action<GameObject> parts = null)
@@ -106,6 +153,43 @@ public static partial class SceneTable
 		box.btnAcceptAll = box.btnPositive;
 		box.pnlNoRecord = Panel("pnlNoRecord", root.transform);
 		Label("lblNoRecord", box.pnlNoRecord.transform, "No mail");
+		Button("btnTicketSend", root.transform, root, "showTicketSendPopup", "Send tickets");
+		return root;
+	}
+
+	// The notice list: a row per notice; a tap opens that notice.
+	static GameObject NoticeListBox()
+	{
+		GameObject root = MessageBox("panel notice list popup", null, "Notices", "", null, "Close", typeof(NoticeListPopupPanelController));
+		NoticeListPopupPanelController box = root.GetComponent<NoticeListPopupPanelController>();
+		box.scrollPanel = ScrollList(root.transform, typeof(UIMCSScrollPanelNoticeList), "notice").GetComponent<UIMCSScrollPanelNoticeList>();
+		box.pnlNoRankingInfo = Panel("pnlNoRankingInfo", root.transform);
+		Label("lblNoRecord", box.pnlNoRankingInfo.transform, "No notices");
+		return root;
+	}
+
+	// The friends to invite (all the player's friends), with the counts of invitations sent.
+	static GameObject InviteBox()
+	{
+		GameObject root = MessageBox("panel invite friends", null, "Invite friends", "", null, "Close", typeof(InvitePanelController));
+		InvitePanelController box = root.GetComponent<InvitePanelController>();
+		box.lblTotalInvitationCnt = Label("lblTotalInvitationCnt", root.transform, "");
+		box.lblTodayInvitationAvailableCnt = Label("lblTodayInvitationAvailableCnt", root.transform, "");
+		GameObject list = Host.Make("scrollPanel", root.transform, typeof(UIPanel), typeof(UIScrollView), typeof(UIMCSScrollPanel));
+		box.scrollPanel = list.GetComponent<UIMCSScrollPanel>();
+		box.scrollPanel.CELL_MAX_NUM_IN_GRID = 10;
+		box.scrollPanel.reusableGridPrefab = Host.LoadPrefab("lobby grid invite");
+		return root;
+	}
+
+	// The friends who play, each with a checkbox that sends a ticket.
+	static GameObject TicketSendBox()
+	{
+		GameObject root = MessageBox("panel ticket send popup", null, "Send tickets", "", null, "Close", typeof(TicketSendPanelController));
+		TicketSendPanelController box = root.GetComponent<TicketSendPanelController>();
+		box.scrollPanel = ScrollList(root.transform, typeof(UIMCSScrollPanelTicketSend), "ticket send").GetComponent<UIMCSScrollPanelTicketSend>();
+		box.pnlNoRecord = Panel("pnlNoRecord", root.transform);
+		Label("lblNoRecord", box.pnlNoRecord.transform, "No friends play yet");
 		return root;
 	}
 

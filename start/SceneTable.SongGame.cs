@@ -35,6 +35,7 @@ public static partial class SceneTable
 		Host.Prefabs["mole friend"] = () => Mole("mole friend", "mole_friend");
 		Host.Prefabs["character platform"] = CharacterPlatform;
 		Host.Prefabs["character"] = () => Host.Make("character", typeof(BD_Character), typeof(Animator));
+		RegisterSingAlong();
 	}
 
 	// The song's box before it plays: watch, or sing along (recorded); each sets the mode and answers positive.
@@ -76,6 +77,7 @@ public static partial class SceneTable
 		GameObject pause = Host.Make("tglPause", controls.transform, typeof(BoxCollider), typeof(UIToggle));
 		pause.GetComponent<UIToggle>().onChange.Add(new EventDelegate(play, "onPlayPauseToggleChange"));
 		Button("btnHome", controls.transform, go, "goHome", "Home");
+		AddSingAlong(go, anchor);
 	}
 
 	// The song result: the stars counted up, and replay, next song and back to the list.

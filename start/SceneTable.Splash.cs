@@ -133,8 +133,10 @@ public static partial class SceneTable
 
 	static GameObject WebviewManagerPrefab()
 	{
-		GameObject go = Host.Make("WebviewManager", typeof(WebviewManager));
+		GameObject go = Host.Make("WebviewManager", typeof(WebviewManager), typeof(BD_User));
 		go.GetComponent<WebviewManager>().server = "localhost:" + Player.Port;
+		// The member's id the membership check writes and the recording's upload names its file with.
+		go.GetComponent<BD_User>()._userinfo = new BRANELORPersistentString { DF_KEY = "DF_BD_USER_INFO" };
 		return go;
 	}
 

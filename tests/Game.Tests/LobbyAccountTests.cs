@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -89,6 +90,7 @@ public class LobbyAccountTests : GameTest
 	public void TutorialResetAsksFirstAndRestartsIntoTheTutorial()
 	{
 		ReachLobby();
+		PlayerPrefsX.SetBool("DF_OS_USERPREF_TUTORIAL_FINISHED", true);
 		Player.Tap("btnSettings");
 		Host.Run(1f);
 		Player.Tap("btnTutorialReset");
@@ -101,5 +103,33 @@ public class LobbyAccountTests : GameTest
 		Player.Tap("btnPositive");
 		Assert.True(RunUntil(() => Application.loadedLevelName == "splash", 10f), Player.Screen());
 		Assert.True(OS_GameUtil.shouldStartTutorial());
+	}
+	[Fact]
+	public void LeavingTheAppSchedulesTheFourRemindersAndComingBackCancelsThem()
+	{
+		ReachLobby();
+		Host.SendToAll("OnApplicationPause", true);
+		Assert.Equal(new int[] { 1001, 1002, 1003, 1004 }, com.dorrorix.game.BRANELORAlarmManager.alarms.Keys.OrderBy(k => k));
+		Assert.Contains("Your squad is waiting for you!", com.dorrorix.game.BRANELORAlarmManager.alarms[1001]);
+		Host.SendToAll("OnApplicationPause", false);
+		Assert.Empty(com.dorrorix.game.BRANELORAlarmManager.alarms);
+	}
+	[Fact]
+	public void AnotherVersionOnTheServerOffersTheStore()
+	{
+		Player.Begin();
+		Assert.True(RunUntil(() => Application.loadedLevelName == "title", 30f));
+		string www = System.IO.Path.Combine(dataFolder, "www");
+		System.IO.Directory.CreateDirectory(www);
+		System.IO.File.WriteAllText(System.IO.Path.Combine(www, "version.txt"), "1.0.1");
+		StopServer();
+		using (new GameServer.Server(www, Player.Port))
+		{
+			Host.Make("Observer", typeof(DorroRixObserver));
+			Assert.True(RunUntil(() => EtceteraAndroid.openAlert != null, 10f), Player.Screen());
+		}
+		StartServer();
+		Player.Tap("OK");
+		Assert.Contains(AppConfig.kThisAppURL, Host.OpenedURLs);
 	}
 }

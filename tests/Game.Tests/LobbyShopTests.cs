@@ -70,4 +70,33 @@ public class LobbyShopTests : GameTest
 		Assert.True(RunUntil(() => Shows("Lucky Goddess cannot be equipped"), 5f), Player.Screen());
 		Assert.False(Equipped(EquipTag.ITEM_TAG.lucky_godness));
 	}
+
+	static void OpenUnits()
+	{
+		ReachLobby();
+		Assert.True(Player.Tap("btnUnits"));
+		Assert.True(RunUntil(() => Shows("\"10:00\""), 5f), Player.Screen());
+	}
+
+	[Fact]
+	public void TheUnitWindowBuysAnUpgradeThatCanBeFinishedNow()
+	{
+		OpenUnits();
+		Assert.Contains("\"Marine\"", Player.Screen());
+		Player.Tap("btnBuy_upgrade_attack_power");
+		Assert.True(RunUntil(() => Shows("(btnComplete_upgrade_attack_power)"), 5f), Player.Screen());
+		Assert.True(OS_PlayerData.instance.getUnit("marine").counter_attack_power.isUpgradeInProgress());
+		Assert.Equal(400, KKHomeManager.instance.getCoinsInPossesion());
+	}
+
+	// Short of coins, the upgrade is not asked for: the player is asked to buy coins instead.
+	[Fact]
+	public void AnUpgradeBeyondTheBudgetOffersTheCoinShop()
+	{
+		OpenUnits();
+		KKHomeManager.instance.setCoinsInPosession(50);
+		Player.Tap("btnBuy_upgrade_attack_power");
+		Assert.True(RunUntil(() => Shows("You need more coins. Buy some now?"), 5f), Player.Screen());
+		Assert.False(OS_PlayerData.instance.getUnit("marine").counter_attack_power.isUpgradeInProgress());
+	}
 }

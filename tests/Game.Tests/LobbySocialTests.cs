@@ -38,6 +38,8 @@ public class LobbySocialTests : GameTest
 		EnterLobby();
 		Player.Tap("btnInboxOpen");
 		Assert.True(RunUntil(() => Shows("Thanks for playing: 500 coins"), 10f), Player.Screen());
+		// A press while the list still fills is dropped by the inbox.
+		Host.Run(1f);
 		Player.Tap("btnPositive");
 		Assert.True(RunUntil(() => Shows("All mail has been accepted."), 10f), Player.Screen());
 		// Mail not flagged show_always leaves the box.

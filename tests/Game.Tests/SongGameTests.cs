@@ -1,5 +1,7 @@
 using System.Collections;
+using System.IO;
 using System.Linq;
+using DrariTix;
 using UnityEngine;
 using Xunit;
 
@@ -75,6 +77,85 @@ public class SongGameTests : GameTest
 		Assert.True(Object.FindObjectOfType<Capture>().isRunning);
 		Assert.True(RunUntil(() => Text("lblLyrics").Contains("[FFFF00]Good[-]"), 10f));
 		Assert.Equal("[FFFF00]Good morning sun[-]", (RunUntil(() => Text("lblLyrics").EndsWith("sun[-]"), 5f) ? Text("lblLyrics") : null));
+	}
+
+	// Taps a button of the newest open box so named.
+	static void TapIn(string box, string button)
+	{
+		UIMCSMessageBox b = Object.FindObjectsOfType<UIMCSMessageBox>().Last(m => m.name.StartsWith(box) && m.gameObject.activeInHierarchy);
+		UICamera.Notify(b.GetComponentsInChildren<Transform>().First(t => t.name == button).gameObject, "OnClick", null);
+		Host.Run(1f);
+	}
+
+	// A member's sing-along (the server's check_uuid answers registered): the recording stops with the
+	// song, its upload answers the link WeChat shares, then it plays in the preview and is saved.
+	[Fact]
+	public void SingAlongRecordingIsUploadedPreviewedAndSaved()
+	{
+		string www = Path.Combine(dataFolder, "www");
+		foreach (string f in Directory.GetFiles(GameServer.Server.DefaultWww, "*", SearchOption.AllDirectories))
+		{
+			string to = Path.Combine(www, Path.GetRelativePath(GameServer.Server.DefaultWww, f));
+			Directory.CreateDirectory(Path.GetDirectoryName(to));
+			File.Copy(f, to);
+		}
+		File.WriteAllText(Path.Combine(www, "careok", "api", "check_uuid.json"),
+			"{\"result\":true,\"data\":{\"member_id\":\"m42\",\"member_qq\":\"1\",\"member_wechat\":\"w1\",\"member_parent_phone\":\"1\"}}");
+		StopServer();
+		try
+		{
+			using (new GameServer.Server(www, Player.Port))
+			{
+				ReachTitle();
+				Player.Tap("onClickStart");
+				Assert.True(RunUntil(() => Application.loadedLevelName == "home" && WebviewManager.instance.isRegisterd, 10f));
+				MediaPlayerCtrl.movieDuration = 5000;
+				PlaySong(0, "btnSingAlong");
+				Assert.NotNull(Active("pnlRecordingIndicator"));
+				Assert.True(RunUntil(() => Active("panel song music finished box(Clone)") != null, 10f));
+				Assert.False(Object.FindObjectOfType<Capture>().isRunning);
+				Assert.StartsWith("audioFile", Path.GetFileName(BD_Recorder.instance.fullFilePath));
+
+				Assert.True(Player.Tap("btnUploadShare"));
+				Host.Run(1f);
+				Assert.Contains(TextManager.GetText("RECORDING_UPLOAD_CONFIRM_BODY"), Player.Screen());
+				TapIn("panel message box", "btnPositive");
+				Assert.True(RunUntil(() => WebviewManager.instance.isRecordingShared, 10f));
+				Host.Run(1f);
+				Assert.Equal("http://localhost:" + Player.Port + "/careok/P7K3Q", WebviewManager.instance.getWebSongShareUrl());
+				Assert.False(Active("btnUploadShare").GetComponent<UIButton>().isEnabled);
+				TapIn("panel song music finished box", "btnPositive");
+
+				Assert.True(Player.Tap("btnPreview"));
+				Host.Run(1f);
+				Assert.Equal("file://" + Object.FindObjectOfType<Capture>().filePullPath, BD_PreviewVideoPlayer.instance.player.m_strFileName);
+				TapIn("panel video preview player", "btnNegative");
+				Assert.Null(Active("preview video player(Clone)"));
+
+				Assert.True(Player.Tap("btnSaveRecording"));
+				Host.Run(1f);
+				TapIn("panel message box", "btnPositive");
+				Assert.Contains(TextManager.GetText("VIDEO_SAVED_ANDROID"), Player.Screen());
+			}
+		}
+		finally
+		{
+			StartServer();
+		}
+	}
+
+	// The membership gate: for a device the server doesn't know, the upload offers the sign-up instead.
+	[Fact]
+	public void RecordingUploadOffersANonMemberTheSignUp()
+	{
+		ReachTitle();
+		MediaPlayerCtrl.movieDuration = 3000;
+		PlaySong(0, "btnSingAlong");
+		Assert.True(RunUntil(() => Active("panel song music finished box(Clone)") != null, 10f));
+		Assert.True(Player.Tap("btnUploadShare"));
+		Host.Run(1f);
+		Assert.Contains(TextManager.GetText("SIGN_UP_BODY_CAREOK"), Player.Screen());
+		Assert.False(WebviewManager.instance.isRecordingShared);
 	}
 
 	[Fact]

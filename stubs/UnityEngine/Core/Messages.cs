@@ -47,6 +47,9 @@ namespace UnityEngine
 			MethodInfo m = Find(target.GetType(), name, arg != null);
 			if (m == null)
 				return null;
+			// An overload whose parameter can't take the value yields to the one without parameters.
+			if (arg != null && m.GetParameters().Length == 1 && !Accepts(m.GetParameters()[0].ParameterType, arg))
+				m = Find(target.GetType(), name, false) ?? m;
 			object[] args = m.GetParameters().Length == 1 ? new object[] { Convert(arg, m.GetParameters()[0].ParameterType) } : new object[0];
 			object result;
 			try
@@ -61,6 +64,11 @@ namespace UnityEngine
 			if (!returnEnumerator && result is IEnumerator && target is MonoBehaviour)
 				return ((MonoBehaviour)target).StartCoroutine((IEnumerator)result);
 			return result;
+		}
+
+		static bool Accepts(Type type, object arg)
+		{
+			return type.IsInstanceOfType(arg) || (arg is IConvertible && typeof(IConvertible).IsAssignableFrom(type));
 		}
 
 		static object Convert(object arg, Type type)
