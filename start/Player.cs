@@ -29,7 +29,7 @@ public static class Player
 		Host.Run(1f);
 	}
 
-	// Runs one command: show, tap NAME, type NAME TEXT, back, wait SECONDS, quit. False when the player should stop.
+	// Runs one command: show, tap NAME, hold NAME SECONDS, type NAME TEXT, back, wait SECONDS, quit. False when the player should stop.
 	public static bool Execute(string command)
 	{
 		if (command.Length == 0)
@@ -54,6 +54,12 @@ public static class Player
 			Host.Run(0.5f);
 			Console.WriteLine(Screen());
 			return true;
+		case "hold":
+			int cut = arg.LastIndexOf(' ');
+			if (cut < 0 || !Hold(arg.Substring(0, cut), float.Parse(arg.Substring(cut + 1), CultureInfo.InvariantCulture)))
+				Console.WriteLine("nothing to hold: " + arg);
+			Console.WriteLine(Screen());
+			return true;
 		case "back":
 			Input.SetKeyDownForOneFrame(KeyCode.Escape);
 			Host.Run(0.5f);
@@ -66,7 +72,7 @@ public static class Player
 		case "quit":
 			return false;
 		default:
-			Console.WriteLine("commands: show, tap NAME, type NAME TEXT, back, wait SECONDS, quit");
+			Console.WriteLine("commands: show, tap NAME, hold NAME SECONDS, type NAME TEXT, back, wait SECONDS, quit");
 			return true;
 		}
 	}
@@ -97,6 +103,20 @@ public static class Player
 				break;
 			}
 		return handled;
+	}
+
+	// A press on the active object so named, held for that long in game time, then let go.
+	public static bool Hold(string name, float seconds)
+	{
+		GameObject target = FindActive(name);
+		if (target == null)
+			return false;
+		UICamera.Notify(target, "OnPress", true);
+		Host.Run(seconds);
+		UICamera.Notify(target, "OnPress", false);
+		UICamera.Notify(target, "OnClick", null);
+		Host.Run(0.5f);
+		return true;
 	}
 
 	// Text typed into the active input field so named, as the device keyboard enters it.

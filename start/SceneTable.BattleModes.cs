@@ -25,7 +25,7 @@ public static partial class SceneTable
 		GameObject go = Host.Make("SurvivalController", typeof(OS_SurvivalController));
 		OS_SurvivalController s = go.GetComponent<OS_SurvivalController>();
 		s.squads = Squads();
-		s.wavesInfo = Waves(3);
+		s.wavesInfo = Waves(3, 1);
 		return go;
 	}
 
@@ -38,11 +38,11 @@ public static partial class SceneTable
 			new OS_SurvivalEnemySquad { members = new List<OS_LifeMover.ENEMY_UNIT_TYPE> { tank, tank, tank }, minWaveIndex = 2 } };
 	}
 
-	static List<OS_SurvivalWaveInfo> Waves(int count)
+	static List<OS_SurvivalWaveInfo> Waves(int count, int first)
 	{
 		List<OS_SurvivalWaveInfo> waves = new List<OS_SurvivalWaveInfo>();
 		for (int i = 0; i < count; i++)
-			waves.Add(new OS_SurvivalWaveInfo { genCnt = 1 + i * 3, minCnt = i, genInterval = 0.5f, squadGenInterval = 1f, unitLevel = i, unitLevelRandom = 1 });
+			waves.Add(new OS_SurvivalWaveInfo { genCnt = first + i * 3, minCnt = i, genInterval = 0.5f, squadGenInterval = 1f, unitLevel = i, unitLevelRandom = 1 });
 		return waves;
 	}
 
@@ -69,10 +69,10 @@ public static partial class SceneTable
 			new ChunkThemeInfo { chunkPrefab = Prefabs("Run/chunk_a") }, new ChunkThemeInfo { chunkPrefab = Prefabs("Run/chunk_b") } };
 		run.edgesBetweenTheme = Prefabs("Run/edge");
 		run.squads = Squads();
-		run.wavesInfo = Waves(10);
+		run.wavesInfo = Waves(10, 3);
 	}
 
-	// A stretch of the run: its map, the path the AI commander walks and a group of spawn points.
+	// A stretch of the run: its map, the path the AI commander walks and two groups of spawn points.
 	static GameObject RunChunk(string name)
 	{
 		GameObject go = Host.Make(name, typeof(OS_Run_Chunk), typeof(PolyNav2D), typeof(OS_Level));
@@ -80,10 +80,13 @@ public static partial class SceneTable
 		level.aiCommanderWayPoint = Host.Make("waypoints", go.transform, typeof(OS_AICommanderWayPoint)).GetComponent<OS_AICommanderWayPoint>();
 		for (int i = 0; i < 6; i++)
 			Host.Make("point" + i, level.aiCommanderWayPoint.transform).transform.localPosition = new Vector3(0f, i * 6f, 0f);
-		GameObject group = Host.Make("group", go.transform, typeof(OS_DummyEnemyGroupRun));
-		group.transform.localPosition = new Vector3(0f, 15f, 0f);
-		foreach (float x in new float[] { -3f, 3f })
-			Host.Make("dummy", group.transform, typeof(OS_DummyEnemy)).transform.localPosition = new Vector3(x, 0f, 0f);
+		foreach (float y in new float[] { 10f, 25f })
+		{
+			GameObject group = Host.Make("group", go.transform, typeof(OS_DummyEnemyGroupRun));
+			group.transform.localPosition = new Vector3(0f, y, 0f);
+			foreach (float x in new float[] { -3f, 3f })
+				Host.Make("dummy", group.transform, typeof(OS_DummyEnemy)).transform.localPosition = new Vector3(x, 0f, 0f);
+		}
 		return go;
 	}
 }

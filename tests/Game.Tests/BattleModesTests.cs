@@ -44,7 +44,7 @@ public class BattleModesTests : GameTest
 		Assert.True(RunUntil(() => Application.loadedLevelName == "level_game_run", 30f));
 		Assert.True(RunUntil(() => OS_ForcesController.instance != null && OS_ForcesController.instance.commander != null, 30f), Player.Screen());
 		Assert.True(Player.Tap("btnAutoBattle"));
-		for (int i = 0; i < 30; i++) { Host.Run(3f); var c = OS_ForcesController.instance.commander; System.Console.WriteLine("DBG " + (c == null ? "none" : c.transform.position + " " + c.control_mode + " " + c.life) + " cam " + OS_GameCameraController.instance.transform.position + " chunks " + OS_RunController.instance.chunks.Count + " enemies " + OS_ForcesController.instance.enemiesCount() + " allies " + OS_ForcesController.instance.alliesCount() + " lvl " + (OS_Level.instance ? OS_Level.instance.name : "-")); }
+		for (int i = 0; i < 40; i++) { Host.Run(5f); var c = OS_ForcesController.instance.commander; System.Console.WriteLine("DBG " + (c == null ? "none" : c.transform.position + " " + c.control_mode + " " + c.life) + " cam " + OS_GameCameraController.instance.transform.position + " chunks " + OS_RunController.instance.chunks.Count + " enemies " + OS_ForcesController.instance.enemiesCount() + " allies " + OS_ForcesController.instance.alliesCount() + " lvl " + (OS_Level.instance ? OS_Level.instance.name : "-")); }
 		AutoBattleUntil("panel game run result");
 		Assert.True(OS_RunController.instance.getDistance() > 0f);
 		Assert.True(OS_RunController.instance.chunks.Count > 1);
