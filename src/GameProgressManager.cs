@@ -552,6 +552,11 @@ public Hashtable KakaoMsgTemplates { get; set; }
             }
         }
 
+        if (serverResponse["schools"] != null)
+        {
+            Schools = serverResponse["schools"] as ArrayList;
+        }
+
         if (serverResponse["stage_clear_log"] != null)
         {
             OS_PlayerStageClearLogManager.instance.syncData(serverResponse["stage_clear_log"] as ArrayList);

@@ -51,6 +51,9 @@ public static partial class SceneTable
 			typeof(OS_PlayerStageClearLogManager), typeof(OS_TeamManager), typeof(OS_RequestCommander), typeof(OS_PlayerCoachManager),
 			typeof(OS_Player), typeof(OS_PlayerData), typeof(BRANELORLeaderboard));
 		go.GetComponent<OS_RewardsManager>().server_key = "rewards";
+		// The review prompt after a result: at the fifth round and every fifth after, past ten minutes of play.
+		go.GetComponent<BRANELOR_ConfirmReviewManager>().confirmReviewEveryRound = 5;
+		go.GetComponent<BRANELOR_ConfirmReviewManager>().startConfirmReviewAfterPlayTimeInSec = 600f;
 		go.GetComponent<OS_PlayerCoachManager>().userprefs = Array.ConvertAll(new string[] { "TUTORIAL_FINISHED", "AUTO_BATTLE_INSTRUCTION",
 			"FIREND_HELP", "UNIT_LOCKED_INSTRUCTION", "REQUEST_COMMANDER_INSTRUCTION", "SURVIVAL_PLAYED", "INVITE_FRIEND_FOR_REWARD" }, k => new userpref { key = k });
 		// Until the level data comes (the sign-in answer is synced before it).
@@ -160,6 +163,7 @@ public static partial class SceneTable
 	{
 		GameObject go = Host.Make(id, typeof(CircleCollider2D), typeof(OS_Commander), typeof(OS_FSM_Commander), typeof(PolyNavAgent));
 		go.GetComponent<PolyNavAgent>().maxSpeed = 2f;
+		go.GetComponent<PolyNavAgent>().rotateTransform = true;
 		go.layer = LayerMask.NameToLayer("ALLIED_FORCES");
 		OS_Commander c = go.GetComponent<OS_Commander>();
 		c.commander_id = id;

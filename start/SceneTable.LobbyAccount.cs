@@ -1,7 +1,7 @@
 // The host's table, the OS lobby's account and service parts in scene `home`: the settings panel
 // (sound options, logout, unregister, tutorial reset, mail to customer service), the services the
-// scene keeps (back button, native receiver, version check and reminders, audio categories) and the
-// result screens a battle opens.
+// scene keeps (back button, native receiver, version check and reminders, audio categories), the
+// result screens a battle opens and the review prompt after them.
 using UnityEngine;
 
 public static partial class SceneTable
@@ -21,6 +21,9 @@ public static partial class SceneTable
 		Host.Make("BRANELOR_AudioConfig", typeof(BRANELOR_AudioConfig));
 
 		Button("btnSettings", home.pnlContents.transform, lb.gameObject, "onMenuStripSettings", "Settings");
+		AddLobbySchool(home, lb);
+
+		Host.Prefabs["UI/panel confirm review"] = () => MessageBox("panel confirm review", null, "", "", "", "");
 	}
 
 	static GameObject SettingsPanel(BRANELORHomeController home, KakaoLBManager lb)

@@ -46,8 +46,10 @@ public static partial class SceneTable
 			c.lblName = Label("lblName", cell.transform, "");
 			c.lbl_level = Label("lbl_level", cell.transform, "");
 			c.lblNextTime = Label("lblNextTime", cell.transform, "");
+			// The row's send is the checkbox's change (onClickSendTicket reads UIToggle.current), but a
+			// toggle reports its starting state as a change, which would ask to send to every friend as
+			// the list fills; left unwired until that is settled.
 			c.cbSend = Host.Make("cbSend", cell.transform, typeof(BoxCollider), typeof(UIToggle)).GetComponent<UIToggle>();
-			c.cbSend.onChange.Add(new EventDelegate(c, "onClickSendTicket"));
 			Host.LeaveUnset(c, "specialCell");
 		});
 		Host.Prefabs["lobby cell invite"] = () =>

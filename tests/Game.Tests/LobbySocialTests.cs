@@ -56,4 +56,48 @@ public class LobbySocialTests : GameTest
 		Assert.True(RunUntil(() => Shows("\"Received\""), 10f), Player.Screen());
 		Assert.False(GameObject.Find("btnReward").GetComponent<UIButton>().isEnabled);
 	}
+
+	[Fact]
+	public void TheNoticeListOpensANotice()
+	{
+		EnterLobby();
+		Player.Tap("btnNotice");
+		Assert.True(RunUntil(() => Shows("\"Invite your friends\""), 10f), Player.Screen());
+		Player.Tap("cell_00");
+		Assert.True(RunUntil(() => Shows("[panel text notice"), 5f), Player.Screen());
+		Assert.Contains("Double coins this week.", Player.Screen());
+	}
+
+	// The invitation event's link opens the invitations; friends the server lists as invited, or on
+	// unsupported devices, can't be invited; an invitation updates the counts.
+	[Fact]
+	public void TheInvitationEventLeadsToInvitingAFriend()
+	{
+		EnterLobby();
+		Player.Tap("btnInvitationEvent");
+		Assert.True(RunUntil(() => Shows("[panel invitation event"), 5f), Player.Screen());
+		Host.Run(1f);
+		Player.Tap("btnPositive");
+		Assert.True(RunUntil(() => Shows("\"1/20\"") && Shows("\"FriendFive\""), 10f), Player.Screen());
+		UIButton[] buttons = System.Array.ConvertAll(GameObject.FindObjectsOfType<Cell_Invite>(), c => c.btnInviteNoReward);
+		Assert.Equal(new[] { true, false, false }, System.Array.ConvertAll(buttons, b => b.isEnabled));
+		Player.Tap("btnInviteNoReward");
+		Assert.True(RunUntil(() => Shows("Send an invitation to FriendThree?"), 5f), Player.Screen());
+		Host.Run(1f);
+		Player.Tap("btnPositive");
+		Assert.True(RunUntil(() => Shows("Your invitation has been sent."), 10f), Player.Screen());
+		Assert.Contains("\"2/20\"", Player.Screen());
+		Assert.False(buttons[0].isEnabled);
+	}
+
+	[Fact]
+	public void TheTicketSendPanelListsFriendsWhoPlay()
+	{
+		EnterLobby();
+		Player.Tap("btnInboxOpen");
+		Assert.True(RunUntil(() => Shows("[panel inbox"), 10f), Player.Screen());
+		Player.Tap("btnTicketSend");
+		Assert.True(RunUntil(() => Shows("\"Friend Two\""), 10f), Player.Screen());
+		Assert.Contains("\"Friend One\"", Player.Screen());
+	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for PolyNav 2D's agent: moves its transform in a straight line toward the destination at maxSpeed each frame.
+// Stand-in for PolyNav 2D's agent: moves its transform in a straight line toward the destination at maxSpeed each frame, turning it to face the way it goes when rotateTransform is set.
 using System;
 using UnityEngine;
 
@@ -7,6 +7,7 @@ public class PolyNavAgent : MonoBehaviour
 	public float maxSpeed = 3.5f;
 	public float stoppingDistance = 0.1f;
 	public bool shouldRestrict;
+	public bool rotateTransform;
 
 	Vector2 destination;
 	bool moving;
@@ -41,6 +42,8 @@ public class PolyNavAgent : MonoBehaviour
 		Vector2 direction = toGoal / distance;
 		transform.position = new Vector3(position.x + direction.x * step, position.y + direction.y * step, position.z);
 		movingDirection = direction;
+		if (rotateTransform)
+			transform.rotation = Quaternion.Euler(0f, 0f, Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg);
 		currentSpeed = Time.deltaTime > 0f ? step / Time.deltaTime : 0f;
 		if (distance - step <= stoppingDistance)
 			Arrive();

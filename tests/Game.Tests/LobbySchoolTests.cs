@@ -1,0 +1,138 @@
+using System;
+using System.Collections;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The OS lobby's school select and school ranking, the cross-promotion reward and the review prompt.
+public class LobbySchoolTests : GameTest
+{
+	static bool Shows(string text)
+	{
+		return Player.Screen().Contains(text);
+	}
+
+	static void Tap(params string[] names)
+	{
+		foreach (string name in names)
+		{
+			Assert.True(Player.Tap(name), name + "\n" + Player.Screen());
+			Host.Run(2f);
+		}
+	}
+
+	static void ReachLobby()
+	{
+		Player.Begin();
+		Assert.True(RunUntil(() => Application.loadedLevelName == "title", 30f));
+		LoadSceneManager.LoadLevel("home");
+		Assert.True(RunUntil(() => Shows("[panel text notice"), 30f), Player.Screen());
+		Tap("btnNegative", "btnPositive");
+	}
+
+	// The server's answers with the given ones changed (the level's key computed again), on the game's port.
+	GameServer.Server Serve(Action<Hashtable> level, Action<Hashtable> login)
+	{
+		string www = Path.Combine(dataFolder, "www");
+		foreach (string file in Directory.GetFiles(GameServer.Server.DefaultWww, "*", SearchOption.AllDirectories))
+		{
+			string to = Path.Combine(www, Path.GetRelativePath(GameServer.Server.DefaultWww, file));
+			Directory.CreateDirectory(Path.GetDirectoryName(to));
+			File.Copy(file, to);
+		}
+		Edit(Path.Combine(www, "get_datafile.php.json"), d =>
+		{
+			level((Hashtable)d["level"]);
+			d["validation_key"] = HashtableToHashString.genValidationKey(d["level"]);
+		});
+		Edit(Path.Combine(www, "login.php.json"), d => login((Hashtable)d["user"]));
+		StopServer();
+		return new GameServer.Server(www, Player.Port);
+	}
+
+	static void Edit(string path, Action<Hashtable> change)
+	{
+		Hashtable d = (Hashtable)DorroRix.MiniJSON.jsonDecode(File.ReadAllText(path));
+		change(d);
+		File.WriteAllText(path, DorroRix.MiniJSON.jsonEncode(d));
+	}
+
+	[Fact]
+	public void APlayerWithoutASchoolChoosesOneStepByStepAndSeesItsAreaRanking()
+	{
+		ReachLobby();
+		Tap("btnSchoolRankingLocal");
+		Assert.Contains("Choose your school to join the school ranking.", Player.Screen());
+		// Yes; Middle school, Seoul, Mapo-gu, the first school; Yes; OK.
+		Tap("btnPositive", "cell_01", "cell_00", "cell_01", "cell_00");
+		Assert.Contains("Is Hanbit Middle School your school?", Player.Screen());
+		Tap("btnPositive");
+		Assert.Contains("Hanbit Middle School has been set as your school.", Player.Screen());
+		Tap("btnPositive");
+		Assert.False(Shows("[panel school select"), Player.Screen());
+		Assert.True(GameProgressManager.GetInstance().hasSchool());
+		Tap("btnSchoolRankingLocal");
+		string screen = Player.Screen();
+		Assert.Contains("\"School ranking: Gangnam-gu\"", screen);
+		Assert.Contains("\"48,200\"", screen);
+		Assert.Contains("<BK_GUI_medal_02>", screen);
+		// The other tab: the top schools with their regions.
+		Tap("tabSchoolGlobal");
+		Assert.Contains("\"Busan Haeundae-gu\"", Player.Screen());
+	}
+
+	[Fact]
+	public void NoKeepsTheSchoolListAndBackStepsUpToTheGrades()
+	{
+		ReachLobby();
+		Tap("btnSchoolRankingLocal", "btnPositive", "cell_01", "cell_00", "cell_01", "cell_00", "btnNegative");
+		Assert.Contains("\"Saebyeok Middle School\"", Player.Screen());
+		Assert.False(GameProgressManager.GetInstance().hasSchool());
+		Tap("btnBack");
+		Assert.Contains("\"Mapo-gu\"", Player.Screen());
+		Tap("btnBack", "btnBack");
+		Assert.Contains("\"High school\"", Player.Screen());
+		Assert.False(Shows("(btnBack)"), Player.Screen());
+	}
+
+	[Fact]
+	public void APlayerSentByAPartnerGameGetsTheCrossPromotionReward()
+	{
+		com.dorrorix.CyronexManager.crossShockUserKey = "partner-7";
+		try
+		{
+			Player.Begin();
+			Assert.True(RunUntil(() => Application.loadedLevelName == "title", 30f));
+			LoadSceneManager.LoadLevel("home");
+			Assert.True(RunUntil(() => Shows("[panel text notice"), 30f), Player.Screen());
+			Tap("btnNegative");
+			Player.Tap("btnPositive");
+			Assert.True(RunUntil(() => Shows("Thanks for trying our other game! 100 coins"), 10f), Player.Screen());
+			Assert.Equal(600, PlayerPrefs.GetInt("DF_COINS_IN_POSSESION"));
+		}
+		finally
+		{
+			com.dorrorix.CyronexManager.crossShockUserKey = string.Empty;
+		}
+	}
+
+	[Fact]
+	public void TheFifthRoundAsksForAReviewAndOpensTheStore()
+	{
+		using (Serve(level => ((Hashtable)level["kReviewInfo"])["android"] = new Hashtable { { "enabled", "1" }, { "reward_coin", "500" }, { "url", "market%3A%2F%2Fdetails%3Fid%3Dsquad" } },
+			user => { user["time_played"] = "4"; user["total_playtime"] = "3600"; }))
+		{
+			ReachLobby();
+			KKHomeManager.instance.StartCoroutine(KKHomeManager.instance.showGameResult(new GameResultInfoRun("g1", 900, 40, 25, 60, 0f, 0f, 0f, 150, 320f)));
+			Assert.True(RunUntil(() => Shows("Write a review and get 500 coins!"), 20f), Player.Screen());
+			Player.Tap("btnPositive");
+			Host.Run(2f);
+			Assert.Contains("Your review reward has been added.", Player.Screen());
+			Player.Tap("btnPositive");
+			Host.Run(2f);
+			Assert.True(Host.OpenedURLs.Contains("market://details?id=squad"), Player.Screen());
+			Assert.True(PlayerPrefs.HasKey("KDF_REWARD_TIME"));
+		}
+		StartServer();
+	}
+}
