@@ -23,7 +23,17 @@ public static partial class SceneTable
 		Button("btnSettings", home.pnlContents.transform, lb.gameObject, "onMenuStripSettings", "Settings");
 		AddLobbySchool(home, lb);
 
-		Host.Prefabs["UI/panel confirm review"] = () => MessageBox("panel confirm review", null, "", "", "", "");
+		Host.Prefabs["UI/panel confirm review"] = ConfirmReviewPanel;
+	}
+
+	// Its buttons named apart from those of the box it opens over itself.
+	static GameObject ConfirmReviewPanel()
+	{
+		GameObject go = MessageBox("panel confirm review", null, "", "", "", "");
+		UIMCSMessageBox box = go.GetComponent<UIMCSMessageBox>();
+		box.btnPositive.name = "btnReview";
+		box.btnNegative.name = "btnLater";
+		return go;
 	}
 
 	static GameObject SettingsPanel(BRANELORHomeController home, KakaoLBManager lb)

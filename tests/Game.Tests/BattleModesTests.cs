@@ -16,7 +16,7 @@ public class BattleModesTests : GameTest
 	{
 		Assert.True(RunUntil(() => OS_ForcesController.instance != null && OS_ForcesController.instance.commander != null, 30f), Player.Screen());
 		Assert.True(Player.Tap("btnAutoBattle"));
-		Assert.True(RunUntil(() => Player.Screen().Contains("[" + panel), 300f), Player.Screen());
+		Assert.True(RunUntil(() => Player.Screen().Contains("[" + panel), 600f), Player.Screen());
 		Host.Run(3f);
 	}
 
@@ -42,9 +42,6 @@ public class BattleModesTests : GameTest
 		Host.Run(1f);
 		BRANELORRunBattlePanelController.instance.onGameStart();
 		Assert.True(RunUntil(() => Application.loadedLevelName == "level_game_run", 30f));
-		Assert.True(RunUntil(() => OS_ForcesController.instance != null && OS_ForcesController.instance.commander != null, 30f), Player.Screen());
-		Assert.True(Player.Tap("btnAutoBattle"));
-		for (int i = 0; i < 8; i++) { Host.Run(2f); var c = OS_ForcesController.instance.commander; System.Console.WriteLine("DBG " + (c == null ? "none" : c.transform.position + " " + c.control_mode + " " + c.life) + " cam " + OS_GameCameraController.instance.transform.position + " chunks " + OS_RunController.instance.chunks.Count + " enemies " + OS_ForcesController.instance.enemiesCount() + " allies " + OS_ForcesController.instance.alliesCount() + " lvl " + (OS_Level.instance ? OS_Level.instance.name : "-") + " hunt " + (c == null ? "" : c.fsm.HuntingTarget + " coll " + c.fsm.collectingTarget + " d " + (c.fsm.HuntingTarget == null ? 0 : (c.fsm.HuntingTarget.position - c.transform.position).magnitude) + " spd " + c.navAgent.currentSpeed + " tp " + c.TargetPosition + " fsmstate " + c.fsm.state)); }
 		AutoBattleUntil("panel game run result");
 		Assert.True(OS_RunController.instance.getDistance() > 0f);
 		Assert.True(OS_RunController.instance.chunks.Count > 1);

@@ -125,7 +125,7 @@ public class LobbySchoolTests : GameTest
 			ReachLobby();
 			KKHomeManager.instance.StartCoroutine(KKHomeManager.instance.showGameResult(new GameResultInfoRun("g1", 900, 40, 25, 60, 0f, 0f, 0f, 150, 320f)));
 			Assert.True(RunUntil(() => Shows("Write a review and get 500 coins!"), 20f), Player.Screen());
-			Player.Tap("btnPositive");
+			Player.Tap("btnReview");
 			Host.Run(2f);
 			Assert.Contains("Your review reward has been added.", Player.Screen());
 			Player.Tap("btnPositive");
