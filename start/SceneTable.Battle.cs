@@ -34,6 +34,7 @@ public static partial class SceneTable
 		Host.Prefabs["UI/Panel mission failed"] = () => ResultCard("Panel mission failed", "Mission failed");
 		Host.Prefabs["UI/panel game result"] = GameResultPanel;
 		RegisterBattleModes();
+		RegisterBattleVS();
 		Host.Prefabs["UI/panel game pause"] = () => MessageBox("panel game pause", null, "Pause", "", "Resume", "Quit",
 			typeof(UIMCSMessageBox), typeof(GamePausePanelController));
 	}

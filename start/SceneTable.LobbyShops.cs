@@ -1,6 +1,7 @@
 // The host's table, the lobby's stage select with its item shop, the unit and player prop windows and
 // the shops: the popups the lobby opens by path, and the buttons in the lobby that open them.
 using System;
+using System.Collections;
 using UnityEngine;
 
 public static partial class SceneTable
@@ -12,7 +13,169 @@ public static partial class SceneTable
 		Host.Prefabs["UI/player_prop_window_units"] = UnitsWindow;
 		Host.Prefabs["UI/player_prop_window_cell_units"] = UnitCell;
 
+		Host.Prefabs["UI/panel spin"] = SpinBox;
+		Host.Prefabs["UI/panel space spin"] = SpaceSpinBox;
+		Host.Prefabs["UI/panel shop commander coupon"] = CouponShop;
+		Host.Prefabs["UI/panel shop instructor"] = InstructorShop;
+		Host.Prefabs["UI/panel shop coin"] = CoinShop;
+		Host.Prefabs["UI/panel shop goldbar"] = GoldbarShop;
+		Host.Prefabs["UI/panel shop goldbar extra"] = GoldbarOffer;
+
 		Button("btnUnits", home.pnlContents.transform, lb.gameObject, "onPlayerPropWindow_units", "Units");
+		// The points box opens the prize wheel; the shops the code never opens itself get a button each.
+		Button("btnPointBox", home.pnlContents.transform, lb.gameObject, "onClickPointBox", "Spin");
+		Opener("btnCouponShop", home.pnlContents.transform, "panel shop commander coupon", "Coupons");
+		Opener("btnInstructorShop", home.pnlContents.transform, "panel shop instructor", "Instructors");
+		Opener("btnCoinShop", home.pnlContents.transform, "panel shop coin", "Coins");
+		Opener("btnGoldbarShop", home.pnlContents.transform, "panel shop goldbar", "Gold bars");
+		Opener("btnGoldbarOffer", home.pnlContents.transform, "panel shop goldbar extra", "Offer");
+		Opener("btnSpaceSpin", home.pnlContents.transform, "panel space spin", "Space");
+	}
+
+	static void Opener(string name, Transform parent, string path, string caption)
+	{
+		GameObject go = Host.Make(name, parent, typeof(BoxCollider), typeof(UIButton), typeof(PopupOpener));
+		go.GetComponent<PopupOpener>().path = path;
+		Label("Label", go.transform, caption);
+	}
+
+	// The points prize wheel: three wheels that stop one after the other, the free and the paid spin.
+	static GameObject SpinBox()
+	{
+		GameObject root = MessageBox("panel spin", null, "Prize wheel", "", null, null, typeof(UIMCSSpinBox));
+		UIMCSSpinBox box = root.GetComponent<UIMCSSpinBox>();
+		box.prizeCount = 8;
+		box.lblFreeCouponCnt = Label("lblFreeCouponCnt", root.transform, "");
+		box.btnPickFree = ImageButton("btnPickFree", root.transform, root, "onClickFreeSpin", "Free spin");
+		box.btnPickCharge = ImageButton("btnPickCharge", root.transform, root, "onClickCharge", "");
+		box.btnClose = ImageButton("btnClose", root.transform, root, "onClickClose", "Close");
+		box.pnlSpinFull = Panel("pnlSpinFull", root.transform);
+		box.pnlSpinCharging = Panel("pnlSpinCharging", root.transform);
+		box.pnlChargeInstruction = Panel("pnlChargeInstruction", root.transform);
+		Label("Label", box.pnlChargeInstruction.transform, "The free spin is charging");
+		box.pnlFreeAvailableInstruction = Panel("pnlFreeAvailableInstruction", root.transform);
+		Label("Label", box.pnlFreeAvailableInstruction.transform, "A free spin is ready");
+		Host.LeaveUnset(box, "bgLightBeam1");
+		Host.LeaveUnset(box, "bgLightBeam2");
+		box.wheels = new SpinWheelControl[3];
+		for (int i = 2; i >= 0; i--)
+		{
+			SpinWheelControl w = Host.Make("wheel" + (i + 1), root.transform, typeof(SpinWheelControl)).GetComponent<SpinWheelControl>();
+			w.cellHeight = 100;
+			w.iconWidth = 100;
+			w.stopTime = 0.4f;
+			w.spinBox = box;
+			w.cellTop = Sprite("cellTop", w.transform, "");
+			w.cellBottom = Sprite("cellBottom", w.transform, "");
+			w.itemNm = Label("itemNm", w.transform, "");
+			w.nextWheel = i < 2 ? box.wheels[i + 1] : null;
+			if (i == 2)
+				Host.LeaveUnset(w, "nextWheel");
+			box.wheels[i] = w;
+		}
+		box.firstWheel = box.wheels[0];
+		return root;
+	}
+
+	// The bonus-mode wheel: one wheel, the result label.
+	static GameObject SpaceSpinBox()
+	{
+		GameObject root = MessageBox("panel space spin", null, "Space mode", "", null, null, typeof(UIMCSSpaceSpinBox));
+		UIMCSSpaceSpinBox box = root.GetComponent<UIMCSSpaceSpinBox>();
+		box.prizeCount = 6;
+		box.lblSpinResult = Label("lblSpinResult", root.transform, "");
+		box.bgLightBeam1 = Sprite("bgLightBeam1", root.transform, "light_beam");
+		box.bgLightBeam2 = Sprite("bgLightBeam2", root.transform, "light_beam");
+		SpaceSpinWheelControl w = Host.Make("wheel", root.transform, typeof(SpaceSpinWheelControl)).GetComponent<SpaceSpinWheelControl>();
+		w.cellHeight = 100;
+		w.stopTime = 0.4f;
+		w.spinBox = box;
+		w.cellTop = Sprite("cellTop", w.transform, "");
+		w.cellBottom = Sprite("cellBottom", w.transform, "");
+		w.itemNm = Label("itemNm", w.transform, "");
+		Host.LeaveUnset(w, "nextWheel");
+		box.wheels = new SpaceSpinWheelControl[] { w };
+		box.firstWheel = w;
+		return root;
+	}
+
+	static UIImageButton ImageButton(string name, Transform parent, GameObject target, string function, string caption)
+	{
+		return Button(name, parent, target, function, caption).gameObject.AddComponent<UIImageButton>();
+	}
+
+	static GameObject CouponShop()
+	{
+		GameObject root = MessageBox("panel shop commander coupon", null, "Commander coupons", "", null, "Close", typeof(UIMCSMessageBox), typeof(CommanderCouponShopControl));
+		CommanderCouponShopControl c = root.GetComponent<CommanderCouponShopControl>();
+		c.lblQty = new UILabel[] { Label("lblQty", root.transform, "") };
+		c.btnBuy = PriceButton("btnBuyCoupon", root.transform, root, "onBuyCoupon");
+		return root;
+	}
+
+	static GameObject InstructorShop()
+	{
+		GameObject root = MessageBox("panel shop instructor", null, "Instructors", "", null, "Close", typeof(UIMCSMessageBox), typeof(InstructorShopControl));
+		InstructorShopControl c = root.GetComponent<InstructorShopControl>();
+		c.pnlNoMaxOnly = Host.Make("pnlNoMaxOnly", root.transform);
+		c.pnlMaxOnly = Label("pnlMaxOnly", root.transform, "All instructors hired").gameObject;
+		c.lblQty = new UILabel[] { Label("lblQty", c.pnlNoMaxOnly.transform, "") };
+		c.btnBuy = PriceButton("btnBuyInstructor", c.pnlNoMaxOnly.transform, root, "onBuyInstructor");
+		return root;
+	}
+
+	// The coin packs, paid in gold bars, and the gold bar packs, paid in money: a quantity, a price and
+	// a buy button each.
+	static GameObject CoinShop()
+	{
+		GameObject root = MessageBox("panel shop coin", null, "Coins", "", null, "Close", typeof(UIMCSMessageBox), typeof(CoinlShopControl));
+		CoinlShopControl c = root.GetComponent<CoinlShopControl>();
+		c.lblQty = new UILabel[3];
+		c.lblPrice = new UILabel[3];
+		for (int i = 0; i < 3; i++)
+		{
+			UIButton b = Button("btnBuyCoin0" + (i + 1), root.transform, root, "onBuyCoin0" + (i + 1), "");
+			c.lblQty[i] = Label("lblQty", b.transform, "");
+			c.lblPrice[i] = Label("lblPrice", b.transform, "");
+		}
+		return root;
+	}
+
+	static GameObject GoldbarShop()
+	{
+		GameObject root = MessageBox("panel shop goldbar", null, "Gold bars", "", null, "Close");
+		for (int i = 1; i <= 2; i++)
+		{
+			GameObject go = Host.Make("goldbar " + i, root.transform, typeof(GoldBarShopControl));
+			GoldBarShopControl g = go.GetComponent<GoldBarShopControl>();
+			g.product_index = i;
+			g.goldbarImgFormatString = "goldbar_{0:00}";
+			g.goldbarImg = Sprite("goldbarImg", go.transform, "");
+			g.lblQty = new UILabel[] { Label("lblQty", go.transform, "") };
+			g.lblPrice = new UILabel[] { Label("lblPrice", go.transform, "") };
+			g.pnlEventBill = Host.Make("pnlEventBill", go.transform);
+			g.lblEventBillQty = Label("lblEventBillQty", g.pnlEventBill.transform, "");
+			g.lblRemaining = Label("lblRemaining", g.pnlEventBill.transform, "");
+			Button("btnBuyGoldbar" + i, go.transform, go, "onBuyGoldbar", "Buy");
+		}
+		return root;
+	}
+
+	// The timed gold bar offer: its own box with a countdown bar; it closes itself when time runs out.
+	static GameObject GoldbarOffer()
+	{
+		GameObject root = Host.Make("panel shop goldbar extra", typeof(UIPanel), typeof(UIMCSGoldbarShopExtra));
+		UIMCSGoldbarShopExtra o = root.GetComponent<UIMCSGoldbarShopExtra>();
+		o.pnlMessageBox = root.GetComponent<UIPanel>();
+		o.lblTitle = Label("lblTitle", root.transform, "");
+		o.lblBody = Label("lblBody", root.transform, "");
+		o.lblPrice = Label("lblPrice", root.transform, "");
+		o.lblOriginalQty = Label("lblOriginalQty", root.transform, "");
+		o.lblExtraQty = Label("lblExtraQty", root.transform, "");
+		o.progressBarRemainingTime = Host.Make("progressBarRemainingTime", root.transform, typeof(UISlider)).GetComponent<UISlider>();
+		o.btnPositive = ImageButton("btnBuyExtra", root.transform, root, "onBuyExtra", "Buy");
+		o.btnNegative = ImageButton("btnNegative", root.transform, root, "onClickBtnNegative", "Close");
+		return root;
 	}
 
 	// The unit upgrade window: the ally units listed on the left, the picked unit's unlock, first unit
@@ -163,5 +326,29 @@ public class CheckboxMessage : MonoBehaviour
 	void OnChange()
 	{
 		eventReceiver.SendMessage(functionName, UIToggle.current.value, SendMessageOptions.DontRequireReceiver);
+	}
+}
+
+// A lobby button that opens a popup by path as the game opens its own (create, show, close), for the
+// shops the code has no opener for; the offer takes its product from the level first.
+public class PopupOpener : MonoBehaviour
+{
+	public string path;
+
+	IEnumerator OnClick()
+	{
+		GameObject prefab = Resources.Load("UI/" + path) as GameObject;
+		if (prefab.GetComponent<UIMCSGoldbarShopExtra>() != null)
+		{
+			UIMCSGoldbarShopExtra offer = BRANELORSysUtil.createUI<UIMCSGoldbarShopExtra>(path);
+			offer.setProduct(GameProgressManager.GetInstance().goldbar_extra);
+			yield return StartCoroutine(offer.show());
+			offer.close();
+			yield break;
+		}
+		UIMCSMessageBox box = BRANELORSysUtil.createUI<UIMCSMessageBox>(path);
+		UIMCSSpaceSpinBox space = box as UIMCSSpaceSpinBox;
+		yield return StartCoroutine(space != null ? space.show() : box.show());
+		box.close();
 	}
 }

@@ -135,4 +135,31 @@ public class LobbySchoolTests : GameTest
 		}
 		StartServer();
 	}
+
+	[Fact]
+	public void AReviewRewardFallenDueIsClaimedAfterTheNextResultAndOnlyOnce()
+	{
+		PlayerPrefs.SetString("KDF_REWARD_TIME", DateTime.Now.AddMinutes(-1).ToBinary().ToString());
+		using (Serve(level => ((Hashtable)level["kReviewInfo"])["android"] = new Hashtable { { "enabled", "1" }, { "reward_coin", "500" }, { "url", "" } }, user => { }))
+		{
+			ReachLobby();
+			KKHomeManager.instance.StartCoroutine(KKHomeManager.instance.showGameResult(new GameResultInfoRun("g1", 900, 40, 25, 60, 0f, 0f, 0f, 150, 320f)));
+			Assert.True(RunUntil(() => PlayerPrefs.GetInt("DF_COINS_IN_POSSESION") == 1000, 20f), Player.Screen());
+			Assert.True(BRANELOR_ConfirmReviewManager.instance.getRewardTime("KDF_REWARD_TIME") > DateTime.Now.AddYears(9));
+		}
+		StartServer();
+	}
+
+	[Fact]
+	public void TheTermsAreDueOnlyWhileTheLevelTurnsThemOnAndTheyAreNotAgreed()
+	{
+		using (Serve(level => ((Hashtable)level["eula"])["active"] = new Hashtable { { "android", true } }, user => { }))
+		{
+			ReachLobby();
+			Assert.True(EULAstatManager.shouldShowEULA());
+			PlayerPrefs.SetInt("DF_EULA_AGREED_1", 1);
+			Assert.False(EULAstatManager.shouldShowEULA());
+		}
+		StartServer();
+	}
 }
