@@ -27,6 +27,8 @@ public static partial class SceneTable
 				Host.Prefabs["Bullets/" + s + "_" + d] = () => BulletPrefab(s, d);
 			}
 		Host.Prefabs["Pickups/coin"] = CoinPrefab;
+		Host.Prefabs["panel_commander_level_up"] = () => LevelUpPanel("panel_commander_level_up", typeof(OS_UI_LevelUp));
+		Host.Prefabs["panel_player_level_up"] = () => LevelUpPanel("panel_player_level_up", typeof(OS_UI_PlayerLevelUp));
 		Host.Prefabs["hp_bar"] = () => Host.Make("hp_bar", typeof(OS_GUI_HPBar));
 		Host.Prefabs["FX/fx_exclamation_bubble"] = () => Host.Make("fx_exclamation_bubble", typeof(PoolableObject), typeof(OS_BubbleObject));
 
@@ -80,7 +82,9 @@ public static partial class SceneTable
 		gc.hudText = go.GetComponent<HUDText>();
 		gc.hudTextColor = Color.white;
 		go.GetComponent<OS_PrefabManager>().prefabs = new SpawnInfo[] {
-			new SpawnInfo { key = "hp_bar", spawnPrefab = Host.LoadPrefab("hp_bar") } };
+			new SpawnInfo { key = "hp_bar", spawnPrefab = Host.LoadPrefab("hp_bar") },
+			new SpawnInfo { key = "panel_commander_level_up", spawnPrefab = Host.LoadPrefab("panel_commander_level_up") },
+			new SpawnInfo { key = "panel_player_level_up", spawnPrefab = Host.LoadPrefab("panel_player_level_up") } };
 
 		GameObject spawner = Host.Make("SpawnManager", typeof(OS_SpawnManager));
 		OS_SpawnManager spawn = spawner.GetComponent<OS_SpawnManager>();
@@ -118,6 +122,16 @@ public static partial class SceneTable
 		Button("btnSpeed", hud.transform, go, "OnClickTimeMod", "Speed");
 		Button("btnPause", hud.transform, go, "onClickGamePauseMenu", "Pause");
 		return gc;
+	}
+
+	// A level-up notice, pooled: its level (and the player's name) shown for a while.
+	static GameObject LevelUpPanel(string name, Type panel)
+	{
+		GameObject go = Host.Make(name, typeof(PoolableObject), typeof(UIPanel), panel);
+		Host.Set(go.GetComponent(panel), "lblLevel", Label("lblLevel", go.transform, ""));
+		if (panel == typeof(OS_UI_PlayerLevelUp))
+			go.GetComponent<OS_UI_PlayerLevelUp>().lblPlayerName = Label("lblPlayerName", go.transform, "");
+		return go;
 	}
 
 	static SpawnInfo[] Spawns(params string[] keys)

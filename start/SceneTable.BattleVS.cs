@@ -12,16 +12,17 @@ public static partial class SceneTable
 		Host.Prefabs["vs portrait"] = () => Sprite("vs portrait", null, "").gameObject;
 		Host.Prefabs["VSSceneLoadingEffector"] = VSLoadingEffector;
 
-		// The rival's commanders and units: on the enemy's layer, firing the enemy's shots.
+		// The rival's commanders and units: on the enemy's layer, firing the enemy's shots, and counted on
+		// a kill as the enemy type whose drops and score they give.
 		Host.Prefabs["Commanders/commander_01_2p"] = () => Commander2P("commander_01");
 		Host.Prefabs["Commanders/commander_02_2p"] = () => Commander2P("commander_02");
-		Host.Prefabs["Units/vs2p_marine"] = () => UnitPrefab("vs2p_marine", OS_LifeMover.FORCE_SIDE.enemy, OS_LifeMover.UNIT_TYPE.marine, 0, "rifle");
-		Host.Prefabs["Units/vs2p_bulldog"] = () => UnitPrefab("vs2p_bulldog", OS_LifeMover.FORCE_SIDE.enemy, OS_LifeMover.UNIT_TYPE.bulldog, 0, "cannon");
+		Host.Prefabs["Units/vs2p_marine"] = () => UnitPrefab("vs2p_marine", OS_LifeMover.FORCE_SIDE.enemy, OS_LifeMover.UNIT_TYPE.marine, OS_LifeMover.ENEMY_UNIT_TYPE.enemy_marine, "rifle");
+		Host.Prefabs["Units/vs2p_bulldog"] = () => UnitPrefab("vs2p_bulldog", OS_LifeMover.FORCE_SIDE.enemy, OS_LifeMover.UNIT_TYPE.bulldog, OS_LifeMover.ENEMY_UNIT_TYPE.enemy_small_tank, "cannon");
 		Action game = Host.Scenes["level_game"];
 		Host.Scenes["level_game"] = () =>
 		{
 			game();
-			OS_SpawnManager.instance.vs2PSpawnInfo = Array.ConvertAll(new string[] { "marine", "bulldog" },
+			GameObject.Find("SpawnManager").GetComponent<OS_SpawnManager>().vs2PSpawnInfo = Array.ConvertAll(new string[] { "marine", "bulldog" },
 				k => new SpawnInfo { key = k, spawnPrefab = Host.LoadPrefab("Units/vs2p_" + k) });
 		};
 
@@ -98,6 +99,7 @@ public static partial class SceneTable
 		go.layer = LayerMask.NameToLayer("ENEMY_FORCES");
 		OS_Commander c = go.GetComponent<OS_Commander>();
 		c.forceSide = OS_LifeMover.FORCE_SIDE.enemy;
+		c.enemyUnitType = OS_LifeMover.ENEMY_UNIT_TYPE.enemy_marine;
 		c.weapons[0].bulletPrefab = Host.LoadPrefab("Bullets/enemy_commander_gun");
 		return go;
 	}
