@@ -99,4 +99,93 @@ public class LobbyShopTests : GameTest
 		Assert.True(RunUntil(() => Shows("You need more coins. Buy some now?"), 5f), Player.Screen());
 		Assert.False(OS_PlayerData.instance.getUnit("marine").counter_attack_power.isUpgradeInProgress());
 	}
+
+	// The server picks the prize: the wheels land on it, the win shows its message, the money syncs
+	// and the free spin recharges, so the paid spin is offered next.
+	[Fact]
+	public void TheFreeSpinShowsTheServersPrizeAndRecharges()
+	{
+		ReachLobby();
+		Player.Tap("btnPointBox");
+		Assert.True(RunUntil(() => Shows("(btnPickFree)"), 5f), Player.Screen());
+		Player.Tap("btnPickFree");
+		Assert.True(RunUntil(() => Shows("\"You won 100 coins!\""), 10f), Player.Screen());
+		Assert.Contains("\"Coin pouch\"", Player.Screen());
+		Assert.Equal(600, KKHomeManager.instance.getCoinsInPossesion());
+		Assert.True(Shows("(btnPickCharge)") && !Shows("(btnPickFree)"), Player.Screen());
+	}
+
+	// The next instructor's price is the one at the count hired; once all are hired the shop says so.
+	[Fact]
+	public void TheInstructorShopHiresUntilAllAreHired()
+	{
+		ReachLobby();
+		Player.Tap("btnInstructorShop");
+		Assert.True(RunUntil(() => Shows("(btnBuyInstructor)"), 5f), Player.Screen());
+		Player.Tap("btnBuyInstructor");
+		Assert.True(RunUntil(() => Shows("A new instructor has joined."), 5f), Player.Screen());
+		Assert.Equal(2f, OS_InstructorManager.instance.maxCount);
+		Host.Run(3f);
+		Player.Tap("btnInstructorShop");
+		Host.Run(1f);
+		Assert.True(Shows("All instructors hired") && !Shows("(btnBuyInstructor)"), Player.Screen());
+	}
+
+	[Fact]
+	public void TheCouponShopBuysACommanderCoupon()
+	{
+		ReachLobby();
+		KKHomeManager.instance.setBillsInPossesion(50);
+		Player.Tap("btnCouponShop");
+		Assert.True(RunUntil(() => Shows("(btnBuyCoupon)"), 5f), Player.Screen());
+		Player.Tap("btnBuyCoupon");
+		Assert.True(RunUntil(() => Shows("You got a commander coupon."), 5f), Player.Screen());
+		Assert.Equal(1, KKHomeManager.instance.CommanderCouponCnt);
+	}
+
+	// The packs show the level's quantities and prices; buying one reaches the game's purchase call,
+	// which in this code pays nothing and adds nothing.
+	[Fact]
+	public void TheCoinAndGoldbarShopsShowTheLevelsPacksAndAddNothingUnpaid()
+	{
+		ReachLobby();
+		Player.Tap("btnCoinShop");
+		Assert.True(RunUntil(() => Shows("\"+300\""), 5f), Player.Screen());
+		Player.Tap("btnBuyCoin02");
+		Player.Tap("btnNegative");
+		Host.Run(1f);
+		Player.Tap("btnGoldbarShop");
+		Assert.True(RunUntil(() => Shows("\"$1.99\""), 5f), Player.Screen());
+		Assert.Contains("<goldbar_02>", Player.Screen());
+		Player.Tap("btnBuyGoldbar2");
+		Host.Run(2f);
+		Assert.Equal(500, KKHomeManager.instance.getCoinsInPossesion());
+		Assert.Equal(10, KKHomeManager.instance.getBillsInPossesion());
+	}
+
+	// The timed offer closes itself when its time is up, but stays while a purchase runs.
+	[Fact]
+	public void TheTimedOfferClosesOnItsOwnUnlessBuying()
+	{
+		ReachLobby();
+		Player.Tap("btnGoldbarOffer");
+		Assert.True(RunUntil(() => Shows("\"Gold rush\""), 5f), Player.Screen());
+		Assert.True(RunUntil(() => !Shows("Gold rush"), 12f), Player.Screen());
+		Player.Tap("btnGoldbarOffer");
+		Assert.True(RunUntil(() => Shows("\"Gold rush\""), 5f), Player.Screen());
+		Player.Tap("btnBuyExtra");
+		Host.Run(12f);
+		Assert.Contains("\"Gold rush\"", Player.Screen());
+	}
+
+	[Fact]
+	public void TheSpaceWheelDecidesTheBonusMode()
+	{
+		ReachLobby();
+		GameProgressManager.GetInstance().shouldEnterSpaceMode = false;
+		Player.Tap("btnSpaceSpin");
+		Assert.True(RunUntil(() => Shows("\"Success!\""), 10f), Player.Screen());
+		Assert.True(GameProgressManager.GetInstance().shouldEnterSpaceMode);
+		Assert.True(RunUntil(() => !Shows("[panel space spin"), 5f), Player.Screen());
+	}
 }
