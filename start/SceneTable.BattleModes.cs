@@ -1,5 +1,5 @@
-// The host's table, the OS battle game's other modes: survival (its controller and stage), the run
-// (scene `level_game_run`, its chunks) and the tutorial scene.
+// The host's table, the OS battle game's other modes: survival (its controller and stage) and the run
+// (scene `level_game_run`, its chunks).
 using System;
 using System.Collections.Generic;
 using UnityEngine;

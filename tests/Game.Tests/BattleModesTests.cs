@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Survival, run and tutorial, entered as the program enters them.
+// Survival and run, entered from the lobby's panels as the program enters them.
 public class BattleModesTests : GameTest
 {
 	static void ReachLobby()
@@ -31,7 +31,7 @@ public class BattleModesTests : GameTest
 		Assert.NotNull(OS_SurvivalController.instance);
 		AutoBattleUntil("panel game survival result");
 		Assert.True(OS_SurvivalController.instance.killCnt > 0);
-		System.Console.WriteLine(Player.Screen());
+		Assert.Null(OS_ForcesController.instance.commander);
 	}
 
 	[Fact]
@@ -43,8 +43,8 @@ public class BattleModesTests : GameTest
 		BRANELORRunBattlePanelController.instance.onGameStart();
 		Assert.True(RunUntil(() => Application.loadedLevelName == "level_game_run", 30f));
 		AutoBattleUntil("panel game run result");
-		Assert.True(OS_RunController.instance.getDistance() > 0f);
 		Assert.True(OS_RunController.instance.chunks.Count > 1);
-		System.Console.WriteLine(Player.Screen());
+		Assert.Contains("\"" + ((int)OS_RunController.instance.killCnt).ToString(AppConfig.kScoreFormat) + "kills\"", Player.Screen());
+		Assert.Contains("\"" + OS_RunController.instance.getDistance().ToString(AppConfig.kScoreFormat) + "m\"", Player.Screen());
 	}
 }

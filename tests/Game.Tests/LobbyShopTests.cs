@@ -39,7 +39,7 @@ public class LobbyShopTests : GameTest
 	public void TheStageSelectEquipsABoostAndStartsTheBattle()
 	{
 		OpenStageSelect();
-		Assert.Contains("STAGE_NAME_stage_1_1", Player.Screen());
+		Assert.Contains("\"Stage 1-1\"", Player.Screen());
 		Player.Tap("equip_strong_body");
 		Assert.True(RunUntil(() => Equipped(EquipTag.ITEM_TAG.strong_body), 5f));
 		// The first equip tells how boosts work, once.
@@ -79,7 +79,7 @@ public class LobbyShopTests : GameTest
 	}
 
 	[Fact]
-	public void TheUnitWindowBuysAnUpgradeThatCanBeFinishedNow()
+	public void TheUnitWindowBuysAnUpgradeAndFinishesItNow()
 	{
 		OpenUnits();
 		Assert.Contains("\"Marine\"", Player.Screen());
@@ -87,6 +87,11 @@ public class LobbyShopTests : GameTest
 		Assert.True(RunUntil(() => Shows("(btnComplete_upgrade_attack_power)"), 5f), Player.Screen());
 		Assert.True(OS_PlayerData.instance.getUnit("marine").counter_attack_power.isUpgradeInProgress());
 		Assert.Equal(400, KKHomeManager.instance.getCoinsInPossesion());
+		Player.Tap("btnComplete_upgrade_attack_power");
+		Assert.True(RunUntil(() => Shows("(btnBuy_upgrade_attack_power)"), 5f), Player.Screen());
+		Assert.Equal(1f, OS_PlayerData.instance.getUnit("marine").aAttackPowerEffective);
+		Assert.Equal(8, KKHomeManager.instance.getBillsInPossesion());
+		Assert.Contains("\"+2\"", Player.Screen());
 	}
 
 	// Short of coins, the upgrade is not asked for: the player is asked to buy coins instead.
