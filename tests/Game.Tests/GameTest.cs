@@ -15,6 +15,7 @@ public abstract class GameTest : IDisposable
 	{
 		StartServer();
 		Player.Setup(dataFolder);
+		UnityEngine.Random.seed = 1;
 	}
 
 	protected static void StartServer()
