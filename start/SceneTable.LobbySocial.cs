@@ -11,7 +11,14 @@ public static partial class SceneTable
 		Host.Make("BRANELORLeaderboard", typeof(BRANELORLeaderboard));
 
 		// A list's page (grid) and row (cell) per kind of list.
-		RegisterList("ranking", typeof(UIMCSGridRanking), typeof(Cell_BattleRanking));
+		RegisterList("ranking", typeof(UIMCSGridRanking), typeof(Cell_BattleRanking), cell =>
+		{
+			// The ticket checkbox sits in the part shown for friends who take tickets (the friends tab).
+			// Left unwired, as in the ticket send panel: a toggle reports its starting state as a change.
+			Cell_BattleRanking c = cell.GetComponent<Cell_BattleRanking>();
+			c.panelMessageOnOnly = Host.Make("panelMessageOnOnly", cell.transform, typeof(UIDragScrollView)).GetComponent<UIDragScrollView>();
+			c.cbSend = Host.Make("cbSend", c.panelMessageOnOnly.transform, typeof(BoxCollider), typeof(UIToggle)).GetComponent<UIToggle>();
+		});
 		RegisterList("ranking pvp", typeof(UIMCSGridRankingPvp), typeof(Cell_BattleRankingPvp));
 		RegisterList("ranking run", typeof(UIMCSGridRankingRun), typeof(Cell_BattleRankingRun));
 		RegisterList("ranking survival", typeof(UIMCSGridRankingSurvival), typeof(Cell_BattleRankingSurvival));
@@ -133,6 +140,7 @@ public static partial class SceneTable
 	{
 		GameObject root = MessageBox(name, null, "", "", "Start", "Close", box);
 		Host.Set(root.GetComponent(box), "scrollPanel", ScrollList(root.transform, scroll, kind).GetComponent(scroll));
+		Button("btnGameStart", root.transform, root, "onGameStart", "Play");
 		foreach (UI_RankingCategoryTab.RANKING_CATEGORY cat in Enum.GetValues(typeof(UI_RankingCategoryTab.RANKING_CATEGORY)))
 		{
 			GameObject tab = Host.Make("tab_" + cat, root.transform, typeof(BoxCollider), typeof(UIToggle), typeof(UI_RankingCategoryTab));

@@ -100,4 +100,56 @@ public class LobbySocialTests : GameTest
 		Assert.True(RunUntil(() => Shows("\"Friend Two\""), 10f), Player.Screen());
 		Assert.Contains("\"Friend One\"", Player.Screen());
 	}
+
+	// The level ranking of the stage picked in the stage select: the board, the round it belongs to;
+	// on the friends tab a ticket box for the friend who takes tickets only.
+	[Fact]
+	public void TheLevelRankingListsTheStageBoardAndFriendsTicketBoxes()
+	{
+		EnterLobby();
+		Player.Tap("btnGameReady");
+		Assert.True(RunUntil(() => Shows("[panel battle area select"), 5f), Player.Screen());
+		Host.Run(1f);
+		Player.Tap("onClickRanking");
+		Assert.True(RunUntil(() => Shows("\"Friend Two\""), 10f), Player.Screen());
+		Assert.Equal("12", GameProgressManager.GetInstance().Round);
+		Assert.DoesNotContain("(cbSend)", Player.Screen());
+		Player.Tap("tab_friends");
+		Assert.True(RunUntil(() => Shows("(cbSend)") && Shows("\"Friend Two\""), 10f), Player.Screen());
+		Assert.Single(System.Array.FindAll(GameObject.FindObjectsOfType<UIToggle>(), t => t.name == "cbSend"));
+	}
+
+	// A notice with a page (not text) opens in the web view at the first lobby start; closing it goes on.
+	[Fact]
+	public void AWebNoticeOpensItsPageAtTheLobbyStart()
+	{
+		string www = System.IO.Path.Combine(dataFolder, "www");
+		foreach (string f in System.IO.Directory.GetFiles(GameServer.Server.DefaultWww, "*", System.IO.SearchOption.AllDirectories))
+		{
+			string to = System.IO.Path.Combine(www, System.IO.Path.GetRelativePath(GameServer.Server.DefaultWww, f));
+			System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(to));
+			System.IO.File.Copy(f, to);
+		}
+		System.IO.File.WriteAllText(System.IO.Path.Combine(www, "notice.php.json"), "{\"current_client_version\":{\"android\":\"1.0.0a\"},"
+			+ "\"notice\":[{\"id\":\"5\",\"open_every_time\":\"0\",\"title\":\"\",\"text\":\"\",\"url\":\"http://localhost:18480/event/news.html\"}]}");
+		StopServer();
+		try
+		{
+			using (new GameServer.Server(www, Player.Port))
+			{
+				Player.Begin();
+				Assert.True(RunUntil(() => Application.loadedLevelName == "title", 30f));
+				LoadSceneManager.LoadLevel("home");
+				Assert.True(RunUntil(() => Shows("web page: http://localhost:18480/event/news.html"), 30f), Player.Screen());
+				Assert.DoesNotContain("[panel text notice", Player.Screen());
+				Player.Tap("btnNegative");
+				Assert.True(RunUntil(() => Shows("[panel daily stamp"), 5f), Player.Screen());
+				Assert.DoesNotContain("web page:", Player.Screen());
+			}
+		}
+		finally
+		{
+			StartServer();
+		}
+	}
 }
