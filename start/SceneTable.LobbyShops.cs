@@ -193,7 +193,7 @@ public static partial class SceneTable
 		detail.imgUnitThumb = Sprite("imgUnitThumb", detail.transform, "");
 		detail.pnlLocked = Host.Make("pnlLocked", detail.transform, typeof(BRANELORUnitUpgradeCellUnlock));
 		BRANELORUnitUpgradeCellUnlock unlock = detail.pnlLocked.GetComponent<BRANELORUnitUpgradeCellUnlock>();
-		unlock.fmtUnlockCondition = "Unlocks at ##";
+		unlock.fmtUnlockCondition = "Unlocks with {0} {1}";
 		unlock.btnUnlock = PriceButton("btnUnlock", detail.pnlLocked.transform, detail.pnlLocked, "OnClickUnlock");
 		detail.pnlAddNew = Host.Make("pnlAddNew", detail.transform, typeof(BRANELORUnitUpgradeCellAddNew));
 		BRANELORUnitUpgradeCellAddNew add = detail.pnlAddNew.GetComponent<BRANELORUnitUpgradeCellAddNew>();
@@ -205,6 +205,10 @@ public static partial class SceneTable
 		detail.pnlUpgrade = Host.Make("pnlUpgrade", detail.transform);
 		UpgradeRow("row_add_stock", detail.pnlUpgrade.transform, OS_PR_Unit.OS_PR_UNIT_CATEGORY.add_stock);
 		UpgradeRow("row_attack_power", detail.pnlUpgrade.transform, OS_PR_Unit.OS_PR_UNIT_CATEGORY.upgrade_attack_power);
+		UpgradeRow("row_moving_speed", detail.pnlUpgrade.transform, OS_PR_Unit.OS_PR_UNIT_CATEGORY.upgrade_moving_speed);
+		UpgradeRow("row_defense", detail.pnlUpgrade.transform, OS_PR_Unit.OS_PR_UNIT_CATEGORY.upgrade_defense);
+		UpgradeRow("row_attack_range", detail.pnlUpgrade.transform, OS_PR_Unit.OS_PR_UNIT_CATEGORY.upgrade_attack_range);
+		UpgradeRow("row_fire_speed", detail.pnlUpgrade.transform, OS_PR_Unit.OS_PR_UNIT_CATEGORY.upgrade_fire_speed);
 		return root;
 	}
 
@@ -213,7 +217,7 @@ public static partial class SceneTable
 		GameObject go = Host.Make(name, parent, typeof(BoxCollider), typeof(BRANELORUnitUpgradeCell));
 		BRANELORUnitUpgradeCell row = go.GetComponent<BRANELORUnitUpgradeCell>();
 		row.category = category;
-		Label("lblCategory", go.transform, category.ToString());
+		Label("lblCategory", go.transform, TextManager.GetText("UPGRADE_CATEGORY_" + category));
 		row.lblTargetLevel = Label("lblTargetLevel", go.transform, "");
 		row.pnlNonMaxOnly = Host.Make("pnlNonMaxOnly", go.transform);
 		row.pnlMaxOnly = Label("pnlMaxOnly", go.transform, "MAX").gameObject;

@@ -94,6 +94,24 @@ public class LobbyShopTests : GameTest
 		Assert.Contains("\"+2\"", Player.Screen());
 	}
 
+	// A unit the player has none of offers its first unit; hiring it turns the page to the upgrades.
+	[Fact]
+	public void AUnitWithoutStockIsHiredFirst()
+	{
+		OpenUnits();
+		System.Collections.Hashtable login = (System.Collections.Hashtable)DorroRix.MiniJSON.jsonDecode(
+			System.IO.File.ReadAllText(System.IO.Path.Combine(GameServer.Server.DefaultWww, "login.php.json")));
+		((System.Collections.ArrayList)((System.Collections.Hashtable)login["inventories"])["units"]).RemoveAt(1);
+		GameProgressManager.GetInstance().syncResult(login);
+		foreach (BRANELORUnitPropWindowCell c in Object.FindObjectsOfType<BRANELORUnitPropWindowCell>())
+			if (c.db.unit_id == "bulldog")
+				c.OnCellSelected();
+		Assert.True(RunUntil(() => Shows("\"Hire the first Bulldog\""), 5f), Player.Screen());
+		Player.Tap("btnBuy");
+		Assert.True(RunUntil(() => Shows("(btnBuy_upgrade_attack_power)") && !Shows("Hire the first"), 5f), Player.Screen());
+		Assert.Equal(3f, OS_PlayerData.instance.getUnit("bulldog").UnitCountEffective);
+	}
+
 	// Short of coins, the upgrade is not asked for: the player is asked to buy coins instead.
 	[Fact]
 	public void AnUpgradeBeyondTheBudgetOffersTheCoinShop()
