@@ -37,6 +37,7 @@ public static partial class SceneTable
 		Host.Prefabs["UI/panel game result"] = GameResultPanel;
 		RegisterBattleModes();
 		RegisterBattleVS();
+		RegisterTutorial();
 		Host.Prefabs["UI/panel game pause"] = () => MessageBox("panel game pause", null, "Pause", "", "Resume", "Quit",
 			typeof(UIMCSMessageBox), typeof(GamePausePanelController));
 	}

@@ -20,7 +20,7 @@ public static partial class SceneTable
 		UIMCS_OpertorDialog d = go.GetComponent<UIMCS_OpertorDialog>();
 		d.faces = new GameObject[] { Sprite("face_bad", go.transform, "operator_bad").gameObject, Sprite("face_good", go.transform, "operator_good").gameObject,
 			Sprite("face_happy", go.transform, "operator_happy").gameObject, Sprite("face_info", go.transform, "operator_info").gameObject };
-		d.dialogs = new OS_OperatorUserInteractionDialog[2];
+		d.dialogs = new OS_OperatorUserInteractionDialog[8];
 		for (int i = 0; i < d.dialogs.Length; i++)
 		{
 			d.dialogs[i] = Host.Make("dialog" + i, go.transform, typeof(OS_OperatorUserInteractionDialog)).GetComponent<OS_OperatorUserInteractionDialog>();

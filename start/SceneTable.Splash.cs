@@ -61,10 +61,8 @@ public static partial class SceneTable
 		c.splash_audio = go.GetComponent<AudioSource>();
 		c.infoJsonURL = Url("info.json");
 		c.titleScene = "title";
-		// Opened instead of the title while OS_GameUtil.shouldStartTutorial holds (on a first start). The
-		// battle game's tutorial scene is not in this table and no code names it; its outro opens the
-		// title, so the first start goes there directly.
-		c.tutorialScene = "title";
+		// Opened instead of the title while OS_GameUtil.shouldStartTutorial holds (on a first start).
+		c.tutorialScene = "level_tutorial";
 		c.firstLoadPrefabs = Prefabs(firstLoadPrefabs);
 	}
 

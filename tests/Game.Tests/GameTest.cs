@@ -15,6 +15,8 @@ public abstract class GameTest : IDisposable
 	{
 		StartServer();
 		Player.Setup(dataFolder);
+		// The tutorial played, as OS_PlayerCoachManager records it: the splash opens the title.
+		PlayerPrefsX.SetBool("DF_OS_USERPREF_TUTORIAL_FINISHED", true);
 		UnityEngine.Random.seed = 1;
 	}
 
