@@ -4,7 +4,7 @@ using Xunit;
 // Survival and run, entered from the lobby's panels as the program enters them.
 public class BattleModesTests : GameTest
 {
-	static void ReachLobby()
+	static void ReachLobbyLevel()
 	{
 		Player.Begin();
 		Assert.True(RunUntil(() => Application.loadedLevelName == "title", 30f));
@@ -23,7 +23,7 @@ public class BattleModesTests : GameTest
 	[Fact]
 	public void SurvivalFromTheLobbyPanelCountsKillsUntilTheCommanderFalls()
 	{
-		ReachLobby();
+		ReachLobbyLevel();
 		Assert.True(Player.Tap("btnSurvival"));
 		Host.Run(1f);
 		BRANELORSurvivalBattlePanelController.instance.onGameStart();
@@ -37,7 +37,7 @@ public class BattleModesTests : GameTest
 	[Fact]
 	public void RunFromTheLobbyPanelGoesUntilTheCommanderFalls()
 	{
-		ReachLobby();
+		ReachLobbyLevel();
 		Assert.True(Player.Tap("btnRun"));
 		Host.Run(1f);
 		BRANELORRunBattlePanelController.instance.onGameStart();

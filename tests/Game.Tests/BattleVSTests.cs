@@ -5,11 +5,6 @@ using Xunit;
 // on start), a paid search finds the rival, the battle loads behind the VS cut-in and is fought out.
 public class BattleVSTests : GameTest
 {
-	static bool Shows(string text)
-	{
-		return Player.Screen().Contains(text);
-	}
-
 	static void OpenVSPanel()
 	{
 		Player.Begin();

@@ -32,6 +32,29 @@ public abstract class GameTest : IDisposable
 		server = null;
 	}
 
+	protected static bool Shows(string text)
+	{
+		return Player.Screen().Contains(text);
+	}
+
+	protected static void ReachTitle()
+	{
+		Player.Begin();
+		Assert.True(RunUntil(() => Application.loadedLevelName == "title", 30f));
+	}
+
+	// Home, signed in, the welcome notice and the daily stamp closed: the lobby as a player finds it.
+	protected static void ReachLobby()
+	{
+		ReachTitle();
+		LoadSceneManager.LoadLevel("home");
+		Assert.True(RunUntil(() => Shows("[panel text notice"), 30f), Player.Screen());
+		Player.Tap("btnNegative");
+		Assert.True(RunUntil(() => Shows("[panel daily stamp"), 5f), Player.Screen());
+		Player.Tap("btnPositive");
+		Host.Run(2f);
+	}
+
 	// Runs frames until the condition holds or the game time runs out.
 	protected static bool RunUntil(Func<bool> condition, float seconds)
 	{

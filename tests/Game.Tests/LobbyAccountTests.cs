@@ -5,24 +5,6 @@ using Xunit;
 // The OS lobby's account and service jobs: settings, account, back button, version check, result screens.
 public class LobbyAccountTests : GameTest
 {
-	static bool Shows(string text)
-	{
-		return Player.Screen().Contains(text);
-	}
-
-	// Signed in, the welcome notice and the daily stamp closed: the lobby as a player finds it.
-	static void ReachLobby()
-	{
-		Player.Begin();
-		Assert.True(RunUntil(() => Application.loadedLevelName == "title", 30f));
-		LoadSceneManager.LoadLevel("home");
-		Assert.True(RunUntil(() => Shows("[panel text notice"), 30f), Player.Screen());
-		Player.Tap("btnNegative");
-		Assert.True(RunUntil(() => Shows("[panel daily stamp"), 5f), Player.Screen());
-		Player.Tap("btnPositive");
-		Host.Run(2f);
-	}
-
 	[Fact]
 	public void ARunResultCountsUpTheBattlesNumbersAndGoesHome()
 	{

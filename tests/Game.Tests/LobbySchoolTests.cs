@@ -7,11 +7,6 @@ using Xunit;
 // The OS lobby's school select and school ranking, the cross-promotion reward and the review prompt.
 public class LobbySchoolTests : GameTest
 {
-	static bool Shows(string text)
-	{
-		return Player.Screen().Contains(text);
-	}
-
 	static void Tap(params string[] names)
 	{
 		foreach (string name in names)
@@ -21,14 +16,6 @@ public class LobbySchoolTests : GameTest
 		}
 	}
 
-	static void ReachLobby()
-	{
-		Player.Begin();
-		Assert.True(RunUntil(() => Application.loadedLevelName == "title", 30f));
-		LoadSceneManager.LoadLevel("home");
-		Assert.True(RunUntil(() => Shows("[panel text notice"), 30f), Player.Screen());
-		Tap("btnNegative", "btnPositive");
-	}
 
 	// The server's answers with the given ones changed (the level's key computed again), on the game's port.
 	GameServer.Server Serve(Action<Hashtable> level, Action<Hashtable> login)

@@ -4,24 +4,6 @@ using Xunit;
 // The lobby's stage select with its item shop, the unit and player prop windows, and the shops.
 public class LobbyShopTests : GameTest
 {
-	internal static bool Shows(string text)
-	{
-		return Player.Screen().Contains(text);
-	}
-
-	// Home, signed in, the welcome notice and the daily stamp closed.
-	internal static void ReachLobby()
-	{
-		Player.Begin();
-		Assert.True(RunUntil(() => Application.loadedLevelName == "title", 30f));
-		LoadSceneManager.LoadLevel("home");
-		Assert.True(RunUntil(() => Shows("[panel text notice"), 30f), Player.Screen());
-		Player.Tap("btnNegative");
-		Assert.True(RunUntil(() => Shows("[panel daily stamp"), 5f), Player.Screen());
-		Player.Tap("btnPositive");
-		Host.Run(2f);
-	}
-
 	static void OpenStageSelect()
 	{
 		ReachLobby();

@@ -4,28 +4,10 @@ using Xunit;
 // The lobby's social panels, opened from the lobby as a player does: rankings, inbox, VS battle log.
 public class LobbySocialTests : GameTest
 {
-	static bool Shows(string text)
-	{
-		return Player.Screen().Contains(text);
-	}
-
-	// Into the lobby, past the welcome notice and the daily stamp.
-	static void EnterLobby()
-	{
-		Player.Begin();
-		Assert.True(RunUntil(() => Application.loadedLevelName == "title", 30f));
-		LoadSceneManager.LoadLevel("home");
-		Assert.True(RunUntil(() => Shows("[panel text notice"), 30f), Player.Screen());
-		Player.Tap("btnNegative");
-		Assert.True(RunUntil(() => Shows("[panel daily stamp"), 5f), Player.Screen());
-		Player.Tap("btnPositive");
-		Host.Run(2f);
-	}
-
 	[Fact]
 	public void ThePvpRankingListsTheBoardWithDecryptedNames()
 	{
-		EnterLobby();
+		ReachLobby();
 		Player.Tap("btnPvpRanking");
 		Assert.True(RunUntil(() => Shows("\"Friend Two\""), 10f), Player.Screen());
 		Assert.Contains("\"880P\"", Player.Screen());
@@ -35,7 +17,7 @@ public class LobbySocialTests : GameTest
 	[Fact]
 	public void TheInboxListsMailAndAcceptsAll()
 	{
-		EnterLobby();
+		ReachLobby();
 		Player.Tap("btnInboxOpen");
 		Assert.True(RunUntil(() => Shows("Thanks for playing: 500 coins"), 10f), Player.Screen());
 		// A press while the list still fills is dropped by the inbox.
@@ -49,7 +31,7 @@ public class LobbySocialTests : GameTest
 	[Fact]
 	public void ABattleLogRewardIsTakenOnce()
 	{
-		EnterLobby();
+		ReachLobby();
 		Player.Tap("btnVSBattleLog");
 		Assert.True(RunUntil(() => Shows("\"(9 wins / 12 battles)\""), 10f), Player.Screen());
 		Player.Tap("btnReward");
@@ -60,7 +42,7 @@ public class LobbySocialTests : GameTest
 	[Fact]
 	public void TheNoticeListOpensANotice()
 	{
-		EnterLobby();
+		ReachLobby();
 		Player.Tap("btnNotice");
 		Assert.True(RunUntil(() => Shows("\"Invite your friends\""), 10f), Player.Screen());
 		Player.Tap("cell_00");
@@ -73,7 +55,7 @@ public class LobbySocialTests : GameTest
 	[Fact]
 	public void TheInvitationEventLeadsToInvitingAFriend()
 	{
-		EnterLobby();
+		ReachLobby();
 		Player.Tap("btnInvitationEvent");
 		Assert.True(RunUntil(() => Shows("[panel invitation event"), 5f), Player.Screen());
 		Host.Run(1f);
@@ -93,7 +75,7 @@ public class LobbySocialTests : GameTest
 	[Fact]
 	public void TheTicketSendPanelListsFriendsWhoPlay()
 	{
-		EnterLobby();
+		ReachLobby();
 		Player.Tap("btnInboxOpen");
 		Assert.True(RunUntil(() => Shows("[panel inbox"), 10f), Player.Screen());
 		Player.Tap("btnTicketSend");
@@ -106,7 +88,7 @@ public class LobbySocialTests : GameTest
 	[Fact]
 	public void TheLevelRankingListsTheStageBoardAndFriendsTicketBoxes()
 	{
-		EnterLobby();
+		ReachLobby();
 		Player.Tap("btnGameReady");
 		Assert.True(RunUntil(() => Shows("[panel battle area select"), 5f), Player.Screen());
 		Host.Run(1f);

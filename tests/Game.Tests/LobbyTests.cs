@@ -4,11 +4,6 @@ using Xunit;
 // The OS lobby, entered from the title as a player does: sign-in, login, level, lobby sync.
 public class LobbyTests : GameTest
 {
-	static bool Shows(string text)
-	{
-		return Player.Screen().Contains(text);
-	}
-
 	static void EnterHome()
 	{
 		Player.Begin();

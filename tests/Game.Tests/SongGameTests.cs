@@ -9,7 +9,7 @@ using Xunit;
 public class SongGameTests : GameTest
 {
 	// The start path up to the title, where the game's data and managers live.
-	static void ReachTitle()
+	static void ReachTitlePastPopups()
 	{
 		Player.Begin();
 		Assert.True(RunUntil(() => Application.loadedLevelName == "title" && BD_PlayerData.instance != null, 30f));
@@ -50,7 +50,7 @@ public class SongGameTests : GameTest
 	[Fact]
 	public void VideoPlaysToTheEndAndTheResultAddsStars()
 	{
-		ReachTitle();
+		ReachTitlePastPopups();
 		MediaPlayerCtrl.movieDuration = 8000;
 		int stars = BD_PlayerData.instance.star;
 		PlaySong(0, "btnPlayNWatch");
@@ -70,7 +70,7 @@ public class SongGameTests : GameTest
 	[Fact]
 	public void SingAlongShowsTheLyricsAndRecords()
 	{
-		ReachTitle();
+		ReachTitlePastPopups();
 		MediaPlayerCtrl.movieDuration = 60000;
 		PlaySong(0, "btnSingAlong");
 
@@ -106,7 +106,7 @@ public class SongGameTests : GameTest
 		{
 			using (new GameServer.Server(www, Player.Port))
 			{
-				ReachTitle();
+				ReachTitlePastPopups();
 				Player.Tap("onClickStart");
 				Assert.True(RunUntil(() => Application.loadedLevelName == "home" && WebviewManager.instance.isRegisterd, 10f));
 				MediaPlayerCtrl.movieDuration = 5000;
@@ -148,7 +148,7 @@ public class SongGameTests : GameTest
 	[Fact]
 	public void RecordingUploadOffersANonMemberTheSignUp()
 	{
-		ReachTitle();
+		ReachTitlePastPopups();
 		MediaPlayerCtrl.movieDuration = 3000;
 		PlaySong(0, "btnSingAlong");
 		Assert.True(RunUntil(() => Active("panel song music finished box(Clone)") != null, 10f));
@@ -161,7 +161,7 @@ public class SongGameTests : GameTest
 	[Fact]
 	public void StageCardOpensTheRoomWhereStarsFeedTheCharacter()
 	{
-		ReachTitle();
+		ReachTitlePastPopups();
 		BD_PlayerData.instance.addStar(40 - BD_PlayerData.instance.star);
 		Assert.True(Player.Tap("openInventory"));
 		Assert.True(RunUntil(() => Application.loadedLevelName == "level_stage_progress", 10f));
@@ -194,7 +194,7 @@ public class SongGameTests : GameTest
 	[Fact]
 	public void DressUpIsSavedAndPhotoTakesStickers()
 	{
-		ReachTitle();
+		ReachTitlePastPopups();
 		BD_GameModeManager.instance.game_mode = BD_GameModeManager.GAME_MODE.room;
 		Load("level_room");
 		Host.Run(2f);
@@ -221,7 +221,7 @@ public class SongGameTests : GameTest
 	[Fact]
 	public void ParentalGateOpensItsTargetOnlyAfterTheHold()
 	{
-		ReachTitle();
+		ReachTitlePastPopups();
 		Load("level_room");
 		GameObject button = Active("btnContactCS");
 		UICamera.Notify(button, "OnPress", true);
@@ -242,7 +242,7 @@ public class SongGameTests : GameTest
 	[Fact]
 	public void MiniGameRunsFromCharacterSelectToTheResult()
 	{
-		ReachTitle();
+		ReachTitlePastPopups();
 		Load("level_room");
 		Assert.True(Player.Tap("btnMiniGame"));
 		Assert.True(RunUntil(() => Application.loadedLevelName == "level_character_select", 10f));

@@ -5,17 +5,6 @@ using Xunit;
 // The start path: splash (config and data bundle) → title (its popups and buttons) → home.
 public class StartPathTests : GameTest
 {
-	static bool Shows(string text)
-	{
-		return Player.Screen().Contains(text);
-	}
-
-	static void ReachTitle()
-	{
-		Player.Begin();
-		Assert.True(RunUntil(() => Application.loadedLevelName == "title", 30f));
-	}
-
 	// Answers the title's popups as a player does: the ad page, the welcome box, the daily reward, the event box.
 	static void AnswerTitlePopups()
 	{
