@@ -29,7 +29,7 @@ public static class Player
 		Host.Run(1f);
 	}
 
-	// Runs one command: show, tap NAME, hold NAME SECONDS, type NAME TEXT, back, wait SECONDS, quit. False when the player should stop.
+	// Runs one command: show, tap NAME, hold NAME SECONDS, touch X Y, type NAME TEXT, back, wait SECONDS, quit. False when the player should stop.
 	public static bool Execute(string command)
 	{
 		if (command.Length == 0)
@@ -60,6 +60,12 @@ public static class Player
 				Console.WriteLine("nothing to hold: " + arg);
 			Console.WriteLine(Screen());
 			return true;
+		case "touch":
+			string[] xy = arg.Split(' ');
+			Gesture.RaiseTouchDown(new Vector2(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture)));
+			Host.Run(0.5f);
+			Console.WriteLine(Screen());
+			return true;
 		case "back":
 			Input.SetKeyDownForOneFrame(KeyCode.Escape);
 			Host.Run(0.5f);
@@ -72,7 +78,7 @@ public static class Player
 		case "quit":
 			return false;
 		default:
-			Console.WriteLine("commands: show, tap NAME, hold NAME SECONDS, type NAME TEXT, back, wait SECONDS, quit");
+			Console.WriteLine("commands: show, tap NAME, hold NAME SECONDS, touch X Y, type NAME TEXT, back, wait SECONDS, quit");
 			return true;
 		}
 	}
