@@ -38,8 +38,16 @@ public static partial class SceneTable
 		RegisterBattleModes();
 		RegisterBattleVS();
 		RegisterTutorial();
-		Host.Prefabs["UI/panel game pause"] = () => MessageBox("panel game pause", null, "Pause", "", "Resume", "Quit",
+		Host.Prefabs["UI/panel game pause"] = PausePanel;
+	}
+
+	// The pause window: Resume closes it; Quit goes to the panel's own quit handler.
+	static GameObject PausePanel()
+	{
+		GameObject go = MessageBox("panel game pause", null, "Pause", "", "Resume", "Quit",
 			typeof(UIMCSMessageBox), typeof(GamePausePanelController));
+		go.GetComponent<UIMCSMessageBox>().btnNegative.GetComponent<UIButtonMessage>().functionName = "onClickGameQuit";
+		return go;
 	}
 
 	// What the lobby keeps for the battle game: the level data's tables, the player's data and the
@@ -265,6 +273,7 @@ public static partial class SceneTable
 	static GameObject GameResultPanel()
 	{
 		GameObject root = MessageBox("panel game result", null, "Result", "", "OK", null, typeof(UIMCSMessageBox), typeof(GameResultPanelController));
+		Button("btnHome", root.transform, root, "onClickHome", "Home");
 		return root;
 	}
 }

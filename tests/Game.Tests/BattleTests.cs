@@ -32,6 +32,24 @@ public class BattleTests : GameTest
 		// Score 40 (a marine and a tank) + 5% commander skill + 300 for a rank-3 clear.
 		Assert.Contains("\"342\"", Player.Screen());
 	}
+
+	// Speed cycles 1x → 1.5x; pause stops time, and quitting from it loses the stage: the failed
+	// card, end_game, the result, and home.
+	[Fact]
+	public void QuittingFromPauseFailsTheStageAndGoesHome()
+	{
+		StartBattle("stage_1_1");
+		Assert.True(Player.Tap("btnSpeed"));
+		Assert.Equal(1.5f, Time.timeScale);
+		Assert.True(Player.Tap("btnPause"));
+		Host.Run(0.5f);
+		Assert.Equal(0f, Time.timeScale);
+		Assert.True(Player.Tap("btnNegative"));
+		Assert.True(RunUntil(() => Player.Screen().Contains("[panel game result"), 60f), Player.Screen());
+		Assert.Contains("\"Mission failed\"", Player.Screen());
+		Assert.True(Player.Tap("btnHome"));
+		Assert.True(RunUntil(() => Application.loadedLevelName == "home", 20f));
+	}
 }
 
 // The rules a stage battle rests on: what a summon needs, and what a shot takes.
