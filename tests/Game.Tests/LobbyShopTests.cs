@@ -94,6 +94,20 @@ public class LobbyShopTests : GameTest
 		Assert.Equal(3f, OS_PlayerData.instance.getUnit("bulldog").UnitCountEffective);
 	}
 
+	// Every ally unit the window lists can be picked and shows its price rows.
+	[Fact]
+	public void EveryListedUnitShowsItsPriceRows()
+	{
+		OpenUnits();
+		BRANELORUnitPropWindowCell[] cells = Object.FindObjectsOfType<BRANELORUnitPropWindowCell>();
+		Assert.Equal(5, cells.Length);
+		foreach (BRANELORUnitPropWindowCell c in cells)
+		{
+			c.OnCellSelected();
+			Assert.True(RunUntil(() => Shows("\"Hire the first " + c.db.unit_name + "\"") || Shows("(btnBuy_upgrade_attack_power)"), 5f), c.db.unit_id + "\n" + Player.Screen());
+		}
+	}
+
 	// Short of coins, the upgrade is not asked for: the player is asked to buy coins instead.
 	[Fact]
 	public void AnUpgradeBeyondTheBudgetOffersTheCoinShop()
