@@ -24,6 +24,9 @@ public class BattleTests : GameTest
 		Assert.Equal("commander_01", OS_ForcesController.instance.commander.commander_id);
 		Assert.True(Player.Tap("btnAutoBattle"));
 
+		// The kills' exp (90 at the start, level 2 from 100) raise the commander a level: the popup shows it.
+		Assert.True(RunUntil(() => Player.Screen().Contains("[panel_commander_level_up"), 120f), Player.Screen());
+		Assert.Equal("2", Object.FindObjectOfType<OS_UI_LevelUp>().lblLevel.text);
 		Assert.True(RunUntil(() => Player.Screen().Contains("[panel game result"), 120f), Player.Screen());
 		Host.Run(3f);
 		Assert.Contains("\"Mission cleared\"", Player.Screen());
