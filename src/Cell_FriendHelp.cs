@@ -191,6 +191,9 @@ public class Cell_FriendHelp : UIMCSCell
     /// </summary>
     private IEnumerator coSendTicket(bool active)
     {
+        // The toggle also reports its starting (unchecked) state; only a check picks the friend.
+        if (!active)
+            yield break;
         bool canSend = DateTime.Now > nextGiftTime;
 
         if (canSend)

@@ -12,6 +12,8 @@ public static partial class SceneTable
 		Host.Prefabs["stage cell"] = StageCell;
 		Host.Prefabs["UI/player_prop_window_units"] = UnitsWindow;
 		Host.Prefabs["UI/player_prop_window_cell_units"] = UnitCell;
+		Host.Prefabs["UI/panel friend help"] = FriendHelpBox;
+		RegisterList("friend help", typeof(UIMCSGridFriendHelp), typeof(Cell_FriendHelp), FriendHelpCell);
 
 		Host.Prefabs["UI/panel spin"] = SpinBox;
 		Host.Prefabs["UI/panel space spin"] = SpaceSpinBox;
@@ -285,6 +287,12 @@ public static partial class SceneTable
 		sc.pnlUnlockedOnly = Host.Make("pnlUnlockedOnly", stages.transform);
 		sc.pnlLockedOnly = Label("pnlLockedOnly", stages.transform, "Locked").gameObject;
 		sc.btnStart = Button("btnStart", sc.pnlUnlockedOnly.transform, stages.gameObject, "onGameStart", "Start");
+		// Before a battle: the friend whose commander comes to help, and the button that opens the friend list.
+		OS_UI_PanelFriendHelp help = Host.Make("panel friend help select", stages.transform, typeof(OS_UI_PanelFriendHelp)).GetComponent<OS_UI_PanelFriendHelp>();
+		help.pnlSelected = Host.Make("pnlSelected", help.transform);
+		help.lblName = Label("lblName", help.pnlSelected.transform, "");
+		help.commanderIcon = Host.Make("commanderIcon", help.pnlSelected.transform, typeof(OS_UICommanderIcon)).GetComponent<OS_UICommanderIcon>();
+		Button("btnFriendHelp", help.transform, help.gameObject, "onClickSpawnFriend", "Friend help");
 
 		UIPanel shop = Panel("panel item shop", root.transform);
 		BRANELORItemShopPanelController ic = shop.gameObject.AddComponent<BRANELORItemShopPanelController>();
@@ -307,6 +315,32 @@ public static partial class SceneTable
 			check.onChange.Add(new EventDelegate(m, "OnChange"));
 		}
 		return root;
+	}
+
+	// The friend list to pick a helper from: a row per friend with its commander and the pick checkbox.
+	static GameObject FriendHelpBox()
+	{
+		GameObject root = MessageBox("panel friend help", null, "Friend help", "", null, "Close", typeof(FriendHelpPanelController));
+		FriendHelpPanelController box = root.GetComponent<FriendHelpPanelController>();
+		box.scrollPanel = ScrollList(root.transform, typeof(UIMCSScrollPanelFriendHelp), "friend help").GetComponent<UIMCSScrollPanelFriendHelp>();
+		box.pnlNoRecord = Panel("pnlNoRecord", root.transform);
+		Label("lblNoRecord", box.pnlNoRecord.transform, "No friends");
+		return root;
+	}
+
+	static void FriendHelpCell(GameObject cell)
+	{
+		Cell_FriendHelp c = cell.GetComponent<Cell_FriendHelp>();
+		c.panelContents = Host.Make("panelContents", cell.transform, typeof(UIDragScrollView)).GetComponent<UIDragScrollView>();
+		c.lblName = Label("lblName", c.panelContents.transform, "");
+		c.lbl_level = Label("lbl_level", c.panelContents.transform, "");
+		c.commanderIcon = Host.Make("commanderIcon", c.panelContents.transform, typeof(OS_UICommanderIcon)).GetComponent<OS_UICommanderIcon>();
+		c.lblNextTime = Label("lblNextTime", c.panelContents.transform, "");
+		c.panelMessageOnOnly = Host.Make("panelMessageOnOnly", c.panelContents.transform, typeof(UIDragScrollView)).GetComponent<UIDragScrollView>();
+		// The pick is the checkbox's change (onClickSendTicket reads UIToggle.current).
+		c.cbSend = Host.Make("cbSend", c.panelMessageOnOnly.transform, typeof(BoxCollider), typeof(UIToggle)).GetComponent<UIToggle>();
+		c.cbSend.onChange.Add(new EventDelegate(c, "onClickSendTicket"));
+		Host.LeaveUnset(c, "specialCell");
 	}
 
 	static GameObject StageCell()

@@ -36,6 +36,23 @@ public class BattleTests : GameTest
 		Assert.Contains("\"342\"", Player.Screen());
 	}
 
+	// A friend picked on the stage select lends a commander: the battle shows the friend who helps.
+	[Fact]
+	public void AFriendPickedOnTheStageSelectJoinsTheBattle()
+	{
+		ReachLobby();
+		Assert.True(Player.Tap("btnGameReady"));
+		Assert.True(RunUntil(() => Shows("[panel battle area select"), 5f), Player.Screen());
+		Assert.True(Player.Tap("btnFriendHelp"));
+		Assert.True(RunUntil(() => GameObject.Find("cell_00") != null, 10f), Player.Screen());
+		Host.Run(1f);
+		Assert.True(Player.Tap("cbSend"));
+		Assert.True(RunUntil(() => !Shows("[panel friend help"), 5f), Player.Screen());
+		Player.Tap("btnStart");
+		Assert.True(RunUntil(() => Application.loadedLevelName == "level_game" && OS_ForcesController.instance != null && OS_ForcesController.instance.commander != null, 30f));
+		Assert.True(RunUntil(() => Shows("\"Friend One\""), 10f), Player.Screen());
+	}
+
 	// Speed cycles 1x → 1.5x; pause stops time, and quitting from it loses the stage: the failed
 	// card, end_game, the result, and home.
 	[Fact]
