@@ -369,6 +369,9 @@ public class Cell_BattleRanking : UIMCSCell
 
     IEnumerator coSendTicket(bool active)
     {
+        // The toggle also reports its starting (unchecked) state; only a check sends a ticket.
+        if (!active)
+            yield break;
         
         // Forcing the toggle back on shows the send as unavailable for a user who does not accept
         // messages.

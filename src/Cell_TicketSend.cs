@@ -253,6 +253,9 @@ public class Cell_TicketSend : UIMCSCell
 
     IEnumerator coSendTicket(bool active)
     {
+        // The toggle also reports its starting (unchecked) state; only a check sends a ticket.
+        if (!active)
+            yield break;
         if(!allowTicket)
         {
             // Re-checks the toggle so a friend who refuses messages never shows as available to

@@ -13,11 +13,12 @@ public static partial class SceneTable
 		// A list's page (grid) and row (cell) per kind of list.
 		RegisterList("ranking", typeof(UIMCSGridRanking), typeof(Cell_BattleRanking), cell =>
 		{
-			// The ticket checkbox sits in the part shown for friends who take tickets (the friends tab).
-			// Left unwired, as in the ticket send panel: a toggle reports its starting state as a change.
+			// The ticket checkbox sits in the part shown for friends who take tickets (the friends tab);
+			// checking it sends a ticket.
 			Cell_BattleRanking c = cell.GetComponent<Cell_BattleRanking>();
 			c.panelMessageOnOnly = Host.Make("panelMessageOnOnly", cell.transform, typeof(UIDragScrollView)).GetComponent<UIDragScrollView>();
 			c.cbSend = Host.Make("cbSend", c.panelMessageOnOnly.transform, typeof(BoxCollider), typeof(UIToggle)).GetComponent<UIToggle>();
+			c.cbSend.onChange.Add(new EventDelegate(c, "onClickSendTicket"));
 		});
 		RegisterList("ranking pvp", typeof(UIMCSGridRankingPvp), typeof(Cell_BattleRankingPvp));
 		RegisterList("ranking run", typeof(UIMCSGridRankingRun), typeof(Cell_BattleRankingRun));
@@ -53,10 +54,9 @@ public static partial class SceneTable
 			c.lblName = Label("lblName", cell.transform, "");
 			c.lbl_level = Label("lbl_level", cell.transform, "");
 			c.lblNextTime = Label("lblNextTime", cell.transform, "");
-			// The row's send is the checkbox's change (onClickSendTicket reads UIToggle.current), but a
-			// toggle reports its starting state as a change, which would ask to send to every friend as
-			// the list fills; left unwired until that is settled.
+			// The row's send is the checkbox's change (onClickSendTicket reads UIToggle.current).
 			c.cbSend = Host.Make("cbSend", cell.transform, typeof(BoxCollider), typeof(UIToggle)).GetComponent<UIToggle>();
+			c.cbSend.onChange.Add(new EventDelegate(c, "onClickSendTicket"));
 			Host.LeaveUnset(c, "specialCell");
 		});
 		Host.Prefabs["lobby cell invite"] = () =>

@@ -83,6 +83,29 @@ public class LobbySocialTests : GameTest
 		Assert.Contains("\"Friend One\"", Player.Screen());
 	}
 
+	// Checking a friend's box asks first, then sends the ticket: the server's cooldown is kept, the
+	// message goes out through the sign-in, and the box is shown checked while the cooldown runs.
+	[Fact]
+	public void CheckingAFriendsBoxSendsATicket()
+	{
+		ReachLobby();
+		Player.Tap("btnInboxOpen");
+		Assert.True(RunUntil(() => Shows("[panel inbox"), 10f), Player.Screen());
+		Player.Tap("btnTicketSend");
+		Assert.True(RunUntil(() => Shows("\"Friend One\""), 10f), Player.Screen());
+		Assert.DoesNotContain("Send a ticket", Player.Screen());
+		Cell_TicketSend row = System.Array.Find(GameObject.FindObjectsOfType<Cell_TicketSend>(), c => c.lblName.text == "Friend One");
+		UICamera.Notify(row.cbSend.gameObject, "OnClick", null);
+		Assert.True(RunUntil(() => Shows("Send a ticket to"), 5f), Player.Screen());
+		Host.Run(1f);
+		UIMCSMessageBox box = System.Array.Find(GameObject.FindObjectsOfType<UIMCSMessageBox>(), b => b.lblTitle.text == "Send ticket");
+		UICamera.Notify(box.btnPositive.gameObject, "OnClick", null);
+		Assert.True(RunUntil(() => Shows("Ticket sent"), 10f), Player.Screen());
+		Assert.True(row.nextGiftTime > System.DateTime.Now.AddDays(1));
+		Host.Run(3f);
+		Assert.True(row.cbSend.value);
+	}
+
 	// The level ranking of the stage picked in the stage select: the board, the round it belongs to;
 	// on the friends tab a ticket box for the friend who takes tickets only.
 	[Fact]
