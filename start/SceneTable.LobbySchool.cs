@@ -1,6 +1,6 @@
 // The host's table, the lobby's school parts: the school select box (grade, region, district, school,
 // each a paged list of rows), the school ranking box with its local and global tabs, and the menu
-// buttons that open the rankings.
+// buttons that open the rankings; the cross-promotion list of partner games and its button.
 using System;
 using UnityEngine;
 
@@ -23,6 +23,22 @@ public static partial class SceneTable
 		Transform menu = Panel("pnlSchoolMenu", home.pnlContents.transform).transform;
 		Button("btnSchoolRankingLocal", menu, lb.gameObject, "onMenuStripSchoolRankingLocal", "My school's area");
 		Button("btnSchoolRankingGlobal", menu, lb.gameObject, "onMenuStripSchoolRankingGlobal", "Top schools");
+
+		// The code never opens the cross-promotion list itself: a button opens it.
+		RegisterList("crossshock", typeof(UIMCSGridCrossshock), typeof(Cell_CrossShockGameInfo), cell =>
+			cell.GetComponent<UIButtonMessage>().functionName = "onCellSelect");
+		Host.Prefabs["UI/panel crossshock"] = CrossshockBox;
+		Opener("btnCrossshock", menu, "panel crossshock", "More games");
+	}
+
+	static GameObject CrossshockBox()
+	{
+		GameObject root = MessageBox("panel crossshock", null, "More games", "", null, "Close", typeof(CrossshockPanelController));
+		CrossshockPanelController box = root.GetComponent<CrossshockPanelController>();
+		box.scrollPanel = ScrollList(root.transform, typeof(UIMCSScrollPanelCrossshock), "crossshock").GetComponent<UIMCSScrollPanelCrossshock>();
+		box.pnlNoRankingInfo = Panel("pnlNoRankingInfo", root.transform);
+		Label("lblNoRecord", box.pnlNoRankingInfo.transform, "No games yet");
+		return root;
 	}
 
 	static GameObject SchoolGrid(string name, Type grid, string cell)

@@ -4,7 +4,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// The OS lobby's school select and school ranking, the cross-promotion reward and the review prompt.
+// The OS lobby's school select and school ranking, the cross-promotion list and reward, and the review prompt.
 public class LobbySchoolTests : GameTest
 {
 	static void Tap(params string[] names)
@@ -80,6 +80,18 @@ public class LobbySchoolTests : GameTest
 		Tap("btnBack", "btnBack");
 		Assert.Contains("\"High school\"", Player.Screen());
 		Assert.False(Shows("(btnBack)"), Player.Screen());
+	}
+
+	[Fact]
+	public void TheCrossPromotionListShowsThePartnerGamesAndATapOpensOne()
+	{
+		ReachLobby();
+		Tap("btnCrossshock");
+		string screen = Player.Screen();
+		Assert.Contains("\"Sing a song every day.\"", screen);
+		Assert.Contains("\"+100\"", screen);
+		Tap("cell_00");
+		Assert.Contains("market://details?id=song", Host.OpenedURLs);
 	}
 
 	[Fact]
