@@ -33,12 +33,7 @@ public static partial class SceneTable
 
 	static GameObject CrossshockBox()
 	{
-		GameObject root = MessageBox("panel crossshock", null, "More games", "", null, "Close", typeof(CrossshockPanelController));
-		CrossshockPanelController box = root.GetComponent<CrossshockPanelController>();
-		box.scrollPanel = ScrollList(root.transform, typeof(UIMCSScrollPanelCrossshock), "crossshock").GetComponent<UIMCSScrollPanelCrossshock>();
-		box.pnlNoRankingInfo = Panel("pnlNoRankingInfo", root.transform);
-		Label("lblNoRecord", box.pnlNoRankingInfo.transform, "No games yet");
-		return root;
+		return ListBox("panel crossshock", "More games", null, typeof(CrossshockPanelController), typeof(UIMCSScrollPanelCrossshock), "crossshock", "pnlNoRankingInfo", "No games yet");
 	}
 
 	static GameObject SchoolGrid(string name, Type grid, string cell)

@@ -320,12 +320,7 @@ public static partial class SceneTable
 	// The friend list to pick a helper from: a row per friend with its commander and the pick checkbox.
 	static GameObject FriendHelpBox()
 	{
-		GameObject root = MessageBox("panel friend help", null, "Friend help", "", null, "Close", typeof(FriendHelpPanelController));
-		FriendHelpPanelController box = root.GetComponent<FriendHelpPanelController>();
-		box.scrollPanel = ScrollList(root.transform, typeof(UIMCSScrollPanelFriendHelp), "friend help").GetComponent<UIMCSScrollPanelFriendHelp>();
-		box.pnlNoRecord = Panel("pnlNoRecord", root.transform);
-		Label("lblNoRecord", box.pnlNoRecord.transform, "No friends");
-		return root;
+		return ListBox("panel friend help", "Friend help", null, typeof(FriendHelpPanelController), typeof(UIMCSScrollPanelFriendHelp), "friend help", "pnlNoRecord", "No friends");
 	}
 
 	static void FriendHelpCell(GameObject cell)

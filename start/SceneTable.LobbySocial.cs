@@ -135,6 +135,18 @@ public static partial class SceneTable
 		return go;
 	}
 
+	// A list popup: its paged list, and the panel (named as its field) shown while the list is empty.
+	static GameObject ListBox(string name, string title, string positive, Type box, Type scroll, string kind, string emptyPanel, string emptyText)
+	{
+		GameObject root = MessageBox(name, null, title, "", positive, "Close", box);
+		Component script = root.GetComponent(box);
+		Host.Set(script, "scrollPanel", ScrollList(root.transform, scroll, kind).GetComponent(scroll));
+		UIPanel empty = Panel(emptyPanel, root.transform);
+		Host.Set(script, emptyPanel, empty);
+		Label("lblNoRecord", empty.transform, emptyText);
+		return root;
+	}
+
 	// A ranking popup: its list and the category tabs (all, friends, world), the first one on.
 	static GameObject RankingBox(string name, Type box, Type scroll, string kind)
 	{
@@ -157,12 +169,9 @@ public static partial class SceneTable
 	// The inbox: its list; the positive button accepts all mail.
 	static GameObject InboxBox()
 	{
-		GameObject root = MessageBox("panel inbox", null, "Inbox", "", "Accept all", "Close", typeof(MessagePanelController));
+		GameObject root = ListBox("panel inbox", "Inbox", "Accept all", typeof(MessagePanelController), typeof(UIMCSScrollPanelInbox), "inbox", "pnlNoRecord", "No mail");
 		MessagePanelController box = root.GetComponent<MessagePanelController>();
-		box.scrollPanel = ScrollList(root.transform, typeof(UIMCSScrollPanelInbox), "inbox").GetComponent<UIMCSScrollPanelInbox>();
 		box.btnAcceptAll = box.btnPositive;
-		box.pnlNoRecord = Panel("pnlNoRecord", root.transform);
-		Label("lblNoRecord", box.pnlNoRecord.transform, "No mail");
 		Button("btnTicketSend", root.transform, root, "showTicketSendPopup", "Send tickets");
 		return root;
 	}
@@ -170,12 +179,7 @@ public static partial class SceneTable
 	// The notice list: a row per notice; a tap opens that notice.
 	static GameObject NoticeListBox()
 	{
-		GameObject root = MessageBox("panel notice list popup", null, "Notices", "", null, "Close", typeof(NoticeListPopupPanelController));
-		NoticeListPopupPanelController box = root.GetComponent<NoticeListPopupPanelController>();
-		box.scrollPanel = ScrollList(root.transform, typeof(UIMCSScrollPanelNoticeList), "notice").GetComponent<UIMCSScrollPanelNoticeList>();
-		box.pnlNoRankingInfo = Panel("pnlNoRankingInfo", root.transform);
-		Label("lblNoRecord", box.pnlNoRankingInfo.transform, "No notices");
-		return root;
+		return ListBox("panel notice list popup", "Notices", null, typeof(NoticeListPopupPanelController), typeof(UIMCSScrollPanelNoticeList), "notice", "pnlNoRankingInfo", "No notices");
 	}
 
 	// The friends to invite (all the player's friends), with the counts of invitations sent.
@@ -195,23 +199,14 @@ public static partial class SceneTable
 	// The friends who play, each with a checkbox that sends a ticket.
 	static GameObject TicketSendBox()
 	{
-		GameObject root = MessageBox("panel ticket send popup", null, "Send tickets", "", null, "Close", typeof(TicketSendPanelController));
-		TicketSendPanelController box = root.GetComponent<TicketSendPanelController>();
-		box.scrollPanel = ScrollList(root.transform, typeof(UIMCSScrollPanelTicketSend), "ticket send").GetComponent<UIMCSScrollPanelTicketSend>();
-		box.pnlNoRecord = Panel("pnlNoRecord", root.transform);
-		Label("lblNoRecord", box.pnlNoRecord.transform, "No friends play yet");
-		return root;
+		return ListBox("panel ticket send popup", "Send tickets", null, typeof(TicketSendPanelController), typeof(UIMCSScrollPanelTicketSend), "ticket send", "pnlNoRecord", "No friends play yet");
 	}
 
 	// The VS battle log (and the ally list, the same panel): its list; the positive button takes every reward.
 	static GameObject BattleLogBox(string name)
 	{
-		GameObject root = MessageBox(name, null, "Battle log", "", "Accept all", "Close", typeof(VSBattleLogPopupPanelController));
-		VSBattleLogPopupPanelController box = root.GetComponent<VSBattleLogPopupPanelController>();
-		box.scrollPanel = ScrollList(root.transform, typeof(UIMCSScrollPanelVSBattleLog), "vs battle log").GetComponent<UIMCSScrollPanelVSBattleLog>();
-		box.btnPositive.GetComponent<UIButtonMessage>().functionName = "onClickAcceptAll";
-		box.pnlNoRankingInfo = Panel("pnlNoRankingInfo", root.transform);
-		Label("lblNoRecord", box.pnlNoRankingInfo.transform, "No battles yet");
+		GameObject root = ListBox(name, "Battle log", "Accept all", typeof(VSBattleLogPopupPanelController), typeof(UIMCSScrollPanelVSBattleLog), "vs battle log", "pnlNoRankingInfo", "No battles yet");
+		root.GetComponent<VSBattleLogPopupPanelController>().btnPositive.GetComponent<UIButtonMessage>().functionName = "onClickAcceptAll";
 		return root;
 	}
 }
