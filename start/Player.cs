@@ -11,6 +11,22 @@ public static class Player
 {
 	public const int Port = 18480;
 
+	static GameServer.Server server;
+
+	// The server stand-in on loopback, started and stopped as the walks ask.
+	public static void StartServer()
+	{
+		if (server == null)
+			server = new GameServer.Server(GameServer.Server.DefaultWww, Port);
+	}
+
+	public static void StopServer()
+	{
+		if (server != null)
+			server.Dispose();
+		server = null;
+	}
+
 	// A clean engine with its data folders under this folder, and the host's tables.
 	public static void Setup(string dataFolder)
 	{
@@ -29,11 +45,21 @@ public static class Player
 		Host.Run(1f);
 	}
 
-	// Runs one command: show, tap NAME, hold NAME SECONDS, touch X Y, type NAME TEXT, back, wait SECONDS, quit. False when the player should stop.
+	// Runs one command (see Usage). False when the player should stop: quit, or the game quit itself.
 	public static bool Execute(string command)
 	{
 		if (command.Length == 0)
 			return true;
+		bool go = Run(command);
+		if (Host.QuitRequested)
+			Console.WriteLine("the game quit");
+		return go && !Host.QuitRequested;
+	}
+
+	const string Usage = "commands: show, tap NAME [#N], hold NAME SECONDS, touch X Y, type NAME TEXT, slide NAME VALUE, back, pause, resume, server stop|start, wait SECONDS, quit";
+
+	static bool Run(string command)
+	{
 		string[] parts = command.Split(new char[] { ' ' }, 2);
 		string arg = parts.Length > 1 ? parts[1].Trim() : "";
 		switch (parts[0])
@@ -42,7 +68,11 @@ public static class Player
 			Console.WriteLine(Screen());
 			return true;
 		case "tap":
-			if (!Tap(arg))
+			int nth = 0;
+			int mark = arg.LastIndexOf(" #");
+			if (mark > 0 && int.TryParse(arg.Substring(mark + 2), out nth))
+				arg = arg.Substring(0, mark);
+			if (!Tap(arg, nth))
 				Console.WriteLine("nothing to tap: " + arg);
 			Host.Run(0.5f);
 			Console.WriteLine(Screen());
@@ -66,6 +96,25 @@ public static class Player
 			Host.Run(0.5f);
 			Console.WriteLine(Screen());
 			return true;
+		case "slide":
+			int space = arg.LastIndexOf(' ');
+			if (space < 0 || !Slide(arg.Substring(0, space), float.Parse(arg.Substring(space + 1), CultureInfo.InvariantCulture)))
+				Console.WriteLine("no slider: " + arg);
+			Host.Run(0.5f);
+			Console.WriteLine(Screen());
+			return true;
+		case "pause":
+		case "resume":
+			Host.SendToAll("OnApplicationPause", parts[0] == "pause");
+			Host.Run(0.5f);
+			Console.WriteLine(Screen());
+			return true;
+		case "server":
+			if (arg == "stop")
+				StopServer();
+			else
+				StartServer();
+			return true;
 		case "back":
 			Input.SetKeyDownForOneFrame(KeyCode.Escape);
 			Host.Run(0.5f);
@@ -78,43 +127,33 @@ public static class Player
 		case "quit":
 			return false;
 		default:
-			Console.WriteLine("commands: show, tap NAME, hold NAME SECONDS, touch X Y, type NAME TEXT, back, wait SECONDS, quit");
+			Console.WriteLine(Usage);
 			return true;
 		}
 	}
 
-	// A tap on the active object so named, as NGUI's camera delivers it; else the message sent to the
-	// scene's scripts that handle it, as a button wired to it would.
-	public static bool Tap(string name)
+	// A tap on the object so named on screen, as NGUI's camera delivers it: the topmost one, or the nth
+	// (from 1) of them in screen order.
+	public static bool Tap(string name, int nth = 0)
 	{
 		if (EtceteraAndroid.openAlert != null && EtceteraAndroid.tapAlertButton(name))
 			return true;
-		GameObject target = FindActive(name);
-		if (target != null)
-		{
-			Collider hit = target.GetComponent<Collider>();
-			if (hit != null && !hit.enabled)
-				return false;
-			UICamera.Notify(target, "OnPress", true);
-			UICamera.Notify(target, "OnPress", false);
-			UICamera.Notify(target, "OnClick", null);
-			return true;
-		}
-		bool handled = false;
-		foreach (MonoBehaviour b in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>())
-			if (b.enabled && HasMethod(b, name))
-			{
-				b.SendMessage(name, SendMessageOptions.DontRequireReceiver);
-				handled = true;
-				break;
-			}
-		return handled;
+		GameObject target = FindOnScreen(name, nth);
+		if (target == null)
+			return false;
+		Collider hit = target.GetComponent<Collider>();
+		if (hit != null && !hit.enabled)
+			return false;
+		UICamera.Notify(target, "OnPress", true);
+		UICamera.Notify(target, "OnPress", false);
+		UICamera.Notify(target, "OnClick", null);
+		return true;
 	}
 
 	// A press on the active object so named, held for that long in game time, then let go.
 	public static bool Hold(string name, float seconds)
 	{
-		GameObject target = FindActive(name);
+		GameObject target = FindOnScreen(name, 0);
 		if (target == null)
 			return false;
 		UICamera.Notify(target, "OnPress", true);
@@ -135,20 +174,57 @@ public static class Player
 		return true;
 	}
 
-	static bool HasMethod(MonoBehaviour b, string name)
+	// A slider on screen moved to this value (0 to 1), then let go.
+	public static bool Slide(string name, float value)
 	{
-		for (Type t = b.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
-			if (t.GetMethods(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly).Any(m => m.Name == name && m.GetParameters().Length == 0))
-				return true;
-		return false;
+		GameObject target = FindOnScreen(name, 0);
+		UISlider slider = target != null ? target.GetComponent<UISlider>() : null;
+		if (slider == null)
+			return false;
+		slider.value = value;
+		if (slider.onDragFinished != null)
+			slider.onDragFinished();
+		return true;
 	}
 
-	// The active object of that name, preferring one that takes clicks.
-	static GameObject FindActive(string name)
+	// The objects of that name on screen, in screen order, those that take clicks first; the nth of them,
+	// or the first one on the popup shown last.
+	static GameObject FindOnScreen(string name, int nth)
 	{
-		List<GameObject> named = UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).Where(g => g.name == name).ToList();
-		return named.FirstOrDefault(g => g.GetComponent<Collider>() != null || g.GetComponent<UIButton>() != null || g.GetComponent<UIButtonMessage>() != null || g.GetComponent<UIToggle>() != null || g.GetComponent<UIEventListener>() != null)
-			?? named.FirstOrDefault();
+		List<GameObject> named = new List<GameObject>();
+		foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
+			if (t.parent == null)
+				Collect(t, name, named);
+		List<GameObject> clickable = named.Where(g => g.GetComponent<Collider>() != null || g.GetComponent<UIButton>() != null || g.GetComponent<UIButtonMessage>() != null || g.GetComponent<UIToggle>() != null || g.GetComponent<UIEventListener>() != null).ToList();
+		if (clickable.Count > 0)
+			named = clickable;
+		if (nth > 0)
+			return nth <= named.Count ? named[nth - 1] : null;
+		return named.OrderByDescending(ShownOrder).FirstOrDefault();
+	}
+
+	static void Collect(Transform t, string name, List<GameObject> found)
+	{
+		UIPanel panel = t.GetComponent<UIPanel>();
+		if (!t.gameObject.activeInHierarchy || (panel != null && panel.alpha <= 0.01f))
+			return;
+		if (t.name == name)
+			found.Add(t.gameObject);
+		foreach (Transform child in t)
+			Collect(child, name, found);
+	}
+
+	// When the outermost panel holding the object was shown: a popup opened later lies on top.
+	static int ShownOrder(GameObject go)
+	{
+		int order = 0;
+		for (Transform t = go.transform; t != null; t = t.parent)
+		{
+			UIPanel panel = t.GetComponent<UIPanel>();
+			if (panel != null)
+				order = panel.shownOrder;
+		}
+		return order;
 	}
 
 	// The screen as text: the scene, then each active panel with its labels' texts and sprites' names.

@@ -9,13 +9,18 @@ static class Program
 	static int Main(string[] args)
 	{
 		string script = null;
+		// A fresh data folder is a first launch; --data keeps one between runs, as a device keeps its storage.
+		string data = Path.Combine(Path.GetTempPath(), "game-data-" + Guid.NewGuid().ToString("N"));
 		for (int i = 0; i < args.Length; i++)
 			if (args[i] == "--script" && i + 1 < args.Length)
 				script = args[++i];
+			else if (args[i] == "--data" && i + 1 < args.Length)
+				data = Path.GetFullPath(args[++i]);
 
-		using (GameServer.Server server = new GameServer.Server(GameServer.Server.DefaultWww, Player.Port))
+		Player.StartServer();
+		try
 		{
-			Player.Setup(Path.Combine(Path.GetTempPath(), "game-data-" + Guid.NewGuid().ToString("N")));
+			Player.Setup(data);
 			Player.Begin();
 			Console.WriteLine(Player.Screen());
 			if (script != null)
@@ -29,6 +34,10 @@ static class Program
 			while ((line = Console.ReadLine()) != null)
 				if (!Player.Execute(line.Trim()))
 					break;
+		}
+		finally
+		{
+			Player.StopServer();
 		}
 		return 0;
 	}

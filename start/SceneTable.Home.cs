@@ -21,6 +21,7 @@ public static partial class SceneTable
 
 		home.pnlContents = Panel("pnlContents", anchor);
 		Sprite("background", home.pnlContents.transform, "home_background");
+		Button("btnStageCards", home.pnlContents.transform, go, "openInventory", "Stage cards");
 		GameObject list = Host.Make("song list", home.pnlContents.transform, typeof(BDSongListPanel));
 		BDSongListPanel songs = list.GetComponent<BDSongListPanel>();
 		songs.songThumbCell = Host.LoadPrefab("song thumb");

@@ -287,6 +287,7 @@ public static partial class SceneTable
 		sc.pnlUnlockedOnly = Host.Make("pnlUnlockedOnly", stages.transform);
 		sc.pnlLockedOnly = Label("pnlLockedOnly", stages.transform, "Locked").gameObject;
 		sc.btnStart = Button("btnStart", sc.pnlUnlockedOnly.transform, stages.gameObject, "onGameStart", "Start");
+		Button("btnStageRanking", stages.transform, stages.gameObject, "onClickRanking", "Ranking");
 		// Before a battle: the friend whose commander comes to help, and the button that opens the friend list.
 		OS_UI_PanelFriendHelp help = Host.Make("panel friend help select", stages.transform, typeof(OS_UI_PanelFriendHelp)).GetComponent<OS_UI_PanelFriendHelp>();
 		help.pnlSelected = Host.Make("pnlSelected", help.transform);

@@ -12,7 +12,9 @@ public class BattleVSTests : GameTest
 		LoadSceneManager.LoadLevel("home");
 		Assert.True(RunUntil(() => RemoteLevelLoadManager.instance != null && RemoteLevelLoadManager.instance.isLevelSetup, 20f), Player.Screen());
 		Host.Run(2f);
-		Assert.True(Player.Tap("openPvp"));
+		Assert.True(Player.Tap("btnPvpRanking"));
+		Assert.True(RunUntil(() => Shows("[panel 1v1 ranking"), 10f), Player.Screen());
+		Assert.True(Player.Tap("btnGameStart"));
 		Assert.True(RunUntil(() => Shows("[panel vs battle"), 10f), Player.Screen());
 		Host.Run(1f);
 	}
@@ -25,7 +27,8 @@ public class BattleVSTests : GameTest
 		Host.Run(1f);
 		Player.Tap("cell_02_unit_marine");
 		Host.Run(1f);
-		Player.Tap("cell_02_unit_marine");
+		// The team's marine slot comes first on screen; the unit list's marine second.
+		Player.Tap("cell_02_unit_marine", 2);
 		Host.Run(1f);
 		Assert.Equal("{\"commanders\":[{\"commander_id\":\"commander_01\",\"exp\":0,\"special_level\":1,\"leader\":false}],\"units\":[{\"unit_id\":\"marine\",\"count\":2,"
 			+ "\"level\":{\"aAttackPowerLevel\":0,\"aMovingSpeedLevel\":0,\"aDeffenseLevel\":0,\"aAttackRangeLevel\":0,\"aFireSpeedLevel\":0}}]}", OS_TeamManager.instance.my_team.ToString());

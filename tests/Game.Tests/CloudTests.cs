@@ -18,7 +18,7 @@ public class CloudTests : GameTest
 		Host.Run(1f);
 		while (Player.Tap("btnPositive") || Player.Tap("btnNegative"))
 			Host.Run(1f);
-		Player.Tap("onClickStart");
+		Player.Tap("btnStart");
 		Assert.True(RunUntil(() => Application.loadedLevelName == "home", 10f));
 		Host.Run(2f);
 	}

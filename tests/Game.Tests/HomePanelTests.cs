@@ -20,7 +20,7 @@ public class HomePanelTests : GameTest
 		while (Player.Tap("btnPositive") || Player.Tap("btnNegative"))
 			Host.Run(1f);
 		beforeHome?.Invoke();
-		Player.Tap("onClickStart");
+		Player.Tap("btnStart");
 		Assert.True(RunUntil(() => Application.loadedLevelName == "home", 10f));
 		Host.Run(2f);
 	}

@@ -115,7 +115,7 @@ public class LobbySocialTests : GameTest
 		Player.Tap("btnGameReady");
 		Assert.True(RunUntil(() => Shows("[panel battle area select"), 5f), Player.Screen());
 		Host.Run(1f);
-		Player.Tap("onClickRanking");
+		Player.Tap("btnStageRanking");
 		Assert.True(RunUntil(() => Shows("\"Friend Two\""), 10f), Player.Screen());
 		Assert.Equal("12", GameProgressManager.GetInstance().Round);
 		Assert.DoesNotContain("(cbSend)", Player.Screen());

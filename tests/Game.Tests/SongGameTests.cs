@@ -107,7 +107,7 @@ public class SongGameTests : GameTest
 			using (new GameServer.Server(www, Player.Port))
 			{
 				ReachTitlePastPopups();
-				Player.Tap("onClickStart");
+				Player.Tap("btnStart");
 				Assert.True(RunUntil(() => Application.loadedLevelName == "home" && WebviewManager.instance.isRegisterd, 10f));
 				MediaPlayerCtrl.movieDuration = 5000;
 				PlaySong(0, "btnSingAlong");
@@ -163,7 +163,10 @@ public class SongGameTests : GameTest
 	{
 		ReachTitlePastPopups();
 		BD_PlayerData.instance.addStar(40 - BD_PlayerData.instance.star);
-		Assert.True(Player.Tap("openInventory"));
+		Player.Tap("btnStart");
+		Assert.True(RunUntil(() => Shows("(btnStageCards)"), 20f), Player.Screen());
+		Host.Run(2f);
+		Assert.True(Player.Tap("btnStageCards"));
 		Assert.True(RunUntil(() => Application.loadedLevelName == "level_stage_progress", 10f));
 		Host.Run(2f);
 		Assert.Equal("music_img_allabex_s02_on", Active("level 1").GetComponent<UISprite>().spriteName);

@@ -87,7 +87,7 @@ public class StartPathTests : GameTest
 	{
 		ReachTitle();
 		AnswerTitlePopups();
-		Player.Tap("onClickStart");
+		Player.Tap("btnStart");
 		Assert.True(RunUntil(() => Application.loadedLevelName == "home", 10f));
 		Host.Run(1f);
 		string screen = Player.Screen();
