@@ -64,11 +64,28 @@ public class KKHomeManager : MonoBehaviour
 	
 	void OnEnable()
 	{
+		GoogleIABManager.billingSupportedEvent += billingSupportedEvent;
+		GoogleIABManager.billingNotSupportedEvent += billingNotSupportedEvent;
+		GoogleIABManager.queryInventorySucceededEvent += queryInventorySucceededEvent;
+		GoogleIABManager.queryInventoryFailedEvent += queryInventoryFailedEvent;
+		GoogleIABManager.purchaseCompleteAwaitingVerificationEvent += purchaseCompleteAwaitingVerificationEvent;
+		GoogleIABManager.purchaseSucceededEvent += purchaseSucceededEvent;
+		GoogleIABManager.purchaseFailedEvent += purchaseFailedEvent;
+		GoogleIABManager.consumePurchaseSucceededEvent += consumePurchaseSucceededEvent;
+		GoogleIABManager.consumePurchaseFailedEvent += consumePurchaseFailedEvent;
 	}
 	
 	void OnDisable()
 	{
-		
+		GoogleIABManager.billingSupportedEvent -= billingSupportedEvent;
+		GoogleIABManager.billingNotSupportedEvent -= billingNotSupportedEvent;
+		GoogleIABManager.queryInventorySucceededEvent -= queryInventorySucceededEvent;
+		GoogleIABManager.queryInventoryFailedEvent -= queryInventoryFailedEvent;
+		GoogleIABManager.purchaseCompleteAwaitingVerificationEvent -= purchaseCompleteAwaitingVerificationEvent;
+		GoogleIABManager.purchaseSucceededEvent -= purchaseSucceededEvent;
+		GoogleIABManager.purchaseFailedEvent -= purchaseFailedEvent;
+		GoogleIABManager.consumePurchaseSucceededEvent -= consumePurchaseSucceededEvent;
+		GoogleIABManager.consumePurchaseFailedEvent -= consumePurchaseFailedEvent;
 	}
 
 	
@@ -101,9 +118,26 @@ private void billingNotSupportedEvent( string error )
 }
 
 	public IEnumerator buyCoin(int n){
-		yield return null;
+		int price = GameProgressManager.GetInstance().getCoinShop_Price(n);
+		int qty = GameProgressManager.GetInstance().getCoinShop_Qty(n);
+		if(hasEnoughBudget(price,GameProgressManager.PRICE_TYPE.bills)){
+			MCSWWW www = new MCSWWW( BRANELORServerUtil.instance.getURL_exchange(GameProgressManager.PRICE_TYPE.bills,GameProgressManager.PRICE_TYPE.coins,price,qty) );
+			KKHomeTools.setLoading(true);
+			yield return StartCoroutine(BRANELORServerUtil.instance.coRequestWWW(www));
+			KKHomeTools.setLoading(false);
+			if(www.wwwStatus == MCSWWW.WWW_STATUS.ok){
+				Hashtable jRes =  DorroRix.MiniJSON.jsonDecode(www.www.text) as Hashtable;
+				GameProgressManager.GetInstance().syncResult(jRes);
+				toast(TextManager.GetText("PURCHASE_COMPLETE"),TextManager.GetText("PURCHASE_COINS_COMPLETE").Replace("##",qty.ToString()));
+			}
+		}
+		else{
+			yield return StartCoroutine(confirmOpenBudgetShop(GameProgressManager.PRICE_TYPE.bills));
+		}
 	}
 	public IEnumerator buyGoldbar(int n){
+		KKHomeTools.setLoadingWaitPurchase(true);
+		GoogleIAB.purchaseProduct(product_ids_info.getProductId(n));
 		yield return null;
 	}
 	
@@ -176,6 +210,14 @@ private void billingNotSupportedEvent( string error )
 	}
 
 public void consumeBudget(int price,GameProgressManager.PRICE_TYPE prty,bool commit){
+	if(prty == GameProgressManager.PRICE_TYPE.bills){
+		consumeBills(price);
+		if(commit){ commitBills(price); }
+	}
+	else if(prty == GameProgressManager.PRICE_TYPE.coins){
+		consumeCoins(price);
+		if(commit){ commitCoins(price); }
+	}
 }
 
 public void confirm(string title,string body,Action onYes, Action onNo){
@@ -642,7 +684,17 @@ public IEnumerator confirmOpenCommanderCouponShop(){
 		
 	}
 	public void openBudgetShop(GameProgressManager.PRICE_TYPE prty){
-}
+		if(prty == GameProgressManager.PRICE_TYPE.bills)
+			{ StartCoroutine(coOpenBudgetShop("panel shop goldbar")); }
+		else if(prty == GameProgressManager.PRICE_TYPE.coins)
+			{ StartCoroutine(coOpenBudgetShop("panel shop coin")); }
+	}
+	IEnumerator coOpenBudgetShop(string shop){
+		UIMCSMessageBox win = BRANELORSysUtil.createUI<UIMCSMessageBox>(shop);
+		yield return StartCoroutine( win.show () );
+		
+		win.close();
+	}
 
 	public String notEnoughBudgetTitle(GameProgressManager.PRICE_TYPE prty){
 		if(prty == GameProgressManager.PRICE_TYPE.bills)

@@ -41,7 +41,7 @@ public class BD_ProductIdInfo
 	
 	public string getProductId(int n)
 	{
-		return null;
+		return product_ids_android[n];
 	}
 	
 	public string getProductName (int n)

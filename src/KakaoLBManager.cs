@@ -511,7 +511,10 @@ public class KakaoLBManager : MonoBehaviour
 	
 	IEnumerator coShowGoldBarShopExtra()
 	{
-		yield return null;
+		UIMCSGoldbarShopExtra extra 				= BRANELORSysUtil.createUI<UIMCSGoldbarShopExtra>("panel shop goldbar extra");
+		extra.setProduct( GameProgressManager.GetInstance().goldbar_extra );
+		yield return StartCoroutine( extra.show() );
+		extra.close();
 	}
 
 	
@@ -764,7 +767,9 @@ public class KakaoLBManager : MonoBehaviour
 	
 	public IEnumerator pickSpaceSpin ()
 	{
-		yield return null;
+		UIMCSSpaceSpinBox spaceSpinBox 				= BRANELORSysUtil.createUI<UIMCSSpaceSpinBox>("panel space spin");
+		yield return StartCoroutine( spaceSpinBox.show() );
+		spaceSpinBox.close();
 	}
 	
 	private void setModeRanking()
