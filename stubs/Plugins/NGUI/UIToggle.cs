@@ -1,4 +1,4 @@
-// Stand-in for NGUI's UIToggle: a checkbox, or a radio button when it shares a group; a click flips it and onChange runs with UIToggle.current set.
+// Stand-in for NGUI's UIToggle: a checkbox, or a radio button when it shares a group; a click flips it and onChange runs with UIToggle.current set, and the checkbox's message functionName(state) goes to eventReceiver.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -11,6 +11,8 @@ public class UIToggle : MonoBehaviour
 	public int group;
 	public bool startsActive;
 	public List<EventDelegate> onChange = new List<EventDelegate>();
+	public GameObject eventReceiver;
+	public string functionName;
 
 	bool isActive;
 	bool started;
@@ -82,6 +84,8 @@ public class UIToggle : MonoBehaviour
 			try
 			{
 				EventDelegate.Execute(onChange);
+				if (eventReceiver != null && !string.IsNullOrEmpty(functionName))
+					eventReceiver.SendMessage(functionName, state, SendMessageOptions.DontRequireReceiver);
 			}
 			finally
 			{
