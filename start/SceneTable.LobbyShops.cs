@@ -1,7 +1,5 @@
 // The host's table, the lobby's stage select with its item shop, the unit and player prop windows and
 // the shops: the popups the lobby opens by path, and the buttons in the lobby that open them.
-using System;
-using System.Collections;
 using UnityEngine;
 
 public static partial class SceneTable
@@ -18,27 +16,46 @@ public static partial class SceneTable
 		Host.Prefabs["UI/panel spin"] = SpinBox;
 		Host.Prefabs["UI/panel space spin"] = SpaceSpinBox;
 		Host.Prefabs["UI/panel shop commander coupon"] = CouponShop;
-		Host.Prefabs["UI/panel shop instructor"] = InstructorShop;
 		Host.Prefabs["UI/panel shop coin"] = CoinShop;
 		Host.Prefabs["UI/panel shop goldbar"] = GoldbarShop;
 		Host.Prefabs["UI/panel shop goldbar extra"] = GoldbarOffer;
 
 		Button("btnUnits", home.pnlContents.transform, lb.gameObject, "onPlayerPropWindow_units", "Units");
-		// The points box opens the prize wheel; the shops the code never opens itself get a button each.
+		// The points box opens the prize wheel; the coin and gold bar shops open from the offers to buy
+		// more when short of them.
 		Button("btnPointBox", home.pnlContents.transform, lb.gameObject, "onClickPointBox", "Spin");
-		Opener("btnCouponShop", home.pnlContents.transform, "panel shop commander coupon", "Coupons");
-		Opener("btnInstructorShop", home.pnlContents.transform, "panel shop instructor", "Instructors");
-		Opener("btnCoinShop", home.pnlContents.transform, "panel shop coin", "Coins");
-		Opener("btnGoldbarShop", home.pnlContents.transform, "panel shop goldbar", "Gold bars");
-		Opener("btnGoldbarOffer", home.pnlContents.transform, "panel shop goldbar extra", "Offer");
-		Opener("btnSpaceSpin", home.pnlContents.transform, "panel space spin", "Space");
+		Button("btnCouponShop", home.pnlContents.transform, KKHomeManager.instance.gameObject, "openCommanderCouponShop", "Coupons");
+		Button("btnGoldbarOffer", home.pnlContents.transform, lb.gameObject, "coShowGoldBarShopExtra", "Offer");
+		Button("btnSpaceSpin", home.pnlContents.transform, lb.gameObject, "pickSpaceSpin", "Space");
+		// The instructor shop sits in the lobby, switched off: its button shows it, its close button hides it.
+		GameObject instructors = InstructorShop();
+		instructors.transform.SetParent(anchor, false);
+		Host.SetInactive(instructors);
+		Activator("btnInstructorShop", home.pnlContents.transform, instructors, "Instructors");
+
+		// The player's coins and gold bars.
+		Money("coins", home.pnlContents.transform, UIMCS_MoneyLabel.MONEY_TYPE.coins, "icon_coin");
+		Money("bills", home.pnlContents.transform, UIMCS_MoneyLabel.MONEY_TYPE.bills, "icon_bill");
 	}
 
-	static void Opener(string name, Transform parent, string path, string caption)
+	// A button that shows a panel of the scene (NGUI's UIButtonActivate); the panel's close button hides it.
+	static void Activator(string name, Transform parent, GameObject panel, string caption)
 	{
-		GameObject go = Host.Make(name, parent, typeof(BoxCollider), typeof(UIButton), typeof(PopupOpener));
-		go.GetComponent<PopupOpener>().path = path;
+		GameObject go = Host.Make(name, parent, typeof(BoxCollider), typeof(UIButton), typeof(UIButtonActivate));
+		go.GetComponent<UIButtonActivate>().target = panel;
 		Label("Label", go.transform, caption);
+		UIButtonActivate close = panel.GetComponent<UIMCSMessageBox>().btnNegative.gameObject.AddComponent<UIButtonActivate>();
+		close.target = panel;
+		close.state = false;
+	}
+
+	static void Money(string name, Transform parent, UIMCS_MoneyLabel.MONEY_TYPE type, string icon)
+	{
+		GameObject go = Host.Make(name, parent);
+		Sprite("icon", go.transform, icon);
+		UIMCS_MoneyLabel money = Label("lblMoney", go.transform, "").gameObject.AddComponent<UIMCS_MoneyLabel>();
+		money.moneyType = type;
+		money.lblMoney = money.GetComponent<UILabel>();
 	}
 
 	// The points prize wheel: three wheels that stop one after the other, the free and the paid spin.
@@ -296,8 +313,24 @@ public static partial class SceneTable
 
 		UIPanel shop = Panel("panel item shop", root.transform);
 		BRANELORItemShopPanelController ic = shop.gameObject.AddComponent<BRANELORItemShopPanelController>();
-		Host.LeaveUnset(ic, "detailPanel");
-		// The boosts: a checkbox each, that tells the shop its new state as the checkbox's message does.
+		// The stock items: a cell each (a tap shows it in the detail box), and the detail box with its buy button.
+		string[] items = { "thunder_strike", "tipsy_amplifier" };
+		for (int i = 0; i < items.Length; i++)
+		{
+			GameObject cell = Host.Make("item_" + items[i], shop.transform, typeof(BoxCollider), typeof(UIButton), typeof(UIMCS_CellShopItem));
+			cell.GetComponent<UIButton>().onClick.Add(new EventDelegate(ic, "OnSelect_item_00" + (i + 1)));
+			Sprite("icon", cell.transform, "item_" + items[i]);
+			cell.GetComponent<UIMCS_CellShopItem>().spriteSelected = Sprite("spriteSelected", cell.transform, "cell_selected");
+			Host.SetInactive(cell.GetComponent<UIMCS_CellShopItem>().spriteSelected.gameObject);
+		}
+		ic.detailPanel = Host.Make("detailPanel", shop.transform, typeof(UIMCS_ItemShopDetailPanel)).GetComponent<UIMCS_ItemShopDetailPanel>();
+		ic.detailPanel.lblName = Label("lblName", ic.detailPanel.transform, "");
+		ic.detailPanel.lblDescription = Label("lblDescription", ic.detailPanel.transform, "");
+		ic.detailPanel.lblPrice = Label("lblPrice", ic.detailPanel.transform, "");
+		ic.detailPanel.lblCount = Label("lblCount", ic.detailPanel.transform, "");
+		ic.detailPanel.priceTypeIcons = new UISprite[] { Sprite("coins", ic.detailPanel.transform, "icon_coin"), Sprite("bills", ic.detailPanel.transform, "icon_bill") };
+		Button("btnBuyItem", ic.detailPanel.transform, shop.gameObject, "onClickBuyItem", "Buy");
+		// The boosts: a checkbox each, whose message tells the shop its new state.
 		string[] boosts = { "lucky_godness", "strong_body", "long_item", "high_exp", "strong_bullet", "1Km", "2Km" };
 		EquipTag.ITEM_TAG[] tags = { EquipTag.ITEM_TAG.lucky_godness, EquipTag.ITEM_TAG.strong_body, EquipTag.ITEM_TAG.long_item,
 			EquipTag.ITEM_TAG.high_exp, EquipTag.ITEM_TAG.strong_bullet, EquipTag.ITEM_TAG.sonicrush_1km, EquipTag.ITEM_TAG.sonicrush_2km };
@@ -309,10 +342,8 @@ public static partial class SceneTable
 			box.GetComponent<ShopItemPanelCheckBox>().itemId = tags[i];
 			Label("Label", box.transform, tags[i].ToString());
 			string message = boosts[i].EndsWith("Km") ? "onBuy" + boosts[i] : "onBuy_" + boosts[i];
-			CheckboxMessage m = box.AddComponent<CheckboxMessage>();
-			m.eventReceiver = shop.gameObject;
-			m.functionName = message;
-			check.onChange.Add(new EventDelegate(m, "OnChange"));
+			check.eventReceiver = shop.gameObject;
+			check.functionName = message;
 		}
 		return root;
 	}
@@ -346,42 +377,5 @@ public static partial class SceneTable
 		cell.uiLocked = Sprite("uiLocked", go.transform, "stage_locked").gameObject;
 		cell.uiSelected = Sprite("uiSelected", go.transform, "stage_selected").gameObject;
 		return go;
-	}
-}
-
-// A checkbox's message to its receiver with its new state, as NGUI's checkbox sends functionName(isChecked)
-// to eventReceiver.
-public class CheckboxMessage : MonoBehaviour
-{
-	public GameObject eventReceiver;
-	public string functionName;
-
-	void OnChange()
-	{
-		eventReceiver.SendMessage(functionName, UIToggle.current.value, SendMessageOptions.DontRequireReceiver);
-	}
-}
-
-// A lobby button that opens a popup by path as the game opens its own (create, show, close), for the
-// shops the code has no opener for; the offer takes its product from the level first.
-public class PopupOpener : MonoBehaviour
-{
-	public string path;
-
-	IEnumerator OnClick()
-	{
-		GameObject prefab = Resources.Load("UI/" + path) as GameObject;
-		if (prefab.GetComponent<UIMCSGoldbarShopExtra>() != null)
-		{
-			UIMCSGoldbarShopExtra offer = BRANELORSysUtil.createUI<UIMCSGoldbarShopExtra>(path);
-			offer.setProduct(GameProgressManager.GetInstance().goldbar_extra);
-			yield return StartCoroutine(offer.show());
-			offer.close();
-			yield break;
-		}
-		UIMCSMessageBox box = BRANELORSysUtil.createUI<UIMCSMessageBox>(path);
-		UIMCSSpaceSpinBox space = box as UIMCSSpaceSpinBox;
-		yield return StartCoroutine(space != null ? space.show() : box.show());
-		box.close();
 	}
 }

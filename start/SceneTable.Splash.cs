@@ -108,6 +108,14 @@ public static partial class SceneTable
 	{
 		GameObject go = Host.Make("KKHomeManager", typeof(KKHomeManager));
 		go.GetComponent<KKHomeManager>().suggestOtherGame = KeptBox("suggestOtherGame", go.transform, "OK", "Close");
+		// The star packs as the store sells them: the in-game product, its store id and its price until the store answers.
+		KKHomeManager m = go.GetComponent<KKHomeManager>();
+		m.iapEnabled = true;
+		m.product_ids_info = new BD_ProductIdInfo {
+			product_ingame_id = new List<string> { "COIN_10000", "COIN_25000", "COIN_70000", "COIN_200000" },
+			product_ids_android = new List<string> { "goldbar_01", "goldbar_02", "goldbar_03", "goldbar_04" },
+			default_price_usd = new List<string> { "$0.99", "$1.99", "$4.99", "$9.99" },
+			product_price_received = new List<string> { "", "", "", "" } };
 		return go;
 	}
 
