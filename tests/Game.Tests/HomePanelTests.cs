@@ -94,8 +94,10 @@ public class HomePanelTests : GameTest
 		Assert.Contains("\"Get 100 stars to unlock songs and feed your friend.\"", Screen());
 		TapIn("panel star shop", "product COIN_25000");
 		Assert.Contains("\"Get 300 stars to unlock songs and feed your friend.\"", Screen());
+		Assert.Contains("\"$1.99\"", Screen());
 		TapIn("panel star shop", "btnBuy");
-		Host.Run(2f);
+		// The billing service answers unpaid: the purchase-failed box, and no stars.
+		Assert.True(RunUntil(() => Screen().Contains("\"Purchase failed\""), 5f), Screen());
 		Assert.Equal(stars, (int)BD_PlayerData.instance.star);
 		Assert.NotNull(Box("panel star shop"));
 	}

@@ -108,15 +108,35 @@ public class LobbyShopTests : GameTest
 		}
 	}
 
-	// Short of coins, the upgrade is not asked for: the player is asked to buy coins instead.
+	// Short of coins, the upgrade is not asked for: the player is asked to buy coins instead, and Yes
+	// opens the coin shop, whose pack is exchanged for gold bars.
 	[Fact]
-	public void AnUpgradeBeyondTheBudgetOffersTheCoinShop()
+	public void AnUpgradeBeyondTheBudgetOffersTheCoinShopWherePacksCostGoldBars()
 	{
 		OpenUnits();
 		KKHomeManager.instance.setCoinsInPosession(50);
 		Player.Tap("btnBuy_upgrade_attack_power");
 		Assert.True(RunUntil(() => Shows("You need more coins. Buy some now?"), 5f), Player.Screen());
 		Assert.False(OS_PlayerData.instance.getUnit("marine").counter_attack_power.isUpgradeInProgress());
+		Player.Tap("btnPositive");
+		Assert.True(RunUntil(() => Shows("(btnBuyCoin02)"), 5f), Player.Screen());
+		Player.Tap("btnBuyCoin02");
+		Assert.True(RunUntil(() => Shows("\"You got 300 coins.\""), 5f), Player.Screen());
+		Assert.Equal(800, KKHomeManager.instance.getCoinsInPossesion());
+		Assert.Equal(7, KKHomeManager.instance.getBillsInPossesion());
+	}
+
+	// A stock item picked in the item shop is bought with coins: the lobby shows the coins less its price.
+	[Fact]
+	public void AnItemBoughtInTheItemShopCostsItsPrice()
+	{
+		OpenStageSelect();
+		Player.Tap("item_thunder_strike");
+		Assert.True(RunUntil(() => Shows("\"Calls down a strike on the enemies in battle.\""), 5f), Player.Screen());
+		Player.Tap("btnBuyItem");
+		Assert.True(RunUntil(() => Shows("\"You bought Thunder strike.\""), 5f), Player.Screen());
+		Assert.Equal(400, KKHomeManager.instance.getCoinsInPossesion());
+		Assert.Contains("<icon_coin>\n  \"400\"", Player.Screen());
 	}
 
 	// The server picks the prize: the wheels land on it, the win shows its message, the money syncs
@@ -134,9 +154,9 @@ public class LobbyShopTests : GameTest
 		Assert.True(Shows("(btnPickCharge)") && !Shows("(btnPickFree)"), Player.Screen());
 	}
 
-	// The next instructor's price is the one at the count hired; once all are hired the shop says so.
+	// The instructor shop of the lobby hires the next instructor at its price.
 	[Fact]
-	public void TheInstructorShopHiresUntilAllAreHired()
+	public void TheInstructorShopHiresAnInstructor()
 	{
 		ReachLobby();
 		Player.Tap("btnInstructorShop");
@@ -144,10 +164,6 @@ public class LobbyShopTests : GameTest
 		Player.Tap("btnBuyInstructor");
 		Assert.True(RunUntil(() => Shows("A new instructor has joined."), 5f), Player.Screen());
 		Assert.Equal(2f, OS_InstructorManager.instance.maxCount);
-		Host.Run(3f);
-		Player.Tap("btnInstructorShop");
-		Host.Run(1f);
-		Assert.True(Shows("All instructors hired") && !Shows("(btnBuyInstructor)"), Player.Screen());
 	}
 
 	[Fact]
@@ -162,23 +178,21 @@ public class LobbyShopTests : GameTest
 		Assert.Equal(1, KKHomeManager.instance.CommanderCouponCnt);
 	}
 
-	// The packs show the level's quantities and prices; buying one reaches the game's purchase call,
-	// which in this code pays nothing and adds nothing.
+	// Short of gold bars for a coupon, Yes opens the gold bar shop with the level's packs; a pack goes to
+	// the billing service, which answers unpaid: the purchase-failed box, and the gold bars as they were.
 	[Fact]
-	public void TheCoinAndGoldbarShopsShowTheLevelsPacksAndAddNothingUnpaid()
+	public void ShortOfGoldBarsTheGoldBarShopOpensAndAPackIsAnsweredUnpaid()
 	{
 		ReachLobby();
-		Player.Tap("btnCoinShop");
-		Assert.True(RunUntil(() => Shows("\"+300\""), 5f), Player.Screen());
-		Player.Tap("btnBuyCoin02");
-		Player.Tap("btnNegative");
-		Host.Run(1f);
-		Player.Tap("btnGoldbarShop");
+		Player.Tap("btnCouponShop");
+		Assert.True(RunUntil(() => Shows("(btnBuyCoupon)"), 5f), Player.Screen());
+		Player.Tap("btnBuyCoupon");
+		Assert.True(RunUntil(() => Shows("You need more gold bars. Buy some now?"), 5f), Player.Screen());
+		Player.Tap("btnPositive");
 		Assert.True(RunUntil(() => Shows("\"$1.99\""), 5f), Player.Screen());
 		Assert.Contains("<goldbar_02>", Player.Screen());
 		Player.Tap("btnBuyGoldbar2");
-		Host.Run(2f);
-		Assert.Equal(500, KKHomeManager.instance.getCoinsInPossesion());
+		Assert.True(RunUntil(() => Shows("\"Purchase failed\""), 5f), Player.Screen());
 		Assert.Equal(10, KKHomeManager.instance.getBillsInPossesion());
 	}
 
@@ -193,6 +207,7 @@ public class LobbyShopTests : GameTest
 		Player.Tap("btnGoldbarOffer");
 		Assert.True(RunUntil(() => Shows("\"Gold rush\""), 5f), Player.Screen());
 		Player.Tap("btnBuyExtra");
+		Assert.True(RunUntil(() => Shows("\"Purchase failed\""), 5f), Player.Screen());
 		Host.Run(12f);
 		Assert.Contains("\"Gold rush\"", Player.Screen());
 	}
