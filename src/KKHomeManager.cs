@@ -688,7 +688,7 @@ public IEnumerator confirmOpenCommanderCouponShop(){
 			{ StartCoroutine(coOpenBudgetShop("panel shop goldbar")); }
 		else if(prty == GameProgressManager.PRICE_TYPE.coins)
 			{ StartCoroutine(coOpenBudgetShop("panel shop coin")); }
-	}
+}
 	IEnumerator coOpenBudgetShop(string shop){
 		UIMCSMessageBox win = BRANELORSysUtil.createUI<UIMCSMessageBox>(shop);
 		yield return StartCoroutine( win.show () );
