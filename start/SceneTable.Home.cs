@@ -9,6 +9,7 @@ public static partial class SceneTable
 		Host.Scenes["home"] = Home;
 		// The song list's cell (an inspector reference, not loaded by path).
 		Host.Prefabs["song thumb"] = SongThumbCell;
+		RegisterHomePanels();
 	}
 
 	static void Home()

@@ -9,7 +9,8 @@ public static partial class SceneTable
 {
 	static readonly string[] starProducts = { "COIN_10000", "COIN_25000", "COIN_70000", "COIN_200000" };
 
-	static partial void AddHomePanels(BRANELORHomeController home, Transform anchor)
+	// The boxes the code loads by path, from whatever scene opens them.
+	static void RegisterHomePanels()
 	{
 		Host.Prefabs["UI/panel daily quests list box"] = DailyQuestsBox;
 		Host.Prefabs["achievement cell"] = AchievementCell;
@@ -20,7 +21,11 @@ public static partial class SceneTable
 		Host.Prefabs["UI/panel leaderboard and competition message box"] = LeaderboardAndCompetitionBox;
 		Host.Prefabs["UI/panel webview leaderboard"] = () => MessageBox("panel webview leaderboard", null, "", "", "", "Close",
 			typeof(CareOKWebviewPanelController), typeof(BRANELORWebViewBounds));
+		Host.Prefabs["UI/panel photo cropper box"] = PhotoCropperBox;
+	}
 
+	static partial void AddHomePanels(BRANELORHomeController home, Transform anchor)
+	{
 		// The shop's products (inspector data: the star counts each one charges).
 		GameObject products = Host.Make("BD_ProductManager", typeof(BD_ProductManager));
 		products.GetComponent<BD_ProductManager>().products = new List<BDProduct>();
@@ -145,9 +150,23 @@ public static partial class SceneTable
 	// Positive opens the leaderboard, the third button the ranking page, negative closes.
 	static GameObject LeaderboardAndCompetitionBox()
 	{
-		GameObject root = MessageBox("panel leaderboard and competition message box", null, "Ranking",
-			"See the leaderboard, or this month's singing competition.", "Leaderboard", "Close");
+		GameObject root = MessageBox("panel leaderboard and competition message box", null, "Ranking", "", "Leaderboard", "Close");
 		Button("btnThird", root.transform, root, "onClickBtnThird", "Competition");
+		// The rules under the title: the config's rank message.
+		GameObject rule = Label("lblRankRule", root.transform, "").gameObject;
+		rule.AddComponent<BoxCollider>();
+		rule.AddComponent<leaderboardRuleLabel>().label = rule.GetComponent<UILabel>();
+		return root;
+	}
+
+	// The album's photo under the square frame it is cut to; OK crops, Cancel drops it.
+	static GameObject PhotoCropperBox()
+	{
+		GameObject root = MessageBox("panel photo cropper box", null, "", "", "OK", "Cancel", typeof(UIMCSMessageBox), typeof(UIMCS_PhotoCropperWindow));
+		UIMCS_PhotoCropperWindow cropper = root.GetComponent<UIMCS_PhotoCropperWindow>();
+		cropper.targetPhoto = Host.Make("photo", root.transform, typeof(UITexture)).GetComponent<UITexture>();
+		cropper.cropFrame = Sprite("cropFrame", root.transform, "crop_frame");
+		cropper.cropFrame.SetDimensions(512, 512);
 		return root;
 	}
 }

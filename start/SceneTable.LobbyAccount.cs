@@ -1,6 +1,6 @@
 // The host's table, the OS lobby's account and service parts in scene `home`: the settings panel
 // (sound options, logout, unregister, tutorial reset, mail to customer service), the services the
-// scene keeps (back button, native receiver, version check and reminders, audio categories), the
+// scene keeps (native receiver, version check and reminders, audio categories), the
 // result screens a battle opens and the review prompt after them.
 using UnityEngine;
 
@@ -14,8 +14,7 @@ public static partial class SceneTable
 		Host.Prefabs["UI/panel game vs result"] = VSResultPanel;
 		Host.Prefabs["UI/panel gacha stage clear reward"] = () => MessageBox("panel gacha stage clear reward", null, "Reward", "", "OK", null);
 
-		// The back button reaches Unity as Escape; the native side calls JNIManagerControl by name.
-		Host.Make("UIMCSBackButtonHandler", typeof(UIMCSBackButtonHandler));
+		// The native side calls JNIManagerControl by name.
 		Host.Make("JNIManagerControl", typeof(JNIManagerControl));
 		Host.Make("Observer", typeof(DorroRixObserver));
 		Host.Make("BRANELOR_AudioConfig", typeof(BRANELOR_AudioConfig));

@@ -3,6 +3,8 @@
 // `level_character_select` and `level_whack_a_mole`, and their popups.
 using System.Collections.Generic;
 using UnityEngine;
+using INV = BD_CharacterPropsManager.INVENTORY_TYPE;
+using PROPS = BD_CharacterPropsManager.PROPS;
 
 public static partial class SceneTable
 {
@@ -24,7 +26,8 @@ public static partial class SceneTable
 		Host.Prefabs["star coin"] = StarCoin;
 		Host.Prefabs["inventory cell"] = InventoryCell;
 		Host.Prefabs["sticker cell"] = StickerCell;
-		Host.Prefabs["sticker"] = () => Host.Make("sticker", typeof(UISprite), typeof(BoxCollider), typeof(BD_Sticker));
+		// On the GUI layer, where the sticker editor picks its stickers.
+		Host.Prefabs["sticker"] = () => { GameObject go = Host.Make("sticker", typeof(UISprite), typeof(BoxCollider), typeof(BD_Sticker)); go.layer = LayerMask.NameToLayer("GUI"); return go; };
 		Host.Prefabs["UI/panel edit picture"] = EditPictureBox;
 		Host.Prefabs["UI/panel parental gate"] = ParentalGateBox;
 		Host.Prefabs["UI/panel level select"] = LevelSelectBox;
@@ -118,8 +121,11 @@ public static partial class SceneTable
 		Transform anchor = UIRoot();
 		GameObject managers = Host.Make("room managers", typeof(BD_StageCharacterManager), typeof(BD_CharacterPropsManager), typeof(BD_SaveManager), typeof(BD_StickerManager));
 		managers.GetComponent<BD_StageCharacterManager>().stageCharInfo = new DB_StageCharInfo[0];
-		RoomInventory(managers.GetComponent<BD_CharacterPropsManager>());
+		BD_CharacterPropsManager props = managers.GetComponent<BD_CharacterPropsManager>();
+		RoomInventory(props);
 		managers.GetComponent<BD_StickerManager>().stickerSets = StickerSets();
+		// Saves the photo to the gallery.
+		Host.Make("BRANELORCameraUtil", typeof(BRANELORCameraUtil));
 
 		GameObject stage = Host.Make("stage character", typeof(BD_StageCharacter), typeof(BRANELOR_Shakable));
 		BD_StageCharacter character = stage.GetComponent<BD_StageCharacter>();
@@ -134,6 +140,10 @@ public static partial class SceneTable
 			a.GetComponent<BD_CharacterAnchor>().idleState = "idle";
 			character.charAnchors[i] = a.GetComponent<BD_CharacterAnchor>();
 			Sprite("sprite", a.transform, "allabex_s" + (i + 1).ToString("00"));
+			List<BD_InventoryDBItem> items = new List<BD_InventoryDBItem>();
+			for (int level = i; level >= (i == 0 ? 0 : 1); level--)
+				items.AddRange(props.inventoryDB[level].itemsList);
+			CharacterProps(a.transform, items);
 		}
 
 		GameObject go = Host.Make("BRANELORRoomSceneController", typeof(BRANELORRoomSceneController));
@@ -198,28 +208,55 @@ public static partial class SceneTable
 		room.hideWhenPicturesTaken = new GameObject[] { shutter };
 	}
 
-	// Each level's equipped items and the items it offers (level 1 all open, the next levels one locked).
+	// Each level's equipped items and the items it offers (level 1 all open, the next levels their last
+	// one locked), typed by the part of the character they go on.
 	static void RoomInventory(BD_CharacterPropsManager props)
 	{
 		props.inventoryInfo = new List<BD_InventoryInfo>();
 		for (int i = 0; i < 7; i++)
 			props.inventoryInfo.Add(new BD_InventoryInfo { outfit = BD_CharacterPropsManager.PROPS.BD_PROP_01_OUTFIT_ORIGINAL, props = new List<BD_CharacterPropsManager.PROPS>() });
-		BD_InventoryDBItem Item(BD_CharacterPropsManager.INVENTORY_TYPE type, BD_CharacterPropsManager.PROPS prop, int stage, bool unlocked)
-		{
-			return new BD_InventoryDBItem { propType = type, prop = prop, stage = stage, unlocked = unlocked };
-		}
+		BD_InventoryDBItem[][] levels = {
+			new BD_InventoryDBItem[] { InventoryItem(INV.OUTFIT, PROPS.BD_PROP_01_OUTFIT_ORIGINAL), InventoryItem(INV.OUTFIT, PROPS.BD_PROP_01_OUTFIT_ONE_PIECE), InventoryItem(INV.HAT, PROPS.BD_PROP_01_HAT_RABBIT),
+				InventoryItem(INV.HAND, PROPS.BD_PROP_01_HAND_RATTLE), InventoryItem(INV.PROP, PROPS.BD_PROP_01_PROP_MOBILE) },
+			new BD_InventoryDBItem[] { InventoryItem(INV.HAT, PROPS.BD_PROP_02_HAT_BERET), InventoryItem(INV.HAND, PROPS.BD_PROP_02_HAND_FOLDING_FAN), InventoryItem(INV.PROP, PROPS.BD_PROP_02_PROP_RACE_CAR_TOY) },
+			new BD_InventoryDBItem[] { InventoryItem(INV.HAT, PROPS.BD_PROP_03_HAT_S3_Police_Hat), InventoryItem(INV.HAND, PROPS.BD_PROP_03_HAND_S3_Baseball_Bat), InventoryItem(INV.PROP, PROPS.BD_PROP_03_PROP_S3_Soccerball) },
+			new BD_InventoryDBItem[] { InventoryItem(INV.HAT, PROPS.BD_PROP_04_HAT_S4_Grass_Headband), InventoryItem(INV.HAND, PROPS.BD_PROP_04_HAND_S4_Rose), InventoryItem(INV.PROP, PROPS.BD_PROP_04_PROP_S4_Guitar) },
+			new BD_InventoryDBItem[] { InventoryItem(INV.HAT, PROPS.BD_PROP_05_HAT_S5_Pirate_Hat), InventoryItem(INV.OUTFIT, PROPS.BD_PROP_05_OUTFIT_S5_Pirate_Outfit), InventoryItem(INV.PROP, PROPS.BD_PROP_05_PROP_S5_Boombox) },
+			new BD_InventoryDBItem[] { InventoryItem(INV.HAT, PROPS.BD_PROP_06_HAT_S6_Wizard_Hat), InventoryItem(INV.HAND, PROPS.BD_PROP_06_HAND_S6_Wand), InventoryItem(INV.PROP, PROPS.BD_PROP_06_PROP_S6_Magic_Box) },
+			new BD_InventoryDBItem[] { InventoryItem(INV.HAT, PROPS.BD_PROP_07_HAT_S7_Iron_Helmet), InventoryItem(INV.HAND, PROPS.BD_PROP_07_HAND_S7_Light_Sword), InventoryItem(INV.OUTFIT, PROPS.BD_PROP_07_OUTFIT_IRON_ARMOR) },
+		};
 		props.inventoryDB = new BD_InventoryDB[7];
-		props.inventoryDB[0] = new BD_InventoryDB { itemsList = new List<BD_InventoryDBItem> {
-			Item(BD_CharacterPropsManager.INVENTORY_TYPE.OUTFIT, BD_CharacterPropsManager.PROPS.BD_PROP_01_OUTFIT_ORIGINAL, 1, true),
-			Item(BD_CharacterPropsManager.INVENTORY_TYPE.OUTFIT, BD_CharacterPropsManager.PROPS.BD_PROP_01_OUTFIT_ONE_PIECE, 1, true),
-			Item(BD_CharacterPropsManager.INVENTORY_TYPE.HAT, BD_CharacterPropsManager.PROPS.BD_PROP_01_HAT_RABBIT, 1, true),
-			Item(BD_CharacterPropsManager.INVENTORY_TYPE.HAND, BD_CharacterPropsManager.PROPS.BD_PROP_01_HAND_RATTLE, 1, true),
-			Item(BD_CharacterPropsManager.INVENTORY_TYPE.PROP, BD_CharacterPropsManager.PROPS.BD_PROP_01_PROP_MOBILE, 1, true),
-		} };
-		for (int i = 1; i < 7; i++)
-			props.inventoryDB[i] = new BD_InventoryDB { itemsList = new List<BD_InventoryDBItem> {
-				Item(BD_CharacterPropsManager.INVENTORY_TYPE.HAT, BD_CharacterPropsManager.PROPS.BD_PROP_02_HAT_BERET + (i - 1), i + 1, false),
-			} };
+		for (int i = 0; i < 7; i++)
+		{
+			props.inventoryDB[i] = new BD_InventoryDB { itemsList = new List<BD_InventoryDBItem>(levels[i]) };
+			for (int k = 0; k < levels[i].Length; k++)
+			{
+				levels[i][k].stage = i + 1;
+				levels[i][k].unlocked = i == 0 || k < levels[i].Length - 1;
+			}
+		}
+	}
+
+	static BD_InventoryDBItem InventoryItem(INV type, PROPS prop)
+	{
+		return new BD_InventoryDBItem { propType = type, prop = prop };
+	}
+
+	// What the character wears, under its anchor: one object per item it can wear, showing the item
+	// while it is worn, and the hair, hidden under any of its hats.
+	static void CharacterProps(Transform anchor, List<BD_InventoryDBItem> items)
+	{
+		GameObject hair = Host.Make("hair", anchor, typeof(BD_ActivePropParent));
+		BD_ActivePropParent parent = hair.GetComponent<BD_ActivePropParent>();
+		parent.activeWhen = BD_ActivePropParent.ToggleMode.except;
+		parent.props = items.FindAll(item => item.propType == BD_CharacterPropsManager.INVENTORY_TYPE.HAT).ConvertAll(item => item.prop);
+		parent.transforms = new Transform[] { Sprite("sprite", hair.transform, "allabex_hair").transform };
+		foreach (BD_InventoryDBItem item in items)
+		{
+			GameObject go = Host.Make(item.prop.ToString(), anchor, typeof(BDpropActiveToggle));
+			go.GetComponent<BDpropActiveToggle>().activeProp = item.prop;
+			Sprite("sprite", go.transform, item.prop.ToString());
+		}
 	}
 
 	static DBStickerSet[] StickerSets()
@@ -288,6 +325,8 @@ public static partial class SceneTable
 	{
 		GameObject root = MessageBox("panel edit picture", null, "", "", "Done", null, typeof(UIMCSMessageBox), typeof(BD_EditPicturePanel));
 		BD_EditPicturePanel edit = root.GetComponent<BD_EditPicturePanel>();
+		// Picked by a touch; its Awake finds the camera.
+		Host.LeaveUnset(edit, "selectedSticker", "guicam");
 		edit.target = Host.Make("photo", root.transform, typeof(UITexture)).GetComponent<UITexture>();
 		edit.stickerPrefab = Host.LoadPrefab("sticker").GetComponent<BD_Sticker>();
 		edit.stickerAnchor = Panel("stickerAnchor", root.transform);
@@ -351,7 +390,8 @@ public static partial class SceneTable
 
 	static GameObject CharacterPlatform()
 	{
-		GameObject go = Host.Make("character platform", typeof(BD_CharacterPlatform), typeof(Animator));
+		// A tap centres the carousel on it, which selects its character when that one is open.
+		GameObject go = Host.Make("character platform", typeof(BD_CharacterPlatform), typeof(Animator), typeof(BoxCollider), typeof(UICenterOnClick));
 		BD_CharacterPlatform p = go.GetComponent<BD_CharacterPlatform>();
 		p.characterContainerTransform = Host.Make("container", go.transform).transform;
 		p.spriteLockedIcon = Sprite("spriteLockedIcon", go.transform, "icon_lock");
@@ -388,11 +428,17 @@ public static partial class SceneTable
 	{
 		Transform anchor = UIRoot();
 		GameObject go = Host.Make("BDGameController", typeof(BDGameController), typeof(BD_GameResultManager), typeof(OS_EffectManager), typeof(BD_PlayerController), typeof(BD_CharacterManager));
+		// The scene's window that takes the back button: it opens the settings box.
+		Host.Make("BDGameSceneController", typeof(BDGameSceneController));
 		BDGameController game = go.GetComponent<BDGameController>();
 		game.holePrefab = Host.LoadPrefab("mole hole");
 		game.holesParent = Host.Make("holes").transform;
 		for (int i = 0; i < 9; i++)
 			Host.Make("hole " + i, game.holesParent).transform.localPosition = new Vector3(i % 3 * 3f, i / 3 * 3f, 0f);
+		// Looking at the holes from the front: their rows at 144, 360 and 576 px up the screen, the
+		// columns at 424, 640 and 856 px across.
+		GameObject camera = Host.Make("Main Camera", typeof(Camera));
+		camera.transform.position = new Vector3(3f, 3f, -10f);
 		game.totalGameTime = 20f;
 		Characters(go.GetComponent<BD_CharacterManager>());
 		game.sfx_badhit = "sfx_badhit";
@@ -415,7 +461,7 @@ public static partial class SceneTable
 		hud.animKillCnt = hudPanel.gameObject.AddComponent<Animator>();
 
 		GameObject input = Host.Make("input", typeof(BD_ControlInput));
-		input.GetComponent<BD_ControlInput>().gameMainCamera = Host.Make("Main Camera", typeof(Camera)).GetComponent<Camera>();
+		input.GetComponent<BD_ControlInput>().gameMainCamera = camera.GetComponent<Camera>();
 		input.GetComponent<BD_ControlInput>().GUICamera = anchor.parent.GetComponent<Camera>();
 	}
 

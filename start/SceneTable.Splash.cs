@@ -41,6 +41,8 @@ public static partial class SceneTable
 
 	static void Splash()
 	{
+		// Sets the secured prefs' key before anything reads or writes them.
+		Host.Make("BRANELORLoadFirst", typeof(BRANELORLoadFirst));
 		Transform anchor = UIRoot();
 		UIPanel kakao = Panel("panelKakao", anchor);
 		Sprite("logo", kakao.transform, "logo_kakao");

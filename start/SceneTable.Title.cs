@@ -28,6 +28,8 @@ public static partial class SceneTable
 		GameObject go = Host.Make("TitleSceneController", typeof(TitleSceneController), typeof(BD_AdPopup));
 		// Its Awake makes the game's data objects from the prefab the splash has filled.
 		go.GetComponent<TitleSceneController>().singletonLoaderPerfab = Host.LoadPrefab("BDGameData_careok");
+		// Any value turns the scene's music on (UIMCSBaseWin.Start); empty stops it.
+		go.GetComponent<TitleSceneController>().sceneBGM = "bgm_stage";
 		go.GetComponent<BD_AdPopup>().popup_behavior = BD_AdPopup.POPUP_BEHAVIOR.once_a_day;
 
 		UIPanel panel = Panel("panel title", anchor);

@@ -36,11 +36,18 @@ public static partial class SceneTable
 	static partial void RegisterLobby();
 	static partial void RegisterBattle();
 
-	// The NGUI root of a scene: UI Root, its camera, and the anchor that popups attach to.
+	// The NGUI root of a scene: UI Root, its camera, and the anchor that popups attach to; beside it the
+	// back button's handler, which every scene holds (it does not keep itself across loads).
 	static Transform UIRoot()
 	{
+		// The back button reaches Unity as Escape.
+		Host.Make("UIMCSBackButtonHandler", typeof(UIMCSBackButtonHandler));
 		GameObject root = Host.Make("UI Root", typeof(UIRoot));
 		GameObject camera = Host.Make("Camera", root.transform, typeof(Camera), typeof(UICamera));
+		// As NGUI sets its camera up: a world unit a pixel of the 720 px screen (NGUI's root scale and
+		// camera size together), seeing the widgets from 10 units before them.
+		camera.GetComponent<Camera>().orthographicSize = 360f;
+		camera.GetComponent<Camera>().nearClipPlane = -10f;
 		GameObject anchor = Host.Make("Anchor", camera.transform, typeof(UIAnchor));
 		anchor.tag = "TAG_GUI_ROOT_ANCHOR";
 		return anchor.transform;

@@ -206,15 +206,27 @@ public class SongGameTests : GameTest
 		Load("level_room");
 		Host.Run(2f);
 		Assert.Equal(BD_CharacterPropsManager.PROPS.BD_PROP_01_HAT_RABBIT, BD_CharacterPropsManager.instance.inventoryInfo[0].hat);
+		Assert.Contains("<BD_PROP_01_HAT_RABBIT>", Player.Screen());
+		Assert.DoesNotContain("<allabex_hair>", Player.Screen());
 
+		// Two stickers on the photo, the first one dragged by touch, then the photo saved.
 		Assert.True(Player.Tap("btnShutter"));
 		Assert.True(RunUntil(() => Active("panel edit picture(Clone)") != null, 5f));
 		Host.Run(1f);
 		Assert.True(System.IO.File.Exists(System.IO.Path.Combine(Application.persistentDataPath, "app_screenshot.png")));
 		Assert.True(Player.Tap("sticker cell(Clone)"));
-		Assert.Equal("sticker_heart_1", Active("sticker(Clone)").GetComponent<UISprite>().spriteName);
-		Player.Tap("btnPositive");
-		Assert.True(RunUntil(() => Active("panel edit picture(Clone)") == null, 5f));
+		Assert.True(Player.Tap("sticker cell(Clone)"));
+		BD_Sticker[] stickers = Object.FindObjectsOfType<BD_Sticker>();
+		Assert.Equal(2, stickers.Length);
+		Camera cam = UICamera.mainCamera;
+		Vector3 at = cam.WorldToScreenPoint(stickers[0].transform.position);
+		Gesture.RaiseTouchDown(new Vector2(at.x, at.y));
+		Gesture.RaiseDragging(new DragInfo(new Vector2(at.x + 120f, at.y + 60f)));
+		Gesture.RaiseTouchUp(new Vector2(at.x + 120f, at.y + 60f));
+		Assert.Equal(at + new Vector3(120f, 60f, 0f), cam.WorldToScreenPoint(stickers[0].transform.position));
+		Assert.True(Player.Tap("btnSave"));
+		TapIn("panel message box", "btnPositive");
+		Assert.Contains(TextManager.GetText("Photo is saved to your photo album"), Player.Screen());
 	}
 
 	// The gate answers only to a hold through its three bars; letting go early closes it.
