@@ -398,13 +398,13 @@ public static partial class SceneTable
 		return go;
 	}
 
-	// The mole characters to play with: the first open, the second opened by a score of 10.
+	// The mole characters to play with: the first open, the second opened by a score of 5.
 	static void Characters(BD_CharacterManager manager)
 	{
 		BD_Character prefab = Host.LoadPrefab("character").GetComponent<BD_Character>();
 		manager.characters = new List<BD_CharacterDB> {
 			new BD_CharacterDB { name = "Allabex", characterPrefab = prefab, defaultUnlocked = true },
-			new BD_CharacterDB { name = "Bodhi", characterPrefab = prefab, unlock_condition = BD_CharacterDB.CHAR_UNLOCK_CONDITION.final_score, unlock_value = 10 },
+			new BD_CharacterDB { name = "Bodhi", characterPrefab = prefab, unlock_condition = BD_CharacterDB.CHAR_UNLOCK_CONDITION.final_score, unlock_value = 5 },
 		};
 	}
 

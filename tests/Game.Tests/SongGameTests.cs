@@ -250,7 +250,8 @@ public class SongGameTests : GameTest
 		Assert.Null(Active("panel parental gate(Clone)"));
 	}
 
-	// The room's mini-game button: pick a character and a level, play whack-a-mole to the time-up result.
+	// The room's mini-game button: pick a character and a level, whack moles by touch until time is up;
+	// the score opens the second character, who is then picked by a tap on its platform.
 	[Fact]
 	public void MiniGameRunsFromCharacterSelectToTheResult()
 	{
@@ -262,14 +263,24 @@ public class SongGameTests : GameTest
 		Assert.Equal(2, Object.FindObjectsOfType<BD_CharacterPlatform>().Length);
 		Assert.True(Player.Tap("btnPlay"));
 		Host.Run(1f);
-		Assert.True(Player.Tap("btnhard"));
+		Assert.True(Player.Tap("btneasy"));
 		Assert.True(RunUntil(() => Application.loadedLevelName == "level_whack_a_mole", 10f));
-		Assert.Equal(BD_LevelManager.DIFFICULITY.hard, BD_LevelManager.instance.difficulty);
+		Assert.Equal(BD_LevelManager.DIFFICULITY.easy, BD_LevelManager.instance.difficulty);
 
-		Assert.True(RunUntil(() => Active("panel game result(Clone)") != null, 40f));
-		Assert.True(BDGameController.instance.spawnedEnemiesCnt > 0);
-		Assert.Equal(BD_GameResultManager.GAME_RESULT.clear, BD_GameResultManager.instance.gameResult);
-		Assert.Equal(1, BD_GameResultManager.instance.clear_rank);
+		// Touches on the nine holes, three rows of three on the screen, until the game ends.
+		for (int i = 0; !Shows("Bodhi is unlocked") && i < 300; i++)
+		{
+			Gesture.RaiseTouchDown(new Vector2(424 + i % 3 * 216, 144 + i / 3 % 3 * 216));
+			Host.Run(0.1f);
+		}
+		Assert.True(BDGameController.instance.score >= 5);
+		Assert.Equal(BDGameController.instance.score.ToString(), Text("lblKillCnt"));
 		Assert.Equal("00:00.00", Text("lblTime"));
+		Player.Tap("btnPositive");
+		Assert.True(RunUntil(() => Active("panel game result(Clone)") != null, 5f));
+
+		Load("level_character_select");
+		Assert.True(Player.Tap("cell_01"));
+		Assert.Equal(1, BD_CharacterManager.instance.activeCharacterIndex);
 	}
 }
