@@ -31,8 +31,9 @@ public static partial class SceneTable
 		Host.Prefabs["UI/panel edit picture"] = EditPictureBox;
 		Host.Prefabs["UI/panel parental gate"] = ParentalGateBox;
 		Host.Prefabs["UI/panel level select"] = LevelSelectBox;
-		Host.Prefabs["UI/panel game result"] = () => MessageBox("panel game result", null, "Game over", "", "OK", null);
-		Host.Prefabs["UI/panel settings"] = () => MessageBox("panel settings", null, "Pause", "", "Continue", null, typeof(UIMCSMessageBox), typeof(SettingsPanelController));
+		// The landscape variants, which createUI looks for first; the squad game loads the plain paths.
+		Host.Prefabs["UI/panel game result lan"] = () => MessageBox("panel game result", null, "Game over", "", "OK", null);
+		Host.Prefabs["UI/panel settings lan"] = () => MessageBox("panel settings", null, "Pause", "", "Continue", null, typeof(UIMCSMessageBox), typeof(SettingsPanelController));
 		Host.Prefabs["mole hole"] = MoleHole;
 		Host.Prefabs["mole enemy"] = () => Mole("mole enemy", "mole_enemy");
 		Host.Prefabs["mole friend"] = () => Mole("mole friend", "mole_friend");
