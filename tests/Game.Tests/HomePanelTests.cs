@@ -125,6 +125,10 @@ public class HomePanelTests : GameTest
 
 		Player.Tap("btnRank");
 		Host.Run(1f);
+		// The config's rank rule, as the splash stored it.
+		string rule = PlayerPrefs.GetString("rankMessage_" + TextManager.Lang);
+		Assert.NotEmpty(rule);
+		Assert.Contains("\"" + rule + "\"", Screen());
 		TapIn("panel leaderboard and competition message box", "btnPositive");
 		Assert.Equal(TextManager.GetText("rankmsg"), Box("panel no close button message box").Find("lblBody").GetComponent<UILabel>().text);
 		TapIn("panel no close button message box", "btnPositive");
