@@ -209,15 +209,27 @@ public class SongGameTests : GameTest
 		Load("level_room");
 		Host.Run(2f);
 		Assert.Equal(BD_CharacterPropsManager.PROPS.BD_PROP_01_HAT_RABBIT, BD_CharacterPropsManager.instance.inventoryInfo[0].hat);
+		Assert.Contains("<BD_PROP_01_HAT_RABBIT>", Player.Screen());
+		Assert.DoesNotContain("<allabex_hair>", Player.Screen());
 
+		// Two stickers on the photo, the first one dragged by touch, then the photo saved.
 		Assert.True(Player.Tap("btnShutter"));
 		Assert.True(RunUntil(() => Active("panel edit picture(Clone)") != null, 5f));
 		Host.Run(1f);
 		Assert.True(System.IO.File.Exists(System.IO.Path.Combine(Application.persistentDataPath, "app_screenshot.png")));
 		Assert.True(Player.Tap("sticker cell(Clone)"));
-		Assert.Equal("sticker_heart_1", Active("sticker(Clone)").GetComponent<UISprite>().spriteName);
-		Player.Tap("btnPositive");
-		Assert.True(RunUntil(() => Active("panel edit picture(Clone)") == null, 5f));
+		Assert.True(Player.Tap("sticker cell(Clone)"));
+		BD_Sticker[] stickers = Object.FindObjectsOfType<BD_Sticker>();
+		Assert.Equal(2, stickers.Length);
+		Camera cam = UICamera.mainCamera;
+		Vector3 at = cam.WorldToScreenPoint(stickers[0].transform.position);
+		Gesture.RaiseTouchDown(new Vector2(at.x, at.y));
+		Gesture.RaiseDragging(new DragInfo(new Vector2(at.x + 120f, at.y + 60f)));
+		Gesture.RaiseTouchUp(new Vector2(at.x + 120f, at.y + 60f));
+		Assert.Equal(at + new Vector3(120f, 60f, 0f), cam.WorldToScreenPoint(stickers[0].transform.position));
+		Assert.True(Player.Tap("btnSave"));
+		TapIn("panel message box", "btnPositive");
+		Assert.Contains(TextManager.GetText("Photo is saved to your photo album"), Player.Screen());
 	}
 
 	// The gate answers only to a hold through its three bars; letting go early closes it.
@@ -241,7 +253,8 @@ public class SongGameTests : GameTest
 		Assert.Null(Active("panel parental gate(Clone)"));
 	}
 
-	// The room's mini-game button: pick a character and a level, play whack-a-mole to the time-up result.
+	// The room's mini-game button: pick a character and a level, whack moles by touch until time is up;
+	// the score opens the second character, who is then picked by a tap on its platform.
 	[Fact]
 	public void MiniGameRunsFromCharacterSelectToTheResult()
 	{
@@ -253,14 +266,24 @@ public class SongGameTests : GameTest
 		Assert.Equal(2, Object.FindObjectsOfType<BD_CharacterPlatform>().Length);
 		Assert.True(Player.Tap("btnPlay"));
 		Host.Run(1f);
-		Assert.True(Player.Tap("btnhard"));
+		Assert.True(Player.Tap("btneasy"));
 		Assert.True(RunUntil(() => Application.loadedLevelName == "level_whack_a_mole", 10f));
-		Assert.Equal(BD_LevelManager.DIFFICULITY.hard, BD_LevelManager.instance.difficulty);
+		Assert.Equal(BD_LevelManager.DIFFICULITY.easy, BD_LevelManager.instance.difficulty);
 
-		Assert.True(RunUntil(() => Active("panel game result(Clone)") != null, 40f));
-		Assert.True(BDGameController.instance.spawnedEnemiesCnt > 0);
-		Assert.Equal(BD_GameResultManager.GAME_RESULT.clear, BD_GameResultManager.instance.gameResult);
-		Assert.Equal(1, BD_GameResultManager.instance.clear_rank);
+		// Touches on the nine holes, three rows of three on the screen, until the game ends.
+		for (int i = 0; !Shows("Bodhi is unlocked") && i < 300; i++)
+		{
+			Gesture.RaiseTouchDown(new Vector2(424 + i % 3 * 216, 144 + i / 3 % 3 * 216));
+			Host.Run(0.1f);
+		}
+		Assert.True(BDGameController.instance.score >= 5);
+		Assert.Equal(BDGameController.instance.score.ToString(), Text("lblKillCnt"));
 		Assert.Equal("00:00.00", Text("lblTime"));
+		Player.Tap("btnPositive");
+		Assert.True(RunUntil(() => Active("panel game result(Clone)") != null, 5f));
+
+		Load("level_character_select");
+		Assert.True(Player.Tap("cell_01"));
+		Assert.Equal(1, BD_CharacterManager.instance.activeCharacterIndex);
 	}
 }
