@@ -24,6 +24,7 @@ public class BDCharacterSelectSceneController : UIMCSBaseWin
 
     public void OnEnable()
     {
+        base.OnEnable();
         // Listening only while enabled keeps a level choice from loading a scene after this window
         // is disabled.
         BD_LevelDifficultySelectWindow.OnLevelSelected +=HandleOnLevelSelected;
@@ -31,6 +32,7 @@ public class BDCharacterSelectSceneController : UIMCSBaseWin
 
     public void OnDisable()
     {
+        base.OnDisable();
         BD_LevelDifficultySelectWindow.OnLevelSelected -= HandleOnLevelSelected;
     }
 

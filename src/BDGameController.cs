@@ -50,10 +50,12 @@ public class BDGameController : UIMCSBaseWin {
     }
 
     void OnEnable() {
+        base.OnEnable();
         BD_ControlInput.OnMoleHit += BD_ControlInput_OnMoleHit;
     }
 
     void OnDisable() {
+        base.OnDisable();
         BD_ControlInput.OnMoleHit -= BD_ControlInput_OnMoleHit;    
     }
 

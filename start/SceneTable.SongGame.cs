@@ -429,8 +429,6 @@ public static partial class SceneTable
 	{
 		Transform anchor = UIRoot();
 		GameObject go = Host.Make("BDGameController", typeof(BDGameController), typeof(BD_GameResultManager), typeof(OS_EffectManager), typeof(BD_PlayerController), typeof(BD_CharacterManager));
-		// The scene's window that takes the back button: it opens the settings box.
-		Host.Make("BDGameSceneController", typeof(BDGameSceneController));
 		BDGameController game = go.GetComponent<BDGameController>();
 		game.holePrefab = Host.LoadPrefab("mole hole");
 		game.holesParent = Host.Make("holes").transform;
