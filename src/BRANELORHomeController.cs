@@ -32,7 +32,6 @@ public class BRANELORHomeController : BDBaseWin {
 		KakaoManager.OnLoginFailed += onLoginFailed;
 		KakaoManager.OnLoadLocalUser += loadRemoteLevel;
 		KakaoManager.OnLoadLocalUserFailed += onLoadLocalUserFailed;
-		RemoteLevelLoadManager.OnLoadRemoteLevel += onLoadLocalUser;
 		KakaoManager.OnLoadAppFrends += onLoadAppFriends;
 		KakaoManager.OnLoadFriends += onLoadFriends;
 		KakaoManager.OnLogout += onLogout;
@@ -56,8 +55,10 @@ public class BRANELORHomeController : BDBaseWin {
 		KakaoManager.OnUnregisterFailed -= onUnregisterFailed;
 	}
 
-	// The game server's login and level come between the platform user and the friends.
+	// The game server's login and level come between the platform user and the friends; only this
+	// load goes on to the friends, not a later reload for a newer data version.
 	void loadRemoteLevel(){
+		RemoteLevelLoadManager.OnLoadRemoteLevel += onLoadLocalUser;
 		RemoteLevelLoadManager.instance.loadLevel();
 	}
 
@@ -161,6 +162,7 @@ public class BRANELORHomeController : BDBaseWin {
 	
 	private void onLoadLocalUser() {
 		BRANELORSysUtil.p("BRANELORHome: onLoadLocalUser");
+		RemoteLevelLoadManager.OnLoadRemoteLevel -= onLoadLocalUser;
 
 		kakaoMgr.getFriends();
 		

@@ -35,6 +35,20 @@ public class LobbyTests : GameTest
 		Assert.True(RunUntil(() => Shows("HOME_COACH_PICK_FIRST_COMMANDER"), 20f), Player.Screen());
 		Assert.Null(KakaoManager.instance.localuser);
 	}
+
+	// The lobby's answer naming a newer data version than the level just loaded (here the held
+	// version is set back as it comes) reloads the level and refreshes the data only: the lobby's
+	// load runs once, so the daily stamp waits for the notice to close.
+	[Fact]
+	public void ANewerDataVersionReloadsTheLevelNotTheLobby()
+	{
+		EnterHome();
+		Assert.True(RunUntil(() => RemoteLevelLoadManager.instance.dataVer == "1", 20f));
+		RemoteLevelLoadManager.instance.dataVer = "0";
+		Assert.True(RunUntil(() => RemoteLevelLoadManager.instance.dataVer == "1" && Shows("[panel text notice"), 20f), Player.Screen());
+		Host.Run(3f);
+		Assert.DoesNotContain("[panel daily stamp", Player.Screen());
+	}
 }
 
 // The server request layer's rules (BRANELORServerUtil.coRequestWWW): error codes, retries.
