@@ -369,8 +369,9 @@ public class Cell_BattleRanking : UIMCSCell
 
     IEnumerator coSendTicket(bool active)
     {
-        // The toggle also reports its starting (unchecked) state; only a check sends a ticket.
-        if (!active)
+        // The toggle also reports its starting (unchecked) state as the list fills: an uncheck asks for
+        // something only while the box is held checked for a cooldown.
+        if (!active && DateTime.Now > nextGiftTime)
             yield break;
         
         // Forcing the toggle back on shows the send as unavailable for a user who does not accept

@@ -191,8 +191,9 @@ public class Cell_FriendHelp : UIMCSCell
     /// </summary>
     private IEnumerator coSendTicket(bool active)
     {
-        // The toggle also reports its starting (unchecked) state; only a check picks the friend.
-        if (!active)
+        // The toggle also reports its starting (unchecked) state as the list fills: an uncheck asks for
+        // something only while the box is held checked for a cooldown.
+        if (!active && DateTime.Now > nextGiftTime)
             yield break;
         bool canSend = DateTime.Now > nextGiftTime;
 

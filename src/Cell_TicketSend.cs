@@ -253,8 +253,9 @@ public class Cell_TicketSend : UIMCSCell
 
     IEnumerator coSendTicket(bool active)
     {
-        // The toggle also reports its starting (unchecked) state; only a check sends a ticket.
-        if (!active)
+        // The toggle also reports its starting (unchecked) state as the list fills: an uncheck asks for
+        // something only while the box is held checked for a cooldown.
+        if (!active && System.DateTime.Now > nextGiftTime)
             yield break;
         if(!allowTicket)
         {

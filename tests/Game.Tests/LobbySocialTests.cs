@@ -84,7 +84,8 @@ public class LobbySocialTests : GameTest
 	}
 
 	// Checking a friend's box asks first, then sends the ticket: the server's cooldown is kept, the
-	// message goes out through the sign-in, and the box is shown checked while the cooldown runs.
+	// message goes out through the sign-in, and the box is shown checked while the cooldown runs; a
+	// tap then shows the time left. A friend who refuses tickets is told so.
 	[Fact]
 	public void CheckingAFriendsBoxSendsATicket()
 	{
@@ -94,6 +95,10 @@ public class LobbySocialTests : GameTest
 		Player.Tap("btnTicketSend");
 		Assert.True(RunUntil(() => Shows("\"Friend One\""), 10f), Player.Screen());
 		Assert.DoesNotContain("Send a ticket", Player.Screen());
+		Cell_TicketSend refusing = System.Array.Find(GameObject.FindObjectsOfType<Cell_TicketSend>(), c => c.lblName.text == "Friend Two");
+		UICamera.Notify(refusing.cbSend.gameObject, "OnClick", null);
+		Assert.True(RunUntil(() => Shows(TextManager.GetText("TICKET_SEND_NOT_ALLOWED_BODY")), 1f), Player.Screen());
+		Host.Run(1f);
 		Cell_TicketSend row = System.Array.Find(GameObject.FindObjectsOfType<Cell_TicketSend>(), c => c.lblName.text == "Friend One");
 		UICamera.Notify(row.cbSend.gameObject, "OnClick", null);
 		Assert.True(RunUntil(() => Shows("Send a ticket to"), 5f), Player.Screen());
@@ -102,8 +107,12 @@ public class LobbySocialTests : GameTest
 		UICamera.Notify(box.btnPositive.gameObject, "OnClick", null);
 		Assert.True(RunUntil(() => Shows("Ticket sent"), 10f), Player.Screen());
 		Assert.True(row.nextGiftTime > System.DateTime.Now.AddDays(1));
-		Host.Run(3f);
+		Host.Run(6f);
 		Assert.True(row.cbSend.value);
+		Assert.False(row.lblNextTime.gameObject.activeInHierarchy);
+		UICamera.Notify(row.cbSend.gameObject, "OnClick", null);
+		Assert.True(row.lblNextTime.gameObject.activeInHierarchy);
+		Assert.Matches("^\\d\\d:\\d\\d:\\d\\d$", row.lblNextTime.text);
 	}
 
 	// The level ranking of the stage picked in the stage select: the board, the round it belongs to;
