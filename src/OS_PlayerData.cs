@@ -72,7 +72,7 @@ public class OS_PlayerData : MonoBehaviour, IMCSServerData {
 	
 	/// <summary>
 	/// In the tutorial, the inventory is replaced with a single preset commander and fixed unit
-	/// counts, then the lookups are rebuilt.
+	/// counts, then the lookups are rebuilt and the built-in level is applied.
 	/// </summary>
 	private void buildPresetForTutorialInfNeeded() {
 		if(OS_TutorialController.instance != null) {		// 튜토리얼인 경우			
@@ -120,6 +120,8 @@ public class OS_PlayerData : MonoBehaviour, IMCSServerData {
 			}			
 			
 			buildData();
+			// A first start has no sign-in yet, so the tutorial plays on the built-in level's tables.
+			RemoteLevelLoadManager.instance.loadGuestLevel();
 		}
 	}
 	

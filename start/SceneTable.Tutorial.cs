@@ -38,7 +38,6 @@ public static partial class SceneTable
 			OS_PlayerData data = managers.GetComponent<OS_PlayerData>();
 			data.inventoryUnits = Array.ConvertAll(new string[] { "marine", "bulldog", "mistral", "minigun", "paladin" }, id => new OS_PD_UnitLevel { unit_id = id });
 			data.tutorialPreset.commanderInfo = new OS_PD_CommanderInfo { commander_id = "commander_01", exp = 1000f };
-			Host.Make("built-in level", typeof(BuiltInLevel));
 		}
 
 		OS_GameController gc = LevelGame();
@@ -124,15 +123,5 @@ public static partial class SceneTable
 		GameObject go = MessageBox("Panel z Tutorial mission", null, "", "", null, null, typeof(UIMCSMessageBox), typeof(Animator), typeof(OS_TutorialMissionPanel));
 		go.GetComponent<OS_TutorialMissionPanel>().sfx_clear = "sfx_mission_clear";
 		return go;
-	}
-}
-
-// Stands for the tables the managers prefab carries before any sign-in: the built-in level, applied
-// when the tutorial makes the managers on a first start (in Start: the managers find each other in theirs).
-public class BuiltInLevel : MonoBehaviour
-{
-	void Start()
-	{
-		RemoteLevelLoadManager.instance.loadGuestLevel();
 	}
 }
