@@ -144,14 +144,40 @@ public class SongGameTests : GameTest
 		}
 	}
 
-	// The membership gate: for a device the server doesn't know, the upload offers the sign-up instead.
-	[Fact]
-	public void RecordingUploadOffersANonMemberTheSignUp()
+	// A short sing-along from the title, up to its result box.
+	static void SingAlongToTheResult()
 	{
 		ReachTitlePastPopups();
 		MediaPlayerCtrl.movieDuration = 3000;
 		PlaySong(0, "btnSingAlong");
 		Assert.True(RunUntil(() => Active("panel song music finished box(Clone)") != null, 10f));
+	}
+
+	// Sharing the game from a sing-along's result: WeChat reports the share done on a later frame, the
+	// player is thanked and paid once (+200).
+	[Fact]
+	public void AShareFromTheSongResultPaysItsRewardOnce()
+	{
+		SingAlongToTheResult();
+		Host.Run(2f);
+		int stars = BD_PlayerData.instance.star;
+		Assert.True(Player.Tap("btnShareWechat"));
+		Assert.True(RunUntil(() => Player.Screen().Contains(TextManager.GetText("THANKYOU_SHARING_WECHAT_BODY")), 5f), Player.Screen());
+		TapIn("panel message box", "btnPositive");
+		Assert.True(RunUntil(() => Active("panel share finished box(Clone)") != null, 5f), Player.Screen());
+		Host.Run(2f);
+		Assert.Contains("\"+200\"", Player.Screen());
+		TapIn("panel share finished box", "btnPositive");
+		Host.Run(2f);
+		Assert.Equal(stars + 200, (int)BD_PlayerData.instance.star);
+		Assert.Null(Active("panel message box(Clone)"));
+	}
+
+	// The membership gate: for a device the server doesn't know, the upload offers the sign-up instead.
+	[Fact]
+	public void RecordingUploadOffersANonMemberTheSignUp()
+	{
+		SingAlongToTheResult();
 		Assert.True(Player.Tap("btnUploadShare"));
 		Host.Run(1f);
 		Assert.Contains(TextManager.GetText("SIGN_UP_BODY_CAREOK"), Player.Screen());
