@@ -173,6 +173,20 @@ public class SongGameTests : GameTest
 		Assert.Null(Active("panel message box(Clone)"));
 	}
 
+	// The recording's file is there once the capture stops with the song: a save while it still
+	// records fails.
+	[Fact]
+	public void SavingARecordingBeforeItEndsFails()
+	{
+		ReachTitlePastPopups();
+		MediaPlayerCtrl.movieDuration = 60000;
+		PlaySong(0, "btnSingAlong");
+		Assert.True(Player.Tap("btnSaveRecording"));
+		Host.Run(1f);
+		TapIn("panel message box", "btnPositive");
+		Assert.Contains(TextManager.GetText("VIDEO_SAVE_FAIL"), Player.Screen());
+	}
+
 	// The membership gate: for a device the server doesn't know, the upload offers the sign-up instead.
 	[Fact]
 	public void RecordingUploadOffersANonMemberTheSignUp()

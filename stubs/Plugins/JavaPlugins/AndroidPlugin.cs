@@ -1,4 +1,5 @@
-// Stand-in for the Android Java class com.dorrorix.AndroidPlugin: saving a video to the gallery is logged and reported as done.
+// Stand-in for the Android Java class com.dorrorix.AndroidPlugin: saving a video to the gallery is logged and reported as
+// done when the video file is there.
 using UnityEngine;
 
 namespace com.dorrorix
@@ -18,7 +19,7 @@ namespace com.dorrorix
 		public bool saveVideoToGallery(string path, string folderName, string fileName)
 		{
 			Debug.Log("AndroidPlugin(java).saveVideoToGallery: " + path + " to " + folderName + "/" + fileName);
-			return true;
+			return System.IO.File.Exists(path);
 		}
 	}
 }

@@ -1,4 +1,5 @@
-// Stand-in for the Android screen capture plugin's Capture component: records nothing; keeps whether capturing runs and the file a capture goes to.
+// Stand-in for the Android screen capture plugin's Capture component: keeps whether capturing runs; a stopped capture
+// leaves its file (blank: no frames are recorded).
 using System.IO;
 using UnityEngine;
 
@@ -21,5 +22,6 @@ public class Capture : MonoBehaviour
 	{
 		isRunning = false;
 		Debug.Log("Capture.StopCapturing");
+		File.WriteAllBytes(filePullPath, new byte[0]);
 	}
 }
