@@ -92,9 +92,9 @@ public class LobbySocialTests : GameTest
 		Player.Tap("btnInboxOpen");
 		Assert.True(RunUntil(() => Shows("[panel inbox"), 10f), Player.Screen());
 		Player.Tap("btnTicketSend");
-		Assert.True(RunUntil(() => Shows("\"Friend One\""), 10f), Player.Screen());
+		Cell_TicketSend row = null;
+		Assert.True(RunUntil(() => (row = System.Array.Find(GameObject.FindObjectsOfType<Cell_TicketSend>(), c => c.lblName.text == "Friend One")) != null, 10f), Player.Screen());
 		Assert.DoesNotContain("Send a ticket", Player.Screen());
-		Cell_TicketSend row = System.Array.Find(GameObject.FindObjectsOfType<Cell_TicketSend>(), c => c.lblName.text == "Friend One");
 		UICamera.Notify(row.cbSend.gameObject, "OnClick", null);
 		Assert.True(RunUntil(() => Shows("Send a ticket to"), 5f), Player.Screen());
 		Host.Run(1f);

@@ -25,8 +25,8 @@ namespace com.dorrorix
 		public static User testUser = new User { id = 1000001, nickname = "TestUser", profileImageUrl = "http://127.0.0.1/profile/1000001.png" };
 		public static List<User> friends = new List<User>
 		{
-			new User { id = 1000002, nickname = "AppFriendOne", profileImageUrl = "http://127.0.0.1/profile/1000002.png", appUser = true },
-			new User { id = 1000003, nickname = "AppFriendTwo", profileImageUrl = "http://127.0.0.1/profile/1000003.png", appUser = true },
+			new User { id = 1000002, nickname = "Friend One", profileImageUrl = "http://127.0.0.1/profile/1000002.png", appUser = true },
+			new User { id = 1000003, nickname = "Friend Two", profileImageUrl = "http://127.0.0.1/profile/1000003.png", appUser = true },
 			new User { id = 1000004, nickname = "FriendThree", profileImageUrl = "http://127.0.0.1/profile/1000004.png" },
 			new User { id = 1000005, nickname = "FriendFour", profileImageUrl = "http://127.0.0.1/profile/1000005.png" },
 			new User { id = 1000006, nickname = "FriendFive", profileImageUrl = "http://127.0.0.1/profile/1000006.png", supportedDevice = false }
