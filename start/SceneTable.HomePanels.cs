@@ -18,8 +18,6 @@ public static partial class SceneTable
 		Host.Prefabs["UI/panel trophy list box"] = TrophiesBox;
 		Host.Prefabs["UI/panel star shop"] = StarShopBox;
 		Host.Prefabs["UI/panel leaderboard and competition message box"] = LeaderboardAndCompetitionBox;
-		Host.Prefabs["UI/panel webview leaderboard"] = () => MessageBox("panel webview leaderboard", null, "", "", "", "Close",
-			typeof(CareOKWebviewPanelController), typeof(BRANELORWebViewBounds));
 
 		// The shop's products (inspector data: the star counts each one charges).
 		GameObject products = Host.Make("BD_ProductManager", typeof(BD_ProductManager));
