@@ -52,18 +52,22 @@ public class HomePanelTests : GameTest
 		Assert.True(Player.Tap("btnDailyQuests"));
 		Host.Run(1f);
 		string box = Box("panel daily quests list box").GetComponentsInChildren<UILabel>().Aggregate("", (s, l) => s + l.text + "|");
-		Assert.Contains("Sing the Good Morning Song|50|", box);
-		Assert.Contains("Feed 10 stars|30|", box);
+		// Three drawn from the data's six quests.
+		Assert.Equal(6, BD_DailyQuestManager.instance.quests.Count);
+		BD_DailyQuestInfo[] today = BD_DailyQuestManager.instance.todayQuests.ToArray();
+		Assert.Equal(3, today.Length);
+		foreach (BD_DailyQuestInfo q in today)
+			Assert.Contains(q.questName_en + "|" + q.rewardStarCount + "|", box);
 		Assert.Empty(Cleared("panel daily quests list box"));
 		TapIn("panel daily quests list box", "btnNegative");
 
 		int stars = BD_PlayerData.instance.star;
-		for (int i = 0; i < 11; i++)
-			BD_DailyQuestManager.instance.commitQuestAction(BD_DailyQuestManager.QUEST_TYPE.feed_allabex);
-		Assert.Equal(stars + 30, (int)BD_PlayerData.instance.star);
+		for (int i = 0; i <= today[0].val; i++)
+			BD_DailyQuestManager.instance.commitQuestAction(today[0].type, today[0].quest_info_val);
+		Assert.Equal(stars + today[0].rewardStarCount, (int)BD_PlayerData.instance.star);
 		Player.Tap("btnDailyQuests");
 		Host.Run(1f);
-		Assert.Equal(new[] { "Feed 10 stars" }, Cleared("panel daily quests list box"));
+		Assert.Equal(new[] { today[0].questName_en }, Cleared("panel daily quests list box"));
 	}
 
 	[Fact]
