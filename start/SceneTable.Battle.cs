@@ -13,6 +13,9 @@ public static partial class SceneTable
 
 		Host.Scenes["level_game"] = () => LevelGame();
 		Host.Scenes["stage_1_1"] = () => Stage(new float[] { 6f, 12f }, OS_LifeMover.ENEMY_UNIT_TYPE.enemy_marine, OS_LifeMover.ENEMY_UNIT_TYPE.enemy_small_tank);
+		Host.Scenes["stage_1_2"] = () => Stage(new float[] { 5f, 10f, 15f }, OS_LifeMover.ENEMY_UNIT_TYPE.enemy_marine, OS_LifeMover.ENEMY_UNIT_TYPE.enemy_small_tank);
+		// The VS field: the rival's team is the only enemy.
+		Host.Scenes["stage_vs_1"] = () => Stage(new float[0]);
 
 		Host.Prefabs["Commanders/commander_01"] = () => CommanderPrefab("commander_01");
 		Host.Prefabs["Commanders/commander_02"] = () => CommanderPrefab("commander_02");

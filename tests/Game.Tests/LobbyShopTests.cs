@@ -21,6 +21,9 @@ public class LobbyShopTests : GameTest
 	public void TheStageSelectEquipsABoostAndStartsTheBattle()
 	{
 		OpenStageSelect();
+		// The last open stage comes picked; the first is picked from the grid.
+		Assert.Contains("\"Stage 1-2\"", Player.Screen());
+		Assert.True(Player.Tap("cell_00"));
 		Assert.Contains("\"Stage 1-1\"", Player.Screen());
 		Player.Tap("equip_strong_body");
 		Assert.True(RunUntil(() => Equipped(EquipTag.ITEM_TAG.strong_body), 5f));
