@@ -118,8 +118,7 @@ public class LobbySchoolTests : GameTest
 	[Fact]
 	public void TheFifthRoundAsksForAReviewAndOpensTheStore()
 	{
-		using (Serve(level => ((Hashtable)level["kReviewInfo"])["android"] = new Hashtable { { "enabled", "1" }, { "reward_coin", "500" }, { "url", "market%3A%2F%2Fdetails%3Fid%3Dsquad" } },
-			user => { user["time_played"] = "4"; user["total_playtime"] = "3600"; }))
+		using (Serve(level => { }, user => { user["time_played"] = "4"; user["total_playtime"] = "3600"; }))
 		{
 			ReachLobby();
 			KKHomeManager.instance.StartCoroutine(KKHomeManager.instance.showGameResult(new GameResultInfoRun("g1", 900, 40, 25, 60, 0f, 0f, 0f, 150, 320f)));
