@@ -40,6 +40,8 @@ public class BattleVSTests : GameTest
 		Assert.False(OS_TeamManager.instance.needSave);
 		Host.Run(2f);
 		Assert.Equal(3, OS_GameController.instance.challenger.unit_total);
+		// The VS stage has no enemies of its own: the rival's three are all.
+		Assert.Equal(3, OS_GameController.instance.challengee.unit_total);
 		Assert.True(Player.Tap("btnAutoBattle"));
 		Assert.True(RunUntil(() => Shows("[panel game vs result"), 180f), Player.Screen());
 		Host.Run(3f);
