@@ -93,13 +93,14 @@ public class LobbySocialTests : GameTest
 		Player.Tap("btnInboxOpen");
 		Assert.True(RunUntil(() => Shows("[panel inbox"), 10f), Player.Screen());
 		Player.Tap("btnTicketSend");
-		Assert.True(RunUntil(() => Shows("\"Friend One\""), 10f), Player.Screen());
+		Cell_TicketSend row = null;
+		Cell_TicketSend refusing = null;
+		Assert.True(RunUntil(() => (row = System.Array.Find(GameObject.FindObjectsOfType<Cell_TicketSend>(), c => c.lblName.text == "Friend One")) != null
+			&& (refusing = System.Array.Find(GameObject.FindObjectsOfType<Cell_TicketSend>(), c => c.lblName.text == "Friend Two")) != null, 10f), Player.Screen());
 		Assert.DoesNotContain("Send a ticket", Player.Screen());
-		Cell_TicketSend refusing = System.Array.Find(GameObject.FindObjectsOfType<Cell_TicketSend>(), c => c.lblName.text == "Friend Two");
 		UICamera.Notify(refusing.cbSend.gameObject, "OnClick", null);
 		Assert.True(RunUntil(() => Shows(TextManager.GetText("TICKET_SEND_NOT_ALLOWED_BODY")), 1f), Player.Screen());
 		Host.Run(1f);
-		Cell_TicketSend row = System.Array.Find(GameObject.FindObjectsOfType<Cell_TicketSend>(), c => c.lblName.text == "Friend One");
 		UICamera.Notify(row.cbSend.gameObject, "OnClick", null);
 		Assert.True(RunUntil(() => Shows("Send a ticket to"), 5f), Player.Screen());
 		Host.Run(1f);
