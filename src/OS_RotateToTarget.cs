@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class OS_RotateToTarget : MonoBehaviour {
-	public OS_FSM_Marine fsm;
+	public OS_StackFSM fsm;
 	public float speed;
 	void Start () {
 	

@@ -200,6 +200,7 @@ public static partial class SceneTable
 		c.canFireWhileMoving = true;
 		c.canTakePickups = true;
 		go.GetComponent<OS_FSM_Commander>().mover = c;
+		Aim(c.weapons[0], go.GetComponent<OS_FSM_Commander>());
 		Host.LeaveUnset(go.GetComponent<OS_FSM_Commander>(), "huntingTargetLifeMover", "collectingTarget", "opponentContainer");
 		return go;
 	}
@@ -222,8 +223,17 @@ public static partial class SceneTable
 		f.rankIcons = new string[] { "rank_0", "rank_1", "rank_2", "rank_3", "rank_4", "rank_5", "rank_6", "rank_7" };
 		f.weapons = new OS_Weapon[] { Weapon(go.transform, ally ? "ally" : "enemy", damage, ally ? 0.5f : 1f, 3f) };
 		go.GetComponent<OS_FSM_Marine>().follower = f;
+		Aim(f.weapons[0], go.GetComponent<OS_FSM_Marine>());
 		Host.LeaveUnset(go.GetComponent<OS_FSM_Marine>(), "huntingTargetLifeMover");
 		return go;
+	}
+
+	// The gun turns to the hunted target, so shots fly at it whatever the unit's heading.
+	static void Aim(OS_Weapon weapon, OS_StackFSM fsm)
+	{
+		OS_RotateToTarget aim = weapon.gameObject.AddComponent<OS_RotateToTarget>();
+		aim.fsm = fsm;
+		aim.speed = 10f;
 	}
 
 	static OS_Weapon Weapon(Transform parent, string side, string damage, float interval, float range)

@@ -35,13 +35,17 @@ public class BattleModesTests : GameTest
 	}
 
 	[Fact]
-	public void RunFromTheLobbyPanelGoesUntilTheCommanderFalls()
+	public void RunLedByATouchFromTheLobbyPanelGoesUntilTheCommanderFalls()
 	{
 		ReachLobbyLevel();
 		Assert.True(Player.Tap("btnRun"));
 		Host.Run(1f);
 		BRANELORRunBattlePanelController.instance.onGameStart();
-		Assert.True(RunUntil(() => Application.loadedLevelName == "level_game_run", 30f));
+		Assert.True(RunUntil(() => Application.loadedLevelName == "level_game_run" && OS_ForcesController.instance != null && OS_ForcesController.instance.commander != null, 30f));
+		// Led by a touch at first: the commander stops where enemies close in beside it.
+		Host.Run(3f);
+		Gesture.RaiseTouchDown(new Vector2(640f, 600f));
+		Host.Run(3f);
 		AutoBattleUntil("panel game run result");
 		Assert.True(OS_RunController.instance.chunks.Count > 1);
 		Assert.Contains("\"" + ((int)OS_RunController.instance.killCnt).ToString(AppConfig.kScoreFormat) + "kills\"", Player.Screen());
