@@ -123,8 +123,8 @@ public static partial class SceneTable
 		// The HUD: a summon button per unit, auto battle, speed and pause.
 		UIPanel hud = Panel("panel hud", anchor);
 		GameObject buttons = Host.Make("spawn buttons", hud.transform, typeof(OS_SpawnGUIControl), typeof(OS_AutoControlSpawnBtn));
-		SpawnButton("btnSpawn_marine", buttons.transform, OS_LifeMover.UNIT_TYPE.marine);
-		SpawnButton("btnSpawn_bulldog", buttons.transform, OS_LifeMover.UNIT_TYPE.bulldog);
+		SpawnButton("btnSpawn_marine", buttons.transform, OS_LifeMover.UNIT_TYPE.marine, 1f);
+		SpawnButton("btnSpawn_bulldog", buttons.transform, OS_LifeMover.UNIT_TYPE.bulldog, 2f);
 		GameObject auto = Host.Make("btnAutoBattle", hud.transform, typeof(BoxCollider), typeof(UIToggle), typeof(OS_AutoBattleBtn));
 		auto.GetComponent<UIToggle>().onChange.Add(new EventDelegate(auto.GetComponent<OS_AutoBattleBtn>(), "onToggleAutoBattle"));
 		Label("Label", auto.transform, "Auto");
@@ -148,11 +148,13 @@ public static partial class SceneTable
 		return Array.ConvertAll(keys, k => new SpawnInfo { key = k, spawnPrefab = Host.LoadPrefab("Units/" + k) });
 	}
 
-	static void SpawnButton(string name, Transform parent, OS_LifeMover.UNIT_TYPE type)
+	// Auto battle summons the ready button of the highest priority (the first button when none is).
+	static void SpawnButton(string name, Transform parent, OS_LifeMover.UNIT_TYPE type, float priority = 0f)
 	{
 		GameObject go = Host.Make(name, parent, typeof(BoxCollider), typeof(UIButtonMessage), typeof(OS_SpawnButton));
 		OS_SpawnButton b = go.GetComponent<OS_SpawnButton>();
 		b.alliesType = type;
+		b.autoSpawnPriority = priority;
 		b.foreground = Sprite("foreground", go.transform, "u_" + type);
 		Sprite("frame", b.foreground.transform, "frame_png");
 		b.background = Sprite("background", go.transform, "u_" + type + "_b");

@@ -23,6 +23,8 @@ public class BattleTests : GameTest
 		StartBattle("stage_1_1");
 		Assert.Equal("commander_01", OS_ForcesController.instance.commander.commander_id);
 		Assert.True(Player.Tap("btnAutoBattle"));
+		// Auto battle summons by the buttons' priorities: bulldogs too, not marines alone.
+		Assert.True(RunUntil(() => System.Array.Exists(Object.FindObjectsOfType<OS_Follower>(), f => f.unitType == OS_LifeMover.UNIT_TYPE.bulldog), 60f), Player.Screen());
 
 		// The kills' exp (90 at the start, level 2 from 100) raise the commander a level: the popup shows it.
 		Assert.True(RunUntil(() => Player.Screen().Contains("[panel_commander_level_up"), 120f), Player.Screen());
