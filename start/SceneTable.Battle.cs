@@ -285,7 +285,7 @@ public static partial class SceneTable
 	static GameObject GameResultPanel()
 	{
 		GameObject root = MessageBox("panel game result", null, "Result", "", "OK", null, typeof(UIMCSMessageBox), typeof(GameResultPanelController));
-		Button("btnHome", root.transform, root, "onClickHome", "Home");
+		ResultButtons(root, root.GetComponent<GameResultPanelController>());
 		return root;
 	}
 }

@@ -36,6 +36,11 @@ public class BattleTests : GameTest
 		Assert.Equal(180f, OS_PlayerData.instance.playerLevel.exp);
 		// Score 40 (a marine and a tank) + 5% commander skill + 300 for a rank-3 clear.
 		Assert.Contains("\"342\"", Player.Screen());
+
+		// The clear reward is claimed from the server and shown.
+		Assert.True(Player.Tap("btnReward"));
+		Assert.True(RunUntil(() => Shows("[panel gacha stage clear reward"), 5f), Player.Screen());
+		Assert.Equal(760, PlayerPrefs.GetInt("DF_COINS_IN_POSSESION"));
 	}
 
 	// A friend picked on the stage select lends a commander: the battle shows the friend who helps.
@@ -56,19 +61,27 @@ public class BattleTests : GameTest
 	}
 
 	// Speed cycles 1x → 1.5x; pause stops time, and quitting from it loses the stage: the failed
-	// card, end_game, the result, and home.
+	// card, end_game, the result; its restart plays the stage again, and from the next loss, home.
 	[Fact]
 	public void QuittingFromPauseFailsTheStageAndGoesHome()
 	{
 		StartBattle("stage_1_1");
 		Assert.True(Player.Tap("btnSpeed"));
 		Assert.Equal(1.5f, Time.timeScale);
-		Assert.True(Player.Tap("btnPause"));
-		Host.Run(0.5f);
-		Assert.Equal(0f, Time.timeScale);
-		Assert.True(Player.Tap("btnNegative"));
-		Assert.True(RunUntil(() => Player.Screen().Contains("[panel game result"), 60f), Player.Screen());
-		Assert.Contains("\"Mission failed\"", Player.Screen());
+		for (int round = 0; round < 2; round++)
+		{
+			Assert.True(Player.Tap("btnPause"));
+			Host.Run(0.5f);
+			Assert.Equal(0f, Time.timeScale);
+			Assert.True(Player.Tap("btnNegative"));
+			Assert.True(RunUntil(() => Player.Screen().Contains("[panel game result"), 60f), Player.Screen());
+			Assert.Contains("\"Mission failed\"", Player.Screen());
+			if (round == 0)
+			{
+				Assert.True(Player.Tap("btnRestart"));
+				Assert.True(RunUntil(() => OS_ForcesController.instance != null && OS_ForcesController.instance.commander != null && !Shows("[panel game result"), 30f), Player.Screen());
+			}
+		}
 		Assert.True(Player.Tap("btnHome"));
 		Assert.True(RunUntil(() => Application.loadedLevelName == "home", 20f));
 	}
