@@ -128,9 +128,26 @@ public static partial class SceneTable
 		GameObject auto = Host.Make("btnAutoBattle", hud.transform, typeof(BoxCollider), typeof(UIToggle), typeof(OS_AutoBattleBtn));
 		auto.GetComponent<UIToggle>().onChange.Add(new EventDelegate(auto.GetComponent<OS_AutoBattleBtn>(), "onToggleAutoBattle"));
 		Label("Label", auto.transform, "Auto");
+		// The operator's coaches the battle runs a second in: auto battle at its toggle, a locked
+		// unit at its button, and the lobby's suggestions.
+		Coach(auto, typeof(MCSUI_INGAME_COACH_AutoBattle), "COACH_AUTO_BATTLE", auto.transform);
+		foreach (OS_SpawnButton b in buttons.GetComponentsInChildren<OS_SpawnButton>())
+			Coach(b.gameObject, typeof(MCSUI_INGAME_COACH_LockedUnit), "COACH_LOCKED_UNIT", b.transform);
+		GameObject coaches = Host.Make("MCSUI_INGAME_COACH", hud.transform);
+		Coach(coaches, typeof(MCSUI_INGAME_COACH_survival), "COACH_SURVIVAL", null);
+		Coach(coaches, typeof(MCSUI_INGAME_COACH_1vs1), "COACH_1VS1", null);
+		Coach(coaches, typeof(MCSUI_INGAME_COACH_CommanderSpecialLevelZero), "COACH_COMMANDER_SPECIAL_LEVEL", null);
+		Coach(coaches, typeof(MCSUI_INGAME_COACH_UnitCntTooSmall), "COACH_UNIT_COUNT", null);
 		Button("btnSpeed", hud.transform, go, "OnClickTimeMod", "Speed");
 		Button("btnPause", hud.transform, go, "onClickGamePauseMenu", "Pause");
 		return gc;
+	}
+
+	static void Coach(GameObject go, Type type, string textKey, Transform target)
+	{
+		MCSUI_INGAME_COACH coach = (MCSUI_INGAME_COACH)go.AddComponent(type);
+		coach.text_key = textKey;
+		coach.targetTransform = target;
 	}
 
 	// A level-up notice, pooled: its level (and the player's name) shown for a while.

@@ -22,6 +22,8 @@ public class BattleTests : GameTest
 	{
 		StartBattle("stage_1_1");
 		Assert.Equal("commander_01", OS_ForcesController.instance.commander.commander_id);
+		// A second in, the operator's coach suggests survival (the third play, survival not played yet).
+		Assert.True(RunUntil(() => Shows("Try survival"), 5f), Player.Screen());
 		Assert.True(Player.Tap("btnAutoBattle"));
 		// Auto battle summons by the buttons' priorities: bulldogs too, not marines alone.
 		Assert.True(RunUntil(() => System.Array.Exists(Object.FindObjectsOfType<OS_Follower>(), f => f.unitType == OS_LifeMover.UNIT_TYPE.bulldog), 60f), Player.Screen());
