@@ -47,7 +47,16 @@ public static partial class SceneTable
 		GameObject go = MessageBox("panel game pause", null, "Pause", "", "Resume", "Quit",
 			typeof(UIMCSMessageBox), typeof(GamePausePanelController));
 		go.GetComponent<UIMCSMessageBox>().btnNegative.GetComponent<UIButtonMessage>().functionName = "onClickGameQuit";
+		Blocker(go);
 		return go;
+	}
+
+	// A popup's screen-wide collider on the GUI layer, under its buttons: touches stop at the popup.
+	static void Blocker(GameObject popup)
+	{
+		GameObject go = Host.Make("blocker", popup.transform, typeof(BoxCollider));
+		go.layer = LayerMask.NameToLayer("GUI");
+		go.GetComponent<BoxCollider>().size = new Vector3(100f, 100f, 1f);
 	}
 
 	// What the lobby keeps for the battle game: the level data's tables, the player's data and the
@@ -114,6 +123,9 @@ public static partial class SceneTable
 		cc.allowedGoBackDistance = 5f;
 		cc.genAheadDistance = 4f;
 		gc.gameMainCam = cam.GetComponent<Camera>();
+		// NGUI's camera (its near plane behind the UI): a touch on a GUI-layer collider stays off the field.
+		gc.gameGUICam = anchor.parent.GetComponent<Camera>();
+		gc.gameGUICam.nearClipPlane = -10f;
 
 		OS_SpawnLocations locations = Host.Make("SpawnLocations", typeof(OS_SpawnLocations)).GetComponent<OS_SpawnLocations>();
 		locations.commanderSpawnLocation = Host.Make("commander_1p", locations.transform).transform;

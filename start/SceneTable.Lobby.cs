@@ -29,6 +29,7 @@ public static partial class SceneTable
 		// In the lobby the arrow points at nothing (a battle's coach sets its target).
 		foreach (OS_OperatorUserInteractionDialog dialog in d.dialogs)
 			Host.LeaveUnset(dialog, "arrowTarget");
+		Blocker(go);
 		return go;
 	}
 

@@ -62,6 +62,24 @@ public class BattleTests : GameTest
 		Assert.True(RunUntil(() => Shows("\"Friend One\""), 10f), Player.Screen());
 	}
 
+	// A touch on the operator's coach stays on the popup; once it is closed, a touch leads the commander.
+	[Fact]
+	public void ATouchOnAPopupDoesNotMoveTheCommander()
+	{
+		StartBattle("stage_1_1");
+		Assert.True(RunUntil(() => Shows("Try survival"), 5f), Player.Screen());
+		OS_Commander c = OS_ForcesController.instance.commander;
+		Vector3 at = c.TargetPosition;
+		Gesture.RaiseTouchDown(new Vector2(900f, 600f));
+		Host.Run(0.5f);
+		Assert.Equal(at, c.TargetPosition);
+		Assert.True(Player.Tap("btnOperatorNext"));
+		Assert.True(RunUntil(() => !Shows("Try survival"), 5f), Player.Screen());
+		Gesture.RaiseTouchDown(new Vector2(900f, 600f));
+		Host.Run(0.5f);
+		Assert.NotEqual(at, c.TargetPosition);
+	}
+
 	// Speed cycles 1x → 1.5x; pause stops time, and quitting from it loses the stage: the failed
 	// card, end_game, the result; its restart plays the stage again, and from the next loss, home.
 	[Fact]
