@@ -79,16 +79,17 @@ public static partial class SceneTable
 	static GameObject VSLoadingEffector()
 	{
 		GameObject go = SceneLoadingEffectorPrefab("VSSceneLoadingEffector");
-		GameObject vs = Host.Make("vs", go.transform, typeof(Animator), typeof(OS_VSLoadingScene), typeof(AnimationClipEvents));
+		GameObject vs = Host.Make("vs", go.transform, typeof(Animator), typeof(OS_VSLoadingScene));
 		OS_VSLoadingScene s = vs.GetComponent<OS_VSLoadingScene>();
 		s.profile_1p = ProfilePanel("profile_1p", vs.transform);
 		s.profile_2p = ProfilePanel("profile_2p", vs.transform);
 		s.table_1p = Host.Make("table_1p", vs.transform, typeof(UITable)).GetComponent<UITable>();
 		s.table_2p = Host.Make("table_2p", vs.transform, typeof(UITable)).GetComponent<UITable>();
 		s.unitPortraitPrefab = Host.LoadPrefab("vs portrait");
-		AnimationClipEvents clip = vs.GetComponent<AnimationClipEvents>();
-		clip.times = new float[] { 0.3f, 0.7f, 1.1f };
-		clip.functions = new string[] { "onStartMoving", "onStartVsMoving", "onEndVSMoving" };
+		AnimationClip clip = new AnimationClip();
+		clip.events = new AnimationEvent[] { new AnimationEvent { time = 0.3f, functionName = "onStartMoving" },
+			new AnimationEvent { time = 0.7f, functionName = "onStartVsMoving" }, new AnimationEvent { time = 1.1f, functionName = "onEndVSMoving" } };
+		vs.GetComponent<Animator>().runtimeAnimatorController = new RuntimeAnimatorController(clip);
 		return go;
 	}
 
@@ -102,26 +103,5 @@ public static partial class SceneTable
 		c.enemyUnitType = OS_LifeMover.ENEMY_UNIT_TYPE.enemy_marine;
 		c.weapons[0].bulletPrefab = Host.LoadPrefab("Bullets/enemy_commander_gun");
 		return go;
-	}
-}
-
-// Stand-in for an animation clip's events: from when the object appears, the clip's event functions
-// are sent to it at their times, as Unity's animation events are.
-public class AnimationClipEvents : MonoBehaviour
-{
-	public float[] times;
-	public string[] functions;
-	float started;
-	int next;
-
-	void Start()
-	{
-		started = Time.time;
-	}
-
-	void Update()
-	{
-		while (next < times.Length && Time.time - started >= times[next])
-			SendMessage(functions[next++], SendMessageOptions.DontRequireReceiver);
 	}
 }

@@ -1,4 +1,6 @@
 // Stand-in for Unity's Animator: holds the state last played per layer and the parameters set; animates nothing.
+// Its controller's default clip plays once from the first frame the animator is on, and its events
+// are sent to the object at their times, as Unity's animation events are.
 using System.Collections.Generic;
 using System.Text;
 
@@ -10,6 +12,29 @@ namespace UnityEngine
 		Dictionary<int, string> states;
 		Dictionary<string, float> floats;
 		HashSet<string> triggers;
+		[SerializeField] RuntimeAnimatorController controller;
+		float clipTime = -1f;
+		int nextEvent;
+
+		public RuntimeAnimatorController runtimeAnimatorController
+		{
+			get { return controller; }
+			set { controller = value; }
+		}
+
+		// Each frame, after Update: the default clip of every animator on moves on by the frame's time.
+		internal static void StepAll()
+		{
+			foreach (Animator a in FindObjectsOfType<Animator>())
+			{
+				if (!a.isActiveAndEnabled || a.controller == null || a.controller.animationClips.Length == 0)
+					continue;
+				AnimationEvent[] events = a.controller.animationClips[0].events;
+				a.clipTime = a.clipTime < 0f ? 0f : a.clipTime + Time.deltaTime;
+				while (a.nextEvent < events.Length && a.clipTime >= events[a.nextEvent].time)
+					a.SendMessage(events[a.nextEvent++].functionName, SendMessageOptions.DontRequireReceiver);
+			}
+		}
 
 		Dictionary<int, string> States
 		{

@@ -481,6 +481,7 @@ namespace UnityEngine
 			CallAll("FixedUpdate", true);
 			Physics2D.StepContacts();
 			CallAll("Update", true);
+			Animator.StepAll();
 			RunInvokes();
 			Coroutines.Resume(false);
 			StartPending();
