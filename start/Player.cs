@@ -151,7 +151,7 @@ public static class Player
 			?? named.FirstOrDefault();
 	}
 
-	// The screen as text: the scene, then each active panel with its labels' texts and sprites' names.
+	// The screen as text: the scene, then each active panel with its labels' texts and its visible sprites' names.
 	public static string Screen()
 	{
 		StringBuilder sb = new StringBuilder();
@@ -181,7 +181,7 @@ public static class Player
 		if (label != null && label.enabled && !string.IsNullOrEmpty(label.text))
 			sb.AppendLine(pad + "\"" + label.text.Replace("\n", " / ") + "\"");
 		UISprite sprite = t.GetComponent<UISprite>();
-		if (sprite != null && sprite.enabled && !string.IsNullOrEmpty(sprite.spriteName))
+		if (sprite != null && sprite.enabled && sprite.alpha > 0.01f && !string.IsNullOrEmpty(sprite.spriteName))
 			sb.AppendLine(pad + "<" + sprite.spriteName + ">");
 		UniWebView web = t.GetComponent<UniWebView>();
 		if (web != null && web.visible)

@@ -58,7 +58,7 @@ public static partial class SceneTable
 		MonoBehaviour script = (MonoBehaviour)go.GetComponent(option);
 		Host.Set(script, "checkbox", toggle);
 		toggle.onChange.Add(new EventDelegate(script, "onToggle"));
-		Sprite("checkmark", go.transform, "checkmark");
+		toggle.activeSprite = Sprite("checkmark", go.transform, "checkmark");
 		Label("Label", go.transform, caption);
 	}
 

@@ -44,8 +44,11 @@ public class LobbyAccountTests : GameTest
 		Player.Tap("btnSettings");
 		Host.Run(1f);
 		Assert.Contains("[panel settings", Player.Screen());
+		Assert.Equal(3, Player.Screen().Split("<checkmark>").Length);
 		Player.Tap("chkSFX");
 		Host.Run(0.5f);
+		// The switched-off option's checkmark is gone; music's stays.
+		Assert.Equal(2, Player.Screen().Split("<checkmark>").Length);
 		Assert.Equal(0, PlayerPrefs.GetInt("DF_OPTION_SFX", 1));
 		Assert.Equal(0f, AudioController.GetCategoryVolume("SFX"));
 		Player.Tap("btnLogout");

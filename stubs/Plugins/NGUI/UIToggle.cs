@@ -1,4 +1,5 @@
 // Stand-in for NGUI's UIToggle: a checkbox, or a radio button when it shares a group; a click flips it and onChange runs with UIToggle.current set.
+// Its active sprite (the checkmark) shows while it is on and is hidden (alpha 0) while it is off, at once.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -10,6 +11,7 @@ public class UIToggle : MonoBehaviour
 
 	public int group;
 	public bool startsActive;
+	public UIWidget activeSprite;
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 
 	bool isActive;
@@ -76,6 +78,8 @@ public class UIToggle : MonoBehaviour
 				if (t != this && t != null && t.group == group)
 					t.Set(false);
 		isActive = state;
+		if (activeSprite != null)
+			activeSprite.alpha = state ? 1f : 0f;
 		if (notify && current == null)
 		{
 			current = this;
