@@ -82,8 +82,8 @@ public static partial class SceneTable
 
 		Host.Prefabs["UI/panel inbox"] = InboxBox;
 		Host.Prefabs["UI/panel notice list popup"] = NoticeListBox;
-		Host.Prefabs["UI/panel webview notice"] = () => MessageBox("panel webview notice", null, "", "", "", "Close", typeof(NoticePanelController), typeof(BRANELORWebViewBounds));
-		Host.Prefabs["UI/panel invitation event"] = () => MessageBox("panel invitation event", null, "", "", "", "Close", typeof(InvitationEventPanelController), typeof(BRANELORWebViewBounds));
+		Host.Prefabs["UI/panel webview notice"] = () => WebViewBounds(MessageBox("panel webview notice", null, "", "", "", "Close", typeof(NoticePanelController), typeof(BRANELORWebViewBounds)));
+		Host.Prefabs["UI/panel invitation event"] = () => WebViewBounds(MessageBox("panel invitation event", null, "", "", "", "Close", typeof(InvitationEventPanelController), typeof(BRANELORWebViewBounds)));
 		Host.Prefabs["UI/Invite info banner"] = () => Label("Invite info banner", null, "Invite friends and get coins").gameObject;
 		Host.Prefabs["UI/panel invite friends"] = InviteBox;
 		Host.Prefabs["UI/panel ticket send popup"] = TicketSendBox;
@@ -208,5 +208,21 @@ public static partial class SceneTable
 		GameObject root = ListBox(name, "Battle log", "Accept all", typeof(VSBattleLogPopupPanelController), typeof(UIMCSScrollPanelVSBattleLog), "vs battle log", "pnlNoRankingInfo", "No battles yet");
 		root.GetComponent<VSBattleLogPopupPanelController>().btnPositive.GetComponent<UIButtonMessage>().functionName = "onClickAcceptAll";
 		return root;
+	}
+
+	// The web view's markers in the popup, in NGUI's world units (the UI camera shows 10 high): its
+	// corners leave the title above and the buttons below, its edges are the screen's.
+	static GameObject WebViewBounds(GameObject popup)
+	{
+		BRANELORWebViewBounds b = popup.GetComponent<BRANELORWebViewBounds>();
+		Vector3[] at = { new Vector3(-6f, 3.2f, 0f), new Vector3(6f, -2.4f, 0f), new Vector3(-8.8f, 0f, 0f), new Vector3(8.8f, 0f, 0f) };
+		string[] fields = { "leftTop", "rightBottom", "mostLeft", "mostRight" };
+		for (int i = 0; i < fields.Length; i++)
+		{
+			Transform marker = Host.Make(fields[i], popup.transform).transform;
+			marker.localPosition = at[i];
+			Host.Set(b, fields[i], marker);
+		}
+		return popup;
 	}
 }

@@ -59,6 +59,9 @@ public class LobbySocialTests : GameTest
 		Player.Tap("btnInvitationEvent");
 		Assert.True(RunUntil(() => Shows("[panel invitation event"), 5f), Player.Screen());
 		Host.Run(1f);
+		// The event page opens inside the popup's bounds.
+		Rect page = EtceteraAndroid.inlineWebViewFrame;
+		Assert.True(page.width > 0f && page.height > 0f, page.ToString());
 		Player.Tap("btnPositive");
 		Assert.True(RunUntil(() => Shows("\"1/20\"") && Shows("\"FriendFive\""), 10f), Player.Screen());
 		UIButton[] buttons = System.Array.ConvertAll(GameObject.FindObjectsOfType<Cell_Invite>(), c => c.btnInviteNoReward);

@@ -1,4 +1,4 @@
-// Stand-in for Prime31's EtceteraAndroid: the native alert is kept for the host's screen and answered when the player taps one of its buttons; mail, movie, gallery and inline web view calls are logged.
+// Stand-in for Prime31's EtceteraAndroid: the native alert is kept for the host's screen and answered when the player taps one of its buttons; mail, movie and gallery calls are logged; the inline web view's frame is kept while it is open.
 using UnityEngine;
 
 public static class EtceteraAndroid
@@ -24,6 +24,7 @@ public static class EtceteraAndroid
 
 	// The alert on screen, or null.
 	public static Alert openAlert;
+	public static Rect inlineWebViewFrame;
 
 	public static void showAlert(string title, string message, string positiveButton)
 	{
@@ -66,15 +67,18 @@ public static class EtceteraAndroid
 	public static void inlineWebViewShow(string url, int x, int y, int width, int height)
 	{
 		Debug.Log("EtceteraAndroid.inlineWebViewShow: " + url + " at " + x + "," + y + " " + width + "x" + height);
+		inlineWebViewFrame = new Rect(x, y, width, height);
 	}
 
 	public static void inlineWebViewSetFrame(int x, int y, int width, int height)
 	{
 		Debug.Log("EtceteraAndroid.inlineWebViewSetFrame: " + x + "," + y + " " + width + "x" + height);
+		inlineWebViewFrame = new Rect(x, y, width, height);
 	}
 
 	public static void inlineWebViewClose()
 	{
 		Debug.Log("EtceteraAndroid.inlineWebViewClose");
+		inlineWebViewFrame = new Rect();
 	}
 }
