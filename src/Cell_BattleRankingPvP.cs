@@ -359,6 +359,9 @@ public class Cell_BattleRankingPvp : UIMCSCell
 
     IEnumerator coSendTicket(bool active)
     {
+        // The toggle also reports its starting (unchecked) state; only a check sends a ticket.
+        if (!active)
+            yield break;
         
         if (allowTicket == false)
         {

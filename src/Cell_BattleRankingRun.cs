@@ -340,6 +340,9 @@ public class Cell_BattleRankingRun : UIMCSCell
 	/// </summary>
 	IEnumerator coSendTicket(bool active)
 	{
+		// The toggle also reports its starting (unchecked) state; only a check sends a ticket.
+		if (!active)
+			yield break;
 		if(!allowTicket)
 		{
 			cbSend.value = true;

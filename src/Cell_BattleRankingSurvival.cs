@@ -342,6 +342,9 @@ public class Cell_BattleRankingSurvival: UIMCSCell
 	/// </summary>
 	IEnumerator coSendTicket(bool active)
 	{
+		// The toggle also reports its starting (unchecked) state; only a check sends a ticket.
+		if (!active)
+			yield break;
 		if(!allowTicket)
 		{
 			cbSend.value = true;

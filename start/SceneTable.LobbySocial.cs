@@ -11,18 +11,10 @@ public static partial class SceneTable
 		Host.Make("BRANELORLeaderboard", typeof(BRANELORLeaderboard));
 
 		// A list's page (grid) and row (cell) per kind of list.
-		RegisterList("ranking", typeof(UIMCSGridRanking), typeof(Cell_BattleRanking), cell =>
-		{
-			// The ticket checkbox sits in the part shown for friends who take tickets (the friends tab);
-			// checking it sends a ticket.
-			Cell_BattleRanking c = cell.GetComponent<Cell_BattleRanking>();
-			c.panelMessageOnOnly = Host.Make("panelMessageOnOnly", cell.transform, typeof(UIDragScrollView)).GetComponent<UIDragScrollView>();
-			c.cbSend = Host.Make("cbSend", c.panelMessageOnOnly.transform, typeof(BoxCollider), typeof(UIToggle)).GetComponent<UIToggle>();
-			c.cbSend.onChange.Add(new EventDelegate(c, "onClickSendTicket"));
-		});
-		RegisterList("ranking pvp", typeof(UIMCSGridRankingPvp), typeof(Cell_BattleRankingPvp));
-		RegisterList("ranking run", typeof(UIMCSGridRankingRun), typeof(Cell_BattleRankingRun));
-		RegisterList("ranking survival", typeof(UIMCSGridRankingSurvival), typeof(Cell_BattleRankingSurvival));
+		RegisterList("ranking", typeof(UIMCSGridRanking), typeof(Cell_BattleRanking), cell => TicketBox(cell, typeof(Cell_BattleRanking)));
+		RegisterList("ranking pvp", typeof(UIMCSGridRankingPvp), typeof(Cell_BattleRankingPvp), cell => TicketBox(cell, typeof(Cell_BattleRankingPvp)));
+		RegisterList("ranking run", typeof(UIMCSGridRankingRun), typeof(Cell_BattleRankingRun), cell => TicketBox(cell, typeof(Cell_BattleRankingRun)));
+		RegisterList("ranking survival", typeof(UIMCSGridRankingSurvival), typeof(Cell_BattleRankingSurvival), cell => TicketBox(cell, typeof(Cell_BattleRankingSurvival)));
 		RegisterList("inbox", typeof(UIMCSGridInbox), typeof(Cell_Inbox), cell =>
 		{
 			Cell_Inbox c = cell.GetComponent<Cell_Inbox>();
@@ -208,6 +200,18 @@ public static partial class SceneTable
 		GameObject root = ListBox(name, "Battle log", "Accept all", typeof(VSBattleLogPopupPanelController), typeof(UIMCSScrollPanelVSBattleLog), "vs battle log", "pnlNoRankingInfo", "No battles yet");
 		root.GetComponent<VSBattleLogPopupPanelController>().btnPositive.GetComponent<UIButtonMessage>().functionName = "onClickAcceptAll";
 		return root;
+	}
+
+	// A ranking row's ticket checkbox sits in the part shown for friends who take tickets (the
+	// friends tab); checking it sends a ticket.
+	static void TicketBox(GameObject cell, Type row)
+	{
+		MonoBehaviour c = (MonoBehaviour)cell.GetComponent(row);
+		UIDragScrollView part = Host.Make("panelMessageOnOnly", cell.transform, typeof(UIDragScrollView)).GetComponent<UIDragScrollView>();
+		Host.Set(c, "panelMessageOnOnly", part);
+		UIToggle box = Host.Make("cbSend", part.transform, typeof(BoxCollider), typeof(UIToggle)).GetComponent<UIToggle>();
+		Host.Set(c, "cbSend", box);
+		box.onChange.Add(new EventDelegate(c, "onClickSendTicket"));
 	}
 
 	// The web view's markers in the popup, in NGUI's world units (the UI camera shows 10 high): its

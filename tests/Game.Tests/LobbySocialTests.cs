@@ -12,6 +12,17 @@ public class LobbySocialTests : GameTest
 		Assert.True(RunUntil(() => Shows("\"Friend Two\""), 10f), Player.Screen());
 		Assert.Contains("\"880P\"", Player.Screen());
 		Assert.Contains("<BK_GUI_medal_01>", Player.Screen());
+		// On the friends tab a friend's row takes a ticket from its box, after asking; filling the list sent none.
+		Player.Tap("tab_friends");
+		Assert.True(RunUntil(() => Shows("(cbSend)") && Shows("\"Friend One\""), 10f), Player.Screen());
+		Host.Run(1f);
+		Assert.DoesNotContain("Send a ticket", Player.Screen());
+		Cell_BattleRankingPvp row = System.Array.Find(GameObject.FindObjectsOfType<Cell_BattleRankingPvp>(), c => c.lblName.text == "Friend One");
+		UICamera.Notify(row.cbSend.gameObject, "OnClick", null);
+		Assert.True(RunUntil(() => Shows("Send a ticket to"), 5f), Player.Screen());
+		UIMCSMessageBox box = System.Array.Find(GameObject.FindObjectsOfType<UIMCSMessageBox>(), b => b.lblTitle.text == "Send ticket");
+		UICamera.Notify(box.btnPositive.gameObject, "OnClick", null);
+		Assert.True(RunUntil(() => row.nextGiftTime > System.DateTime.Now.AddDays(1), 10f), Player.Screen());
 	}
 
 	[Fact]
