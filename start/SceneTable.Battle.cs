@@ -11,7 +11,7 @@ public static partial class SceneTable
 		Host.Prefabs["OS managers"] = OSManagersPrefab;
 		Host.Prefabs["KakaoManager"] = () => Host.Make("KakaoManager", typeof(KakaoManager));
 
-		Host.Scenes["level_game"] = () => LevelGame();
+		Host.Scenes["level_game"] = () => LevelGame(true);
 		Host.Scenes["stage_1_1"] = () => Stage(new float[] { 6f, 12f }, OS_LifeMover.ENEMY_UNIT_TYPE.enemy_marine, OS_LifeMover.ENEMY_UNIT_TYPE.enemy_small_tank);
 
 		Host.Prefabs["Commanders/commander_01"] = () => CommanderPrefab("commander_01");
@@ -86,7 +86,8 @@ public static partial class SceneTable
 		return go;
 	}
 
-	static OS_GameController LevelGame()
+	// The battle scene; the stage and run battles (not the tutorial) hold the operator's coaches.
+	static OS_GameController LevelGame(bool coaches = false)
 	{
 		Transform anchor = UIRoot();
 		GameObject go = Host.Make("GameController", typeof(OS_GameController), typeof(OS_ControlInput), typeof(OS_SkillEffectiveManager),
@@ -142,14 +143,17 @@ public static partial class SceneTable
 		Label("Label", auto.transform, "Auto");
 		// The operator's coaches the battle runs a second in: auto battle at its toggle, a locked
 		// unit at its button, and the lobby's suggestions.
-		Coach(auto, typeof(MCSUI_INGAME_COACH_AutoBattle), "COACH_AUTO_BATTLE", auto.transform);
-		foreach (OS_SpawnButton b in buttons.GetComponentsInChildren<OS_SpawnButton>())
-			Coach(b.gameObject, typeof(MCSUI_INGAME_COACH_LockedUnit), "COACH_LOCKED_UNIT", b.transform);
-		GameObject coaches = Host.Make("MCSUI_INGAME_COACH", hud.transform);
-		Coach(coaches, typeof(MCSUI_INGAME_COACH_survival), "COACH_SURVIVAL", null);
-		Coach(coaches, typeof(MCSUI_INGAME_COACH_1vs1), "COACH_1VS1", null);
-		Coach(coaches, typeof(MCSUI_INGAME_COACH_CommanderSpecialLevelZero), "COACH_COMMANDER_SPECIAL_LEVEL", null);
-		Coach(coaches, typeof(MCSUI_INGAME_COACH_UnitCntTooSmall), "COACH_UNIT_COUNT", null);
+		if (coaches)
+		{
+			Coach(auto, typeof(MCSUI_INGAME_COACH_AutoBattle), "COACH_AUTO_BATTLE", auto.transform);
+			foreach (OS_SpawnButton b in buttons.GetComponentsInChildren<OS_SpawnButton>())
+				Coach(b.gameObject, typeof(MCSUI_INGAME_COACH_LockedUnit), "COACH_LOCKED_UNIT", b.transform);
+			GameObject suggestions = Host.Make("MCSUI_INGAME_COACH", hud.transform);
+			Coach(suggestions, typeof(MCSUI_INGAME_COACH_survival), "COACH_SURVIVAL", null);
+			Coach(suggestions, typeof(MCSUI_INGAME_COACH_1vs1), "COACH_1VS1", null);
+			Coach(suggestions, typeof(MCSUI_INGAME_COACH_CommanderSpecialLevelZero), "COACH_COMMANDER_SPECIAL_LEVEL", null);
+			Coach(suggestions, typeof(MCSUI_INGAME_COACH_UnitCntTooSmall), "COACH_UNIT_COUNT", null);
+		}
 		Button("btnSpeed", hud.transform, go, "OnClickTimeMod", "Speed");
 		Button("btnPause", hud.transform, go, "onClickGamePauseMenu", "Pause");
 		return gc;

@@ -59,7 +59,7 @@ public static partial class SceneTable
 	// commander, and what falls behind the camera is cleared.
 	static void LevelGameRun()
 	{
-		OS_GameController gc = LevelGame();
+		OS_GameController gc = LevelGame(true);
 		gc.alliesContainer.gameObject.AddComponent<OS_OutOfBoundsDestroyer>();
 		gc.enemyContainer.gameObject.AddComponent<OS_OutOfBoundsEnemyDestroyer>();
 		OS_RunController run = Host.Make("RunController", typeof(OS_RunController)).GetComponent<OS_RunController>();
