@@ -11,6 +11,9 @@ public static partial class SceneTable
 		Host.Prefabs["UI/panel text notice"] = () => MessageBox("panel text notice", null, "", "", "", "Close", typeof(UIMCSTextNoticeMessageBox));
 		Host.Prefabs["UI/panel gacha commander"] = () => MessageBox("panel gacha commander", null, "New commander", "", "", "Close");
 		Host.Prefabs["UI/Panel z Comm Operator"] = OperatorDialog;
+		Host.Prefabs["UI/player_prop_window_chars"] = () => MessageBox("player_prop_window_chars", null, "Commanders", "", null, "Close");
+		Host.Prefabs["UI/panel upgrade shop"] = () => MessageBox("panel upgrade shop", null, "Skill upgrades", "", null, "Close");
+		Host.Prefabs["UI/panel webview"] = () => WebViewBounds(MessageBox("panel webview", null, "", "", null, "Close", typeof(CyronexPlatformViewPanelController), typeof(BRANELORWebViewBounds)));
 	}
 
 	// The operator's coaching box: a face per expression and the dialogs, each with its next button.
@@ -64,6 +67,15 @@ public static partial class SceneTable
 		HeartArrivedBoxControl heart = Host.Make("btnHeart", home.pnlContents.transform, typeof(HeartArrivedBoxControl)).GetComponent<HeartArrivedBoxControl>();
 		heart.badge = Sprite("badge", heart.transform, "badge_heart").gameObject;
 		heart.lblCount = Label("lblCount", heart.badge.transform, "");
+
+		// The menu strip's other buttons: the commander gacha, the commanders window, the allies, the
+		// event page and the skill shop.
+		Transform strip = Panel("pnlMenuStrip", home.pnlContents.transform).transform;
+		Button("btnBuyNewCommander", strip, go, "onMenuStripBuyNewCommander", "New commander");
+		Button("btnCommanders", strip, go, "onPlayerPropWindow_chars", "Commanders");
+		Button("btnAlly", strip, go, "onMenuStripAlly", "Allies");
+		Button("btnEvent", strip, go, "onMenuStripEvent", "Event");
+		Button("btnSkillShop", strip, go, "onClickSkillShop", "Skill shop");
 
 		AddLobbySocial(home, lb, anchor);
 		AddLobbyShops(home, lb, anchor);

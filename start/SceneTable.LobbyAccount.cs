@@ -47,6 +47,8 @@ public static partial class SceneTable
 		Button("btnUnregister", go.transform, lb.gameObject, "onClickKakaoUnregister", "Delete account");
 		Button("btnTutorialReset", go.transform, lb.gameObject, "onClickTutorialReset", "Tutorial again");
 		Button("btnContactCS", go.transform, lb.gameObject, "onClickContactCS", "Contact us");
+		Button("btnLowOpHelp", go.transform, lb.gameObject, "onClickLowOpHelp", "Low quality?");
+		Button("btnEasyControlHelp", go.transform, lb.gameObject, "onClickEasyControlHelp", "Easy control?");
 		return go;
 	}
 

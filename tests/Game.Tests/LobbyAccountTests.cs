@@ -51,6 +51,12 @@ public class LobbyAccountTests : GameTest
 		Assert.Equal(2, Player.Screen().Split("<checkmark>").Length);
 		Assert.Equal(0, PlayerPrefs.GetInt("DF_OPTION_SFX", 1));
 		Assert.Equal(0f, AudioController.GetCategoryVolume("SFX"));
+		// The options' help buttons tell what low quality and easy control do.
+		Player.Tap("btnLowOpHelp");
+		Assert.True(RunUntil(() => Shows("runs slowly"), 5f), Player.Screen());
+		Player.Tap("btnPositive");
+		Player.Tap("btnEasyControlHelp");
+		Assert.True(RunUntil(() => Shows("you only choose where to go"), 5f), Player.Screen());
 		Player.Tap("btnLogout");
 		Assert.True(RunUntil(() => Application.loadedLevelName == "splash", 10f), Player.Screen());
 		Assert.Equal(0, PlayerPrefs.GetInt("DF_EULA_AGREED_1", -1));

@@ -35,6 +35,23 @@ public class LobbyTests : GameTest
 		Assert.True(RunUntil(() => Shows("HOME_COACH_PICK_FIRST_COMMANDER"), 20f), Player.Screen());
 		Assert.Null(KakaoManager.instance.localuser);
 	}
+
+	// Each menu-strip button opens its panel, and the panel closes again.
+	[Theory]
+	[InlineData("btnBuyNewCommander", "[panel gacha commander")]
+	[InlineData("btnCommanders", "[player_prop_window_chars")]
+	[InlineData("btnAlly", "[panel ally popup")]
+	[InlineData("btnEvent", "[panel webview(")]
+	[InlineData("btnSkillShop", "[panel upgrade shop")]
+	public void AMenuStripButtonOpensItsPanel(string button, string panel)
+	{
+		ReachLobby();
+		Assert.True(Player.Tap(button));
+		Assert.True(RunUntil(() => Shows(panel), 5f), Player.Screen());
+		Host.Run(1f);
+		Assert.True(Player.Tap("btnNegative"));
+		Assert.True(RunUntil(() => !Shows(panel), 5f), Player.Screen());
+	}
 }
 
 // The server request layer's rules (BRANELORServerUtil.coRequestWWW): error codes, retries.
