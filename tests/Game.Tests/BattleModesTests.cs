@@ -42,7 +42,9 @@ public class BattleModesTests : GameTest
 		Host.Run(1f);
 		BRANELORRunBattlePanelController.instance.onGameStart();
 		Assert.True(RunUntil(() => Application.loadedLevelName == "level_game_run" && OS_ForcesController.instance != null && OS_ForcesController.instance.commander != null, 30f));
-		// Led by a touch at first: the commander stops where enemies close in beside it.
+		// Led by a touch at first (the operator's coach closed): the commander stops where enemies close in beside it.
+		Assert.True(RunUntil(() => Shows("(btnOperatorNext)"), 5f), Player.Screen());
+		Assert.True(Player.Tap("btnOperatorNext"));
 		Host.Run(3f);
 		Gesture.RaiseTouchDown(new Vector2(640f, 600f));
 		Host.Run(3f);
