@@ -340,6 +340,10 @@ public class Cell_BattleRankingRun : UIMCSCell
 	/// </summary>
 	IEnumerator coSendTicket(bool active)
 	{
+		// The toggle also reports its starting (unchecked) state as the list fills: an uncheck asks for
+		// something only while the box is held checked for a cooldown.
+		if (!active && System.DateTime.Now > nextGiftTime)
+			yield break;
 		if(!allowTicket)
 		{
 			cbSend.value = true;

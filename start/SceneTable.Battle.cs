@@ -11,7 +11,7 @@ public static partial class SceneTable
 		Host.Prefabs["OS managers"] = OSManagersPrefab;
 		Host.Prefabs["KakaoManager"] = () => Host.Make("KakaoManager", typeof(KakaoManager));
 
-		Host.Scenes["level_game"] = () => LevelGame();
+		Host.Scenes["level_game"] = () => LevelGame(true);
 		Host.Scenes["stage_1_1"] = () => Stage(new float[] { 6f, 12f }, OS_LifeMover.ENEMY_UNIT_TYPE.enemy_marine, OS_LifeMover.ENEMY_UNIT_TYPE.enemy_small_tank);
 		Host.Scenes["stage_1_2"] = () => Stage(new float[] { 5f, 10f, 15f }, OS_LifeMover.ENEMY_UNIT_TYPE.enemy_marine, OS_LifeMover.ENEMY_UNIT_TYPE.enemy_small_tank);
 		// The VS field: the rival's team is the only enemy.
@@ -50,7 +50,17 @@ public static partial class SceneTable
 		GameObject go = MessageBox("panel game pause", null, "Pause", "", "Resume", "Quit",
 			typeof(UIMCSMessageBox), typeof(GamePausePanelController));
 		go.GetComponent<UIMCSMessageBox>().btnNegative.GetComponent<UIButtonMessage>().functionName = "onClickGameQuit";
+		Blocker(go);
 		return go;
+	}
+
+	// A popup's screen-wide collider on the GUI layer, under its buttons: touches stop at the popup
+	// (wide enough for a popup shown at any scale).
+	static void Blocker(GameObject popup)
+	{
+		GameObject go = Host.Make("blocker", popup.transform, typeof(BoxCollider));
+		go.layer = LayerMask.NameToLayer("GUI");
+		go.GetComponent<BoxCollider>().size = new Vector3(12800f, 7200f, 1f);
 	}
 
 	// What the lobby keeps for the battle game: the level data's tables, the player's data and the
@@ -80,7 +90,8 @@ public static partial class SceneTable
 		return go;
 	}
 
-	static OS_GameController LevelGame()
+	// The battle scene; the stage and run battles (not the tutorial) hold the operator's coaches.
+	static OS_GameController LevelGame(bool coaches = false)
 	{
 		Transform anchor = UIRoot();
 		GameObject go = Host.Make("GameController", typeof(OS_GameController), typeof(OS_ControlInput), typeof(OS_SkillEffectiveManager),
@@ -117,6 +128,9 @@ public static partial class SceneTable
 		cc.allowedGoBackDistance = 5f;
 		cc.genAheadDistance = 4f;
 		gc.gameMainCam = cam.GetComponent<Camera>();
+		// NGUI's camera (its near plane behind the UI): a touch on a GUI-layer collider stays off the field.
+		gc.gameGUICam = anchor.parent.GetComponent<Camera>();
+		gc.gameGUICam.nearClipPlane = -10f;
 
 		OS_SpawnLocations locations = Host.Make("SpawnLocations", typeof(OS_SpawnLocations)).GetComponent<OS_SpawnLocations>();
 		locations.commanderSpawnLocation = Host.Make("commander_1p", locations.transform).transform;
@@ -126,14 +140,34 @@ public static partial class SceneTable
 		// The HUD: a summon button per unit, auto battle, speed and pause.
 		UIPanel hud = Panel("panel hud", anchor);
 		GameObject buttons = Host.Make("spawn buttons", hud.transform, typeof(OS_SpawnGUIControl), typeof(OS_AutoControlSpawnBtn));
-		SpawnButton("btnSpawn_marine", buttons.transform, OS_LifeMover.UNIT_TYPE.marine);
-		SpawnButton("btnSpawn_bulldog", buttons.transform, OS_LifeMover.UNIT_TYPE.bulldog);
+		SpawnButton("btnSpawn_marine", buttons.transform, OS_LifeMover.UNIT_TYPE.marine, 1f);
+		SpawnButton("btnSpawn_bulldog", buttons.transform, OS_LifeMover.UNIT_TYPE.bulldog, 2f);
 		GameObject auto = Host.Make("btnAutoBattle", hud.transform, typeof(BoxCollider), typeof(UIToggle), typeof(OS_AutoBattleBtn));
 		auto.GetComponent<UIToggle>().onChange.Add(new EventDelegate(auto.GetComponent<OS_AutoBattleBtn>(), "onToggleAutoBattle"));
 		Label("Label", auto.transform, "Auto");
+		// The operator's coaches the battle runs a second in: auto battle at its toggle, a locked
+		// unit at its button, and the lobby's suggestions.
+		if (coaches)
+		{
+			Coach(auto, typeof(MCSUI_INGAME_COACH_AutoBattle), "COACH_AUTO_BATTLE", auto.transform);
+			foreach (OS_SpawnButton b in buttons.GetComponentsInChildren<OS_SpawnButton>())
+				Coach(b.gameObject, typeof(MCSUI_INGAME_COACH_LockedUnit), "COACH_LOCKED_UNIT", b.transform);
+			GameObject suggestions = Host.Make("MCSUI_INGAME_COACH", hud.transform);
+			Coach(suggestions, typeof(MCSUI_INGAME_COACH_survival), "COACH_SURVIVAL", null);
+			Coach(suggestions, typeof(MCSUI_INGAME_COACH_1vs1), "COACH_1VS1", null);
+			Coach(suggestions, typeof(MCSUI_INGAME_COACH_CommanderSpecialLevelZero), "COACH_COMMANDER_SPECIAL_LEVEL", null);
+			Coach(suggestions, typeof(MCSUI_INGAME_COACH_UnitCntTooSmall), "COACH_UNIT_COUNT", null);
+		}
 		Button("btnSpeed", hud.transform, go, "OnClickTimeMod", "Speed");
 		Button("btnPause", hud.transform, go, "onClickGamePauseMenu", "Pause");
 		return gc;
+	}
+
+	static void Coach(GameObject go, Type type, string textKey, Transform target)
+	{
+		MCSUI_INGAME_COACH coach = (MCSUI_INGAME_COACH)go.AddComponent(type);
+		coach.text_key = textKey;
+		coach.targetTransform = target;
 	}
 
 	// A level-up notice, pooled: its level (and the player's name) shown for a while.
@@ -151,11 +185,13 @@ public static partial class SceneTable
 		return Array.ConvertAll(keys, k => new SpawnInfo { key = k, spawnPrefab = Host.LoadPrefab("Units/" + k) });
 	}
 
-	static void SpawnButton(string name, Transform parent, OS_LifeMover.UNIT_TYPE type)
+	// Auto battle summons the ready button of the highest priority (the first button when none is).
+	static void SpawnButton(string name, Transform parent, OS_LifeMover.UNIT_TYPE type, float priority = 0f)
 	{
 		GameObject go = Host.Make(name, parent, typeof(BoxCollider), typeof(UIButtonMessage), typeof(OS_SpawnButton));
 		OS_SpawnButton b = go.GetComponent<OS_SpawnButton>();
 		b.alliesType = type;
+		b.autoSpawnPriority = priority;
 		b.foreground = Sprite("foreground", go.transform, "u_" + type);
 		Sprite("frame", b.foreground.transform, "frame_png");
 		b.background = Sprite("background", go.transform, "u_" + type + "_b");
@@ -203,6 +239,7 @@ public static partial class SceneTable
 		c.canFireWhileMoving = true;
 		c.canTakePickups = true;
 		go.GetComponent<OS_FSM_Commander>().mover = c;
+		Aim(c.weapons[0], go.GetComponent<OS_FSM_Commander>());
 		Host.LeaveUnset(go.GetComponent<OS_FSM_Commander>(), "huntingTargetLifeMover", "collectingTarget", "opponentContainer");
 		return go;
 	}
@@ -225,8 +262,17 @@ public static partial class SceneTable
 		f.rankIcons = new string[] { "rank_0", "rank_1", "rank_2", "rank_3", "rank_4", "rank_5", "rank_6", "rank_7" };
 		f.weapons = new OS_Weapon[] { Weapon(go.transform, ally ? "ally" : "enemy", damage, ally ? 0.5f : 1f, 3f) };
 		go.GetComponent<OS_FSM_Marine>().follower = f;
+		Aim(f.weapons[0], go.GetComponent<OS_FSM_Marine>());
 		Host.LeaveUnset(go.GetComponent<OS_FSM_Marine>(), "huntingTargetLifeMover");
 		return go;
+	}
+
+	// The gun turns to the hunted target, so shots fly at it whatever the unit's heading.
+	static void Aim(OS_Weapon weapon, OS_StackFSM fsm)
+	{
+		OS_RotateToTarget aim = weapon.gameObject.AddComponent<OS_RotateToTarget>();
+		aim.fsm = fsm;
+		aim.speed = 10f;
 	}
 
 	static OS_Weapon Weapon(Transform parent, string side, string damage, float interval, float range)
@@ -276,7 +322,7 @@ public static partial class SceneTable
 	static GameObject GameResultPanel()
 	{
 		GameObject root = MessageBox("panel game result", null, "Result", "", "OK", null, typeof(UIMCSMessageBox), typeof(GameResultPanelController));
-		Button("btnHome", root.transform, root, "onClickHome", "Home");
+		ResultButtons(root, root.GetComponent<GameResultPanelController>());
 		return root;
 	}
 }

@@ -46,6 +46,8 @@ public static partial class SceneTable
 		Button("btnUnregister", go.transform, lb.gameObject, "onClickKakaoUnregister", "Delete account");
 		Button("btnTutorialReset", go.transform, lb.gameObject, "onClickTutorialReset", "Tutorial again");
 		Button("btnContactCS", go.transform, lb.gameObject, "onClickContactCS", "Contact us");
+		Button("btnLowOpHelp", go.transform, lb.gameObject, "onClickLowOpHelp", "Low quality?");
+		Button("btnEasyControlHelp", go.transform, lb.gameObject, "onClickEasyControlHelp", "Easy control?");
 		return go;
 	}
 
@@ -57,7 +59,7 @@ public static partial class SceneTable
 		MonoBehaviour script = (MonoBehaviour)go.GetComponent(option);
 		Host.Set(script, "checkbox", toggle);
 		toggle.onChange.Add(new EventDelegate(script, "onToggle"));
-		Sprite("checkmark", go.transform, "checkmark");
+		toggle.activeSprite = Sprite("checkmark", go.transform, "checkmark");
 		Label("Label", go.transform, caption);
 	}
 

@@ -11,18 +11,10 @@ public static partial class SceneTable
 		Host.Make("BRANELORLeaderboard", typeof(BRANELORLeaderboard));
 
 		// A list's page (grid) and row (cell) per kind of list.
-		RegisterList("ranking", typeof(UIMCSGridRanking), typeof(Cell_BattleRanking), cell =>
-		{
-			// The ticket checkbox sits in the part shown for friends who take tickets (the friends tab);
-			// checking it sends a ticket.
-			Cell_BattleRanking c = cell.GetComponent<Cell_BattleRanking>();
-			c.panelMessageOnOnly = Host.Make("panelMessageOnOnly", cell.transform, typeof(UIDragScrollView)).GetComponent<UIDragScrollView>();
-			c.cbSend = Host.Make("cbSend", c.panelMessageOnOnly.transform, typeof(BoxCollider), typeof(UIToggle)).GetComponent<UIToggle>();
-			c.cbSend.onChange.Add(new EventDelegate(c, "onClickSendTicket"));
-		});
-		RegisterList("ranking pvp", typeof(UIMCSGridRankingPvp), typeof(Cell_BattleRankingPvp));
-		RegisterList("ranking run", typeof(UIMCSGridRankingRun), typeof(Cell_BattleRankingRun));
-		RegisterList("ranking survival", typeof(UIMCSGridRankingSurvival), typeof(Cell_BattleRankingSurvival));
+		RegisterList("ranking", typeof(UIMCSGridRanking), typeof(Cell_BattleRanking), cell => TicketBox(cell, typeof(Cell_BattleRanking)));
+		RegisterList("ranking pvp", typeof(UIMCSGridRankingPvp), typeof(Cell_BattleRankingPvp), cell => TicketBox(cell, typeof(Cell_BattleRankingPvp)));
+		RegisterList("ranking run", typeof(UIMCSGridRankingRun), typeof(Cell_BattleRankingRun), cell => TicketBox(cell, typeof(Cell_BattleRankingRun)));
+		RegisterList("ranking survival", typeof(UIMCSGridRankingSurvival), typeof(Cell_BattleRankingSurvival), cell => TicketBox(cell, typeof(Cell_BattleRankingSurvival)));
 		RegisterList("inbox", typeof(UIMCSGridInbox), typeof(Cell_Inbox), cell =>
 		{
 			Cell_Inbox c = cell.GetComponent<Cell_Inbox>();
@@ -82,8 +74,8 @@ public static partial class SceneTable
 
 		Host.Prefabs["UI/panel inbox"] = InboxBox;
 		Host.Prefabs["UI/panel notice list popup"] = NoticeListBox;
-		Host.Prefabs["UI/panel webview notice"] = () => MessageBox("panel webview notice", null, "", "", "", "Close", typeof(NoticePanelController), typeof(BRANELORWebViewBounds));
-		Host.Prefabs["UI/panel invitation event"] = () => MessageBox("panel invitation event", null, "", "", "", "Close", typeof(InvitationEventPanelController), typeof(BRANELORWebViewBounds));
+		Host.Prefabs["UI/panel webview notice"] = () => WebViewBounds(MessageBox("panel webview notice", null, "", "", "", "Close", typeof(NoticePanelController), typeof(BRANELORWebViewBounds)));
+		Host.Prefabs["UI/panel invitation event"] = () => WebViewBounds(MessageBox("panel invitation event", null, "", "", "", "Close", typeof(InvitationEventPanelController), typeof(BRANELORWebViewBounds)));
 		Host.Prefabs["UI/Invite info banner"] = () => Label("Invite info banner", null, "Invite friends and get coins").gameObject;
 		Host.Prefabs["UI/panel invite friends"] = InviteBox;
 		Host.Prefabs["UI/panel ticket send popup"] = TicketSendBox;
@@ -208,5 +200,33 @@ public static partial class SceneTable
 		GameObject root = ListBox(name, "Battle log", "Accept all", typeof(VSBattleLogPopupPanelController), typeof(UIMCSScrollPanelVSBattleLog), "vs battle log", "pnlNoRankingInfo", "No battles yet");
 		root.GetComponent<VSBattleLogPopupPanelController>().btnPositive.GetComponent<UIButtonMessage>().functionName = "onClickAcceptAll";
 		return root;
+	}
+
+	// A ranking row's ticket checkbox sits in the part shown for friends who take tickets (the
+	// friends tab); checking it sends a ticket.
+	static void TicketBox(GameObject cell, Type row)
+	{
+		MonoBehaviour c = (MonoBehaviour)cell.GetComponent(row);
+		UIDragScrollView part = Host.Make("panelMessageOnOnly", cell.transform, typeof(UIDragScrollView)).GetComponent<UIDragScrollView>();
+		Host.Set(c, "panelMessageOnOnly", part);
+		UIToggle box = Host.Make("cbSend", part.transform, typeof(BoxCollider), typeof(UIToggle)).GetComponent<UIToggle>();
+		Host.Set(c, "cbSend", box);
+		box.onChange.Add(new EventDelegate(c, "onClickSendTicket"));
+	}
+
+	// The web view's markers in the popup, in NGUI's world units (the UI camera shows 10 high): its
+	// corners leave the title above and the buttons below, its edges are the screen's.
+	static GameObject WebViewBounds(GameObject popup)
+	{
+		BRANELORWebViewBounds b = popup.GetComponent<BRANELORWebViewBounds>();
+		Vector3[] at = { new Vector3(-6f, 3.2f, 0f), new Vector3(6f, -2.4f, 0f), new Vector3(-8.8f, 0f, 0f), new Vector3(8.8f, 0f, 0f) };
+		string[] fields = { "leftTop", "rightBottom", "mostLeft", "mostRight" };
+		for (int i = 0; i < fields.Length; i++)
+		{
+			Transform marker = Host.Make(fields[i], popup.transform).transform;
+			marker.localPosition = at[i];
+			Host.Set(b, fields[i], marker);
+		}
+		return popup;
 	}
 }

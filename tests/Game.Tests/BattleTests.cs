@@ -22,7 +22,11 @@ public class BattleTests : GameTest
 	{
 		StartBattle("stage_1_1");
 		Assert.Equal("commander_01", OS_ForcesController.instance.commander.commander_id);
+		// A second in, the operator's coach suggests survival (the third play, survival not played yet).
+		Assert.True(RunUntil(() => Shows("Try survival"), 5f), Player.Screen());
 		Assert.True(Player.Tap("btnAutoBattle"));
+		// Auto battle summons by the buttons' priorities: bulldogs too, not marines alone.
+		Assert.True(RunUntil(() => System.Array.Exists(Object.FindObjectsOfType<OS_Follower>(), f => f.unitType == OS_LifeMover.UNIT_TYPE.bulldog), 60f), Player.Screen());
 
 		// The kills' exp (90 at the start, level 2 from 100) raise the commander a level: the popup shows it.
 		Assert.True(RunUntil(() => Player.Screen().Contains("[panel_commander_level_up"), 120f), Player.Screen());
@@ -34,6 +38,11 @@ public class BattleTests : GameTest
 		Assert.Equal(180f, OS_PlayerData.instance.playerLevel.exp);
 		// Score 40 (a marine and a tank) + 5% commander skill + 300 for a rank-3 clear.
 		Assert.Contains("\"342\"", Player.Screen());
+
+		// The clear reward is claimed from the server and shown.
+		Assert.True(Player.Tap("btnReward"));
+		Assert.True(RunUntil(() => Shows("[panel gacha stage clear reward"), 5f), Player.Screen());
+		Assert.Equal(760, PlayerPrefs.GetInt("DF_COINS_IN_POSSESION"));
 	}
 
 	// A friend picked on the stage select lends a commander: the battle shows the friend who helps.
@@ -53,20 +62,46 @@ public class BattleTests : GameTest
 		Assert.True(RunUntil(() => Shows("\"Friend One\""), 10f), Player.Screen());
 	}
 
+	// A touch on the operator's coach stays on the popup; once it is closed, a touch leads the commander.
+	[Fact]
+	public void ATouchOnAPopupDoesNotMoveTheCommander()
+	{
+		StartBattle("stage_1_1");
+		Assert.True(RunUntil(() => Shows("Try survival"), 5f), Player.Screen());
+		OS_Commander c = OS_ForcesController.instance.commander;
+		Vector3 at = c.TargetPosition;
+		Gesture.RaiseTouchDown(new Vector2(900f, 600f));
+		Host.Run(0.5f);
+		Assert.Equal(at, c.TargetPosition);
+		Assert.True(Player.Tap("btnOperatorNext"));
+		Assert.True(RunUntil(() => !Shows("Try survival"), 5f), Player.Screen());
+		Gesture.RaiseTouchDown(new Vector2(900f, 600f));
+		Host.Run(0.5f);
+		Assert.NotEqual(at, c.TargetPosition);
+	}
+
 	// Speed cycles 1x → 1.5x; pause stops time, and quitting from it loses the stage: the failed
-	// card, end_game, the result, and home.
+	// card, end_game, the result; its restart plays the stage again, and from the next loss, home.
 	[Fact]
 	public void QuittingFromPauseFailsTheStageAndGoesHome()
 	{
 		StartBattle("stage_1_1");
 		Assert.True(Player.Tap("btnSpeed"));
 		Assert.Equal(1.5f, Time.timeScale);
-		Assert.True(Player.Tap("btnPause"));
-		Host.Run(0.5f);
-		Assert.Equal(0f, Time.timeScale);
-		Assert.True(Player.Tap("btnNegative"));
-		Assert.True(RunUntil(() => Player.Screen().Contains("[panel game result"), 60f), Player.Screen());
-		Assert.Contains("\"Mission failed\"", Player.Screen());
+		for (int round = 0; round < 2; round++)
+		{
+			Assert.True(Player.Tap("btnPause"));
+			Host.Run(0.5f);
+			Assert.Equal(0f, Time.timeScale);
+			Assert.True(Player.Tap("btnNegative"));
+			Assert.True(RunUntil(() => Player.Screen().Contains("[panel game result"), 60f), Player.Screen());
+			Assert.Contains("\"Mission failed\"", Player.Screen());
+			if (round == 0)
+			{
+				Assert.True(Player.Tap("btnRestart"));
+				Assert.True(RunUntil(() => OS_ForcesController.instance != null && OS_ForcesController.instance.commander != null && !Shows("[panel game result"), 30f), Player.Screen());
+			}
+		}
 		Assert.True(Player.Tap("btnHome"));
 		Assert.True(RunUntil(() => Application.loadedLevelName == "home", 20f));
 	}
