@@ -101,6 +101,7 @@ public static partial class SceneTable
 		t.lblCaption = Label("lblCardCaption", t.captionPnl.transform, "");
 		t.lblBody = Label("lblCardBody", t.captionPnl.transform, "");
 		t.startFadeOut = startFadeOut;
+		Blocker(go);
 		return go;
 	}
 
