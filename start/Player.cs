@@ -262,9 +262,27 @@ public static class Player
 		UniWebView web = t.GetComponent<UniWebView>();
 		if (web != null && web.visible)
 			sb.AppendLine(pad + "web page: " + web.currentUrl);
-		if (t.GetComponent<UIButton>() != null || t.GetComponent<UIButtonMessage>() != null || t.GetComponent<UIToggle>() != null)
+		UISlider slider = t.GetComponent<UISlider>();
+		if (slider != null)
+			sb.AppendLine(pad + "(" + t.name + " " + slider.value.ToString("0.00", CultureInfo.InvariantCulture) + ")");
+		else if (t.GetComponent<UIInput>() != null)
+			sb.AppendLine(pad + "(" + t.name + " \"" + t.GetComponent<UIInput>().value + "\")");
+		else if (t.GetComponent<UIButton>() != null || t.GetComponent<UIButtonMessage>() != null || t.GetComponent<UIToggle>() != null || TakesClicks(t))
 			sb.AppendLine(pad + "(" + t.name + ")");
 		foreach (Transform child in t)
 			Describe(child, sb, depth);
+	}
+
+	// A collider whose object's scripts answer NGUI's click or press.
+	static bool TakesClicks(Transform t)
+	{
+		if (t.GetComponent<Collider>() == null)
+			return false;
+		foreach (MonoBehaviour b in t.GetComponents<MonoBehaviour>())
+			for (Type type = b.GetType(); type != typeof(MonoBehaviour); type = type.BaseType)
+				if (type.GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly) != null
+					|| type.GetMethod("OnPress", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly) != null)
+					return true;
+		return false;
 	}
 }
