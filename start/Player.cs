@@ -268,7 +268,7 @@ public static class Player
 		else if (t.GetComponent<UIInput>() != null)
 			sb.AppendLine(pad + "(" + t.name + " \"" + t.GetComponent<UIInput>().value + "\")");
 		else if (t.GetComponent<UIButton>() != null || t.GetComponent<UIButtonMessage>() != null || t.GetComponent<UIToggle>() != null || TakesClicks(t))
-			sb.AppendLine(pad + "(" + t.name + ")");
+			sb.AppendLine(pad + "(" + t.name + (t.GetComponent<Collider>() != null && !t.GetComponent<Collider>().enabled ? ", off" : "") + ")");
 		foreach (Transform child in t)
 			Describe(child, sb, depth);
 	}

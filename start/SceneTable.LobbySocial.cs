@@ -153,7 +153,7 @@ public static partial class SceneTable
 			toggle.group = 7;
 			toggle.value = cat == UI_RankingCategoryTab.RANKING_CATEGORY.all;
 			toggle.onChange.Add(new EventDelegate(root.GetComponent(box) as MonoBehaviour, "onRankingCategorySelected"));
-			Label("Label", tab.transform, cat.ToString());
+			Label("Label", tab.transform, new string[] { "All", "Friends", "World" }[(int)cat]);
 		}
 		return root;
 	}
@@ -214,12 +214,12 @@ public static partial class SceneTable
 		box.onChange.Add(new EventDelegate(c, "onClickSendTicket"));
 	}
 
-	// The web view's markers in the popup, in NGUI's world units (the UI camera shows 10 high): its
-	// corners leave the title above and the buttons below, its edges are the screen's.
+	// The web view's markers in the popup, in the UI camera's units (a pixel each): its corners leave
+	// the title above and the buttons below, its edges are the screen's.
 	static GameObject WebViewBounds(GameObject popup)
 	{
 		BRANELORWebViewBounds b = popup.GetComponent<BRANELORWebViewBounds>();
-		Vector3[] at = { new Vector3(-6f, 3.2f, 0f), new Vector3(6f, -2.4f, 0f), new Vector3(-8.8f, 0f, 0f), new Vector3(8.8f, 0f, 0f) };
+		Vector3[] at = { new Vector3(-480f, 256f, 0f), new Vector3(480f, -192f, 0f), new Vector3(-640f, 0f, 0f), new Vector3(640f, 0f, 0f) };
 		string[] fields = { "leftTop", "rightBottom", "mostLeft", "mostRight" };
 		for (int i = 0; i < fields.Length; i++)
 		{

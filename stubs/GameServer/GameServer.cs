@@ -1,6 +1,7 @@
 // Stand-in for the game's servers: one HttpListener on 127.0.0.1 that answers each request with a file of www/
 // (the URL path, or the path plus .json for API calls; a call naming its action and sub_action in the query
-// answers from path/action/sub_action.json, else the query is ignored; GET and POST alike; 404 when no file).
+// answers from path/action/sub_action.json, one naming an item_id from path.item_id.json where that file
+// exists, else the query is ignored; GET and POST alike; 404 when no file).
 // A folder is answered as a zip of its files: that is an asset bundle in the engine stand-in.
 using System;
 using System.IO;
@@ -72,9 +73,13 @@ namespace GameServer
 			return null;
 		}
 
-		// A call that names its action (and sub_action) in the query answers with path/action/sub_action.json.
+		// A call that names its action (and sub_action) in the query answers with path/action/sub_action.json;
+		// one that names an item_id, with path.item_id.json where there is one.
 		string FileForAction(HttpListenerRequest request)
 		{
+			string item = request.QueryString["item_id"];
+			if (item != null && FileFor(request.Url.AbsolutePath + "." + item) != null)
+				return FileFor(request.Url.AbsolutePath + "." + item);
 			string action = request.QueryString["action"];
 			if (action == null)
 				return null;
