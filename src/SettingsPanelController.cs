@@ -36,10 +36,15 @@ public class SettingsPanelController : MonoBehaviour {
 	
 	
 	IEnumerator  onClickGoToTitle(){
+		// The pause froze time; the scene change's cut-in runs on scaled time.
+		Time.timeScale = 1;
+		LoadSceneManager.LoadLevel("title");
 		yield return null;
 	}
 	
 	IEnumerator  onClickRestart(){	
+		Time.timeScale = 1;
+		LoadSceneManager.LoadLevel(Application.loadedLevelName);
 		yield return null;
 	}
 }

@@ -33,13 +33,22 @@ public static partial class SceneTable
 		Host.Prefabs["UI/panel level select"] = LevelSelectBox;
 		// The landscape variants, which createUI looks for first; the squad game loads the plain paths.
 		Host.Prefabs["UI/panel game result lan"] = () => MessageBox("panel game result", null, "Game over", "", "OK", null);
-		Host.Prefabs["UI/panel settings lan"] = () => MessageBox("panel settings", null, "Pause", "", "Continue", null, typeof(UIMCSMessageBox), typeof(SettingsPanelController));
+		Host.Prefabs["UI/panel settings lan"] = PauseBox;
 		Host.Prefabs["mole hole"] = MoleHole;
 		Host.Prefabs["mole enemy"] = () => Mole("mole enemy", "mole_enemy");
 		Host.Prefabs["mole friend"] = () => Mole("mole friend", "mole_friend");
 		Host.Prefabs["character platform"] = CharacterPlatform;
 		Host.Prefabs["character"] = () => Host.Make("character", typeof(BD_Character), typeof(Animator));
 		RegisterSingAlong();
+	}
+
+	// The song game's pause: the volumes, Continue, and the way to the title or to play again.
+	static GameObject PauseBox()
+	{
+		GameObject root = MessageBox("panel settings", null, "Pause", "", "Continue", null, typeof(UIMCSMessageBox), typeof(SettingsPanelController));
+		Button("btnGoToTitle", root.transform, root, "onClickGoToTitle", "Title");
+		Button("btnRestart", root.transform, root, "onClickRestart", "Play again");
+		return root;
 	}
 
 	// The song's box before it plays: watch, or sing along (recorded); each sets the mode and answers positive.

@@ -321,6 +321,13 @@ public class SongGameTests : GameTest
 		Assert.Equal("00:00.00", Text("lblTime"));
 		Player.Tap("btnPositive");
 		Assert.True(RunUntil(() => Active("panel game result(Clone)") != null, 5f));
+		// The pause box's Title leaves the mini-game, time running again.
+		Input.SetKeyDownForOneFrame(KeyCode.Escape);
+		Host.Run(1f);
+		Assert.True(Player.Tap("btnGoToTitle"));
+		Assert.True(RunUntil(() => Application.loadedLevelName == "title", 10f));
+		Assert.Equal(1f, Time.timeScale);
+		Host.Run(2f);
 
 		Load("level_character_select");
 		Assert.True(Player.Tap("cell_01"));
