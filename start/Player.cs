@@ -263,12 +263,14 @@ public static class Player
 		if (web != null && web.visible)
 			sb.AppendLine(pad + "web page: " + web.currentUrl);
 		UISlider slider = t.GetComponent<UISlider>();
+		UIInput input = t.GetComponent<UIInput>();
+		Collider hit = t.GetComponent<Collider>();
 		if (slider != null)
 			sb.AppendLine(pad + "(" + t.name + " " + slider.value.ToString("0.00", CultureInfo.InvariantCulture) + ")");
-		else if (t.GetComponent<UIInput>() != null)
-			sb.AppendLine(pad + "(" + t.name + " \"" + t.GetComponent<UIInput>().value + "\")");
+		else if (input != null)
+			sb.AppendLine(pad + "(" + t.name + " \"" + input.value + "\")");
 		else if (t.GetComponent<UIButton>() != null || t.GetComponent<UIButtonMessage>() != null || t.GetComponent<UIToggle>() != null || TakesClicks(t))
-			sb.AppendLine(pad + "(" + t.name + (t.GetComponent<Collider>() != null && !t.GetComponent<Collider>().enabled ? ", off" : "") + ")");
+			sb.AppendLine(pad + "(" + t.name + (hit != null && !hit.enabled ? ", off" : "") + ")");
 		foreach (Transform child in t)
 			Describe(child, sb, depth);
 	}
@@ -278,10 +280,10 @@ public static class Player
 	{
 		if (t.GetComponent<Collider>() == null)
 			return false;
+		const System.Reflection.BindingFlags declared = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly;
 		foreach (MonoBehaviour b in t.GetComponents<MonoBehaviour>())
 			for (Type type = b.GetType(); type != typeof(MonoBehaviour); type = type.BaseType)
-				if (type.GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly) != null
-					|| type.GetMethod("OnPress", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly) != null)
+				if (type.GetMethod("OnClick", declared) != null || type.GetMethod("OnPress", declared) != null)
 					return true;
 		return false;
 	}

@@ -78,8 +78,9 @@ namespace GameServer
 		string FileForAction(HttpListenerRequest request)
 		{
 			string item = request.QueryString["item_id"];
-			if (item != null && FileFor(request.Url.AbsolutePath + "." + item) != null)
-				return FileFor(request.Url.AbsolutePath + "." + item);
+			string itemFile = item != null ? FileFor(request.Url.AbsolutePath + "." + item) : null;
+			if (itemFile != null)
+				return itemFile;
 			string action = request.QueryString["action"];
 			if (action == null)
 				return null;

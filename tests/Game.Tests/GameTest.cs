@@ -8,7 +8,6 @@ using Xunit;
 // Each test starts from a clean engine with a fresh data folder, against the server stand-in.
 public abstract class GameTest : IDisposable
 {
-	static GameServer.Server server;
 	protected readonly string dataFolder = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 
 	protected GameTest()
@@ -22,14 +21,12 @@ public abstract class GameTest : IDisposable
 
 	protected static void StartServer()
 	{
-		if (server == null)
-			server = new GameServer.Server(GameServer.Server.DefaultWww, Player.Port);
+		Player.StartServer();
 	}
 
 	protected static void StopServer()
 	{
-		server?.Dispose();
-		server = null;
+		Player.StopServer();
 	}
 
 	protected static bool Shows(string text)
