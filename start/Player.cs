@@ -56,7 +56,7 @@ public static class Player
 		return go && !Host.QuitRequested;
 	}
 
-	const string Usage = "commands: show, tap NAME [#N], hold NAME SECONDS, touch X Y, type NAME TEXT, slide NAME VALUE, back, pause, resume, server stop|start, wait SECONDS, quit";
+	const string Usage = "commands: show, tap NAME [#N], hold NAME SECONDS, touch X Y, drag X Y X2 Y2, type NAME TEXT, slide NAME VALUE, back, pause, resume, server stop|start, wait SECONDS, quit";
 
 	static bool Run(string command)
 	{
@@ -93,6 +93,15 @@ public static class Player
 		case "touch":
 			string[] xy = arg.Split(' ');
 			Gesture.RaiseTouchDown(new Vector2(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture)));
+			Host.Run(0.5f);
+			Console.WriteLine(Screen());
+			return true;
+		case "drag":
+			float[] p = Array.ConvertAll(arg.Split(' '), v => float.Parse(v, CultureInfo.InvariantCulture));
+			Gesture.RaiseTouchDown(new Vector2(p[0], p[1]));
+			Host.Run(0.1f);
+			Gesture.RaiseDragging(new DragInfo(new Vector2(p[2], p[3])));
+			Gesture.RaiseTouchUp(new Vector2(p[2], p[3]));
 			Host.Run(0.5f);
 			Console.WriteLine(Screen());
 			return true;
