@@ -25,6 +25,12 @@ public class StartSceneController : MonoBehaviour
 	{
 		Application.targetFrameRate = 60;
 
+		// Back for a new game: the kept game state goes, so what the first start builds is built again.
+		if (GameProgressManager.GetInstance().NeedResetGame) {
+			if (RemoteLevelLoadManager.instance != null) Destroy(RemoteLevelLoadManager.instance.gameObject);
+			Destroy(GameProgressManager.GetInstance().gameObject);
+		}
+
 		// This hidden panel is then replaced by the first publisher panel, so every panelKakao
 		// fade below drives that panel. Clearing panelPublisher_1 skips all of its own branches,
 		// which leaves a single logo before the loading panel. This swap must run before the

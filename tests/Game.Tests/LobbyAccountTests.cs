@@ -94,6 +94,8 @@ public class LobbyAccountTests : GameTest
 		Player.Tap("btnPositive");
 		Assert.True(RunUntil(() => Application.loadedLevelName == "splash", 10f), Player.Screen());
 		Assert.True(OS_GameUtil.shouldStartTutorial());
+		// The tutorial plays as on a first start: its preset gives the intro's minigunners to summon.
+		Assert.True(RunUntil(() => Object.FindObjectsOfType<OS_Follower>().Count(f => f.unitType == OS_LifeMover.UNIT_TYPE.minigun) == 2, 40f), Player.Screen());
 	}
 	[Fact]
 	public void LeavingTheAppSchedulesTheFourRemindersAndComingBackCancelsThem()
