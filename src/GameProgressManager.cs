@@ -557,6 +557,11 @@ public Hashtable KakaoMsgTemplates { get; set; }
             Schools = serverResponse["schools"] as ArrayList;
         }
 
+        if (serverResponse["items"] != null)
+        {
+            RemoteLevelLoadManager.instance.syncItems(serverResponse["items"] as Hashtable);
+        }
+
         if (serverResponse["stage_clear_log"] != null)
         {
             OS_PlayerStageClearLogManager.instance.syncData(serverResponse["stage_clear_log"] as ArrayList);

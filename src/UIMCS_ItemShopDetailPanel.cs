@@ -15,6 +15,11 @@ public class UIMCS_ItemShopDetailPanel : MonoBehaviour {
 	public UIMCS_CellShopItem.SHOP_ITEM_TYPE ItemType { get; private set; }
 	public int ItemIndex { get; private set; }
 
+	// After a buy the lobby's contents update: the count held follows.
+	void onContentsUpdated() {
+		setItemDetails(ItemType, ItemIndex);
+	}
+
 	public void setItemDetails(UIMCS_CellShopItem.SHOP_ITEM_TYPE itemType, int index) {
 		ItemType = itemType;
 		ItemIndex = index;
