@@ -1720,6 +1720,20 @@ public class KakaoLBManager : MonoBehaviour
 		skillShpWin.close();
 	}
 	
+	IEnumerator onClickInstructorShop()
+	{
+		UIMCSMessageBox instructorShpWin 				= BRANELORSysUtil.createUI<UIMCSMessageBox>("panel shop instructor");
+		yield return StartCoroutine( instructorShpWin.show() );
+		instructorShpWin.close();
+	}
+
+	IEnumerator onClickCrossshock()
+	{
+		UIMCSMessageBox crossshockWin 					= BRANELORSysUtil.createUI<UIMCSMessageBox>("panel crossshock");
+		yield return StartCoroutine( crossshockWin.show() );
+		crossshockWin.close();
+	}
+	
 	public void openPvp()
 	{
 		StartCoroutine( onClickPvpPanelOpen() );

@@ -24,14 +24,10 @@ public static partial class SceneTable
 		Button("btnSchoolRankingLocal", menu, lb.gameObject, "onMenuStripSchoolRankingLocal", "My school's area");
 		Button("btnSchoolRankingGlobal", menu, lb.gameObject, "onMenuStripSchoolRankingGlobal", "Top schools");
 
-		// The code never opens the cross-promotion list itself: it sits in the lobby, switched off, and a
-		// button shows it.
 		RegisterList("crossshock", typeof(UIMCSGridCrossshock), typeof(Cell_CrossShockGameInfo), cell =>
 			cell.GetComponent<UIButtonMessage>().functionName = "onCellSelect");
-		GameObject crossshock = CrossshockBox();
-		crossshock.transform.SetParent(home.pnlContents.transform.parent, false);
-		Host.SetInactive(crossshock);
-		Activator("btnCrossshock", menu, crossshock, "More games");
+		Host.Prefabs["UI/panel crossshock"] = CrossshockBox;
+		Button("btnCrossshock", menu, lb.gameObject, "onClickCrossshock", "More games");
 	}
 
 	static GameObject CrossshockBox()

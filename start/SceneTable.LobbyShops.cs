@@ -27,26 +27,12 @@ public static partial class SceneTable
 		Button("btnCouponShop", home.pnlContents.transform, KKHomeManager.instance.gameObject, "openCommanderCouponShop", "Coupons");
 		Button("btnGoldbarOffer", home.pnlContents.transform, lb.gameObject, "coShowGoldBarShopExtra", "Offer");
 		Button("btnSpaceSpin", home.pnlContents.transform, lb.gameObject, "pickSpaceSpin", "Space");
-		// The instructor shop sits in the lobby, switched off: its button shows it, its close button hides it.
-		GameObject instructors = InstructorShop();
-		instructors.transform.SetParent(anchor, false);
-		Host.SetInactive(instructors);
-		Activator("btnInstructorShop", home.pnlContents.transform, instructors, "Instructors");
+		Host.Prefabs["UI/panel shop instructor"] = InstructorShop;
+		Button("btnInstructorShop", home.pnlContents.transform, lb.gameObject, "onClickInstructorShop", "Instructors");
 
 		// The player's coins and gold bars.
 		Money("coins", home.pnlContents.transform, UIMCS_MoneyLabel.MONEY_TYPE.coins, "icon_coin");
 		Money("bills", home.pnlContents.transform, UIMCS_MoneyLabel.MONEY_TYPE.bills, "icon_bill");
-	}
-
-	// A button that shows a panel of the scene (NGUI's UIButtonActivate); the panel's close button hides it.
-	static void Activator(string name, Transform parent, GameObject panel, string caption)
-	{
-		GameObject go = Host.Make(name, parent, typeof(BoxCollider), typeof(UIButton), typeof(UIButtonActivate));
-		go.GetComponent<UIButtonActivate>().target = panel;
-		Label("Label", go.transform, caption);
-		UIButtonActivate close = panel.GetComponent<UIMCSMessageBox>().btnNegative.gameObject.AddComponent<UIButtonActivate>();
-		close.target = panel;
-		close.state = false;
 	}
 
 	static void Money(string name, Transform parent, UIMCS_MoneyLabel.MONEY_TYPE type, string icon)

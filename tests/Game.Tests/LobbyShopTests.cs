@@ -157,7 +157,8 @@ public class LobbyShopTests : GameTest
 		Assert.True(Shows("(btnPickCharge)") && !Shows("(btnPickFree)"), Player.Screen());
 	}
 
-	// The instructor shop of the lobby hires the next instructor at its price.
+	// The instructor shop of the lobby hires the next instructor at its price and closes; opened
+	// again, it has no more to hire.
 	[Fact]
 	public void TheInstructorShopHiresAnInstructor()
 	{
@@ -167,6 +168,11 @@ public class LobbyShopTests : GameTest
 		Player.Tap("btnBuyInstructor");
 		Assert.True(RunUntil(() => Shows("A new instructor has joined."), 5f), Player.Screen());
 		Assert.Equal(2f, OS_InstructorManager.instance.maxCount);
+		Host.Run(3f);
+		Assert.False(Shows("[panel shop instructor"), Player.Screen());
+		Player.Tap("btnInstructorShop");
+		Host.Run(1f);
+		Assert.True(Shows("\"All instructors hired\"") && !Shows("(btnBuyInstructor)"), Player.Screen());
 	}
 
 	[Fact]
