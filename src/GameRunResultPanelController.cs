@@ -251,10 +251,7 @@ public class GameRunResultPanelController : BRANELOR_Shakable
     
     private IEnumerator onClickRestart()
     {
-        // Restart sets survival mode and picks a random stage before starting, so the next run
-        // always uses a new random survival stage.
-        OS_TeamManager.instance.setStartModeSurvival();
-        OS_LevelResourceManager.instance.pickRandomSurvivalStage();
+        OS_TeamManager.instance.setStartModeRun();
         KKHomeManager.instance.onGameStart();
         yield return null;
     }
