@@ -1389,7 +1389,8 @@ public class OS_GameController : UIMCSBaseWin {
 
 		yield return StartCoroutine( gameResultBox.show() );	
 		
-		Time.timeScale = originalTimeScale;
+		// A quit's result sets the normal speed itself.
+		if(!this.forceQuit) Time.timeScale = originalTimeScale;
 		
 		gameResultBox.close();
 	}
