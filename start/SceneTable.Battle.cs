@@ -321,7 +321,7 @@ public static partial class SceneTable
 
 	static GameObject GameResultPanel()
 	{
-		GameObject root = MessageBox("panel game result", null, "Result", "", "OK", null, typeof(UIMCSMessageBox), typeof(GameResultPanelController));
+		GameObject root = MessageBox("panel game result", null, "Result", "", null, null, typeof(UIMCSMessageBox), typeof(GameResultPanelController));
 		ResultButtons(root, root.GetComponent<GameResultPanelController>());
 		return root;
 	}
