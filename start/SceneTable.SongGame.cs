@@ -36,7 +36,8 @@ public static partial class SceneTable
 		Host.Prefabs["UI/panel settings lan"] = PauseBox;
 		Host.Prefabs["mole hole"] = MoleHole;
 		Host.Prefabs["mole enemy"] = () => Mole("mole enemy", "mole_enemy");
-		Host.Prefabs["mole friend"] = () => Mole("mole friend", "mole_friend");
+		Host.Prefabs["mole Allabex"] = () => Mole("mole Allabex", "mole_allabex");
+		Host.Prefabs["mole Bodhi"] = () => Mole("mole Bodhi", "mole_bodhi");
 		Host.Prefabs["character platform"] = CharacterPlatform;
 		Host.Prefabs["character"] = () => Host.Make("character", typeof(BD_Character), typeof(Animator));
 		RegisterSingAlong();
@@ -386,7 +387,7 @@ public static partial class SceneTable
 	static void CharacterSelect()
 	{
 		Transform anchor = UIRoot();
-		GameObject go = Host.Make("BDCharacterSelectSceneController", typeof(BDCharacterSelectSceneController), typeof(BD_CharacterManager), typeof(BD_PlayerController));
+		GameObject go = Host.Make("BDCharacterSelectSceneController", typeof(BDCharacterSelectSceneController), typeof(BD_CharacterManager));
 		BDCharacterSelectSceneController c = go.GetComponent<BDCharacterSelectSceneController>();
 		c.previousScene = "level_room";
 		Characters(go.GetComponent<BD_CharacterManager>());
@@ -408,7 +409,8 @@ public static partial class SceneTable
 		return go;
 	}
 
-	// The mole characters to play with: the first open, the second opened by a score of 5.
+	// The mole characters to play with: the first open, the second opened by a score of 5; a hole's
+	// friend moles are theirs, in the same order.
 	static void Characters(BD_CharacterManager manager)
 	{
 		BD_Character prefab = Host.LoadPrefab("character").GetComponent<BD_Character>();
@@ -437,7 +439,7 @@ public static partial class SceneTable
 	static void WhackAMole()
 	{
 		Transform anchor = UIRoot();
-		GameObject go = Host.Make("BDGameController", typeof(BDGameController), typeof(BD_GameResultManager), typeof(OS_EffectManager), typeof(BD_PlayerController), typeof(BD_CharacterManager));
+		GameObject go = Host.Make("BDGameController", typeof(BDGameController), typeof(BD_GameResultManager), typeof(OS_EffectManager), typeof(BD_CharacterManager));
 		BDGameController game = go.GetComponent<BDGameController>();
 		game.holePrefab = Host.LoadPrefab("mole hole");
 		game.holesParent = Host.Make("holes").transform;
@@ -479,7 +481,7 @@ public static partial class SceneTable
 		BD_WA_Hole hole = go.GetComponent<BD_WA_Hole>();
 		hole.char_parent = Host.Make("char_parent", go.transform).transform;
 		hole.mole_enemies = new List<PoolableObject> { Host.LoadPrefab("mole enemy").GetComponent<PoolableObject>() };
-		hole.mole_characters = new List<PoolableObject> { Host.LoadPrefab("mole friend").GetComponent<PoolableObject>() };
+		hole.mole_characters = new List<PoolableObject> { Host.LoadPrefab("mole Allabex").GetComponent<PoolableObject>(), Host.LoadPrefab("mole Bodhi").GetComponent<PoolableObject>() };
 		hole.goingUpTimeMax = 0.2f;
 		hole.goingDownTimeMax = 0.2f;
 		hole.hitTimeMax = 0.3f;

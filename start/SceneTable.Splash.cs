@@ -149,14 +149,15 @@ public static partial class SceneTable
 	}
 
 	// The game's data and its player: the four lists the splash fills from the data bundle, the daily
-	// reward table, and the managers the title and home reach through `instance`. BD_GameData keeps it
+	// reward table, the character picked for the mole game, and the managers the title and home reach
+	// through `instance`. BD_GameData keeps it
 	// across scenes. BD_PlayerData wakes last, as it may ask the achievements.
 	static GameObject GameDataPrefab()
 	{
 		GameObject go = Host.Make("BDGameData_careok",
 			typeof(BD_GameData), typeof(BD_LevelManager), typeof(BD_DailyQuestManager), typeof(BD_AchievementManager),
 			typeof(BD_TrophyManager), typeof(BD_DailyLoginRewardManager), typeof(BDPopupManager), typeof(BD_GameModeManager),
-			typeof(BD_RequestDevicePermission), typeof(BD_PlayerData));
+			typeof(BD_RequestDevicePermission), typeof(BD_PlayerController), typeof(BD_PlayerData));
 
 		BD_DailyQuestManager quests = go.GetComponent<BD_DailyQuestManager>();
 		quests.todayPickedCnt = new BRANELORDailyPersistentInt { DF_KEY = "DF_TODAY_PICKED_QUEST_CNT" };

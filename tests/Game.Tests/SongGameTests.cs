@@ -294,7 +294,7 @@ public class SongGameTests : GameTest
 	}
 
 	// The room's mini-game button: pick a character and a level, whack moles by touch until time is up;
-	// the score opens the second character, who is then picked by a tap on its platform.
+	// the score opens the second character, who is then picked by a tap on its platform and played.
 	[Fact]
 	public void MiniGameRunsFromCharacterSelectToTheResult()
 	{
@@ -332,5 +332,10 @@ public class SongGameTests : GameTest
 		Load("level_character_select");
 		Assert.True(Player.Tap("cell_01"));
 		Assert.Equal(1, BD_CharacterManager.instance.activeCharacterIndex);
+		// Played with him, the friend moles are his.
+		Assert.True(Player.Tap("btnPlay"));
+		Host.Run(1f);
+		Assert.True(Player.Tap("btneasy"));
+		Assert.True(RunUntil(() => Shows("<mole_bodhi>"), 30f), Player.Screen());
 	}
 }
