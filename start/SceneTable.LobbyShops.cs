@@ -327,7 +327,8 @@ public static partial class SceneTable
 			UICheckbox check = box.GetComponent<UICheckbox>();
 			box.GetComponent<ShopItemPanelCheckBox>().checkbox = check;
 			box.GetComponent<ShopItemPanelCheckBox>().itemId = tags[i];
-			Label("Label", box.transform, tags[i].ToString());
+			check.activeSprite = Sprite("checkmark", box.transform, "checkmark");
+			Label("Label", box.transform, TextManager.GetText("ITEM_TITLE_" + tags[i]));
 			string message = boosts[i].EndsWith("Km") ? "onBuy" + boosts[i] : "onBuy_" + boosts[i];
 			check.eventReceiver = shop.gameObject;
 			check.functionName = message;
