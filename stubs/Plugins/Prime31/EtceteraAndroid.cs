@@ -61,7 +61,7 @@ public static class EtceteraAndroid
 	public static bool saveImageToGallery(string pathToPhoto, string title)
 	{
 		Debug.Log("EtceteraAndroid.saveImageToGallery: " + pathToPhoto + " as " + title);
-		return true;
+		return System.IO.File.Exists(pathToPhoto);
 	}
 
 	public static void inlineWebViewShow(string url, int x, int y, int width, int height)
