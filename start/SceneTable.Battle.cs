@@ -204,21 +204,22 @@ public static partial class SceneTable
 	// A stage: the path the AI commander walks up, and one enemy group per row ahead.
 	static void Stage(float[] rows, params OS_LifeMover.ENEMY_UNIT_TYPE[] enemies)
 	{
-		OS_Level level = Host.Make("Level", typeof(OS_Level)).GetComponent<OS_Level>();
-		level.estimatedPlaytime = 60f;
-		level.aiCommanderWayPoint = Host.Make("waypoints", level.transform, typeof(OS_AICommanderWayPoint)).GetComponent<OS_AICommanderWayPoint>();
-		for (int i = 0; i <= 4; i++)
-			Host.Make("point" + i, level.aiCommanderWayPoint.transform).transform.position = new Vector3(0f, i * 4f, 0f);
-		Host.Make("PolyNav2D", typeof(PolyNav2D));
-		GameObject group = Host.Make("EnemyGroup", typeof(OS_EditorEnemyGroup));
+		Transform groups = Field(60f, 4, 4f);
 		for (int r = 0; r < rows.Length; r++)
-		{
-			GameObject row = Host.Make("group" + r, group.transform, typeof(OS_DummyEnemyGroup));
-			row.transform.position = new Vector3(0f, rows[r], 0f);
-			GameObject dummy = Host.Make("dummy", row.transform, typeof(OS_DummyEnemy));
-			dummy.transform.position = row.transform.position;
-			dummy.GetComponent<OS_DummyEnemy>().enemyUnitType = enemies[r % enemies.Length];
-		}
+			EnemyRow("group" + r, rows[r], enemies[r % enemies.Length]).transform.SetParent(groups, false);
+	}
+
+	// A battle's field: the level with the AI commander's waypoints up it (the last at points * step),
+	// the map the units walk, and the enemy group its rows go in.
+	static Transform Field(float estimatedPlaytime, int points, float step)
+	{
+		OS_Level level = Host.Make("Level", typeof(OS_Level)).GetComponent<OS_Level>();
+		level.estimatedPlaytime = estimatedPlaytime;
+		level.aiCommanderWayPoint = Host.Make("waypoints", level.transform, typeof(OS_AICommanderWayPoint)).GetComponent<OS_AICommanderWayPoint>();
+		for (int i = 0; i <= points; i++)
+			Host.Make("point" + i, level.aiCommanderWayPoint.transform).transform.position = new Vector3(0f, i * step, 0f);
+		Host.Make("PolyNav2D", typeof(PolyNav2D));
+		return Host.Make("EnemyGroup", typeof(OS_EditorEnemyGroup)).transform;
 	}
 
 	// A commander as its prefab_path names it: the mover, its state machine, its map agent, a body and a gun.

@@ -150,8 +150,8 @@ public static partial class SceneTable
 
 	// The game's data and its player: the four lists the splash fills from the data bundle, the daily
 	// reward table, the character picked for the mole game, and the managers the title and home reach
-	// through `instance`. BD_GameData keeps it
-	// across scenes. BD_PlayerData wakes last, as it may ask the achievements.
+	// through `instance`. BD_GameData keeps it across scenes. BD_PlayerData wakes last, as it may ask
+	// the achievements.
 	static GameObject GameDataPrefab()
 	{
 		GameObject go = Host.Make("BDGameData_careok",

@@ -50,15 +50,9 @@ public static partial class SceneTable
 		SpawnButton("btnSpawn_paladin", buttons, OS_LifeMover.UNIT_TYPE.paladin);
 
 		// The stage: a first row of marines, the queen at the top, a wall until twenty are summoned.
-		OS_Level level = Host.Make("Level", typeof(OS_Level)).GetComponent<OS_Level>();
-		level.estimatedPlaytime = 180f;
-		level.aiCommanderWayPoint = Host.Make("waypoints", level.transform, typeof(OS_AICommanderWayPoint)).GetComponent<OS_AICommanderWayPoint>();
-		for (int i = 0; i <= 8; i++)
-			Host.Make("point" + i, level.aiCommanderWayPoint.transform).transform.position = new Vector3(0f, i * 10f, 0f);
-		Host.Make("PolyNav2D", typeof(PolyNav2D));
-		GameObject groups = Host.Make("EnemyGroup", typeof(OS_EditorEnemyGroup));
-		EnemyRow("group0", 6f, OS_LifeMover.ENEMY_UNIT_TYPE.enemy_marine).transform.SetParent(groups.transform, false);
-		EnemyRow("queen", 82f, OS_LifeMover.ENEMY_UNIT_TYPE.enemy_queen).transform.SetParent(groups.transform, false);
+		Transform groups = Field(180f, 8, 10f);
+		EnemyRow("group0", 6f, OS_LifeMover.ENEMY_UNIT_TYPE.enemy_marine).transform.SetParent(groups, false);
+		EnemyRow("queen", 82f, OS_LifeMover.ENEMY_UNIT_TYPE.enemy_queen).transform.SetParent(groups, false);
 		GameObject wall = Host.Make("missionBoundWall", typeof(BoxCollider2D), typeof(OS_TutorialMissionBound));
 		wall.layer = LayerMask.NameToLayer("WALL");
 		wall.transform.position = new Vector3(0f, 20f, 0f);
