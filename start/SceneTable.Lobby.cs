@@ -12,7 +12,7 @@ public static partial class SceneTable
 		Host.Prefabs["UI/panel gacha commander"] = () => MessageBox("panel gacha commander", null, "New commander", "", "", "Close");
 		Host.Prefabs["UI/Panel z Comm Operator"] = OperatorDialog;
 		Host.Prefabs["UI/player_prop_window_chars"] = () => MessageBox("player_prop_window_chars", null, "Commanders", "", null, "Close");
-		Host.Prefabs["UI/panel upgrade shop"] = () => MessageBox("panel upgrade shop", null, "Skill upgrades", "", null, "Close");
+		Host.Prefabs["UI/panel upgrade shop"] = SkillShop;
 		Host.Prefabs["UI/panel webview"] = () => WebViewBounds(MessageBox("panel webview", null, "", "", null, "Close", typeof(CyronexPlatformViewPanelController), typeof(BRANELORWebViewBounds)));
 	}
 
@@ -49,6 +49,8 @@ public static partial class SceneTable
 
 		UIPanel ranking = Panel("panel ranking", home.pnlContents.transform);
 		RankingPanelController rc = ranking.gameObject.AddComponent<RankingPanelController>();
+		// The board's title: the player's school, else the weekly ranking.
+		Label("lblRankingTitle", ranking.transform, "").gameObject.AddComponent<UIMCS_RankingTitle>();
 		rc.pnlYourInfo = Panel("pnlYourInfo", ranking.transform);
 		rc.lbl_myPosition = Label("lbl_myPosition", rc.pnlYourInfo.transform, "");
 		rc.lbl_score = Label("lbl_score", rc.pnlYourInfo.transform, "");

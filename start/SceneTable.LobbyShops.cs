@@ -299,24 +299,7 @@ public static partial class SceneTable
 		Button("btnFriendHelp", help.transform, help.gameObject, "onClickSpawnFriend", "Friend help");
 
 		UIPanel shop = Panel("panel item shop", root.transform);
-		BRANELORItemShopPanelController ic = shop.gameObject.AddComponent<BRANELORItemShopPanelController>();
-		// The stock items: a cell each (a tap shows it in the detail box), and the detail box with its buy button.
-		string[] items = { "thunder_strike", "tipsy_amplifier" };
-		for (int i = 0; i < items.Length; i++)
-		{
-			GameObject cell = Host.Make("item_" + items[i], shop.transform, typeof(BoxCollider), typeof(UIButton), typeof(UIMCS_CellShopItem));
-			cell.GetComponent<UIButton>().onClick.Add(new EventDelegate(ic, "OnSelect_item_00" + (i + 1)));
-			Sprite("icon", cell.transform, "item_" + items[i]);
-			cell.GetComponent<UIMCS_CellShopItem>().spriteSelected = Sprite("spriteSelected", cell.transform, "cell_selected");
-			Host.SetInactive(cell.GetComponent<UIMCS_CellShopItem>().spriteSelected.gameObject);
-		}
-		ic.detailPanel = Host.Make("detailPanel", shop.transform, typeof(UIMCS_ItemShopDetailPanel)).GetComponent<UIMCS_ItemShopDetailPanel>();
-		ic.detailPanel.lblName = Label("lblName", ic.detailPanel.transform, "");
-		ic.detailPanel.lblDescription = Label("lblDescription", ic.detailPanel.transform, "");
-		ic.detailPanel.lblPrice = Label("lblPrice", ic.detailPanel.transform, "");
-		ic.detailPanel.lblCount = Label("lblCount", ic.detailPanel.transform, "");
-		ic.detailPanel.priceTypeIcons = new UISprite[] { Sprite("coins", ic.detailPanel.transform, "icon_coin"), Sprite("bills", ic.detailPanel.transform, "icon_bill") };
-		Button("btnBuyItem", ic.detailPanel.transform, shop.gameObject, "onClickBuyItem", "Buy");
+		ShopCells(shop.gameObject.AddComponent<BRANELORItemShopPanelController>(), "item", "thunder_strike", "tipsy_amplifier");
 		// The boosts: a checkbox each, whose message tells the shop its new state.
 		string[] boosts = { "lucky_godness", "strong_body", "long_item", "high_exp", "strong_bullet", "1Km", "2Km" };
 		EquipTag.ITEM_TAG[] tags = { EquipTag.ITEM_TAG.lucky_godness, EquipTag.ITEM_TAG.strong_body, EquipTag.ITEM_TAG.long_item,
@@ -333,6 +316,35 @@ public static partial class SceneTable
 			check.eventReceiver = shop.gameObject;
 			check.functionName = message;
 		}
+		return root;
+	}
+
+	// A shop's cells, the stock items or the skills: a cell each (a tap shows it in the detail box), and the
+	// detail box with its buy button.
+	static void ShopCells(BRANELORItemShopPanelController ic, string kind, params string[] ids)
+	{
+		for (int i = 0; i < ids.Length; i++)
+		{
+			GameObject cell = Host.Make(kind + "_" + ids[i], ic.transform, typeof(BoxCollider), typeof(UIButton), typeof(UIMCS_CellShopItem));
+			cell.GetComponent<UIButton>().onClick.Add(new EventDelegate(ic, "OnSelect_" + kind + "_00" + (i + 1)));
+			Sprite("icon", cell.transform, kind + "_" + ids[i]);
+			cell.GetComponent<UIMCS_CellShopItem>().spriteSelected = Sprite("spriteSelected", cell.transform, "cell_selected");
+			Host.SetInactive(cell.GetComponent<UIMCS_CellShopItem>().spriteSelected.gameObject);
+		}
+		ic.detailPanel = Host.Make("detailPanel", ic.transform, typeof(UIMCS_ItemShopDetailPanel)).GetComponent<UIMCS_ItemShopDetailPanel>();
+		ic.detailPanel.lblName = Label("lblName", ic.detailPanel.transform, "");
+		ic.detailPanel.lblDescription = Label("lblDescription", ic.detailPanel.transform, "");
+		ic.detailPanel.lblPrice = Label("lblPrice", ic.detailPanel.transform, "");
+		ic.detailPanel.lblCount = Label("lblCount", ic.detailPanel.transform, "");
+		ic.detailPanel.priceTypeIcons = new UISprite[] { Sprite("coins", ic.detailPanel.transform, "icon_coin"), Sprite("bills", ic.detailPanel.transform, "icon_bill") };
+		Button("btnBuyItem", ic.detailPanel.transform, ic.gameObject, "onClickBuyItem", "Buy");
+	}
+
+	// The skill shop that the lobby's Skill shop opens: the level's skills in cells, and their detail box.
+	static GameObject SkillShop()
+	{
+		GameObject root = MessageBox("panel upgrade shop", null, "Skill upgrades", "", null, "Close", typeof(UIMCSMessageBox), typeof(BRANELORItemShopPanelController));
+		ShopCells(root.GetComponent<BRANELORItemShopPanelController>(), "skill", "field_training", "sharp_shooting", "war_chest");
 		return root;
 	}
 

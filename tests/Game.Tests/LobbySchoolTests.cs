@@ -48,6 +48,7 @@ public class LobbySchoolTests : GameTest
 	public void APlayerWithoutASchoolChoosesOneStepByStepAndSeesItsAreaRanking()
 	{
 		ReachLobby();
+		Assert.Contains("[panel ranking]\n    \"Weekly ranking\"", Player.Screen());
 		Tap("btnSchoolRankingLocal");
 		Assert.Contains("Choose your school to join the school ranking.", Player.Screen());
 		// Yes; Middle school, Seoul, Mapo-gu, the first school; Yes; OK.
@@ -58,6 +59,8 @@ public class LobbySchoolTests : GameTest
 		Tap("btnPositive");
 		Assert.False(Shows("[panel school select"), Player.Screen());
 		Assert.True(GameProgressManager.GetInstance().hasSchool());
+		// The ranking board is titled with the school once the lobby's contents update.
+		Assert.Contains("[panel ranking]\n    \"Hanbit Middle School\"", Player.Screen());
 		Tap("btnSchoolRankingLocal");
 		string screen = Player.Screen();
 		Assert.Contains("\"School ranking: Gangnam-gu\"", screen);

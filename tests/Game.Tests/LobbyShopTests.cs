@@ -142,6 +142,28 @@ public class LobbyShopTests : GameTest
 		Assert.Contains("<icon_coin>\n  \"400\"", Player.Screen());
 	}
 
+	// The lobby's skill shop shows a skill's level and its next level's price, and Buy upgrades it for that
+	// price; a gold-bar skill beyond the gold bars held offers the gold bar shop instead.
+	[Fact]
+	public void TheSkillShopUpgradesASkillAtItsNextLevelsPrice()
+	{
+		ReachLobby();
+		Player.Tap("btnSkillShop");
+		Assert.True(RunUntil(() => Shows("(skill_field_training)"), 5f), Player.Screen());
+		Player.Tap("skill_field_training");
+		Assert.Contains("\"100\"\n  \"Lv.0\"", Player.Screen());
+		Player.Tap("btnBuyItem");
+		Assert.True(RunUntil(() => Shows("\"Field training has been upgraded.\""), 5f), Player.Screen());
+		Assert.Equal(400, KKHomeManager.instance.getCoinsInPossesion());
+		Assert.Contains("\"200\"\n  \"Lv.1\"", Player.Screen());
+		Player.Tap("skill_war_chest");
+		Player.Tap("btnBuyItem");
+		Assert.True(RunUntil(() => Shows("\"Not enough gold\""), 5f), Player.Screen());
+		Player.Tap("btnPositive");
+		Assert.True(RunUntil(() => Shows("[panel shop goldbar"), 5f), Player.Screen());
+		Assert.Equal(10, KKHomeManager.instance.getBillsInPossesion());
+	}
+
 	// The server picks the prize: the wheels land on it, the win shows its message, the money syncs
 	// and the free spin recharges, so the paid spin is offered next.
 	[Fact]
