@@ -101,6 +101,8 @@ public static class Player
 			Gesture.RaiseTouchDown(new Vector2(p[0], p[1]));
 			Host.Run(0.1f);
 			Gesture.RaiseDragging(new DragInfo(new Vector2(p[2], p[3])));
+			// A frame under the finger where the drag ended, before the lift.
+			Host.Step();
 			Gesture.RaiseTouchUp(new Vector2(p[2], p[3]));
 			Host.Run(0.5f);
 			Console.WriteLine(Screen());

@@ -347,6 +347,13 @@ public static partial class SceneTable
 		stickers.GetComponent<BD_StickerPanel>().cellPrefab = Host.LoadPrefab("sticker cell").GetComponent<BD_StickerDBThumb>();
 		stickers.GetComponent<BD_StickerPanel>().grid = Host.Make("grid", stickers.transform, typeof(UIGrid)).GetComponent<UIGrid>();
 		Button("btnStickers", stickers.transform, stickers, "onToggleInventorypanel", "Stickers");
+		// The bin at the screen's bottom right (1200, 80 on screen); its sprite shows while a sticker is
+		// picked, and a sticker let go on it is thrown away.
+		GameObject trash = Host.Make("trash", root.transform, typeof(BD_StickerTrash));
+		trash.transform.localPosition = new Vector3(560f, -280f, 0f);
+		BD_StickerTrash bin = trash.GetComponent<BD_StickerTrash>();
+		Host.LeaveUnset(bin, "stickerToBeDeleted");
+		bin.sprteTrashbin = Sprite("sprteTrashbin", trash.transform, "trashbin");
 		Button("btnSave", root.transform, root, "onClickSavePhotoRoll", "Save");
 		return root;
 	}

@@ -272,6 +272,28 @@ public class SongGameTests : GameTest
 		Assert.Contains(TextManager.GetText("Photo is saved to your photo album"), Player.Screen());
 	}
 
+	// A sticker let go elsewhere on the photo stays; let go on the bin, at the screen's bottom right, it
+	// is thrown away and the other stays. Each shows on the photo and in its cell.
+	[Fact]
+	public void AStickerLetGoOnTheBinIsThrownAway()
+	{
+		ReachTitlePastPopups();
+		BD_GameModeManager.instance.game_mode = BD_GameModeManager.GAME_MODE.room;
+		Load("level_room");
+		Assert.True(Player.Tap("btnShutter"));
+		Assert.True(RunUntil(() => Active("panel edit picture(Clone)") != null, 5f));
+		Host.Run(1f);
+		Assert.True(Player.Tap("sticker cell(Clone)"));
+		Assert.True(Player.Tap("sticker cell(Clone)", 2));
+		BD_Sticker star = Object.FindObjectsOfType<BD_Sticker>().Single(s => s.GetComponent<UISprite>().spriteName == "sticker_star_1");
+		Vector3 at = UICamera.mainCamera.WorldToScreenPoint(star.transform.position);
+		Player.Execute(System.FormattableString.Invariant($"drag {at.x} {at.y} {at.x + 120f} {at.y + 60f}"));
+		Assert.Equal(2, Player.Screen().Split("<sticker_star_1>").Length - 1);
+		Player.Execute(System.FormattableString.Invariant($"drag {at.x + 120f} {at.y + 60f} 1200 80"));
+		Assert.Equal(1, Player.Screen().Split("<sticker_star_1>").Length - 1);
+		Assert.Equal(2, Player.Screen().Split("<sticker_heart_1>").Length - 1);
+	}
+
 	// The gate answers only to a hold through its three bars; letting go early closes it.
 	[Fact]
 	public void ParentalGateOpensItsTargetOnlyAfterTheHold()
