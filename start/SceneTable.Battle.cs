@@ -98,7 +98,8 @@ public static partial class SceneTable
 			typeof(OS_ForcesController), typeof(OS_EffectManager), typeof(OS_PrefabManager), typeof(HUDText));
 		OS_GameController gc = go.GetComponent<OS_GameController>();
 		gc.enemyContainer = Host.Make("enemyContainer").transform;
-		gc.alliesContainer = Host.Make("alliesContainer").transform;
+		// Allies more than 10 units behind the commander are put back beside him, checked once a second.
+		gc.alliesContainer = Host.Make("alliesContainer", typeof(OS_AllyPosition)).transform;
 		gc.pickupContainer = Host.Make("pickupContainer").transform;
 		Host.Make("playerBullets").tag = "TAG_PLAYER_BULLETS_CONTAINER";
 		Host.Make("enemyBullets").tag = "TAG_ENEMY_BULLETS_CONTAINER";

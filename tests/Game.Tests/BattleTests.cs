@@ -80,6 +80,22 @@ public class BattleTests : GameTest
 		Assert.NotEqual(at, c.TargetPosition);
 	}
 
+	// An ally left more than 10 units behind the commander is put back beside him within a second.
+	[Fact]
+	public void AnAllyFarBehindTheCommanderIsPutBackBesideHim()
+	{
+		StartBattle("stage_1_1");
+		Assert.True(RunUntil(() => Shows("Try survival"), 5f), Player.Screen());
+		Assert.True(Player.Tap("btnOperatorNext"));
+		Host.Run(1f);
+		Assert.True(Player.Tap("btnSpawn_marine"));
+		OS_Follower ally = null;
+		Assert.True(RunUntil(() => (ally = System.Array.Find(Object.FindObjectsOfType<OS_Follower>(), f => f.forceSide == OS_LifeMover.FORCE_SIDE.ally)) != null, 2f), Player.Screen());
+		Transform commander = OS_ForcesController.instance.commander.transform;
+		ally.transform.position = commander.position + new Vector3(0f, -15f, 0f);
+		Assert.True(RunUntil(() => Vector3.Distance(ally.transform.position, commander.position) < 2f, 1.5f), "ally at " + ally.transform.position);
+	}
+
 	// Speed cycles 1x → 1.5x; pause stops time, and quitting from it loses the stage: the failed
 	// card, end_game, the result; its restart plays the stage again, and from the next loss, home.
 	[Fact]
