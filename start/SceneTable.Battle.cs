@@ -138,7 +138,7 @@ public static partial class SceneTable
 		locations.vs2PCommanderSpawnLocation = Host.Make("commander_2p", locations.transform).transform;
 		locations.vs2PCommanderSpawnLocation.position = new Vector3(0f, 14f, 0f);
 
-		// The HUD: a summon button per unit, auto battle, speed and pause.
+		// The HUD: a summon button per unit, auto battle, the touched enemy, speed and pause.
 		UIPanel hud = Panel("panel hud", anchor);
 		GameObject buttons = Host.Make("spawn buttons", hud.transform, typeof(OS_SpawnGUIControl), typeof(OS_AutoControlSpawnBtn));
 		SpawnButton("btnSpawn_marine", buttons.transform, OS_LifeMover.UNIT_TYPE.marine, 1f);
@@ -159,6 +159,12 @@ public static partial class SceneTable
 			Coach(suggestions, typeof(MCSUI_INGAME_COACH_CommanderSpecialLevelZero), "COACH_COMMANDER_SPECIAL_LEVEL", null);
 			Coach(suggestions, typeof(MCSUI_INGAME_COACH_UnitCntTooSmall), "COACH_UNIT_COUNT", null);
 		}
+		// The enemy a touch picked (OS_ControlInput): its name, life and bar, hidden once it is gone.
+		OS_EnemyStatPanel stat = Host.Make("enemy stat", hud.transform, typeof(OS_EnemyStatPanel)).GetComponent<OS_EnemyStatPanel>();
+		stat.panelContents = Panel("panel enemy stat", stat.transform);
+		stat.lblUnitName = Label("lblUnitName", stat.panelContents.transform, "");
+		stat.hpLabel = Label("hpLabel", stat.panelContents.transform, "");
+		stat.hpbar = Host.Make("hpbar", stat.panelContents.transform, typeof(UISlider)).GetComponent<UISlider>();
 		Button("btnSpeed", hud.transform, go, "OnClickTimeMod", "Speed");
 		Button("btnPause", hud.transform, go, "onClickGamePauseMenu", "Pause");
 		return gc;

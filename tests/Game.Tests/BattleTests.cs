@@ -80,6 +80,30 @@ public class BattleTests : GameTest
 		Assert.NotEqual(at, c.TargetPosition);
 	}
 
+	// A touch on an enemy shows its name and life in the HUD; the life falls as the commander's shots
+	// (8 each) hit it, and the panel hides once it dies.
+	[Fact]
+	public void ATouchedEnemyShowsItsLifeUntilItDies()
+	{
+		StartBattle("stage_1_1");
+		Assert.True(RunUntil(() => Shows("Try survival"), 5f), Player.Screen());
+		Assert.True(Player.Tap("btnOperatorNext"));
+		Host.Run(0.5f);
+		Gesture.RaiseTouchDown(new Vector2(640f, 600f));
+		Camera cam = OS_GameController.instance.gameMainCam;
+		OS_Follower enemy = null;
+		Assert.True(RunUntil(() => (enemy = System.Array.Find(Object.FindObjectsOfType<OS_Follower>(), f => f.forceSide == OS_LifeMover.FORCE_SIDE.enemy)) != null
+			&& cam.WorldToScreenPoint(enemy.transform.position).y < 680f, 10f), Player.Screen());
+		Assert.DoesNotContain("[panel enemy stat]", Player.Screen());
+		Gesture.RaiseTouchDown(cam.WorldToScreenPoint(enemy.transform.position));
+		Host.Step();
+		Assert.Contains("\"Enemy Marine\"", Player.Screen());
+		Assert.Contains("\"20[FFFF00]/20\"", Player.Screen());
+		Assert.True(RunUntil(() => Shows("\"12[FFFF00]/20\""), 5f), Player.Screen());
+		Assert.True(RunUntil(() => !Shows("[panel enemy stat]"), 5f), Player.Screen());
+		Assert.False(enemy.gameObject.activeInHierarchy);
+	}
+
 	// An ally left more than 10 units behind the commander is put back beside him within a second.
 	[Fact]
 	public void AnAllyFarBehindTheCommanderIsPutBackBesideHim()
