@@ -12,8 +12,13 @@ public class UIMCS_ItemShopDetailPanel : MonoBehaviour {
 	// One icon per currency, in PRICE_TYPE order from coins.
 	public UISprite[] priceTypeIcons = new UISprite[0];
 
-	public UIMCS_CellShopItem.SHOP_ITEM_TYPE ItemType { get; private set; }
+	// The shop's kind: the box opens on its first item or skill.
+	public UIMCS_CellShopItem.SHOP_ITEM_TYPE ItemType;
 	public int ItemIndex { get; private set; }
+
+	void Start() {
+		setItemDetails(ItemType, ItemIndex);
+	}
 
 	// After a buy the lobby's contents update: the count held follows.
 	void onContentsUpdated() {

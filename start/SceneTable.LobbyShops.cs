@@ -332,6 +332,7 @@ public static partial class SceneTable
 			Host.SetInactive(cell.GetComponent<UIMCS_CellShopItem>().spriteSelected.gameObject);
 		}
 		ic.detailPanel = Host.Make("detailPanel", ic.transform, typeof(UIMCS_ItemShopDetailPanel)).GetComponent<UIMCS_ItemShopDetailPanel>();
+		ic.detailPanel.ItemType = kind == "skill" ? UIMCS_CellShopItem.SHOP_ITEM_TYPE.skills : UIMCS_CellShopItem.SHOP_ITEM_TYPE.items;
 		ic.detailPanel.lblName = Label("lblName", ic.detailPanel.transform, "");
 		ic.detailPanel.lblDescription = Label("lblDescription", ic.detailPanel.transform, "");
 		ic.detailPanel.lblPrice = Label("lblPrice", ic.detailPanel.transform, "");

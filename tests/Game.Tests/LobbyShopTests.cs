@@ -142,15 +142,14 @@ public class LobbyShopTests : GameTest
 		Assert.Contains("<icon_coin>\n  \"400\"", Player.Screen());
 	}
 
-	// The lobby's skill shop shows a skill's level and its next level's price, and Buy upgrades it for that
-	// price; a gold-bar skill beyond the gold bars held offers the gold bar shop instead.
+	// The lobby's skill shop opens on its first skill, with its level and its next level's price, and Buy
+	// upgrades it for that price; a gold-bar skill beyond the gold bars held offers the gold bar shop instead.
 	[Fact]
 	public void TheSkillShopUpgradesASkillAtItsNextLevelsPrice()
 	{
 		ReachLobby();
 		Player.Tap("btnSkillShop");
-		Assert.True(RunUntil(() => Shows("(skill_field_training)"), 5f), Player.Screen());
-		Player.Tap("skill_field_training");
+		Assert.True(RunUntil(() => Shows("\"Field training\""), 5f), Player.Screen());
 		Assert.Contains("\"100\"\n  \"Lv.0\"", Player.Screen());
 		Player.Tap("btnBuyItem");
 		Assert.True(RunUntil(() => Shows("\"Field training has been upgraded.\""), 5f), Player.Screen());
