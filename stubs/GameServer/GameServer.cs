@@ -92,6 +92,8 @@ namespace GameServer
 		{
 			try
 			{
+				// No connection outlives its answer: closing the listener would answer an idle one empty.
+				ctx.Response.KeepAlive = false;
 				using (Stream body = ctx.Request.InputStream)
 					body.CopyTo(Stream.Null);
 				string file = FileForAction(ctx.Request) ?? FileFor(ctx.Request.Url.AbsolutePath);
