@@ -303,9 +303,8 @@ public class BD_PlayerData : MonoBehaviour {
 	
 	public IEnumerator doWelcome(){
 		print("doWelcome") ;
-		// This branch runs when shouldOpenWelcome returns false, which is the second call and any
-		// call after it.
-		if(!shouldOpenWelcome()){
+		// This branch runs when shouldOpenWelcome returns true, which is only the first call.
+		if(shouldOpenWelcome()){
 			yield return StartCoroutine(coWelcome()) ;
 		}
 	}

@@ -179,8 +179,6 @@ public static partial class SceneTable
 		player.attendanceSequel = new BRANELORPersistentInt { DF_KEY = "DF_ATTENDANCE_SEQUEL" };
 		player.ShareRewardCnt = 200;
 		player.maxCollectableStarPerDayBySharing = 600;
-		// doWelcome opens the box only while this is set (BD_PlayerData.shouldOpenWelcome).
-		player.isWelcomOpen = true;
 		return go;
 	}
 }
