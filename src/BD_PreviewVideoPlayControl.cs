@@ -144,7 +144,7 @@ public class BD_PreviewVideoPlayControl : MonoBehaviour {
 
 	protected void OnPressForeground(GameObject go, bool isPressed){		
 		print("touch begin") ;
-		isUpatingSeek = true ;
+		isUpatingSeek = isPressed ;
 	}
 
 	private void OnDragFinished(){

@@ -434,7 +434,7 @@ public class BD_VideoPlayControl : MonoBehaviour {
 	//Slider Handler
 	protected void OnPressForeground (GameObject go, bool isPressed) {
 		print ("touch begin");
-		isUpatingSeek=true;
+		isUpatingSeek=isPressed;
 	}
 	private void OnDragFinished(){
 		print ("touch end");
