@@ -86,7 +86,7 @@ public class BD_StarCoinBullet : MonoBehaviour {
 
 		// distanceToCharacter is only updated inside the magnet radius once the delay has run out,
 		// so pickup can only happen there.
-		if(alive && distanceToCharacter < 0.1f){
+		if(alive && delayTimer <= 0 && distanceToCharacter < 0.1f){
 			this.alive = false;
 			trailRenderer.enabled = false;
 			fxPick.SetActive(true);
