@@ -74,14 +74,15 @@ public class BD_StarCoinShooter : MonoBehaviour{
 
 	#region Click-Point-down
 	private bool pressFeed;
+	private int pressFeedGen = 0;
 
 	public void beginFeedStar(int pressFeedSpeed){
 		StartCoroutine(coStopAndBeginFeed(pressFeedSpeed));
 	}
 
 	public IEnumerator coStopAndBeginFeed(int t){
-		// Clears the flag and waits one frame so an earlier press loop sees it and ends before a
-		// new one starts.
+		// Clears the flag and waits one frame before a new press loop starts; an earlier loop
+		// ends once a newer one has begun.
 		pressFeed = false;
 		yield return null;
 		StartCoroutine(coBeginFeedStar(t));
@@ -90,8 +91,9 @@ public class BD_StarCoinShooter : MonoBehaviour{
 	public IEnumerator coBeginFeedStar(int pressFeedSpeed){
 		feeding = true;
 		this.pressFeed = true;
+		int gen = ++pressFeedGen;
 		bool feeded = false;
-		while(BD_PlayerData.instance.hasBugdet() && pressFeed ){
+		while(BD_PlayerData.instance.hasBugdet() && pressFeed && gen == pressFeedGen ){
 			feeded = true;
 			BD_StarCoinBullet bullet =  BRANELORSysUtil.instantiateChildCenter<BD_StarCoinBullet>(coinPrefab.gameObject, parentPanel.gameObject);
 			
