@@ -94,6 +94,11 @@ public class BD_VideoManager : MonoBehaviour {
 			// Uses the bundle's version so an already cached copy is reused.
 			WWW www = WWW.LoadFromCacheOrDownload(bundleInfo.url, bundleInfo.version);
 			yield return www;
+			if(!string.IsNullOrEmpty(www.error) || www.assetBundle == null){
+				Debug.LogError("bundle load failed"+song.Bundle);
+				shouldPlay = false;
+				yield break;
+			}
 			AssetBundle bundle = www.assetBundle;
 
 
@@ -104,6 +109,12 @@ public class BD_VideoManager : MonoBehaviour {
 			}
 
 			TextAsset video = bundle.Load(getSongName(song), typeof(TextAsset)) as TextAsset;
+			if(video == null){
+				Debug.LogError("no video found"+getSongName(song));
+				bundle.Unload(false);
+				shouldPlay = false;
+				yield break;
+			}
 			
 			byte[] bytes = video.bytes;
 			
