@@ -258,11 +258,12 @@ public class BD_VideoPlayControl : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Returns the first line whose time falls within (lastTime, currentTime], so every line starts
-	/// once as time moves forward.
+	/// Returns the latest line whose time falls within (lastTime, currentTime], so every line starts
+	/// once as time moves forward and a skip shows the line now playing.
 	/// </summary>
 	BDLyric getMatchLyric(float lastTime , float currentTime){
-		foreach(BDLyric _lyric in lyrics){
+		for(int k = lyrics.Count-1 ;k>=0;k--){
+			BDLyric _lyric = lyrics[k];
 			if(lastTime < _lyric.time &&  currentTime >= _lyric.time ){
 				return _lyric;
 			}
@@ -370,13 +371,14 @@ public class BD_VideoPlayControl : MonoBehaviour {
 		
 		
 		MediaPlayerCtrl.MEDIAPLAYER_STATE _p = mediaPlayer.Call_GetStatus() ;
-		// Fires handlers only on a change of player status, not every frame.
+		// Fires handlers on a change of player status, and retries an end that was deferred while
+		// dragging.
 		if(lastState!= _p && _p ==MediaPlayerCtrl.MEDIAPLAYER_STATE.PLAYING){
 			OnPlaying();
 		}else if(lastState!= _p && _p ==MediaPlayerCtrl.MEDIAPLAYER_STATE.PAUSED){
 			OnPaused();
 			
-		}else if(lastState!= _p && _p == MediaPlayerCtrl.MEDIAPLAYER_STATE.END  ){
+		}else if(_p == MediaPlayerCtrl.MEDIAPLAYER_STATE.END && (lastState!= _p || (state==STATE.playing && !isUpatingSeek))){
 			OnEndPlaying();
 		}
 		
