@@ -170,7 +170,7 @@ public class BRANELORAssetDownloader : MonoBehaviour
 	{
 		if (instance.songBundleOnDownload < PlayerPrefs.GetInt("maxSongBundleDownload"))
 		{
-			UIMCSMessageBox.UIMCS_MESSAGEBOX_RESULT result = UIMCSMessageBox.UIMCS_MESSAGEBOX_RESULT.negative;
+			UIMCSMessageBox.UIMCS_MESSAGEBOX_RESULT result = UIMCSMessageBox.UIMCS_MESSAGEBOX_RESULT.positive;
 			if (warn_network_usage) {
 				double size = bundles[getAssetUrl(bundle_name)].size;
 				UIMCSMessageBox box = KKHomeTools.createMsgBox (TextManager.GetText ("RESOURCE_DOWNLOAD_TITLE"), TextManager.GetText ("RESOURCE_DOWNLOAD_BODY").Replace ("##", (size / 1024 / 1024).ToString ("0.##")), TextManager.GetText ("YES"), TextManager.GetText ("NO"));
