@@ -42,8 +42,7 @@ public class BRANELORCameraUtil : MonoSingletonBase<BRANELORCameraUtil> {
 	/// frame the save was requested.
 	/// </summary>
 	IEnumerator coSavePictureToPhotoRoll(string path) {
-		bool didSave = EtceteraAndroid.saveImageToGallery(path, TextManager.GetText("TITLE_ALLABEX_BEATS"));
-		didSave = EtceteraAndroid.saveImageToGallery(path, TextManager.GetText("TITLE_CAREOK"));
+		bool didSave = EtceteraAndroid.saveImageToGallery(path, TextManager.GetText("TITLE_CAREOK"));
 		if (didSave)
 		{
 			KKHomeManager.instance.alert(TextManager.GetText("Photo Save"), TextManager.GetText("Photo is saved to your photo album"));
