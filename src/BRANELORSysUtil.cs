@@ -523,6 +523,8 @@ public class BRANELORSysUtil : MonoBehaviour
 
 public static class StackExtension {
     public static T Remove<T>(this Stack<T> stack,T element) {
+        if (stack.Count == 0)
+            return default(T);
         T c = stack.Pop();
         if (c.Equals(element))
             return c;
