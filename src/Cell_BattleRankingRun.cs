@@ -46,6 +46,10 @@ public class Cell_BattleRankingRun : UIMCSCell
 	
 	bool isNullCell = false;
 
+	bool _bgColorSaved = false;
+
+	Color _bgDefaultColor;
+
 	public bool allowTicket = false;
 	
 	public UIToggle cbSend;
@@ -189,6 +193,14 @@ public class Cell_BattleRankingRun : UIMCSCell
 		lbl_position.text = (!isLastweek) ? ku.rankPosition.ToString() : cellIndex.ToString();
 
 		GameUtil.setMedal(sprite_medal, (!isLastweek) ? ku.rankPosition : cellIndex);
+
+		if(!_bgColorSaved)
+		{
+			_bgDefaultColor = bg.color;
+			_bgColorSaved = true;
+		}
+
+		bg.color = _bgDefaultColor;
 		
 		if(_mine)
 		{
@@ -237,8 +249,8 @@ public class Cell_BattleRankingRun : UIMCSCell
 			cbSend.value = false;
 		}
 
-		if(_mine && cbSend)
-			cbSend.gameObject.SetActive(false);
+		if(cbSend)
+			cbSend.gameObject.SetActive(!_mine);
 
 		
 		if(lblNextTime)
