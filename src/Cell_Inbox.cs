@@ -143,6 +143,11 @@ public class Cell_Inbox : UIMCSCell
             btnMsgOk.isEnabled = false;
             btnPrAccept.isEnabled = false;
         }
+        else
+        {
+            btnMsgOk.isEnabled = true;
+            btnPrAccept.isEnabled = true;
+        }
 
         // The countdown runs from load time: "3600" sets due_date one hour after this call.
         remainingTime = float.Parse(mail["valid_time_remaining"] as string);
