@@ -32,6 +32,8 @@ public class Cell_Invite : UIMCSCell
 
     public DateTime nextInvitationTime;
 
+    static Cell_Invite invitingCell;
+
 
 
     /// <summary>
@@ -200,6 +202,7 @@ public class Cell_Invite : UIMCSCell
             {
                 // This only starts the platform invite. The server call happens once
                 // OnSentInvitation fires for this friend.
+                invitingCell = this;
                 KakaoManager.instance.sendInviteMsg(_kkid);
             }
             else
@@ -211,9 +214,13 @@ public class Cell_Invite : UIMCSCell
 
     void HandleOnSentInvitationFailed(string id)
     {
-        // Any failure disables this row's buttons, whichever id failed.
-        btnInvite.isEnabled = false;
-        btnInviteNoReward.isEnabled = false;
+        // The failure carries an error code, not a friend id, so only the row that sent the last
+        // invite disables its buttons.
+        if (invitingCell == this)
+        {
+            btnInvite.isEnabled = false;
+            btnInviteNoReward.isEnabled = false;
+        }
     }
 
     void OnSentInvitation(string id)
