@@ -13,13 +13,17 @@ public class Cell_SchoolRanking : MonoBehaviour {
 	public UILabel lblPosition;
 	
 	public UIWidget anchoredWidget;
+	private bool isNullCell = false;
 
 	// Use this for initialization
 	public void Start () {
-		panelContents.SetActive(true);
+		if( !isNullCell ) {
+			panelContents.SetActive(true);
+		}
 	}
 	
 	public void setNullCell() {
+		isNullCell = true;
 		panelContents.gameObject.SetActive(false);
 		panelBG.gameObject.SetActive(true);
 
