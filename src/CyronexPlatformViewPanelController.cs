@@ -46,6 +46,11 @@ public class CyronexPlatformViewPanelController : UIMCSMessageBox {
             KKHomeTools.setLoading(false);
         }
 
+        if (EulaSceneController.instance)
+        {
+            EulaSceneController.instance.setLoading(false);
+        }
+
         yield return null;
         AudioController.Play("loading_panel");
 
