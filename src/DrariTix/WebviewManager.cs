@@ -324,11 +324,11 @@ namespace DrariTix{
 				
 				// process result
 				print ("server says:"+www.text);
-				// This assumes the reply is a JSON object with a "result" field. A non-JSON reply
-				// or a missing field throws here.
-				Hashtable resultData = (Hashtable) DorroRix.MiniJSON.jsonDecode (www.text);
+				// This expects the reply to be a JSON object with a "result" field. A non-JSON reply
+				// or a missing field is treated as a failed upload.
+				Hashtable resultData = DorroRix.MiniJSON.jsonDecode (www.text) as Hashtable;
 
-				if ( resultData["result"].Equals(true) ){
+				if ( resultData != null && true.Equals(resultData["result"]) ){
 					print ("upload succeeded");
 					Hashtable result_data = resultData["data"] as Hashtable;
 					ResultLogger.logHashtable(result_data);
