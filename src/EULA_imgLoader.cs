@@ -36,7 +36,7 @@ public class EULA_imgLoader : MonoBehaviour {
 		
 		print("remoteURL: " + remoteUrl);
 
-		StartCoroutine( loadTextureFromCacheOrWWW( KakaoLBManager.getFBCacheDir() + "cyronex_eula_" + eulaPage.ToString("00") + ".png",  remoteUrl, texture  ) );
+		yield return StartCoroutine( loadTextureFromCacheOrWWW( KakaoLBManager.getFBCacheDir() + "cyronex_eula_" + eulaPage.ToString("00") + ".png",  remoteUrl, texture  ) );
 	}
 
 
