@@ -577,8 +577,8 @@ public Hashtable KakaoMsgTemplates { get; set; }
             }
             GetInstance().Alarm.AddRange(serverResponse["alarms"] as ArrayList);
 
-			// The check is on KakaoLBManager, but the call is made on KKHomeManager.
-			if( KakaoLBManager.instance != null )
+			// The check and the call are both made on KKHomeManager.
+			if( KKHomeManager.instance != null )
             KKHomeManager.instance.onGotNewAlarms();
         }
 
