@@ -1157,7 +1157,7 @@ private IEnumerator publishPushPositionChanged()
 
 				int youPosition = Mathf.Clamp(i,1,BRANELORLeaderboard.instance.rankings.Count);
 				
-				BRANELORSocialUser ku = BRANELORLeaderboard.instance.getUser(youPosition);
+				BRANELORSocialUser ku = BRANELORLeaderboard.instance.getUser(youPosition-1);
 				string msg;
 				string title;
 				
