@@ -84,7 +84,7 @@ public class KKHomeTools : MonoBehaviour {
 	public static string friends_qry(Dictionary<string, Hashtable> appFriends, bool includeMe)
 	{
 		StringBuilder sb = new StringBuilder();
-		sb.AppendFormat("&friends_count={3}", BRANELORServerUtil.instance.uid, AppConfig.IXVOVAN_APP_KEY, OS_ClientVersion.instance.ClientVersion + BRANELORServerUtil.instance.get_api_tail(), (KakaoManager.instance.app_friends.Count + 1).ToString());
+		sb.AppendFormat("&friends_count={3}", BRANELORServerUtil.instance.uid, AppConfig.IXVOVAN_APP_KEY, OS_ClientVersion.instance.ClientVersion + BRANELORServerUtil.instance.get_api_tail(), (appFriends.Count + (includeMe ? 1 : 0)).ToString());
 		
 		int loop = 1;
 		foreach(string kakaoID in appFriends.Keys)
