@@ -188,10 +188,11 @@ public class KakaoManager : MonoBehaviour
 	public	void	getFriends()
 	{
 		
-		// Both collections are cleared before reloading, because onReceiveFriend uses
+		// The friend collections are cleared before reloading, because onReceiveFriend uses
 		// Dictionary.Add, which throws on a user_id that is already present.
 		all_friends.Clear();
 		all_firends_uids.Clear();	//..200명까지만 가져올 수 있으므로, 계속 재로딩한다.
+		random_invitation_candidates.Clear();
 	
 
 		BRANELORSysUtil.p( "getFriends" );
@@ -585,6 +586,7 @@ public class KakaoManager : MonoBehaviour
 		all_friends.Clear();
 		all_firends_uids.Clear();
 		app_friends.Clear();
+		random_invitation_candidates.Clear();
 	}
 	
 	public void deleteProfileImag(string uid)
