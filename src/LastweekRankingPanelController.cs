@@ -72,9 +72,8 @@ public class LastweekRankingPanelController : UIMCSMessageBox
 				continue;
 			}
 
-			// Stops right after the first row beyond the third that comes once the local player
-			// was seen.
-			if( ri > 2 && foundMe ){
+			// Stops at the first row beyond the third that comes after the local player's row.
+			if( ri > 2 && foundMe && !KakaoLBManager.instance.isMine(uid) ){
 				break;
 			}
 			
