@@ -3,8 +3,8 @@ using System.Collections;
 
 public class MCSUI_INGAME_COACH_RequestCommander : MCSUI_INGAME_COACH {
 	public override bool isMatch(){
-		// User["time_played"] is not null-checked here; a missing value makes int.Parse throw.
-		int timePlayed = GameProgressManager.GetInstance() != null && GameProgressManager.GetInstance().User != null ?
+		// A missing time_played counts as 0.
+		int timePlayed = GameProgressManager.GetInstance() != null && GameProgressManager.GetInstance().User != null && GameProgressManager.GetInstance().User["time_played"] != null ?
 			int.Parse( GameProgressManager.GetInstance().User["time_played"] as string ) : 0;
 
 		bool played = OS_PlayerCoachManager.instance.getUserpref("REQUEST_COMMANDER_INSTRUCTION");

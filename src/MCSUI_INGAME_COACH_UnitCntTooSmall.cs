@@ -7,7 +7,7 @@ using System.Collections;
 public class MCSUI_INGAME_COACH_UnitCntTooSmall : MCSUI_INGAME_COACH {
 	public override bool isMatch(){
 		
-		int timePlayed = GameProgressManager.GetInstance().User != null? 
+		int timePlayed = GameProgressManager.GetInstance().User != null && GameProgressManager.GetInstance().User["time_played"] != null? 
 			int.Parse( GameProgressManager.GetInstance().User["time_played"] as string ) : 0;
 		
 		int unitTypesCnt = OS_PlayerData.instance.inventoryUnits.Length;

@@ -5,7 +5,7 @@ public class MCSUI_INGAME_COACH_survival : MCSUI_INGAME_COACH {
 	public override bool isMatch(){
 		bool battleVsFriend = OS_PlayerData.instance.playerExtra.recently_played_vs_uid != null
 			&& OS_PlayerData.instance.playerExtra.recently_played_vs_uid != string.Empty;
-		int timePlayed = GameProgressManager.GetInstance().User != null? 
+		int timePlayed = GameProgressManager.GetInstance().User != null && GameProgressManager.GetInstance().User["time_played"] != null? 
 			int.Parse( GameProgressManager.GetInstance().User["time_played"] as string ) : 0;
 		bool played = OS_PlayerCoachManager.instance.getUserpref("SURVIVAL_PLAYED");
 		// Shows once, on plays 3, 8, 13, and so on. battleVsFriend is computed but not used here.
