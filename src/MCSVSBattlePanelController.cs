@@ -38,19 +38,22 @@ public class MCSVSBattlePanelController : MonoBehaviour {
 	void HandleOnPlayerDataUpdated ()
 	{
 		// Any player data change rebuilds the team grid from scratch.
-		StartCoroutine(loadTeam());
+		StopCoroutine("loadTeam");
+		StartCoroutine("loadTeam");
 	}
 	
 	// Use this for initialization
 	void Start () {	
 		restoreLastSelections();
 		StartCoroutine(loadStock());
-		StartCoroutine(loadTeam());
+		StopCoroutine("loadTeam");
+		StartCoroutine("loadTeam");
 	}
 	
 	void HandleOnTeamChanged ()
 	{
-		StartCoroutine(loadTeam());
+		StopCoroutine("loadTeam");
+		StartCoroutine("loadTeam");
 	}
 	
 	/// <summary>
