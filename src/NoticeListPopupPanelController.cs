@@ -67,9 +67,10 @@ public class NoticeListPopupPanelController : UIMCSMessageBox {
 		toggleNoRankingInfo(false);		
 		scrollPanel.GetComponent<UIPanel>().alpha=0;
 		yield return StartCoroutine(loadNotice());
-		// Throws if remoteNotice is null or has no "notice" key, and the loading overlay then
-		// stays on.
-		ArrayList notices=GameProgressManager.GetInstance().remoteNotice["notice"] as ArrayList;			
+		// A missing remoteNotice or "notice" key is treated as an empty list.
+		var remote=GameProgressManager.GetInstance().remoteNotice;
+		ArrayList notices=remote!=null ? remote["notice"] as ArrayList : null;
+		if(notices==null) notices=new ArrayList();
 		yield return StartCoroutine(scrollPanel.coFillGrids(notices));
 		toggleNoRankingInfo(notices.Count==0);	
 		scrollPanel.GetComponent<UIPanel>().alpha=1;
