@@ -1244,7 +1244,7 @@ public class OS_GameController : UIMCSBaseWin {
 		} else if(this.playTime < estimatedPlaytime * 1.3f) {
 			clearScore += 1;
 		} else {
-			clearScore = 0;
+			clearScore += 0;
 		}
 
 		print("clearScore2:"+clearScore);
