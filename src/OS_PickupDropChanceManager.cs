@@ -35,9 +35,12 @@ public class OS_PickupDropChanceManager : MonoBehaviour {
 
 	public void syncData(Hashtable t)	{
 		// Each server value is parsed as a float and overwrites the rate of an existing entry; a
-		// key not configured in the inspector yields a null entry.
+		// key not configured in the inspector is skipped.
 		foreach(string key in t.Keys) {
-			(_items[key] as OS_ItemDrop).drop_rate = float.Parse(t[key] as string);
+			OS_ItemDrop od = _items[key] as OS_ItemDrop;
+			if(od != null) {
+				od.drop_rate = float.Parse(t[key] as string);
+			}
 		}		
 	}
 	
