@@ -27,7 +27,7 @@ public class OS_TeamManager : MonoBehaviour {
     public static event System.Action OnTeamChanged;
     
     /// <summary>
-    /// Set by every add or remove and cleared by coSyncMyTeam after a request, so edits are batched
+    /// Set by every add or remove and cleared by coSyncMyTeam when it sends a request, so edits are batched
     /// into one upload.
     /// </summary>
     public bool needSave;
@@ -60,6 +60,7 @@ public class OS_TeamManager : MonoBehaviour {
         // The whole team goes up as one JSON string built by OS_Team.ToString, so the server gets
         // a full replacement, not a diff.
         string my_team_str = my_team.ToString();
+        needSave = false;
         print(my_team_str);
 
         MCSWWW www = new MCSWWW(BRANELORServerUtil.instance.getURL_sync_team(my_team_str));
@@ -70,9 +71,11 @@ public class OS_TeamManager : MonoBehaviour {
             GameProgressManager.GetInstance().syncResult(r);
             
         }
-        // Cleared even when the request did not return ok, so a failed upload is not retried until
-        // the next edit sets it again.
-        needSave = false;
+        else
+        {
+            // Set again when the request did not return ok, so the next sync retries the upload.
+            needSave = true;
+        }
     }
 
     public void setStartModeStory()
