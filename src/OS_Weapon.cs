@@ -175,7 +175,7 @@ public class OS_Weapon : MonoBehaviour
 					// interval, and the muzzle, sound and effects below still play.
 					if( transform.parent != null)
 					{
-						Transform target = transform.parent.GetComponent<OS_StackFSM>().HuntingTarget;
+						Transform target = fsm.HuntingTarget;
 						if( target != null)
 						{
 							OS_Grenade bullet = (ObjectPoolController.Instantiate(bulletPrefab, transform.position, transform.rotation) as GameObject).GetComponent<OS_Grenade>();
