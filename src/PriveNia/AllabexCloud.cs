@@ -219,6 +219,7 @@ namespace PriveNia {
                 www.wwwStatus = AllabexCloudRequest.WWW_STATUS.error;
                 if(www.RetryCnt < 5){
                     www.setRetryCntIncrease();
+                    www.www = new WWW(www.www.url);
                     yield return StartCoroutine(coRequestWWW(www,2));
                 } else {
                     yield return StartCoroutine(onInternetError(www));
