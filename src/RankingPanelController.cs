@@ -30,7 +30,7 @@ public class RankingPanelController : MonoBehaviour {
 		lbl_score.text=ku.score.ToString(AppConfig.kScoreFormat);
 		lbl_highscore.text=ku.highscore.ToString(AppConfig.kScoreFormat);
 		lbl_level.text=OS_Player.instance.level.ToString();
-		pnlYourInfo.gameObject.SetActive(false);
+		pnlYourInfo.gameObject.SetActive(true);
 	}
 	
 	public IEnumerator showRanking(){		
