@@ -319,9 +319,9 @@ public class RemoteLevelLoadManager : MonoBehaviour {
             string lastKnownGoodLevel = getRemoteLevelCache(lastKnownGoodLevelVer);
             if (isValidLevel(lastKnownGoodLevel)) {
                 print("LEVEL taken from LKG level:" + lastKnownGoodLevelVer);
-                // The last good text is applied under the requested version and then cached under
-                // it too.
-                processLevel(lastKnownGoodLevel, data_ver);
+                // The last good text is applied and cached under its own version, so the requested
+                // version is still fetched from the server on a later launch.
+                processLevel(lastKnownGoodLevel, lastKnownGoodLevelVer);
                 yield return StartCoroutine(coHandleKakaoMessageTemplateImages());
 
                 if (OnLoadRemoteLevel != null)
