@@ -16,6 +16,7 @@ public class SkinnedMeshCombiner : MonoBehaviour
         List<BoneWeight> combinedWeights = new List<BoneWeight>();
         List<CombineInstance> combiners = new List<CombineInstance>();
         List<Texture2D> textures = new List<Texture2D>();
+        List<Matrix4x4> bindposes = new List<Matrix4x4>();
 
         int subs = 0;
         foreach (var smr in meshFilters)
@@ -51,8 +52,13 @@ public class SkinnedMeshCombiner : MonoBehaviour
             foreach (Transform t in meshBones)
                 bonesList.Add(t);
 
+            foreach (Matrix4x4 bp in smr.sharedMesh.bindposes)
+                bindposes.Add(bp * smr.transform.worldToLocalMatrix);
+
             if (smr.material.mainTexture != null)
                 textures.Add(smr.renderer.material.mainTexture as Texture2D);
+            else
+                textures.Add(Texture2D.whiteTexture);
 
             CombineInstance instance = new CombineInstance();
             instance.mesh = smr.sharedMesh;
@@ -85,7 +91,7 @@ public class SkinnedMeshCombiner : MonoBehaviour
             uvMaps[uvIndex].x = Mathf.Lerp(rects[meshIndex].xMin, rects[meshIndex].xMax, originalUVs[uvIndex].x);
             uvMaps[uvIndex].y = Mathf.Lerp(rects[meshIndex].yMin, rects[meshIndex].yMax, originalUVs[uvIndex].y);
 
-            if (uvIndex >= vertexSteps[meshIndex] + steps)
+            if (uvIndex + 1 >= vertexSteps[meshIndex] + steps)
             {
                 steps += vertexSteps[meshIndex];
                 meshIndex++;
@@ -99,6 +105,7 @@ public class SkinnedMeshCombiner : MonoBehaviour
 
         // Same order as the offset bone weights, so shifted indices hit the right bones.
         r.bones = bonesList.ToArray();
+        r.sharedMesh.bindposes = bindposes.ToArray();
         r.sharedMesh.boneWeights = combinedWeights.ToArray();
         r.sharedMesh.RecalculateBounds();
     }

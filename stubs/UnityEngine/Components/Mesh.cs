@@ -1,4 +1,4 @@
-// Stand-in for Unity's Mesh: vertex count, uvs, bone weights and submesh count, combined for real; no geometry is drawn.
+// Stand-in for Unity's Mesh: vertex count, uvs, bone weights, bind poses and submesh count, combined for real; no geometry is drawn.
 using System;
 using System.Collections.Generic;
 
@@ -9,6 +9,7 @@ namespace UnityEngine
 		int vertices;
 		Vector2[] uvs = new Vector2[0];
 		BoneWeight[] weights = new BoneWeight[0];
+		Matrix4x4[] poses = new Matrix4x4[0];
 
 		public Mesh()
 		{
@@ -32,6 +33,12 @@ namespace UnityEngine
 		{
 			get { return (BoneWeight[])weights.Clone(); }
 			set { weights = value == null ? new BoneWeight[0] : (BoneWeight[])value.Clone(); }
+		}
+
+		public Matrix4x4[] bindposes
+		{
+			get { return (Matrix4x4[])poses.Clone(); }
+			set { poses = value == null ? new Matrix4x4[0] : (Matrix4x4[])value.Clone(); }
 		}
 
 		// Appends the meshes' vertices, uvs and bone weights in order; one submesh when merged, else one per source submesh.

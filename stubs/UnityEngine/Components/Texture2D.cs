@@ -22,6 +22,12 @@ namespace UnityEngine
 
 		public TextureFormat format { get; private set; }
 
+		// The engine's small all-white texture.
+		public static Texture2D whiteTexture
+		{
+			get { return new Texture2D(4, 4); }
+		}
+
 		// Pixels are made on first use, so large textures that are only loaded into cost nothing.
 		Color[] Pixels
 		{

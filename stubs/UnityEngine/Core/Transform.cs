@@ -190,6 +190,19 @@ namespace UnityEngine
 			}
 		}
 
+		// The inverse of localToWorldMatrix, undone one level at a time: translation, rotation, then scale.
+		public Matrix4x4 worldToLocalMatrix
+		{
+			get
+			{
+				Vector3 s = localScale;
+				Matrix4x4 local = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(1f / s.x, 1f / s.y, 1f / s.z))
+					* Matrix4x4.TRS(Vector3.zero, Quaternion.Inverse(localRotation), Vector3.one)
+					* Matrix4x4.TRS(-localPosition, Quaternion.identity, Vector3.one);
+				return parentTransform == null ? local : local * parentTransform.worldToLocalMatrix;
+			}
+		}
+
 		public Vector3 TransformPoint(Vector3 p)
 		{
 			Vector3 v = localPosition + localRotation * Vector3.Scale(localScale, p);
