@@ -177,7 +177,13 @@ public class StartSceneController : MonoBehaviour
 			yield break;
 		}
 		
-		Hashtable infoJson = (Hashtable)MiniJSON.jsonDecode(infoJsonWWW.text);
+		Hashtable infoJson = MiniJSON.jsonDecode(infoJsonWWW.text) as Hashtable;
+		
+		if (infoJson == null) {
+			Debug.Log ("LoadBasicDataHandler : info json could not be parsed");
+			CheckAndLoadInfoAssetBundleFromCache (LoadCurrentInfoAssetBundleFromCacheOrDownload);
+			yield break;
+		}
 		
 		string newInfoJsonVersion = (string)infoJson ["version"];
 		
