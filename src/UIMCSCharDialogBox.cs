@@ -59,8 +59,8 @@ public class UIMCSCharDialogBox : UIMCSpopup {
 			TypewriterEffect twe = lblTitle.gameObject.AddComponent<TypewriterEffect>();
 			// Wait grows with text length: a 50-character line waits 50*0.02+0.8 = 1.8 seconds.
 			yield return new WaitForSeconds(title[i].ToString().Length*0.02f + 0.8f);;
-			// The positive button is hidden here, so before the last line only a change to ret
-			// from elsewhere ends this wait.
+			// The positive button is shown here when pause is true, so a press ends this wait.
+			uiBtnPositive.gameObject.SetActive(pause);
 			while(pause && !ret) { yield return null; }
 			ret=false;
 			if(i==title.Length-1)
