@@ -57,6 +57,7 @@ public class UIMCSMessageBox : MonoBehaviour {
 	public float elapsedAfterClick = 0;
 	
 	private bool anchored;
+	private bool openAnnounced;
 	private UIAnchor anchor;
 	protected float elapsed = 0;
 		
@@ -130,8 +131,16 @@ public class UIMCSMessageBox : MonoBehaviour {
 		// Popups that ignore the back button never announce their opening through
 		// OnMessageBoxOpen.
 		if( !ignoreBackButton ){
-			fireWinOpen( );
+			fireWinOpenOnce( );
 		}
+	}
+	
+	private void fireWinOpenOnce( ){
+		if( openAnnounced ){
+			return;
+		}
+		openAnnounced = true;
+		fireWinOpen( );
 	}
 	
 	
@@ -246,7 +255,7 @@ public class UIMCSMessageBox : MonoBehaviour {
 	/// </summary>
 	public IEnumerator show()
 	{
-		fireWinOpen( );
+		fireWinOpenOnce( );
 		alertSnd();
 		btnPressed = false;
 		if( !disablePopAnimation ){
@@ -264,7 +273,7 @@ public class UIMCSMessageBox : MonoBehaviour {
 	/// </summary>
 	public IEnumerator show(float duration)
 	{
-		fireWinOpen( );
+		fireWinOpenOnce( );
 		
 		alertSnd();
 		btnPressed = false;
@@ -383,6 +392,7 @@ public class UIMCSMessageBox : MonoBehaviour {
 	public void OnDisable() {
 		
 		print("dialog OnDisable");
+		openAnnounced = false;
 		if( OnMessageBoxClose != null ){
 			OnMessageBoxClose( this );
 		}
