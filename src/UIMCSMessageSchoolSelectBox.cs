@@ -219,7 +219,11 @@ public class UIMCSMessageSchoolSelectBox : UIMCSMessageBox {
 				Hashtable r_ = (Hashtable)DorroRix.MiniJSON.jsonDecode(www.www.text);								
 				// The server result is synced into game progress only when the request succeeds.
 				GameProgressManager.GetInstance().syncResult( r_ );
-			}			
+			}
+			else {
+				KKHomeTools.setLoading( false );
+				yield break;
+			}
 			KKHomeTools.setLoading( false );
 			
 			box = KKHomeTools.createMsgBox( TextManager.GetText( "SCHOOL_ADDED_TITLE" ), TextManager.GetText( "SCHOOL_ADDED_BODY" ).Replace( "##", name ), TextManager.GetText( "OK" ), string.Empty );
