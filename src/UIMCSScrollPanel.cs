@@ -53,12 +53,13 @@ public class UIMCSScrollPanel: MonoBehaviour {
 	}
 	
 	public void cancel() {
-		if( state == STATE.init ) {
+		if( state != STATE.didSetup ) {
 			if( state == STATE.settingup ) {
 				StopCoroutine("coSetupGrids");
 				foreach(Transform t in transform) {
-					Destroy(t);	
+					Destroy(t.gameObject);	
 				}
+				grids.Clear();
 				state = STATE.init;
 			}			
 		}
