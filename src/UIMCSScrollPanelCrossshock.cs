@@ -114,14 +114,14 @@ public class UIMCSScrollPanelCrossshock : MonoBehaviour {
 
     private bool isValidPage(int page)
     {
-        return (page > 0 && page < grids.Count);
+        return (page >= 0 && page < grids.Count);
     }
 
     int lastPhotoLoadedPage = -1;
     private void OnEndScroll()
     {
-        // Page 0 never loads photos here, since isValidPage rejects it.
-        if (isValidPage(lastVisibePage) && lastVisibePage>0 && lastPhotoLoadedPage != lastVisibePage)
+        // Loads the photos of the current page and its neighbours.
+        if (isValidPage(lastVisibePage) && lastVisibePage>-1 && lastPhotoLoadedPage != lastVisibePage)
         {
             //load images of current
             ((UIMCSGrid)grids[lastVisibePage]).loadPhoto();
@@ -232,6 +232,8 @@ public class UIMCSScrollPanelCrossshock : MonoBehaviour {
         }
 
         GetComponent<UIPanel>().alpha = 1f;
+        lastScrollY = -1f;
+        lastPhotoLoadedPage = -1;
         // Update only tracks scrolling after this point, so pages are not switched during the
         // build.
         state = STATE.didSetup;
