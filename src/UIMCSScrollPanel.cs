@@ -79,9 +79,12 @@ public class UIMCSScrollPanel: MonoBehaviour {
 				( scrollPanel.transform.localPosition.y - zeroYOffset + kNumRowInVisibleArea * cellHeight ) / pageHeight 
 			);	
 			
-			// The neighbours of the visible page are enabled, and pages two or more away are
+			// The visible page and its neighbours are enabled, and pages two or more away are
 			// disabled.
 			if( visiblePage >= 0 && lastVisibePage != visiblePage ) {
+				if(visiblePage < grids.Count) {
+					((UIMCSGrid)grids[visiblePage]).gameObject.SetActive(true);
+				}
 				if(visiblePage-1>-1 && visiblePage-1 < grids.Count) {
 					((UIMCSGrid)grids[visiblePage-1]).gameObject.SetActive(true);
 				}

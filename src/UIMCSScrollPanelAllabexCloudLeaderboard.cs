@@ -73,11 +73,15 @@ public class UIMCSScrollPanelAllabexCloudLeaderboard : MonoBehaviour {
 			// -0.5 also gives 0.
 			int currentPage = (int)(( scrollPanel.transform.localPosition.y - zeroYOffset + (kNumRowInVisibleArea * cellHeight))/pageHeight );
 
-			// The pages on either side are activated, and grids two or more pages away are
-			// deactivated. The current grid is left as it is.
+			// The current page and the pages on either side are activated, and grids two or more
+			// pages away are deactivated.
 			if( currentPage >= 0 && lastVisibePage != currentPage ) {
 
 				int iGridIdx;
+				if( currentPage < grids.Count ) {
+					((UIMCSGridAllabexCloudLeaderboard)grids[currentPage]).gameObject.SetActive(true);
+				}
+
 				iGridIdx = currentPage - 1;
 				if( iGridIdx > -1 && iGridIdx < grids.Count ) {
 					print ( "currentPage:" + currentPage + " grid count(" + grids.Count + ")");

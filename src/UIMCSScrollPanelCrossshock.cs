@@ -77,6 +77,10 @@ public class UIMCSScrollPanelCrossshock : MonoBehaviour {
             int curPage = (int)((scrollPanel.transform.localPosition.y - zeroYOffset + (float)((float)kNumRowInVisibleArea * cellHeight)) / pageHeight);
             if( curPage >= 0 ) {
                 if(lastVisibePage != curPage) {
+                    // ACTIVE CURRENT PAGE
+                    if( curPage < grids.Count ) {
+                        ((UIMCSGridCrossshock)grids[curPage]).gameObject.SetActive(true);
+                    }
                     // ACTIVE PREV PAGE IF ANY
                     if( curPage-1 > -1 && (curPage-1) < grids.Count ) {
                         print("currentPage:"+curPage+" grid count("+grids.Count+")");

@@ -79,13 +79,18 @@ public class UIMCSScrollPanelRanking : MonoBehaviour
 				if(currentPage >= 0 && lastVisibePage != currentPage)
 				{
 				
+					if(currentPage < grids.Count)
+					{
+					    ((UIMCSGridRanking)grids[currentPage]).gameObject.SetActive(true);
+					}
+					
 					if((currentPage-1 > -1 ) && ( currentPage-1 < grids.Count) )
 					{
 						print("currentPage:" + currentPage + " grid count("+grids.Count+")");
 					    ((UIMCSGridRanking)grids[currentPage-1]).gameObject.SetActive(true);
 					}				
 					
-					// Page 0 is never reactivated here, since it is only switched on at creation.
+					// Page 0 is never reactivated by this next-page check; the current-page check covers it.
 					if((currentPage+1 < grids.Count ) && ( (currentPage+1) > 0) )
 					{
 					    ((UIMCSGridRanking)grids[currentPage+1]).gameObject.SetActive(true);

@@ -77,6 +77,9 @@ public class UIMCSScrollPanelSchoolRanking : MonoBehaviour {
 				// Grid activation is redone only when the page index changes, not on every scroll
 				// step.
 				if ( this.lastVisibePage != page) {
+					if (page < grids.Count) {
+						((UIMCSGridSchoolRanking)grids[page]).gameObject.SetActive(true);
+					}
 					if (page - 1 > -1 && page - 1 < grids.Count) {
 						((UIMCSGridSchoolRanking)grids[page - 1]).gameObject.SetActive(true);
 					}

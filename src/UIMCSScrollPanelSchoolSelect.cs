@@ -74,6 +74,9 @@ public class UIMCSScrollPanelSchoolSelect : MonoBehaviour {
 			int page = (int)((scrollPanel.transform.localPosition.y - zeroYOffset + kNumRowInVisibleArea * cellHeight) / pageHeight);
 			if (page >= 0) {
 				if ( this.lastVisibePage != page) {
+					if (page < grids.Count) {
+						((UIMCSGridSchool)grids[page]).gameObject.SetActive(true);
+					}
 					if (page - 1 > -1 && page - 1 < grids.Count) {
 						((UIMCSGridSchool)grids[page - 1]).gameObject.SetActive(true);
 					}

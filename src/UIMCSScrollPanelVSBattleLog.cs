@@ -80,6 +80,9 @@ public class UIMCSScrollPanelVSBattleLog : MonoBehaviour {
 			int page = (int)((scrollPanel.transform.localPosition.y - zeroYOffset + kNumRowInVisibleArea * cellHeight) / pageHeight);
 			if (page >= 0) {
 				if ( this.lastVisibePage != page) {
+					if (page < grids.Count) {
+						((UIMCSGrid)grids[page]).gameObject.SetActive(true);
+					}
 					if (page - 1 > -1 && page - 1 < grids.Count) {
 						print("currentPage:"+page+" grid count("+grids.Count+")");
 						((UIMCSGridRanking)grids[page - 1]).gameObject.SetActive(true);
