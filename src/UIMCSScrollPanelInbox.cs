@@ -71,6 +71,10 @@ public class UIMCSScrollPanelInbox : MonoBehaviour {
             int curPage = (int)((scrollPanel.transform.localPosition.y - zeroYOffset + (float)((float)kNumRowInVisibleArea * cellHeight)) / pageHeight);
             if( curPage >= 0 ) {
                 if(lastVisibePage != curPage) {
+                    // ACTIVE CURRENT PAGE
+                    if( curPage < grids.Count ) {
+                        ((UIMCSGrid)grids[curPage]).gameObject.SetActive(true);
+                    }
                     // ACTIVE PREV PAGE IF ANY
                     if( curPage-1 > -1 && (curPage-1) < grids.Count ) {
                         print("currentPage:"+curPage+" grid count("+grids.Count+")");
