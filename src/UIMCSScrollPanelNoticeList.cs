@@ -79,18 +79,18 @@ public class UIMCSScrollPanelNoticeList : MonoBehaviour {
                     // ACTIVE PREV PAGE IF ANY
                     if( curPage-1 > -1 && (curPage-1) < grids.Count ) {
                         print("currentPage:"+curPage+" grid count("+grids.Count+")");
-                        ((UIMCSGridRanking)grids[curPage-1]).gameObject.SetActive(true);
+                        ((UIMCSGrid)grids[curPage-1]).gameObject.SetActive(true);
                     }
                     // ACTIVE NEXT PAGE
                     if( curPage +1 < grids.Count && curPage +1 > 0 ) {
-                        ((UIMCSGridRanking)grids[curPage+1]).gameObject.SetActive(true);
+                        ((UIMCSGrid)grids[curPage+1]).gameObject.SetActive(true);
                     }
 
                     for(int p = curPage-2; p>-1;p--) {
-                        ((UIMCSGridRanking)grids[p]).gameObject.SetActive(false);
+                        ((UIMCSGrid)grids[p]).gameObject.SetActive(false);
                     }
                     for(int p = curPage+2; p<grids.Count;p++) {
-                        ((UIMCSGridRanking)grids[p]).gameObject.SetActive(false);
+                        ((UIMCSGrid)grids[p]).gameObject.SetActive(false);
                     }
                 }
             }
@@ -109,14 +109,14 @@ public class UIMCSScrollPanelNoticeList : MonoBehaviour {
 
     private bool isValidPage(int page)
     {
-        return (page > 0 && page < grids.Count);
+        return (page >= 0 && page < grids.Count);
     }
 
     int lastPhotoLoadedPage = -1;
     private void OnEndScroll()
     {
-        // Page 0 never loads photos, and this list does not load them after filling either.
-        if (isValidPage(lastVisibePage) && lastVisibePage>0 && lastPhotoLoadedPage != lastVisibePage)
+        // Photos of the visible page and its neighbours load once scrolling stops, including after filling.
+        if (isValidPage(lastVisibePage) && lastPhotoLoadedPage != lastVisibePage)
         {
             //load images of current
             ((UIMCSGrid)grids[lastVisibePage]).loadPhoto();
@@ -222,6 +222,8 @@ public class UIMCSScrollPanelNoticeList : MonoBehaviour {
         }
 
         GetComponent<UIPanel>().alpha = 1f;
+        lastScrollY = -1f;
+        lastPhotoLoadedPage = -1;
         state = STATE.didSetup;
 
 
