@@ -84,7 +84,10 @@ public class UIMCSScrollPanelRankingPvp : MonoBehaviour
 						((UIMCSGrid)grids[currentPage-1]).gameObject.SetActive(true);
 					}				
 					
-					// Page 0 is never reactivated here, since it is only switched on at creation.
+					if(currentPage < grids.Count)
+						((UIMCSGrid)grids[currentPage]).gameObject.SetActive(true);
+					
+					// The next-page check below never targets page 0.
 					if((currentPage+1 < grids.Count ) && ( (currentPage+1) > 0) )
 					{
 						((UIMCSGrid)grids[currentPage+1]).gameObject.SetActive(true);
