@@ -78,13 +78,18 @@ public class UIMCSScrollPanelRankingRun : MonoBehaviour
 				if(currentPage >= 0 && lastVisibePage != currentPage)
 				{
 				
+					if(currentPage < grids.Count)
+					{
+					    ((UIMCSGrid)grids[currentPage]).gameObject.SetActive(true);
+					}
+					
 					if((currentPage-1 > -1 ) && ( currentPage-1 < grids.Count) )
 					{
 						print("currentPage:" + currentPage + " grid count("+grids.Count+")");
 					    ((UIMCSGrid)grids[currentPage-1]).gameObject.SetActive(true);
 					}				
 					
-					// Page 0 is never reactivated here, since it is only switched on at creation.
+					// Page 0 is never reactivated by this next-page check; the current-page check covers it.
 					if((currentPage+1 < grids.Count ) && ( (currentPage+1) > 0) )
 					{
 					    ((UIMCSGrid)grids[currentPage+1]).gameObject.SetActive(true);
