@@ -31,6 +31,7 @@ public class UIMCSScrollPanelSchoolRanking : MonoBehaviour {
 	float lastScrollY = -1;
 	float stoppedScrollElasped = 0;
 	bool needFireOnEndScroll = true;
+	int fillGeneration = 0;
 
 	void Awake() {
 		grids = new ArrayList ();
@@ -50,6 +51,7 @@ public class UIMCSScrollPanelSchoolRanking : MonoBehaviour {
 			// Only a coroutine started by this exact name string is stopped; a coroutine started
 			// another way or under another name keeps running.
 			StopCoroutine ("coSetupGrids");
+			fillGeneration++;
 			foreach( Transform child in transform ) {
 				GameObject.Destroy(child.gameObject);
 			}
@@ -124,6 +126,7 @@ public class UIMCSScrollPanelSchoolRanking : MonoBehaviour {
 	/// <returns>The fill grids.</returns>
 	/// <param name="schoolRankings">School rankings.</param>
 	public IEnumerator coFillGrids( List<SchoolRankingInfo> schoolRankings ) {
+		int myGeneration = ++fillGeneration;
 
 		//Clear grids and its cells
 		foreach( UIMCSGridSchoolRanking g in transform.GetComponentsInChildren<UIMCSGridSchoolRanking>()) {
@@ -169,6 +172,9 @@ public class UIMCSScrollPanelSchoolRanking : MonoBehaviour {
 			_grid.gameObject.SetActive(false);
 			// One grid is built per frame to spread the work out.
 			yield return null;
+			if (myGeneration != fillGeneration) {
+				yield break;
+			}
 		}
 
 		toggleGrid();	//turn on,off
