@@ -31,6 +31,7 @@ public class UIMCSScrollPanelSchoolSelect : MonoBehaviour {
 	float lastScrollY = -1;
 	float stoppedScrollElasped = 0;
 	bool needFireOnEndScroll = true;
+	int fillGeneration = 0;
 
 	void Awake() {
 		grids = new ArrayList ();
@@ -50,6 +51,7 @@ public class UIMCSScrollPanelSchoolSelect : MonoBehaviour {
 			// Only a coroutine started by this exact name string is stopped; a coroutine started
 			// another way or under another name keeps running.
 			StopCoroutine ("coSetupGrids");
+			fillGeneration++;
 			foreach( Transform child in transform ) {
 				GameObject.Destroy(child.gameObject);
 			}
@@ -128,6 +130,7 @@ public class UIMCSScrollPanelSchoolSelect : MonoBehaviour {
 
 		//Calculate cell count 
 		print ("coFillGrids");
+		int generation = fillGeneration;
 		totalCellCount = schoolCellInfo.Count;
 
 		state = STATE.settingup;
@@ -158,6 +161,9 @@ public class UIMCSScrollPanelSchoolSelect : MonoBehaviour {
 			_grid.gameObject.SetActive(false);
 			// One grid is built per frame.
 			yield return null;
+			if (generation != fillGeneration) {
+				yield break;
+			}
 		}
 
 		toggleGrid();	//turn on,off
