@@ -166,6 +166,10 @@ public class UIMCSSpinBox : UIMCSMessageBox {
 				// A negative image index from the server means no prize.
 				prizePicked = int.Parse( gacha["image"].ToString() );
 
+				if ( !isFreeSpin ){
+					KKHomeManager.instance.consumeBudget( spin_price, GameProgressManager.PRICE_TYPE.coins, true);
+				}
+
 				Hashtable money = (gachaResult["money"] as Hashtable);
 				if( money != null ){
 					// Money totals from the server are applied before the wheel stops.
@@ -313,8 +317,7 @@ public class UIMCSSpinBox : UIMCSMessageBox {
 		AudioController.Play("slot_btn");
 		
 		if ( KKHomeManager.instance.hasEnoughBudget( spin_price, GameProgressManager.PRICE_TYPE.coins ) ){
-			// Coins are taken before the spin request is sent.
-			KKHomeManager.instance.consumeBudget( spin_price, GameProgressManager.PRICE_TYPE.coins, true);
+			// Coins are taken once the spin request succeeds.
 			canSpin = true;	
 			isSpinning = true;	
 			
