@@ -22,13 +22,13 @@ public class UIMCSTextNoticeMessageBox : UIMCSMessageBox {
 		lblBody.text = body;
 		
 		// With both titles empty, an OK button is shown so the dialog can be closed.
-		if (positiveBtnTitle.Equals(string.Empty) && negativeBtnTitle.Equals(string.Empty) ){
+		if (string.IsNullOrEmpty(positiveBtnTitle) && string.IsNullOrEmpty(negativeBtnTitle) ){
 			positiveBtnTitle = TextManager.GetText("DIALOG_OK");
 		}
 		if (btnPositive){
 			btnPositive.setTitle(positiveBtnTitle);
 			// Hiding one button moves the other to the center.
-			if ( positiveBtnTitle.Equals(string.Empty) || positiveBtnTitle == null){
+			if ( positiveBtnTitle == null || positiveBtnTitle.Equals(string.Empty)){
 				btnPositive.gameObject.SetActive(false);
 				btnNegative.gameObject.transform.localPosition = 
 					new Vector3(0, btnNegative.gameObject.transform.localPosition.y, btnNegative.gameObject.transform.localPosition.z);               
@@ -36,7 +36,7 @@ public class UIMCSTextNoticeMessageBox : UIMCSMessageBox {
 		}
 		if (btnNegative) {
 			btnNegative.setTitle(negativeBtnTitle);
-			if ( negativeBtnTitle.Equals(string.Empty) || negativeBtnTitle == null ){
+			if ( negativeBtnTitle == null || negativeBtnTitle.Equals(string.Empty) ){
 				btnNegative.gameObject.SetActive(false);
 				btnPositive.gameObject.transform.localPosition = 
 					new Vector3(0, btnPositive.gameObject.transform.localPosition.y, btnPositive.gameObject.transform.localPosition.z);                
