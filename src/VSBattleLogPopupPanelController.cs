@@ -81,8 +81,11 @@ public class VSBattleLogPopupPanelController : UIMCSMessageBox {
 
 
         
-        // On any other status the loading overlay stays on and the list stays hidden; only closing
-        // the dialog clears them.
+        // On any other status the loading overlay is cleared and the list is shown as it stands.
+        if (www.wwwStatus != MCSWWW.WWW_STATUS.ok) {
+            KKHomeTools.setLoading(false);
+            scrollPanel.GetComponent<UIPanel>().alpha = 1;
+        }
         if (www.wwwStatus == MCSWWW.WWW_STATUS.ok) {
             
             Hashtable r = (Hashtable)DorroRix.MiniJSON.jsonDecode(www.www.text);
