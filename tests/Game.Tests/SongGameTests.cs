@@ -67,6 +67,18 @@ public class SongGameTests : GameTest
 		Assert.True(RunUntil(() => Application.loadedLevelName == "level_video_player" && Active("panel song music finished box(Clone)") == null, 10f));
 	}
 
+	// The video ends while the player holds the seek slider's thumb: once let go, the song still finishes.
+	[Fact]
+	public void AVideoThatEndsWhileItsSeekThumbIsHeldStillShowsItsResult()
+	{
+		ReachTitlePastPopups();
+		MediaPlayerCtrl.movieDuration = 8000;
+		PlaySong(0, "btnPlayNWatch");
+
+		Assert.True(Player.Hold("thumb", 9f));
+		Assert.True(RunUntil(() => Active("panel song music finished box(Clone)") != null, 5f));
+	}
+
 	[Fact]
 	public void SingAlongShowsTheLyricsAndRecords()
 	{
