@@ -178,6 +178,23 @@ public class LobbyShopTests : GameTest
 		Assert.True(Shows("(btnPickCharge)") && !Shows("(btnPickFree)"), Player.Screen());
 	}
 
+	// A paid spin whose request fails (no server) takes no coins.
+	[Fact]
+	public void APaidSpinThatFailsTakesNoCoins()
+	{
+		ReachLobby();
+		int coins = KKHomeManager.instance.getCoinsInPossesion();
+		GameStatManager.syncSpinChargeNextTime(new System.Collections.Hashtable { { "spin_charge_after", "3600" } });
+		Player.Tap("btnPointBox");
+		Host.Run(1f);
+		Assert.True(Shows("(btnPickCharge)") && !Shows("(btnPickFree)"), Player.Screen());
+		StopServer();
+		Player.Tap("btnPickCharge");
+		Assert.True(RunUntil(() => Shows(TextManager.GetText("NO_INTERNET_BODY")), 30f), Player.Screen());
+		StartServer();
+		Assert.Equal(coins, KKHomeManager.instance.getCoinsInPossesion());
+	}
+
 	// The instructor shop of the lobby hires the next instructor at its price and closes; opened
 	// again, it has no more to hire.
 	[Fact]

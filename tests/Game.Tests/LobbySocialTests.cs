@@ -50,6 +50,20 @@ public class LobbySocialTests : GameTest
 		Assert.False(GameObject.Find("btnReward").GetComponent<UIButton>().isEnabled);
 	}
 
+	// A battle log request that fails (no server) clears the loading overlay.
+	[Fact]
+	public void AFailedBattleLogClearsTheLoading()
+	{
+		ReachLobby();
+		StopServer();
+		Player.Tap("btnVSBattleLog");
+		Assert.True(RunUntil(() => Shows(TextManager.GetText("NO_INTERNET_BODY")), 30f), Player.Screen());
+		StartServer();
+		Player.Tap("btnPositive");
+		Host.Run(1f);
+		Assert.DoesNotContain("[panel loading", Player.Screen());
+	}
+
 	[Fact]
 	public void TheNoticeListOpensANotice()
 	{
