@@ -45,6 +45,22 @@ public class BattleTests : GameTest
 		Assert.Equal(760, PlayerPrefs.GetInt("DF_COINS_IN_POSSESION"));
 	}
 
+	// A stage cleared after 1.3 times its estimated play time (60 s) still keeps the points of no
+	// misses: rank 1, so 40 + 5% + the 100 of a rank-1 clear.
+	[Fact]
+	public void AStageClearedSlowlyKeepsTheRankOfItsMisses()
+	{
+		StartBattle("stage_1_1");
+		Assert.True(RunUntil(() => Shows("Try survival"), 5f), Player.Screen());
+		Assert.True(Player.Tap("btnOperatorNext"));
+		Host.Run(80f);
+		Assert.True(Player.Tap("btnAutoBattle"));
+		Assert.True(RunUntil(() => Player.Screen().Contains("[panel game result"), 240f), Player.Screen());
+		Host.Run(3f);
+		Assert.Contains("\"Mission cleared\"", Player.Screen());
+		Assert.Contains("\"142\"", Player.Screen());
+	}
+
 	// A friend picked on the stage select lends a commander: the battle shows the friend who helps.
 	[Fact]
 	public void AFriendPickedOnTheStageSelectJoinsTheBattle()
