@@ -84,6 +84,25 @@ public class CloudTests : GameTest
 		Assert.Equal("", AllabexCloudSavedLoginInfo.instance.savedPasswd.val);
 	}
 
+	// A sign-in sent while the connection is down for a moment goes through on a retry.
+	[Fact]
+	public void ASignInGoesThroughOnARetryOnceTheServerAnswers()
+	{
+		ReachHome();
+		StopServer();
+		try
+		{
+			SignIn("test_user", false);
+		}
+		finally
+		{
+			StartServer();
+		}
+		Host.Run(10f);
+		Assert.True(AllabexCloudUser.instance.isAuthenticated(), Player.Screen());
+		Assert.Equal("test_user", Active("lblName").GetComponent<UILabel>().text);
+	}
+
 	// A user whose email is not confirmed stays signed out and may ask for the email again.
 	[Fact]
 	public void UnconfirmedEmailOffersToResendTheConfirmation()

@@ -59,6 +59,27 @@ public class StartPathTests : GameTest
 		}
 	}
 
+	// A network's login page answered in place of the config: the splash goes on with the cached bundle.
+	[Fact]
+	public void AConfigThatIsNotJsonGoesOnWithTheCachedBundle()
+	{
+		ReachTitle();
+		Player.Setup(dataFolder);
+		string www = System.IO.Path.Combine(dataFolder, "www");
+		System.IO.Directory.CreateDirectory(www);
+		System.IO.File.WriteAllText(System.IO.Path.Combine(www, "info.json"), "<html><body>Sign in to the network</body></html>");
+		StopServer();
+		try
+		{
+			using (new GameServer.Server(www, Player.Port))
+				ReachTitle();
+		}
+		finally
+		{
+			StartServer();
+		}
+	}
+
 	[Fact]
 	public void TitlePopupsAreAnsweredAndTheDailyRewardIsPaidOncePerDay()
 	{
