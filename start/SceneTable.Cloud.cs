@@ -7,7 +7,7 @@ using UnityEngine;
 public static partial class SceneTable
 {
 	// The cloud's address: the server stand-in, whose answers for the cloud's calls are under www/cloud.
-	public const string CloudApplication = "localhost:18480/cloud";
+	public static readonly string CloudApplication = "localhost:" + Player.Port + "/cloud";
 
 	static void RegisterCloud()
 	{

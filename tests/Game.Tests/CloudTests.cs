@@ -108,7 +108,7 @@ public class CloudTests : GameTest
 	public void UnconfirmedEmailOffersToResendTheConfirmation()
 	{
 		ReachHome();
-		AllabexCloud.instance.base_application = "localhost:18480/cloud-unverified";
+		AllabexCloud.instance.base_application = SceneTable.CloudApplication + "-unverified";
 		SignIn("new_user", false);
 		Assert.False(AllabexCloudUser.instance.isAuthenticated());
 		TapIn("Panel Allabex Cloud signup resend email", "btnPositive");

@@ -174,7 +174,7 @@ public class LobbySocialTests : GameTest
 			System.IO.File.Copy(f, to);
 		}
 		System.IO.File.WriteAllText(System.IO.Path.Combine(www, "notice.php.json"), "{\"current_client_version\":{\"android\":\"1.0.0a\"},"
-			+ "\"notice\":[{\"id\":\"5\",\"open_every_time\":\"0\",\"title\":\"\",\"text\":\"\",\"url\":\"http://localhost:18480/event/news.html\"}]}");
+			+ "\"notice\":[{\"id\":\"5\",\"open_every_time\":\"0\",\"title\":\"\",\"text\":\"\",\"url\":\"" + SceneTable.Url("event/news.html") + "\"}]}");
 		StopServer();
 		try
 		{
@@ -183,7 +183,7 @@ public class LobbySocialTests : GameTest
 				Player.Begin();
 				Assert.True(RunUntil(() => Application.loadedLevelName == "title", 30f));
 				LoadSceneManager.LoadLevel("home");
-				Assert.True(RunUntil(() => Shows("web page: http://localhost:18480/event/news.html"), 30f), Player.Screen());
+				Assert.True(RunUntil(() => Shows("web page: " + SceneTable.Url("event/news.html")), 30f), Player.Screen());
 				Assert.DoesNotContain("[panel text notice", Player.Screen());
 				Player.Tap("btnNegative");
 				Assert.True(RunUntil(() => Shows("[panel daily stamp"), 5f), Player.Screen());

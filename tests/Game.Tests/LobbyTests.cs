@@ -81,7 +81,7 @@ public class LobbyServerErrorTests : GameTest
 		System.IO.Directory.CreateDirectory(www);
 		System.IO.File.WriteAllText(System.IO.Path.Combine(www, "api.json"), answer ?? "{}");
 		StopServer();
-		MCSWWW r = new MCSWWW("http://localhost:" + Player.Port + "/api");
+		MCSWWW r = new MCSWWW(SceneTable.Url("api"));
 		BRANELORServerUtil.instance.StartCoroutine(BRANELORServerUtil.instance.coRequestWWW(r));
 		if (answer == null)
 			Host.Run(1f);

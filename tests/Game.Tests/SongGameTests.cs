@@ -134,7 +134,7 @@ public class SongGameTests : GameTest
 				TapIn("panel message box", "btnPositive");
 				Assert.True(RunUntil(() => WebviewManager.instance.isRecordingShared, 10f));
 				Host.Run(1f);
-				Assert.Equal("http://localhost:" + Player.Port + "/careok/P7K3Q", WebviewManager.instance.getWebSongShareUrl());
+				Assert.Equal(SceneTable.Url("careok/P7K3Q"), WebviewManager.instance.getWebSongShareUrl());
 				Assert.False(Active("btnUploadShare").GetComponent<UIButton>().isEnabled);
 				TapIn("panel song music finished box", "btnPositive");
 
