@@ -402,7 +402,7 @@ public static partial class SceneTable
 		UIPanel panel = Panel("pnlCharacters", anchor);
 		GameObject platforms = Host.Make("platforms", panel.transform, typeof(BD_CharacterSelectPlatform));
 		platforms.GetComponent<BD_CharacterSelectPlatform>().platform_prefab = Host.LoadPrefab("character platform");
-		GameObject grid = Host.Make("grid", platforms.transform, typeof(UIGrid), typeof(UICenterOnChild));
+		Host.Make("grid", platforms.transform, typeof(UIGrid), typeof(UICenterOnChild));
 		Button("btnPlay", panel.transform, go, "onClickSelectLevelDifficulty", "Play");
 	}
 

@@ -33,7 +33,7 @@ public static partial class SceneTable
 		// tutorial finds them (the preset sets their counts) and the built-in level's tables.
 		if (GameObject.Find("OS managers") == null)
 		{
-			GameObject managers = (GameObject)UnityEngine.Object.Instantiate(Host.LoadPrefab("OS managers"));
+			GameObject managers = UnityEngine.Object.Instantiate(Host.LoadPrefab("OS managers"));
 			managers.name = "OS managers";
 			OS_PlayerData data = managers.GetComponent<OS_PlayerData>();
 			data.inventoryUnits = Array.ConvertAll(new string[] { "marine", "bulldog", "mistral", "minigun", "paladin" }, id => new OS_PD_UnitLevel { unit_id = id });

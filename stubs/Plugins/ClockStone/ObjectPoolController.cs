@@ -74,7 +74,7 @@ public static class ObjectPoolController
 	{
 		if (prefab.GetComponent<PoolableObject>() == null)
 			return;
-		GameObject go = (GameObject)Object.Instantiate(prefab);
+		GameObject go = Object.Instantiate(prefab);
 		PoolableObject poolable = go.GetComponent<PoolableObject>();
 		poolable.prefab = prefab;
 		poolable.isPooled = true;
