@@ -19,8 +19,6 @@ public static partial class SceneTable
 
 		Host.Prefabs["UI/panel inform virtue message box"] = InformVirtueBox;
 		Host.Prefabs["UI/panel inform music virtue message box"] = () => MessageBox("panel inform music virtue message box", null, "", "", "Play", "Cancel");
-		Host.Prefabs["UI/panel song music finished box"] = () => SongFinishedBox("panel song music finished box");
-		Host.Prefabs["UI/panel song finished box"] = () => SongFinishedBox("panel song finished box");
 		Host.Prefabs["UI/panel share finished box"] = () => SongFinishedBox("panel share finished box");
 		Host.Prefabs["UI/panel confirm exit game"] = () => MessageBox("panel confirm exit game", null, "Quit", "Quit the game?", "Quit", "Cancel");
 		Host.Prefabs["star coin"] = StarCoin;

@@ -25,7 +25,6 @@ public static partial class SceneTable
 
 		Host.Prefabs["LoadSceneManager"] = LoadSceneManagerPrefab;
 		Host.Prefabs["SceneLoadingEffector"] = () => SceneLoadingEffectorPrefab("SceneLoadingEffector");
-		Host.Prefabs["VSSceneLoadingEffector"] = VSSceneLoadingEffectorPrefab;
 		Host.Prefabs["BRANELORServerUtil"] = ServerUtilPrefab;
 		Host.Prefabs["KKHomeManager"] = KKHomeManagerPrefab;
 		Host.Prefabs["BRANELORAssetDownloader"] = AssetDownloaderPrefab;
@@ -88,13 +87,6 @@ public static partial class SceneTable
 		e.rootPanel = root.gameObject;
 		e.textContainer = Panel("textContainer", go.transform);
 		e.lblTextLoadingNotice = Label("lblTextLoadingNotice", e.textContainer.transform, "");
-		return go;
-	}
-
-	static GameObject VSSceneLoadingEffectorPrefab()
-	{
-		GameObject go = SceneLoadingEffectorPrefab("VSSceneLoadingEffector");
-		Host.Make("vs", go.transform, typeof(OS_VSLoadingScene));
 		return go;
 	}
 

@@ -9,9 +9,9 @@ public static partial class SceneTable
 	{
 		Host.Scenes["title"] = Title;
 
+		// The membership pages, from home and from the photo upload that reopens the profile.
 		Host.Prefabs["UI/panel webview notice"] = () => MessageBox("panel webview notice", null, "Notice", "", "OK", "Close",
 			typeof(NoticePanelController), typeof(BRANELORWebViewBounds));
-		// The membership pages, from home and from the photo upload that reopens the profile.
 		Host.Prefabs["UI/panel welcome box"] = WelcomeBox;
 		Host.Prefabs["UI/panel Daily Login Reward"] = DailyLoginRewardBox;
 		Host.Prefabs["UI/panel event introduction message box"] = EventIntroductionBox;
