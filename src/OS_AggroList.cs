@@ -52,16 +52,16 @@ public class OS_AggroList
 	/// </summary>
 	public OS_LifeMover getAttackTarget()
 	{
-		float num = float.NegativeInfinity;
+		float maxThreat = float.NegativeInfinity;
 		OS_LifeMover result = null;
 		using (Dictionary<OS_LifeMover, OS_Aggro>.ValueCollection.Enumerator enumerator = this._aggros.Values.GetEnumerator())
 		{
             while (enumerator.MoveNext())
 			{
 				OS_Aggro current = enumerator.Current;
-                if (current.threat > num && current.target != null && current.target.gameObject.activeInHierarchy)
+                if (current.threat > maxThreat && current.target != null && current.target.gameObject.activeInHierarchy)
 				{
-					num = current.threat;
+					maxThreat = current.threat;
 					result = current.target;
 				}
 			}

@@ -185,14 +185,14 @@ public class OS_LifeMover : OS_Mover, ILife
 			// Colours are stored in the same order as spriteRenderes, and restoreSpriteColor
 			// relies on that index match.
 			this.originalColor = new Color[this.spriteRenderes.Count];
-			int num = 0;
+			int index = 0;
 			using (List<SpriteRenderer>.Enumerator enumerator = this.spriteRenderes.GetEnumerator())
 			{
                 while (enumerator.MoveNext())
 				{
 					SpriteRenderer current = enumerator.Current;
-					this.originalColor[num] = current.color;
-					num++;
+					this.originalColor[index] = current.color;
+					index++;
 				}
 			}
 			// These fields must be non-null, at least an empty string, or Equals throws here.
@@ -214,35 +214,35 @@ public class OS_LifeMover : OS_Mover, ILife
 		}
 		if (this.forceSide == OS_LifeMover.FORCE_SIDE.alley)
 		{
-			GameObject gameObject = OS_EffectManager.instance.genFx("fx_exclamation_bubble", base.transform.position);
-			gameObject.GetComponent<OS_BubbleObject>().host = base.transform;
+			GameObject bubbleObject = OS_EffectManager.instance.genFx("fx_exclamation_bubble", base.transform.position);
+			bubbleObject.GetComponent<OS_BubbleObject>().host = base.transform;
 		}
 		if (this.showHPBar)
 		{
-			GameObject gameObject2 = OS_PrefabManager.instance.genPrefab("hp_bar", Vector3.zero);
-			OS_GUI_HPBar component = gameObject2.GetComponent<OS_GUI_HPBar>();
-			component.host = this;
-			component.setScale(this.unit_size);
+			GameObject hpBarObject = OS_PrefabManager.instance.genPrefab("hp_bar", Vector3.zero);
+			OS_GUI_HPBar hpBar = hpBarObject.GetComponent<OS_GUI_HPBar>();
+			hpBar.host = this;
+			hpBar.setScale(this.unit_size);
 			// overallLevel indexes rankIcons directly and must be below its length.
-			component.setRank(this.rankIcons[this.overallLevel]);
+			hpBar.setRank(this.rankIcons[this.overallLevel]);
 			if (OS_GameController.instance.isVSMode)
 			{
 				if (this == OS_GameController.instance.commander_leader_1p)
 				{
-					component.setProfile(OS_Player.instance.uid, OS_Player.instance.name, OS_Player.instance.profile_url);
+					hpBar.setProfile(OS_Player.instance.uid, OS_Player.instance.name, OS_Player.instance.profile_url);
 				}
 				else if (this == OS_GameController.instance.commander_leader_2p)
 				{
-					component.setProfile(OS_TeamManager.instance.other.uid, OS_TeamManager.instance.other.name, OS_TeamManager.instance.other.profile_url);
+					hpBar.setProfile(OS_TeamManager.instance.other.uid, OS_TeamManager.instance.other.name, OS_TeamManager.instance.other.profile_url);
 				}
 				else
 				{
-					component.disableProfile();
+					hpBar.disableProfile();
 				}
 			}
 			else
 			{
-				component.disableProfile();
+				hpBar.disableProfile();
 			}
 		}
 		// weapons must hold at least one entry or this throws.
@@ -317,17 +317,17 @@ public class OS_LifeMover : OS_Mover, ILife
 				// The enemy hit is reported before the height check, so bullets at the wrong
 				// height still count as hits.
 				OS_GameController.instance.onEnemyHit(this);
-				OS_Bullet component = other.gameObject.GetComponent<OS_Bullet>();
+				OS_Bullet bullet = other.gameObject.GetComponent<OS_Bullet>();
 				// A bullet aimed at another height passes through without damage and is not
 				// consumed.
-				if (component.targetHeightLevel != this.height_level)
+				if (bullet.targetHeightLevel != this.height_level)
 				{
 					return;
 				}
-				if (component != null && !this.isDead)
+				if (bullet != null && !this.isDead)
 				{
-					this.applyDamage(component);
-					component.Kill();
+					this.applyDamage(bullet);
+					bullet.Kill();
 				}
 				else
 				{
@@ -342,15 +342,15 @@ public class OS_LifeMover : OS_Mover, ILife
 		{
 			if (other.gameObject.CompareTag("TAG_BULLET"))
 			{
-				OS_Bullet component2 = other.gameObject.GetComponent<OS_Bullet>();
-				if (component2.targetHeightLevel != this.height_level)
+				OS_Bullet bullet = other.gameObject.GetComponent<OS_Bullet>();
+				if (bullet.targetHeightLevel != this.height_level)
 				{
 					return;
 				}
-				if (component2 != null && !this.isDead)
+				if (bullet != null && !this.isDead)
 				{
-					this.applyDamage(component2);
-					component2.Kill();
+					this.applyDamage(bullet);
+					bullet.Kill();
 				}
 				else
 				{
@@ -409,14 +409,14 @@ public class OS_LifeMover : OS_Mover, ILife
 
 	private void restoreSpriteColor()
 	{
-		int num = 0;
+		int index = 0;
 		using (List<SpriteRenderer>.Enumerator enumerator = this.spriteRenderes.GetEnumerator())
 		{
 			while (enumerator.MoveNext())
 			{
 				SpriteRenderer current = enumerator.Current;
-				current.color = this.originalColor[num];
-				num++;
+				current.color = this.originalColor[index];
+				index++;
 			}
 		}
 	}

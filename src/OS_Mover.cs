@@ -173,39 +173,39 @@ public class OS_Mover : MonoBehaviour
 			return Vector3.zero;
 		}
 		this.ahead = this.Velocity.normalized * 2f;
-		RaycastHit2D raycastHit2D = Physics2D.Raycast(base.transform.position, this.ahead, 2.0f, this.avoidCollisionLayerMask);
-		if (raycastHit2D.collider != null)
+		RaycastHit2D hit = Physics2D.Raycast(base.transform.position, this.ahead, 2.0f, this.avoidCollisionLayerMask);
+		if (hit.collider != null)
 		{
-			int num = 0;
+			int avoidAngle = 0;
 			int i = 0;
 			// Probes alternate right then left in 6 degree steps up to 174 degrees and take the
 			// first clear direction. Steering stays zero if all are blocked or if the first probe
-			// at 0 degrees is clear, because num stays 0.
+			// at 0 degrees is clear, because avoidAngle stays 0.
 			while (i < 180)
 			{
-				raycastHit2D = Physics2D.Raycast(base.transform.position, Quaternion.AngleAxis((float)-i, Vector3.forward) * this.ahead,
-				                                 2.5f, this.avoidCollisionLayerMask);
-				if (raycastHit2D.collider != null)
+				hit = Physics2D.Raycast(base.transform.position, Quaternion.AngleAxis((float)-i, Vector3.forward) * this.ahead,
+				                        2.5f, this.avoidCollisionLayerMask);
+				if (hit.collider != null)
 				{
 				}
-				if (raycastHit2D.collider == null)
+				if (hit.collider == null)
 				{
-					num = -i;
+					avoidAngle = -i;
 					break;
 				}
-				raycastHit2D = Physics2D.Raycast(base.transform.position, Quaternion.AngleAxis((float)i, Vector3.forward) * this.ahead,
-				                                 2.5f, this.avoidCollisionLayerMask);
-				if (raycastHit2D.collider == null)
+				hit = Physics2D.Raycast(base.transform.position, Quaternion.AngleAxis((float)i, Vector3.forward) * this.ahead,
+				                        2.5f, this.avoidCollisionLayerMask);
+				if (hit.collider == null)
 				{
-					num = i;
+					avoidAngle = i;
 					break;
 				}
 				i += 6;
 			}
-			if (num != 0)
+			if (avoidAngle != 0)
 			{
-				Vector3 vector = Quaternion.AngleAxis((float)num, Vector3.forward) * this.ahead - this.ahead;
-				return new Vector3(vector.x, vector.y, 0f).normalized * this.maxCollisionAvoidForce;
+				Vector3 steer = Quaternion.AngleAxis((float)avoidAngle, Vector3.forward) * this.ahead - this.ahead;
+				return new Vector3(steer.x, steer.y, 0f).normalized * this.maxCollisionAvoidForce;
 			}
 			return Vector3.zero;
 		}
