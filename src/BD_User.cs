@@ -33,8 +33,7 @@ public class BD_User : MonoBehaviour {
 	public void restore(){
 		// An empty stored value leaves userInfo as it is.
 		if (_userinfo.val != string.Empty) {
-			var obj = DorroRix.SerializationUtil.deserialize<BDUserInfo>(_userinfo.val);
-			userInfo = (BDUserInfo)obj;
+			userInfo = DorroRix.SerializationUtil.deserialize<BDUserInfo>(_userinfo.val);
 		}
 		
 	}

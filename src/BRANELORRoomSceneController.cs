@@ -330,8 +330,8 @@ public class BRANELORRoomSceneController : UIMCSBaseWin {
 			}else{
 				
 				EtceteraAndroid.showEmailComposer(AppConfig.ContactCSEmail, 
-				                                  TextManager.GetText("CONTACT_CS_MAIL_TITLE").Replace("##USER_ID##", ((Hashtable)KakaoManager.instance.localuser)["user_id"].ToString()),
-				                                  TextManager.GetText("CONTACT_CS_MAIL_BODY").Replace("##USER_ID##", ((Hashtable)KakaoManager.instance.localuser)["user_id"].ToString()).Replace("\n", "<BR>"),
+				                                  TextManager.GetText("CONTACT_CS_MAIL_TITLE").Replace("##USER_ID##", KakaoManager.instance.localuser["user_id"].ToString()),
+				                                  TextManager.GetText("CONTACT_CS_MAIL_BODY").Replace("##USER_ID##", KakaoManager.instance.localuser["user_id"].ToString()).Replace("\n", "<BR>"),
 				                                  true);
 			}
 			#endif

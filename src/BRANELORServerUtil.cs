@@ -1204,7 +1204,7 @@ public class BRANELORServerUtil : MonoBehaviour {
 	
 	public IEnumerator coAlertServerError(string title, string body)
 	{
-		UIMCSMessageBox box = ((UnityEngine.GameObject) Instantiate((Object) Resources.Load("UI/panel message box"))).GetComponent<UIMCSMessageBox>();
+		UIMCSMessageBox box = ((UnityEngine.GameObject) Instantiate(Resources.Load("UI/panel message box"))).GetComponent<UIMCSMessageBox>();
 		box.setText(title, body, TextManager.GetText("OK"), string.Empty);
 		yield return StartCoroutine(box.show());
 		box.close();

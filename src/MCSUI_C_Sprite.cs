@@ -10,7 +10,7 @@ public class MCSUI_C_Sprite : MonoBehaviour {
 	
 	UISprite sprite;
 	void Awake(){
-		sprite = GetComponent<UISprite>() as UISprite;
+		sprite = GetComponent<UISprite>();
 	}
 	
 	void Start () {

@@ -97,7 +97,7 @@ public class OS_FSM_Medic : OS_StackFSM
        
 		foreach ( Transform target in alliesContainer )
 		{
-			OS_LifeMover tgLftMvr = target.GetComponent<OS_LifeMover>() as OS_LifeMover;
+			OS_LifeMover tgLftMvr = target.GetComponent<OS_LifeMover>();
 			// Every child must have an OS_LifeMover, because tgLftMvr is used without a null
 			// check.
 			if ( target.gameObject.activeSelf && target != transform && tgLftMvr.needGetHealed() ) 
@@ -116,7 +116,7 @@ public class OS_FSM_Medic : OS_StackFSM
 		if ( candidateTarget != null )
 		{
 			// Kept as an OS_LifeMover so State_Hunt can check needGetHealed each frame.
-			_huntingTarget = candidateTarget.GetComponent<OS_LifeMover>() as OS_LifeMover;
+			_huntingTarget = candidateTarget.GetComponent<OS_LifeMover>();
 		}
 		
 		return candidateTarget;

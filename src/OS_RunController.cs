@@ -212,7 +212,7 @@ public class OS_RunController : MonoBehaviour {
 		PolyNav2D.current = null;
 		
 		//generate chunck
-		OS_Run_Chunk r = ((GameObject)(GameObject) Instantiate(chunkThemeInfo[currentThemeIndex].chunkPrefab[UnityEngine.Random.Range(0,chunkThemeInfo[currentThemeIndex].chunkPrefab.Length)])).GetComponent<OS_Run_Chunk>();
+		OS_Run_Chunk r = ((GameObject) Instantiate(chunkThemeInfo[currentThemeIndex].chunkPrefab[UnityEngine.Random.Range(0,chunkThemeInfo[currentThemeIndex].chunkPrefab.Length)])).GetComponent<OS_Run_Chunk>();
 		// Chunks stack along y, each chunkLength above the previous one.
 		r.transform.position = new Vector3(0,currentChunkIndex*chunkLength,0);
 		chunks.Add(r);

@@ -141,7 +141,7 @@ public class RankingPopupPanelController : UIMCSMessageBox {
 	
 	
 	public void startNewGameDirectly(){
-		BRANELORStageSelectPanelController stageSelectPanel=(BRANELORStageSelectPanelController)FindObjectOfType<BRANELORStageSelectPanelController>();
+		BRANELORStageSelectPanelController stageSelectPanel=FindObjectOfType<BRANELORStageSelectPanelController>();
 		if(stageSelectPanel!=null){
 			stageSelectPanel.onGameStart();
 		}

@@ -48,7 +48,7 @@ public class UIMCSScrollPanelCrossshock : MonoBehaviour {
 
     // Use this for initialization
     void Start () {
-        scrollPanel = GetComponent<UIPanel>() as UIPanel;
+        scrollPanel = GetComponent<UIPanel>();
         state = STATE.init;
 	}
     public void cancel() {
@@ -179,8 +179,8 @@ public class UIMCSScrollPanelCrossshock : MonoBehaviour {
 
         for(int i = totalCellCount; i > 0;)
         {
-            GameObject grid = (GameObject)NGUITools.AddChild(gameObject, BRANELORReusableGridPrefab);
-            UIMCSGridCrossshock gridObj = (UIMCSGridCrossshock)grid.GetComponent<UIMCSGridCrossshock>();
+            GameObject grid = NGUITools.AddChild(gameObject, BRANELORReusableGridPrefab);
+            UIMCSGridCrossshock gridObj = grid.GetComponent<UIMCSGridCrossshock>();
             lastGrid = gridObj;
             grids.Add(gridObj);
 

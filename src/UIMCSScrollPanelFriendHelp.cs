@@ -47,7 +47,7 @@ public class UIMCSScrollPanelFriendHelp : MonoBehaviour {
 
     // Use this for initialization
     void Start () {
-        scrollPanel = GetComponent<UIPanel>() as UIPanel;
+        scrollPanel = GetComponent<UIPanel>();
         state = STATE.init;
 	}
     public void cancel() {
@@ -174,8 +174,8 @@ public class UIMCSScrollPanelFriendHelp : MonoBehaviour {
 
         for(int i = totalCellCount; i > 0;)
         {
-            GameObject grid = (GameObject)NGUITools.AddChild(gameObject, BRANELORReusableGridPrefab);
-            UIMCSGrid gridObj = (UIMCSGrid)grid.GetComponent<UIMCSGrid>();
+            GameObject grid = NGUITools.AddChild(gameObject, BRANELORReusableGridPrefab);
+            UIMCSGrid gridObj = grid.GetComponent<UIMCSGrid>();
             lastGrid = gridObj;
             grids.Add(gridObj);
 

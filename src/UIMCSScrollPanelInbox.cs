@@ -46,7 +46,7 @@ public class UIMCSScrollPanelInbox : MonoBehaviour {
 
     // Use this for initialization
     void Start () {
-        scrollPanel = GetComponent<UIPanel>() as UIPanel;
+        scrollPanel = GetComponent<UIPanel>();
         state = STATE.init;
 	}
     public void cancel() {
@@ -167,8 +167,8 @@ public class UIMCSScrollPanelInbox : MonoBehaviour {
 
         for(int i = totalCellCount; i > 0;)
         {
-            GameObject grid = (GameObject)NGUITools.AddChild(gameObject, BRANELORReusableGridPrefab);
-            UIMCSGridInbox gridObj = (UIMCSGridInbox)grid.GetComponent<UIMCSGridInbox>();
+            GameObject grid = NGUITools.AddChild(gameObject, BRANELORReusableGridPrefab);
+            UIMCSGridInbox gridObj = grid.GetComponent<UIMCSGridInbox>();
             lastGrid = gridObj;
             grids.Add(gridObj);
 

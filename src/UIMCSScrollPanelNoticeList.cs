@@ -46,7 +46,7 @@ public class UIMCSScrollPanelNoticeList : MonoBehaviour {
 
     // Use this for initialization
     void Start () {
-        scrollPanel = GetComponent<UIPanel>() as UIPanel;
+        scrollPanel = GetComponent<UIPanel>();
         state = STATE.init;
 	}
     public void cancel() {
@@ -168,8 +168,8 @@ public class UIMCSScrollPanelNoticeList : MonoBehaviour {
 
         for(int i = totalCellCount; i > 0;)
         {
-            GameObject grid = (GameObject)NGUITools.AddChild(gameObject, BRANELORReusableGridPrefab);
-            UIMCSGridNoticeList gridObj = (UIMCSGridNoticeList)grid.GetComponent<UIMCSGridNoticeList>();
+            GameObject grid = NGUITools.AddChild(gameObject, BRANELORReusableGridPrefab);
+            UIMCSGridNoticeList gridObj = grid.GetComponent<UIMCSGridNoticeList>();
             lastGrid = gridObj;
             grids.Add(gridObj);
 

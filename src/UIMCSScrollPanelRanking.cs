@@ -195,7 +195,7 @@ public class UIMCSScrollPanelRanking : MonoBehaviour
 		// ranked cell.
 		for (int i = totalCellCount ; i > 0 ; )
 		{
-			GameObject grid = (GameObject)NGUITools.AddChild(gameObject, BRANELORReusableGridPrefab);
+			GameObject grid = NGUITools.AddChild(gameObject, BRANELORReusableGridPrefab);
 			UIMCSGridRanking _grid = grid.GetComponent<UIMCSGridRanking>();
 			
 			

@@ -192,7 +192,7 @@ public class UIMCSScrollPanelRankingPvp : MonoBehaviour
 		// ranked cell.
 		for (int i = totalCellCount ; i > 0 ; )
 		{
-			GameObject grid = (GameObject)NGUITools.AddChild(gameObject, BRANELORReusableGridPrefab);
+			GameObject grid = NGUITools.AddChild(gameObject, BRANELORReusableGridPrefab);
 			UIMCSGridRankingPvp _grid = grid.GetComponent<UIMCSGridRankingPvp>();
 			
 			

@@ -193,7 +193,7 @@ public class UIMCSScrollPanelRankingRun : MonoBehaviour
 		// ranked cell.
 		for (int i = totalCellCount ; i > 0 ; )
 		{
-			GameObject grid = (GameObject)NGUITools.AddChild(gameObject, BRANELORReusableGridPrefab);
+			GameObject grid = NGUITools.AddChild(gameObject, BRANELORReusableGridPrefab);
 			UIMCSGridRankingRun _grid = grid.GetComponent<UIMCSGridRankingRun>();
 			
 			

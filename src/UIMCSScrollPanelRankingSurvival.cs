@@ -197,7 +197,7 @@ public class UIMCSScrollPanelRankingSurvival : MonoBehaviour
 		// ranked cell.
 		for (int i = totalCellCount ; i > 0 ; )
 		{
-			GameObject grid = (GameObject)NGUITools.AddChild(gameObject, BRANELORReusableGridPrefab);
+			GameObject grid = NGUITools.AddChild(gameObject, BRANELORReusableGridPrefab);
 			UIMCSGridRankingSurvival _grid = grid.GetComponent<UIMCSGridRankingSurvival>();
 			
 			

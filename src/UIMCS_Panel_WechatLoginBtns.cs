@@ -193,7 +193,7 @@ public class UIMCS_Panel_WechatLoginBtns : MonoBehaviour
 			DrariTix.WebviewManager.instance.openMyProfileOrSignup();
 		}
 		else{
-			UIMCSMessageBox box = ((GameObject)GameObject.Instantiate( ( (GameObject)Resources.Load( "UI/panel no close button message box" ) as GameObject ) )).GetComponent<UIMCSMessageBox>();
+			UIMCSMessageBox box = ((GameObject)GameObject.Instantiate( (GameObject)Resources.Load( "UI/panel no close button message box" ) )).GetComponent<UIMCSMessageBox>();
 			box.setText( null, PlayerPrefs.GetString("registerExpireMessage_" + TextManager.Lang), TextManager.GetText("DIALOG_OK"), null );
 			yield return StartCoroutine( box.show() );
 			box.close();

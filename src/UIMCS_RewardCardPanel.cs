@@ -29,7 +29,7 @@ public class UIMCS_RewardCardPanel : MonoBehaviour
 
 	// Bring this panel on top. 
 	void bringForntTopMost(  ) {
-		Transform root = ( GameObject.FindGameObjectWithTag ("TAG_GUI_ROOT_ANCHOR") as GameObject ).transform;
+		Transform root = GameObject.FindGameObjectWithTag ("TAG_GUI_ROOT_ANCHOR").transform;
 
 		NGUITools.AdjustDepth( frontSide, 1000 );
 		NGUITools.NormalizePanelDepths( root.gameObject );
