@@ -1063,13 +1063,11 @@ private IEnumerator showPositionChanged()
 		infoPositionChanged = ((GameObject)Instantiate(Resources.Load("UI/panel position changed"))).GetComponent<UIMCSPositionChangedBox>();
 	infoPositionChanged.gameObject.SetActive(true);
 		
-		string dtemp = GameProgressManager.GetInstance().getRankingChangedDelta().ToString();
 		string temp = TextManager.GetText("POSITION_CHANGED").Replace("##",GameProgressManager.GetInstance().getRankingChangedDelta().ToString());
 		
-		infoPositionChanged.setText(string.Empty, TextManager.GetText("POSITION_CHANGED").Replace("##",GameProgressManager.GetInstance().getRankingChangedDelta().ToString()) , TextManager.GetText("POSITION_CHANGED_PUBLISH") ,TextManager.GetText("CLOSE"));
+		infoPositionChanged.setText(string.Empty, temp , TextManager.GetText("POSITION_CHANGED_PUBLISH") ,TextManager.GetText("CLOSE"));
 		
 	int newPosition = GameProgressManager.GetInstance().rankingPositionAfterGame;
-	int beforePosition = GameProgressManager.GetInstance().rankingPositionBeforeGame;
 	infoPositionChanged.setPosition(newPosition);
 	
 		#region PushMessageWhenPositionChanged
