@@ -84,9 +84,9 @@ public class UIMCSMessageBox : MonoBehaviour {
 		
 		// Mode-dependent child panels are switched on first so they exist before anything looks
 		// them up.
-		UIDorroRixModeConditionalTogglePanel [] gmcps = GetComponentsInChildren<UIDorroRixModeConditionalTogglePanel>(true);
+		UIDorroRixModeConditionalTogglePanel [] modePanels = GetComponentsInChildren<UIDorroRixModeConditionalTogglePanel>(true);
 		
-		foreach(UIDorroRixModeConditionalTogglePanel panel in gmcps){
+		foreach(UIDorroRixModeConditionalTogglePanel panel in modePanels){
 			panel.gameObject.SetActive(true);
 		}
 		
