@@ -85,16 +85,16 @@ public class UIMCSScrollPanelVSBattleLog : MonoBehaviour {
 					}
 					if (page - 1 > -1 && page - 1 < grids.Count) {
 						print("currentPage:"+page+" grid count("+grids.Count+")");
-						((UIMCSGridRanking)grids[page - 1]).gameObject.SetActive(true);
+						((UIMCSGrid)grids[page - 1]).gameObject.SetActive(true);
 					}
 					if (page + 1 < grids.Count && page + 1 > 0) {
-						((UIMCSGridRanking)grids[page + 1]).gameObject.SetActive(true);
+						((UIMCSGrid)grids[page + 1]).gameObject.SetActive(true);
 					}
 					for( int gc = page - 2; gc > -1; gc-- ) {
-						((UIMCSGridRanking)grids[gc]).gameObject.SetActive(false);
+						((UIMCSGrid)grids[gc]).gameObject.SetActive(false);
 					}
 					for( int gc = page + 2; gc < grids.Count; gc++ ) {
-						((UIMCSGridRanking)grids[gc]).gameObject.SetActive(false);
+						((UIMCSGrid)grids[gc]).gameObject.SetActive(false);
 					}
 				}
 			}
