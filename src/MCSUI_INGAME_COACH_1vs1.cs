@@ -11,9 +11,8 @@ public class MCSUI_INGAME_COACH_1vs1 : MCSUI_INGAME_COACH {
 			&& OS_PlayerData.instance.playerExtra.recently_played_vs_uid != string.Empty;
 		// time_played is a string that must parse as an int, or int.Parse throws; with no user or
 		// no entry it counts as 0.
-		string timePlayedText = GameProgressManager.GetInstance().User != null? 
-			GameProgressManager.GetInstance().User["time_played"] as string : null;
-		int timePlayed = timePlayedText != null? int.Parse( timePlayedText ) : 0;
+		int timePlayed = GameProgressManager.GetInstance().User != null && GameProgressManager.GetInstance().User["time_played"] != null? 
+			int.Parse( GameProgressManager.GetInstance().User["time_played"] as string ) : 0;
 
 		// Shows on plays 5, 18, 31, and so on (remainder 5 of 13). It is not marked as played, so
 		// it repeats.

@@ -14,8 +14,8 @@ public class MCSUI_INGAME_COACH_FriendHelp : MCSUI_INGAME_COACH {
 	public override bool isMatch(){
 		bool battleVsFriend = OS_PlayerData.instance.playerExtra.recently_played_vs_uid != null
 		   && OS_PlayerData.instance.playerExtra.recently_played_vs_uid != string.Empty;
-		int timePlayed = GameProgressManager.GetInstance().User != null? 
-			int.Parse( (GameProgressManager.GetInstance().User["time_played"] as string) ?? "0" ) : 0;
+		int timePlayed = GameProgressManager.GetInstance().User != null && GameProgressManager.GetInstance().User["time_played"] != null? 
+			int.Parse( GameProgressManager.GetInstance().User["time_played"] as string ) : 0;
 		bool played = OS_PlayerCoachManager.instance.getUserpref("FIREND_HELP");
 		// Shows once, to logged-in players on plays 2, 7, 12, and so on. battleVsFriend is
 		// computed but not used here.

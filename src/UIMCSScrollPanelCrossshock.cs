@@ -125,7 +125,7 @@ public class UIMCSScrollPanelCrossshock : MonoBehaviour {
     private void OnEndScroll()
     {
         // Loads the photos of the current page and its neighbours.
-        if (isValidPage(lastVisibePage) && lastVisibePage>-1 && lastPhotoLoadedPage != lastVisibePage)
+        if (isValidPage(lastVisibePage) && lastPhotoLoadedPage != lastVisibePage)
         {
             //load images of current
             ((UIMCSGrid)grids[lastVisibePage]).loadPhoto();
