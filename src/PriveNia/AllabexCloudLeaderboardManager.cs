@@ -76,9 +76,12 @@ namespace PriveNia {
 							}
 						}
 
+						pendingInfo.clear();
 						AllabexCloudUtil.alert(TextManager.GetText("ALLABEX_CLOUD_SCORE_SUBMIT_SUCCEEDED")); //Score uploaded successfully.
 					},delegate(string err_id,string err_desc) {
 					},false);
+				} else {
+					pendingInfo.clear();
 				}
 			}
 		}
@@ -116,6 +119,8 @@ namespace PriveNia {
 							}
 						}
 					},delegate(string err_id,string err_desc) {
+						// Kept as pending, so the next sign-in sends it again.
+						pendingInfo.setPendingInfo(index,score);
 					},false);
 				}
 			}

@@ -103,6 +103,35 @@ public class CloudTests : GameTest
 		Assert.Equal("test_user", Active("lblName").GetComponent<UILabel>().text);
 	}
 
+	// A score the server did not take is sent at the next sign-in, and only once.
+	[Fact]
+	public void AScoreThatFailsGoesAtTheNextSignInOnce()
+	{
+		ReachHome();
+		SignIn("test_user", false);
+		StopServer();
+		try
+		{
+			AllabexCloudLeaderboardManager.instance.StartCoroutine(AllabexCloudLeaderboardManager.instance.sendScore(0, 1500));
+			Assert.True(RunUntil(() => Player.Screen().Contains("No connection"), 30f), Player.Screen());
+			TapIn("panel message box", "btnPositive");
+		}
+		finally
+		{
+			StartServer();
+		}
+		for (int signIn = 0; signIn < 2; signIn++)
+		{
+			Assert.True(Player.Tap("btnCloudLogout"));
+			Host.Run(1f);
+			TapIn("Panel Allabex Cloud confirm logout", "btnPositive");
+			SignIn("test_user", false);
+			Assert.Equal(signIn == 0, Player.Screen().Contains("Your score is on the leaderboard."));
+			if (signIn == 0)
+				TapIn("Panel Allabex Cloud Messagebox", "btnPositive");
+		}
+	}
+
 	// A user whose email is not confirmed stays signed out and may ask for the email again.
 	[Fact]
 	public void UnconfirmedEmailOffersToResendTheConfirmation()
