@@ -405,11 +405,10 @@ public class KakaoLBManager : MonoBehaviour
 			MCSWWW www = new MCSWWW ( BRANELORServerUtil.instance.getURL_delete_account() );
 			KKHomeTools.setLoading(true);
 			yield return StartCoroutine( BRANELORServerUtil.instance.coRequestWWW ( www ) );
-			// Unregistration goes ahead only on a successful server delete. On failure the loading
-			// overlay is not cleared here.
+			KKHomeTools.setLoading(false);
+			// Unregistration goes ahead only on a successful server delete.
 			if(www.wwwStatus == MCSWWW.WWW_STATUS.ok)
 			{	
-				KKHomeTools.setLoading(false);
 				BRANELORHomeController.instance.KakaoUnregister();
 			}
 		}

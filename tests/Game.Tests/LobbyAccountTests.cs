@@ -77,6 +77,31 @@ public class LobbyAccountTests : GameTest
 		Assert.False(PlayerPrefs.HasKey("DF_OPTION_SFX"));
 	}
 
+	// With no server the account stays, and the loading overlay goes once the alert is closed.
+	[Fact]
+	public void AnUnregisterThatFailsKeepsTheAccountAndClearsTheLoading()
+	{
+		ReachLobby();
+		Player.Tap("btnSettings");
+		Host.Run(1f);
+		Player.Tap("btnUnregister");
+		Host.Run(1f);
+		StopServer();
+		try
+		{
+			Player.Tap("btnPositive");
+			Assert.True(RunUntil(() => Shows("No connection"), 30f), Player.Screen());
+			Player.Tap("btnPositive");
+			Host.Run(1f);
+		}
+		finally
+		{
+			StartServer();
+		}
+		Assert.Equal("home", Application.loadedLevelName);
+		Assert.False(Shows("[panel loading"), Player.Screen());
+	}
+
 	[Fact]
 	public void TutorialResetAsksFirstAndRestartsIntoTheTutorial()
 	{
