@@ -33,6 +33,8 @@ public class UIMCSMessageSchoolRanking : UIMCSMessageBox {
 	}
 	
 	public IEnumerator show( RankingType rType) {
+		// Cleared first, so a button pressed while the data loads still ends show().
+		btnPressed = false;		
 		setRankingType( rType );
 		KKHomeTools.setLoading(true);
 				
@@ -52,7 +54,6 @@ public class UIMCSMessageSchoolRanking : UIMCSMessageBox {
 		
 		// Blocks until a button sets btnPressed, so show() finishes only when the dialog is
 		// dismissed.
-		btnPressed = false;		
 		while( !btnPressed ) {			
 			yield return null;	
 		}		

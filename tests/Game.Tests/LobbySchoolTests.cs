@@ -71,6 +71,17 @@ public class LobbySchoolTests : GameTest
 		Assert.Contains("\"Busan Haeundae-gu\"", Player.Screen());
 	}
 
+	// Close pressed while the ranking still loads closes the box once it has loaded.
+	[Fact]
+	public void TheSchoolRankingClosedWhileItLoadsCloses()
+	{
+		ReachLobby();
+		Assert.True(Player.Tap("btnSchoolRankingGlobal"));
+		Assert.True(Player.Tap("btnClose"), Player.Screen());
+		Host.Run(3f);
+		Assert.False(Shows("[panel school ranking"), Player.Screen());
+	}
+
 	[Fact]
 	public void NoKeepsTheSchoolListAndBackStepsUpToTheGrades()
 	{
