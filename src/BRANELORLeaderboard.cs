@@ -66,9 +66,9 @@ public class BRANELORLeaderboard : MonoBehaviour {
 		bool blocked = KakaoManager.instance.getMessageBlocked(uid);
 
 		int best_score = int.Parse (leaderboard ["best_score"].ToString ());
-		// The throw and last-round scores are both read from best_score here.
-		int throw_score = int.Parse (leaderboard ["best_score"].ToString ());
-		int last_round_score = int.Parse (leaderboard ["best_score"].ToString ());
+		// The throw and last-round scores are optional, as the counters below, and fall back to 0.
+		int throw_score = leaderboard["throw_score"] != null ? int.Parse (leaderboard ["throw_score"].ToString ()) : 0;
+		int last_round_score = leaderboard["last_round_score"] != null ? int.Parse (leaderboard ["last_round_score"].ToString ()) : 0;
 		string character = leaderboard["commander_id"].ToString();
 		float exp = float.Parse(leaderboard["exp"] as string);
 		float special_level = float.Parse (leaderboard["special_level"] as string);
