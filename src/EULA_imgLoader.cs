@@ -30,13 +30,13 @@ public class EULA_imgLoader : MonoBehaviour {
 		}
 
 		
-		// eulaPage indexes the contents list; the cache name zero-pads it, so page 3 uses
-		// cyronex_eula_03.png.
+		// eulaPage indexes the contents list; the cache name carries the version and zero-pads the
+		// page, so page 3 of version 2 uses cyronex_eula_2_03.png.
 		string remoteUrl = ((ArrayList) EULAstatManager.eula["contents"])[ eulaPage ].ToString();
 		
 		print("remoteURL: " + remoteUrl);
 
-		yield return StartCoroutine( loadTextureFromCacheOrWWW( KakaoLBManager.getFBCacheDir() + "cyronex_eula_" + eulaPage.ToString("00") + ".png",  remoteUrl, texture  ) );
+		yield return StartCoroutine( loadTextureFromCacheOrWWW( KakaoLBManager.getFBCacheDir() + "cyronex_eula_" + EULAstatManager.eula["ver"] + "_" + eulaPage.ToString("00") + ".png",  remoteUrl, texture  ) );
 	}
 
 
