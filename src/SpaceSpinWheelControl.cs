@@ -24,7 +24,7 @@ public class SpaceSpinWheelControl : MonoBehaviour
 	string[] spinicon_nm = {"sh_space_success", "sh_space_fail", "sh_space_fail", "sh_space_success", "sh_space_fail", "sh_space_success"}; 
 
 	
-	public SpinWheelControl nextWheel;
+	public SpaceSpinWheelControl nextWheel;
 	int iconCount;
 
 	public UIMCSSpaceSpinBox spinBox;
